@@ -1,0 +1,22 @@
+namespace Decisions.Silverlight.UI.Forms
+{
+    public enum FormCustomRuleInputType
+    {
+        /// <summary>
+        /// Implicit values start at 0, so InputData is the default for an unset field.
+        /// </summary>
+        InputData,
+        Form,
+        LastPostbackButton,
+        PostbackButtonsList
+    }
+    /// <summary>
+    /// Ignore is 0, so a field that was never set behaves as Ignore.
+    /// </summary>
+    public enum CustomRuleNonHandledBehavior
+    {
+        Ignore,
+        ValidationWarn,
+        ValidationError
+    }
+}

@@ -1,0 +1,21 @@
+using Decisions.Silverlight.UI.Controls;
+using TorveNor;
+using TorveNor.Design.ConfigurationStorage.Attributes;
+using TorveNor.Design.Flow.CoreSteps.DataManipulation;
+using TorveNor.Design.Properties;
+using TorveNor.Design.Properties.Attributes;
+
+
+namespace Welnotec.Components.Page.Charts
+{
+    /// <summary>
+    /// Win/loss bar chart variant; its settings come from ChartPart.
+    /// </summary>
+    public class WinLooseBarsChartPart : ChartPart
+    {
+        public WinLooseBarsChartPart()
+            : base()
+        {
+        }
+    }
+}

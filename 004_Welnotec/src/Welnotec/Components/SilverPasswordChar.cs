@@ -1,0 +1,24 @@
+using TorveNor;
+using TorveNor.Design.Flow;
+using TorveNor.Design.Flow.CoreSteps.SubFlow;
+using TorveNor.Design.Properties;
+using TorveNor.Design.Properties.Attributes;
+using TorveNor.Design.Properties.ViewModel;
+using TorveNor.Design.Properties.ViewModel.Validation;
+using TorveNor.Design.Properties.ViewModel.Validation.Impl;
+using TorveNor.Design.ViewModel;
+using TorveNor.ServiceLayer.Actions.Persistable;
+using TorveNor.Utilities.Data;
+using TorveNor.Utilities.Reflection;
+namespace Welnotec.Components
+{
+    /// <summary>
+    /// Values start at 1, so a zeroed field matches no listed character.
+    /// </summary>
+    public enum SilverPasswordChar
+    {
+        Star = 1,
+        Hash = 2,
+        LetterX = 3
+    }
+}

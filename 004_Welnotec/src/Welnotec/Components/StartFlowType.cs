@@ -1,0 +1,25 @@
+using TorveNor;
+using TorveNor.Design.Flow.CoreSteps.SubFlow;
+using TorveNor.Design.Properties;
+using TorveNor.Design.Properties.Attributes;
+using TorveNor.Design.Properties.ViewModel;
+using TorveNor.Design.Properties.ViewModel.Validation;
+using TorveNor.Design.Properties.ViewModel.Validation.Impl;
+using TorveNor.Design.ViewModel;
+using TorveNor.ServiceLayer.Actions.Persistable;
+using TorveNor.Utilities.Data;
+using TorveNor.Utilities.Reflection;
+namespace Welnotec.Components
+{
+    /// <summary>
+    /// RunSame is 0 and is the default.
+    /// </summary>
+    public enum StartFlowType
+    {
+        RunSame = 0,
+
+        Pick = 1,
+
+        GetFromData = 2
+    }
+}

@@ -1,0 +1,42 @@
+using Decisions.CLI.Host.Utilities;
+using Decisions.CLI.UI;
+using TorveNor;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using TorveNor.ServiceLayer.Actions.Common;
+
+namespace Decisions.CLI.Host.Actions.Common
+{
+    /// <summary>
+    /// Asks for an integer value, offering the current answer as the default, and posts it with
+    /// ProcessIntAction.
+    /// </summary>
+    class GetIntActionHandler : BaseCommonAction<GetIntAction>
+    {
+        private static Log log = new Log(nameof(GetIntActionHandler));
+        public override void Execute(Dictionary<string, Argument> args, TextReader input, TextWriter output)
+        {
+            output.WriteLine(this._entityAction.Title);
+            output.WriteLine();
+            output.WriteLine(this._entityAction.Label);
+
+            // The unboxing cast requires AskForInput to return a boxed int exactly; a long or
+            // decimal would throw InvalidCastException.
+            int result = (int)UIHelper.AskForInput(typeof(int), "value", this._entityAction.CurrentAnswer, input, output);
+            if (log.IsDebugEnabled)
+                log.LogDebug(null, "invoking portable action callback operation");
+            try
+            {
+                ApiHelper.CommonActionService.ProcessIntAction(this._userContext, this._entityAction.ActionUniqueName, this._entityId, result);
+            }
+            catch (Exception ex)
+            {
+                if (log.IsErrorEnabled)
+                    log.LogError(null, ex, "error invoking portable action callback operation");
+                // Rethrown after logging so the caller still sees the failure.
+                throw;
+            }
+        }
+    }
+}
