@@ -1,6 +1,7 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
+using System.Configuration;
 
 namespace Decisions.Web.Security.ServerConfiguration {
 	public class ServerConfigurationClient
@@ -13,6 +14,17 @@ namespace Decisions.Web.Security.ServerConfiguration {
 		/// Will cache configuration for entire AppDomain lifetime
 		/// </summary>
 		private static ServerConfiguration serverConfig = null;
+
+		/// <summary>
+		/// The app setting that points the client at another address; an http address is reached
+		/// over BasicHttpBinding. The named pipe is the default.
+		/// </summary>
+		public const string AddressSetting = "ServerConfigurationAddress";
+
+		private static string Address
+		{
+			get { return ConfigurationManager.AppSettings[AddressSetting] ?? "net.pipe://localhost/decisions/ServiceConfiguration"; }
+		}
 
 		public static ServerConfiguration GetServerConfiguration() {
 			return GetServerConfiguration(false);
@@ -32,7 +44,7 @@ namespace Decisions.Web.Security.ServerConfiguration {
 				if (serverConfig == null)
 				{
 					// A new channel per fetch; only the factory is reused.
-					IServerConfigurationService s = GetFactory().CreateChannel(new EndpointAddress("net.pipe://localhost/decisions/ServiceConfiguration"));
+					IServerConfigurationService s = GetFactory().CreateChannel(new EndpointAddress(Address));
 
 					try
 					{
@@ -85,8 +97,8 @@ namespace Decisions.Web.Security.ServerConfiguration {
 		private static IChannelFactory<IServerConfigurationService> GetFactory()
 		{
 			if (factory == null)
-				factory = new ChannelFactory<IServerConfigurationService>(
-					new NetNamedPipeBinding(NetNamedPipeSecurityMode.None));
+				factory = new ChannelFactory<IServerConfigurationService>(Address.StartsWith("http")
+					? (Binding)new BasicHttpBinding() : new NetNamedPipeBinding(NetNamedPipeSecurityMode.None));
 
 			return factory;
 		}

@@ -1,0 +1,41 @@
+// Stand-in for the platform's group service client: not the maker's code. Answers from the
+// "groups" and "accounts" tables of TorveNor.StandIn.PlatformStore.
+using System.Linq;
+using TorveNor.ServiceLayer.Services.Accounts;
+using TorveNor.ServiceLayer.Utilities;
+using TorveNor.StandIn;
+
+namespace TorveNor.ServiceLayer.Services.Groups
+{
+    public partial class GroupServiceClient
+    {
+        public Group[] GetAll(AbstractUserContext userContext)
+        {
+            lock (PlatformStore.Sync)
+                return PlatformStore.Table<Group>("groups").ToArray();
+        }
+
+        public Group GetByGroupName(AbstractUserContext userContext, string groupName)
+        {
+            lock (PlatformStore.Sync)
+                return PlatformStore.Table<Group>("groups").FirstOrDefault(g => g.EntityName == groupName);
+        }
+
+        public Group[] GetGroupsForAccount(AbstractUserContext userContext, string accountId)
+        {
+            lock (PlatformStore.Sync)
+                return PlatformStore.Table<Group>("groups").Where(g => g.AccountIDs.Contains(accountId)).ToArray();
+        }
+
+        public Account[] GetAccountsForGroup(AbstractUserContext userContext, string groupId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Group group = PlatformStore.Table<Group>("groups").FirstOrDefault(g => g.GroupId == groupId);
+                if (group == null)
+                    return new Account[0];
+                return PlatformStore.Table<Account>("accounts").Where(a => group.AccountIDs.Contains(a.AccountID)).ToArray();
+            }
+        }
+    }
+}
