@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using Decisions.Web.Mvc.Host.Areas.HtmlPage;
 
 namespace Decisions.Web.Mvc.Host.AjaxModels
 {

@@ -18,7 +18,7 @@ namespace Decisions.Web.Mvc.Host.Utilities
             return MvcHtmlString.Create((hex & 0x00FFFFFF).ToString("X6"));
         }
 
-        public static System.Dynamic.ExpandoObject ToExpando(object anonymousObject)
+        public static System.Dynamic.ExpandoObject ToExpando(this object anonymousObject)
         {
             // The conversion turns underscores in property names into hyphens, as for HTML
             // attributes.

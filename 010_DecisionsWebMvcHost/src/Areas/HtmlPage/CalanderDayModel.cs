@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Web;
+using Decisions.Web.Mvc.Host.AjaxModels;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
 {

@@ -1,4 +1,5 @@
 using System.Web;
+using Decisions.Web.Mvc.Host.AjaxModels;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
 {

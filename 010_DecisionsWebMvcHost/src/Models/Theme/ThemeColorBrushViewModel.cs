@@ -10,6 +10,14 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
     /// </summary>
     public class ThemeColorBrushViewModel : AbstractThemeColorModel
     {
+        public ThemeColorBrushViewModel(ThemeBrush themeBrush, ThemeData themeData)
+            : base(() => themeBrush.Color, themeData)
+        {
+            _themeBrush = themeBrush;
+        }
+
+        public string ColorValue { get; set; }
+
         private ThemeBrush _themeBrush = null;
         public ThemeBrush ThemeBrush
         {

@@ -10,7 +10,6 @@ using TorveNor.Design.Report.Service.Comunication;
 using Welnotec.Components.Page.ReportViewer;
 using Decisions.Web.Security;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.ServiceHelpers;
-using Decisions.Web.Mvc.Host.Security;
 using TorveNor;
 using Decisions.Mobile.Silverlight.ComponentData.Report.Tiles;
 using TorveNor.Utilities;

@@ -6,7 +6,6 @@ using Decisions.Web.Mvc.Host.Utilities;
 using Welnotec.Components.Page.ReportViewer;
 using Welnotec.Components.Page.TreeView;
 using Welnotec.Site.SitePages.ReportDefn;
-using Decisions.Web.Mvc.Host.Areas.HtmlPage.Helpers;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using Decisions.DesignerObjects.Net;
 using TorveNor.Design.Flow;

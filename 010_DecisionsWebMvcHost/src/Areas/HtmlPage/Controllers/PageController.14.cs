@@ -26,7 +26,7 @@ using TorveNor.Design.Form;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 {
-    public class PageController : Controller
+    public partial class PageController : Controller
     {
         public ActionResult DisplayChartForReport(string chartName, string reportId, string folderId,string instanceId,string chartType,string oldContextId,double height,double width,string fieldName,string noDataMessege,string dataDrillmode)
         {

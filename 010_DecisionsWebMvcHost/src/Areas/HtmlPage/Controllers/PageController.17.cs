@@ -12,7 +12,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     using System.Drawing;
     using System.IO;
 
-    public class PageController : Controller
+    public partial class PageController : Controller
     {
         /// <summary>
         /// Sorts the folder's design items into two lists. itemSource holds items whose

@@ -36,7 +36,7 @@ using TorveNor.ServiceLayer.Services.SimpleSetting;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 {
-    public class PageController : Controller
+    public partial class PageController : Controller
     {
         /// <summary>
         /// Edit designer item

@@ -31,7 +31,6 @@ using Decisions.Web.Mvc.Host.Utilities.Widget;
 using TorveNor.ServiceLayer.PropertyEditorTypes;
 using TorveNor.Utilities.Encoding;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.ActionTypes;
-using Decisions.Web.Mvc.Host.Areas.HtmlPage.Helpers;
 using TorveNor.ServiceLayer.Services.PropertyEditor;
 using Newtonsoft.Json;
 using TorveNor.Utilities;

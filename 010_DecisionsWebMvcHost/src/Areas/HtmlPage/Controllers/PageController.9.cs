@@ -15,7 +15,7 @@ using Decisions.Web.Security;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 {
-    public class PageController : Controller
+    public partial class PageController : Controller
     {
         #region Action Methods
 

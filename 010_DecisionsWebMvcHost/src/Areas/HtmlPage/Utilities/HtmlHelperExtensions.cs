@@ -405,7 +405,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             return base64; 
         }
          
-        public static ActionHeader[] DoActionFiltering(ActionHeader[] actions)
+        public static ActionHeader[] DoActionFiltering(this ActionHeader[] actions)
         {
             return PageController.DoActionFiltering(actions); 
         }

@@ -1,6 +1,6 @@
 using TorveNor.ServiceLayer;
 using TorveNor.ServiceLayer.Services.Theme;
-using Torsanix.Web.Security;
+using Decisions.Web.Security;
 using TorveNor.ServiceLayer.Utilities;
 using TorveNor.ServiceLayer.Services.Accounts;
 using TorveNor.ServiceLayer.Services.Portal;
@@ -14,7 +14,7 @@ using System.Xml;
 using System.Xml.Linq;
 using System.Xml.XPath;
 
-namespace Torsanix.Web.MVC.Host.Controllers
+namespace Decisions.Web.MVC.Host.Controllers
 {
     /// <summary>
     /// Builds the portal's theme output by merging the stock fragment files listed in themes.xml
