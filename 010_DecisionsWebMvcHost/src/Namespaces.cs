@@ -56,3 +56,4 @@ namespace Decisions.Web.Mvc.Host.Utils { internal class NamespaceMarker { } }
 namespace Decisions.Web.Mvc.MvcCommon { internal class NamespaceMarker { } }
 namespace Decisions.Web.Utilities { internal class NamespaceMarker { } }
 namespace DecisionsWebMVCHostClient.Factories.AbstractFactory { internal class NamespaceMarker { } }
+namespace Decisions.Silverlight.UI.Extensions { internal class NamespaceMarker { } }

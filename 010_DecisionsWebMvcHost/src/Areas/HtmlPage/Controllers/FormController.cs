@@ -1,9 +1,3 @@
-#if (TORVENOR_64_BIT || TORVENOR_V5)
-using OptimizationCUIType = TorveNor.ServiceLayer.Services.Optimization.OptimizationCUIType;
-#else
-using OptimizationCUIType = TorveNor.ServiceLayer.Services.Optimizer.OptimizationCUIType;
-#endif
-
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 {
     using System.Web;
@@ -28,7 +22,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     using Security;
 
     using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
-    using RuleByLabelSource = TorveNor.Design.ConfigurationStorage.RuleByLabelSource;
 
     using Newtonsoft.Json;
 
@@ -38,20 +31,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     using TorveNor.ServiceLayer.Services.Folder;
     using TorveNor.Design.ConfigurationStorage.Attributes;
     using TorveNor.RequestObjects.Folder;
-    using ComponentControl = Silverlight.UI.Forms.ComponentControl;
-    using DynamicAssignmentData = Silverlight.UI.Forms.Legacy.DynamicAssignmentData;
-    using FormCustomRuleInput = Silverlight.UI.Forms.FormCustomRuleInput;
-    using FormData = Silverlight.UI.Forms.Legacy.FormData;
-    using FormFieldRuleInputType = Silverlight.UI.Forms.FormFieldRuleInputType;
-    using FormGridRow = Silverlight.UI.Forms.FormGridRow;
-    using FormRuleConfigViewModel = Decisions.Web.Mvc.Host.Areas.HtmlPage.Models.FormRuleConfigViewModel;
-    using FormRuleOperation = Silverlight.UI.Forms.FormRuleOperation;
-    using FormRuleProcessConfigBaseViewModel = Decisions.Web.Mvc.Host.Areas.HtmlPage.Models.FormRuleProcessConfigBaseViewModel;
-    using FormVisibilityRule = Silverlight.UI.Forms.FormVisibilityRule;
-    using FormVisibilityRuleProcess = Silverlight.UI.Forms.FormVisibilityRuleProcess;
-    using RequestUserList = Decisions.Web.Mvc.Host.Areas.HtmlPage.Models.RequestUserList;
-    using RuleProcessMessage = Silverlight.UI.Forms.RuleProcessMessage;
-    using RuleProcessType = Silverlight.UI.Forms.RuleProcessType;
 
     public partial class FormController : Controller
     {

@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.Report.Models;
 using System;
 using System.Collections.Generic;
 using System.Linq;

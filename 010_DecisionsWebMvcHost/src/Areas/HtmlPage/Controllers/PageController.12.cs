@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.Report.Models;
 using System;
 using System.Web.Mvc;
 using System.Web.Script.Serialization;
@@ -11,7 +12,6 @@ using Decisions.DesignerObjects.Net;
 using TorveNor.Design.Flow;
 using Decisions.Web.Mvc.Host.Helpers;
 using TorveNor;
-using T = Decisions.DesignerObjects.DesignerObject;
 using TorveNor.Data.ORMapper;
 using Decisions.Web.Mvc.Host.Models;
 using Welnotec.Components.Page.PageManager;
@@ -20,8 +20,6 @@ using Welnotec.Components.Page.TabManager;
 
 using TorveNor.Design.Flow.CoreSteps.Misc.SilverlightReporting;
 using TorveNor.Data.Logging;
-using DesignerAttribute = TorveNor.DesignerAttribute;
-using Reports = TorveNor.Data.ReportGenerator.Reports;
 using Decisions.DesignerObjects.Net.Page;
 using Newtonsoft.Json;
 using TorveNor.Design.Flow.Service.SilverlightReporting;
@@ -32,7 +30,6 @@ using Decisions.Web.Mvc.Host.Areas.Report.Controllers;
 using Decisions.ReportServer;
 using System.Web;
 using Welnotec.Core.ReportComponents;
-using IDesignerObject = TorveNor.Design.ConfigurationStorage.Attributes.IDesignerObject;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 {

@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Controllers;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Controllers;
 using Decisions.Web.Mvc.Host.Utilities;
 using System;
 using System.Collections.Generic;

@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Controllers;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,7 +8,6 @@ using Welnotec.Components.Page.Grid;
 using Welnotec.Components.Page.ImageViewer;
 using Welnotec.Components.Page.ReportViewer;
 using TorveNor.Data.DataTypes;
-using MimeTypes = TorveNor.Utilities.Mime.MimeTypes;
 using Welnotec.Components.ApprovalActionPicker;
 using Decisions.Web.Security;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models.PropertyGrid;

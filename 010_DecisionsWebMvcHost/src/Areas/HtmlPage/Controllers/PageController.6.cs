@@ -21,7 +21,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
-using ReflectionHelper = Decisions.Utilities.ReflectionHelper;
 using TorveNor.Design.ObjectEditing.Services;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using System.Web.Script.Serialization;

@@ -36,7 +36,6 @@ using Welnotec.Designers.Forms.Controls;
 using Welnotec.Designers.Forms.Core.ControlAreas.Screen;
 using Welnotec.Designers.Forms.Core.Menus;
 using Welnotec.Designers.Forms.Extensions;
-using Switch = TorveNor.Design.UserControls.Document.Core.Inline.Switch;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities;
 using Decisions.Web.Mvc.Host.DataTransformation.Persisted.ComponentData;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
@@ -55,7 +54,6 @@ using Welnotec.Designers.Forms.Controls.Main.Navigation;
 using Welnotec.Designers.Forms.Controls.TreeList;
 using Welnotec.Designers.Forms.Core;
 using Welnotec.SLUI.Controls.MasterDetail;
-using ReportService = TorveNor.ServiceLayer.ReportService;
 using TorveNor.ServiceLayer.Services.Constants;
 
 

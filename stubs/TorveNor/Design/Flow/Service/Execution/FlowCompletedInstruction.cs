@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's FlowCompletedInstruction: not the maker's code.
+namespace TorveNor.Design.Flow.Service.Execution
+{
+    public partial class FlowCompletedInstruction
+    {
+    }
+}

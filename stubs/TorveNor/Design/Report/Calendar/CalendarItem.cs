@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's CalendarItem: not the maker's code.
+namespace TorveNor.Design.Report.Calendar
+{
+    public partial class CalendarItem
+    {
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the platform framework's CalculationType: not the maker's code.
+namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
+{
+    public enum CalculationType
+    {
+        AVG
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's ReportViewResult: not the maker's code.
+namespace TorveNor.Design.Report.Service.Comunication
+{
+    public partial class ReportViewResult
+    {
+    }
+}

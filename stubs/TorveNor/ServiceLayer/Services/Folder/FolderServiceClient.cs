@@ -1,0 +1,291 @@
+// Stand-in for the platform's folder service client: not the maker's code. Answers from tables of
+// TorveNor.StandIn.PlatformStore: "folders" (Folder rows; EntityFolderID names the parent, none for
+// a root folder), "entities" (EntityHeaderData rows; FolderID names their folder), "actions"
+// ({EntityTypeName, EntityId, IsGlobal, Action}: the actions the server offers, for a type, for one
+// entity, or everywhere), "recentfolders" ({AccountID, FolderID}) and "tags" (TagData rows).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using TorveNor.Data.ORMapper;
+using TorveNor.ServiceLayer.Actions;
+using TorveNor.ServiceLayer.Services.ContextData;
+using TorveNor.ServiceLayer.Services.Tagging;
+using TorveNor.ServiceLayer.Utilities;
+using TorveNor.StandIn;
+
+namespace TorveNor.ServiceLayer.Services.Folder
+{
+    public partial class EntityActionRow
+    {
+        public string EntityTypeName { get; set; }
+        public string EntityId { get; set; }
+        public bool IsGlobal { get; set; }
+        public BaseActionType Action { get; set; }
+    }
+
+    public partial class RecentFolder
+    {
+        public string AccountID { get; set; }
+        public string FolderID { get; set; }
+    }
+
+    public partial class FolderServiceClient
+    {
+        private static List<Folder> Folders { get { return PlatformStore.Table<Folder>("folders"); } }
+        private static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
+        private static List<EntityActionRow> Actions { get { return PlatformStore.Table<EntityActionRow>("actions"); } }
+
+        public Folder GetByID(AbstractUserContext userContext, string folderId)
+        {
+            lock (PlatformStore.Sync)
+                return Folders.FirstOrDefault(f => string.Equals(f.FolderID, folderId, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public Folder GetFolderByPath(AbstractUserContext userContext, string path)
+        {
+            lock (PlatformStore.Sync)
+                return Folders.FirstOrDefault(f => string.Equals(f.FullPath, (path ?? "").Trim('/'), StringComparison.OrdinalIgnoreCase));
+        }
+
+        public SubFolderData[] GetFoldersByPath(AbstractUserContext userContext, string pathPart)
+        {
+            lock (PlatformStore.Sync)
+                return Folders.Where(f => f.FullPath != null && f.FullPath.IndexOf(pathPart ?? "", StringComparison.OrdinalIgnoreCase) >= 0)
+                    .Select(f => new SubFolderData { FolderId = f.FolderID, FolderDisplayName = f.FullPath }).ToArray();
+        }
+
+        public Folder[] GetMyRootFolders(AbstractUserContext userContext)
+        {
+            lock (PlatformStore.Sync)
+                return Folders.Where(f => string.IsNullOrEmpty(f.EntityFolderID)).ToArray();
+        }
+
+        public FolderForTree[] GetMyRootFoldersForTree(AbstractUserContext userContext)
+        {
+            return ForTree(GetMyRootFolders(userContext));
+        }
+
+        public FolderForTree[] GetSubFoldersForTree(AbstractUserContext userContext, string folderId)
+        {
+            lock (PlatformStore.Sync)
+                return ForTree(Folders.Where(f => string.Equals(f.EntityFolderID, folderId, StringComparison.OrdinalIgnoreCase)).ToArray());
+        }
+
+        public FolderForTree[] GetMyRecentFoldersForTree(AbstractUserContext userContext)
+        {
+            lock (PlatformStore.Sync)
+            {
+                string accountId = Authentication.AccountIDFor(userContext);
+                var ids = PlatformStore.Table<RecentFolder>("recentfolders").Where(r => r.AccountID == accountId).Select(r => r.FolderID).ToList();
+                return ForTree(Folders.Where(f => ids.Contains(f.FolderID)).ToArray());
+            }
+        }
+
+        public FolderViewData GetFolderViewData(AbstractUserContext userContext, string folderId, EntityActionType[] actionTypes)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Folder folder = GetByID(userContext, folderId);
+                if (folder == null)
+                    return null;
+                var parents = new List<ParentFolderData>();
+                for (Folder parent = GetByID(userContext, folder.EntityFolderID); parent != null; parent = GetByID(userContext, parent.EntityFolderID))
+                    parents.Add(new ParentFolderData { FolderId = parent.FolderID, FolderName = parent.EntityName });
+                return new FolderViewData
+                {
+                    FolderId = folder.FolderID,
+                    FolderName = folder.EntityName,
+                    ShowInTree = folder.ShowInTree,
+                    DefaultPageName = folder.DefaultPageName,
+                    Pages = folder.Pages ?? new ViewPageData[0],
+                    Parents = parents.ToArray(),
+                    FolderData = folder.FolderData ?? new DataPair[0],
+                    ActionHeaders = ActionsFor(typeof(Folder).FullName, folder.FolderID, actionTypes).Select(Header).ToArray(),
+                    SubFolders = Folders.Where(f => f.EntityFolderID == folder.FolderID).Select(f => new SubFolderViewData
+                    {
+                        FolderId = f.FolderID,
+                        FolderDisplayName = f.EntityName,
+                        HasSubFolders = Folders.Any(c => c.EntityFolderID == f.FolderID),
+                        SubMenuBehavior = f.SubMenuBehavior,
+                        SubMenuGroupName = f.SubMenuGroupName
+                    }).ToArray()
+                };
+            }
+        }
+
+        /// <summary>Stores the pairs in the folder's data, replacing pairs of the same name.</summary>
+        public void CommitAdditionalFolderData(AbstractUserContext userContext, string folderId, DataPair[] dataPairs)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Folder folder = GetByID(userContext, folderId);
+                if (folder == null)
+                    throw new ArgumentException("No folder " + folderId);
+                var data = (folder.FolderData ?? new DataPair[0]).ToList();
+                foreach (DataPair pair in dataPairs ?? new DataPair[0])
+                {
+                    data.RemoveAll(d => d.Name == pair.Name);
+                    data.Add(pair);
+                }
+                folder.FolderData = data.ToArray();
+                PlatformStore.Save("folders");
+            }
+        }
+
+        public EntityHeaderData GetEntityByID(AbstractUserContext userContext, string entityId)
+        {
+            lock (PlatformStore.Sync)
+                return Entities.FirstOrDefault(e => e.Id == entityId);
+        }
+
+        public EntitySearchReturn GetEntitiesForFolder(AbstractUserContext userContext, string folderId, EntityTypeInfo[] entityTypes, int maxCount)
+        {
+            lock (PlatformStore.Sync)
+                return new EntitySearchReturn
+                {
+                    EntityIdentifiers = Entities.Where(e => e.FolderID == folderId && OfTypes(e, entityTypes)).Take(maxCount)
+                        .Select(e => new EntityIdentifier { Id = e.Id, Name = e.EntityName }).ToArray()
+                };
+        }
+
+        public EntityHeaderData[] GetTaggedEntities(AbstractUserContext userContext, string tagName)
+        {
+            lock (PlatformStore.Sync)
+            {
+                var ids = PlatformStore.Table<TagData>("tags").Where(t => string.Equals(t.TagName, tagName, StringComparison.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
+                return Entities.Where(e => ids.Contains(e.Id)).ToArray();
+            }
+        }
+
+        public EntityHeaderData[] Search(AbstractUserContext userContext, string searchString, QueryMatchType matchType)
+        {
+            lock (PlatformStore.Sync)
+                return Entities.Where(e => Matches(e.EntityName, searchString, matchType)).ToArray();
+        }
+
+        public EntityHeaderData[] SearchEntities(AbstractUserContext userContext, string searchText, EntityTypeInfo[] entityTypes)
+        {
+            return SearchEntities(userContext, searchText, entityTypes, true, false, null, null, false, false, null, null, null, null, null);
+        }
+
+        /// <summary>
+        /// Entities whose name (or, if asked, description) holds the text, of the types given, under
+        /// the folder given (the folder itself or, starting from it, its subfolders) and with the tags
+        /// given. The date and "by me" filters find nothing to filter on in the stand-in's rows.
+        /// </summary>
+        public EntityHeaderData[] SearchEntities(AbstractUserContext userContext, string searchText, EntityTypeInfo[] entityTypes, bool excludeHidden, bool searchDescription,
+            DateTime? olderThan, DateTime? newerThan, bool createdByMe, bool lastUpdatedByMe, int? updatedWithinDays, int? notUpdatedWithinDays, string[] tags, string searchFolderId, FolderSearchType? folderSearchType)
+        {
+            lock (PlatformStore.Sync)
+            {
+                IEnumerable<EntityHeaderData> found = Entities.Where(e => OfTypes(e, entityTypes)
+                    && (Matches(e.EntityName, searchText, QueryMatchType.Anywhere) || searchDescription && Matches(e.EntityDescription, searchText, QueryMatchType.Anywhere)));
+                if (!string.IsNullOrEmpty(searchFolderId))
+                    found = found.Where(e => e.FolderID == searchFolderId || folderSearchType == FolderSearchType.StartingFromSelectedFolder && IsUnder(e.FolderID, searchFolderId));
+                if (tags != null && tags.Length > 0)
+                {
+                    var tagged = PlatformStore.Table<TagData>("tags").Where(t => tags.Contains(t.TagName, StringComparer.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
+                    found = found.Where(e => tagged.Contains(e.Id));
+                }
+                return found.ToArray();
+            }
+        }
+
+        public BaseActionType GetActionByUniqueName(AbstractUserContext userContext, string actionUniqueName)
+        {
+            lock (PlatformStore.Sync)
+                return Actions.Select(a => a.Action).FirstOrDefault(a => a != null && a.ActionUniqueName == actionUniqueName);
+        }
+
+        public BaseActionType[] GetActionsForAnyEntity(AbstractUserContext userContext, EntityActionType[] actionTypes, string entityTypeName, string entityId)
+        {
+            lock (PlatformStore.Sync)
+                return ActionsFor(entityTypeName, entityId, actionTypes).ToArray();
+        }
+
+        public BaseActionType[] GetGlobalActions(AbstractUserContext userContext, EntityActionType[] actionTypes)
+        {
+            lock (PlatformStore.Sync)
+                return Actions.Where(a => a.IsGlobal && OfActionTypes(a.Action, actionTypes)).Select(a => a.Action).ToArray();
+        }
+
+        public EntityDescriptionAndActions GetDescriptionAndActionsForAnyEntity(AbstractUserContext userContext, EntityActionType[] actionTypes, string entityTypeName, string entityId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                EntityHeaderData entity = GetEntityByID(userContext, entityId);
+                Folder folder = entity == null ? GetByID(userContext, entityId) : null;
+                BaseActionType[] actions = ActionsFor(entityTypeName, entityId, actionTypes).ToArray();
+                return new EntityDescriptionAndActions
+                {
+                    Description = entity != null ? entity.EntityDescription : folder != null ? folder.EntityName : null,
+                    Actions = actions,
+                    ActionHeaders = actions.Select(Header).ToArray()
+                };
+            }
+        }
+
+        /// <summary>The actions that every one of the entities offers, each with the entities it applies to.</summary>
+        public GroupAction[] GetGroupActionsForEntities(AbstractUserContext userContext, EntityActionType[] actionTypes, EntityTypeAndId[] entities)
+        {
+            lock (PlatformStore.Sync)
+            {
+                if (entities == null || entities.Length == 0)
+                    return new GroupAction[0];
+                var perEntity = entities.Select(e => ActionsFor(e.EntityTypeName, e.EntityId, actionTypes).Select(a => a.ActionUniqueName).ToList()).ToList();
+                return ActionsFor(entities[0].EntityTypeName, entities[0].EntityId, actionTypes)
+                    .Where(a => perEntity.All(names => names.Contains(a.ActionUniqueName)))
+                    .Select(a => new GroupAction { Action = a, Entities = entities }).ToArray();
+            }
+        }
+
+        private static IEnumerable<BaseActionType> ActionsFor(string entityTypeName, string entityId, EntityActionType[] actionTypes)
+        {
+            return Actions.Where(a => a.Action != null && (a.IsGlobal || a.EntityId == entityId || a.EntityId == null && a.EntityTypeName == entityTypeName)
+                && OfActionTypes(a.Action, actionTypes)).Select(a => a.Action);
+        }
+
+        /// <summary>No types, or only None, means every type (callers pass new EntityActionType[1]).</summary>
+        private static bool OfActionTypes(BaseActionType action, EntityActionType[] actionTypes)
+        {
+            return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || actionTypes.Contains(action.Tp);
+        }
+
+        private static ActionHeader Header(BaseActionType action)
+        {
+            return new ActionHeader { Id = action.ActionUniqueName, Name = action.Name, Category = action.Category, Order = action.Order, Tp = action.Tp, DisplayType = action.DisplayType };
+        }
+
+        private static bool OfTypes(EntityHeaderData entity, EntityTypeInfo[] entityTypes)
+        {
+            return entityTypes == null || entityTypes.Length == 0 || entityTypes.Any(t => t != null && (t.EntityTypeName == entity.TypeName || t.EntityTypeName == entity.ShortTypeName));
+        }
+
+        private static bool Matches(string value, string text, QueryMatchType matchType)
+        {
+            if (value == null)
+                return false;
+            if (string.IsNullOrEmpty(text))
+                return true;
+            switch (matchType)
+            {
+                case QueryMatchType.Exact: return string.Equals(value, text, StringComparison.OrdinalIgnoreCase);
+                case QueryMatchType.StartsWith: return value.StartsWith(text, StringComparison.OrdinalIgnoreCase);
+                default: return value.IndexOf(text, StringComparison.OrdinalIgnoreCase) >= 0;
+            }
+        }
+
+        private static bool IsUnder(string folderId, string ancestorId)
+        {
+            for (Folder folder = Folders.FirstOrDefault(f => f.FolderID == folderId); folder != null; folder = Folders.FirstOrDefault(f => f.FolderID == folder.EntityFolderID))
+                if (folder.FolderID == ancestorId)
+                    return true;
+            return false;
+        }
+
+        private static FolderForTree[] ForTree(Folder[] folders)
+        {
+            return folders.Select(f => new FolderForTree { Folder = f, HasSubFolders = Folders.Any(c => c.EntityFolderID == f.FolderID) }).ToArray();
+        }
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's RunFlowWithFormAction: not the maker's code.
+namespace TorveNor.ServiceLayer.Services.Folder.FolderUserActions
+{
+    public partial class RunFlowWithFormAction
+    {
+    }
+}

@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's ImageInfo: not the maker's code.
+namespace TorveNor.ServiceLayer.Services.Image
+{
+    public partial class ImageInfo
+    {
+    }
+}

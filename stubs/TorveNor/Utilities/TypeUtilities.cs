@@ -1,0 +1,7 @@
+// Stand-in for the platform framework's TypeUtilities: not the maker's code.
+namespace TorveNor.Utilities
+{
+    public partial class TypeUtilities
+    {
+    }
+}
