@@ -42,6 +42,7 @@ namespace TorveNor
         public void LogError(object source, string message) { Write(LogSeverity.Error, message, null); }
         public void LogError(object source, Exception ex) { Write(LogSeverity.Error, null, ex); }
         public void LogError(object source, Exception ex, string message) { Write(LogSeverity.Error, message, ex); }
+        public void LogWarn(object source, string format, params object[] args) { Write(LogSeverity.Warn, string.Format(format, args), null); }
 
         protected void Write(LogSeverity level, string message, Exception ex)
         {

@@ -37,7 +37,7 @@ namespace Welnotec.Components
 
         [WritableValue]
         [PropertyClassification(0, "Static Input", new string[] { "Data" })]
-        public virtual bool StaticInput { get => staticInput; set => ChangeProperty(ref staticInput, value, nameof(StaticInput), nameof(InputData)); }
+        public virtual bool StaticInput { get => staticInput; set => ChangeProperty(ref staticInput, value, nameof(StaticInput), "InputData"); }
         bool staticInput;
 
         [PropertyEditor("Welnotec.Designers.Forms.Editors.FormDataPickerEditor, welnotec.designer, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null")]
@@ -53,7 +53,7 @@ namespace Welnotec.Components
             {
                 // A data name change also refreshes InputData and OutcomeScenarios, since both
                 // depend on it.
-                ChangeProperty(ref dataName, value, nameof(DataName), nameof( InputData ), nameof(OutcomeScenarios));
+                ChangeProperty(ref dataName, value, nameof(DataName), "InputData", "OutcomeScenarios");
             }
         }
 
@@ -69,7 +69,7 @@ namespace Welnotec.Components
             }
             set
             {
-                ChangeProperty(ref outputOnly, value, nameof(OutputOnly), nameof(InputData));
+                ChangeProperty(ref outputOnly, value, nameof(OutputOnly), "InputData");
             }
         }
 
@@ -309,9 +309,9 @@ namespace Welnotec.Components
         string[] validationRules;
 
         [WritableValue]
-        [StringList(nameof(AllRules))]
+        [StringList("AllRules")]
         [PropertyClassification(8, "Run Rules On Change", new string[] { "Data" })]
-        [PropertyHiddenByValue(nameof(FormHasRules), false)]
+        [PropertyHiddenByValue("FormHasRules", false)]
         public string[] RunCustomRulesOnValueChange { 
             get
             {

@@ -12,10 +12,11 @@ using TorveNor.Utilities.Reflection;
 namespace Welnotec.Components
 {
     /// <summary>
-    /// Numbered from 1, so a zeroed field matches neither Link nor Button.
+    /// Numbered from 1, so a zeroed field is Default, neither Link nor Button.
     /// </summary>
     public enum FileDownloadButtonType
     {
+        Default = 0,
         Link = 1,
         Button = 2
     }

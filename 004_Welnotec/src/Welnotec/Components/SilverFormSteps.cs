@@ -4,7 +4,7 @@ namespace Welnotec.Components
     /// Step list settings: the steps come either from a named data item or from a static array,
     /// depending on StaticListItems.
     /// </summary>
-    public class SilverFormSteps : TorveNor.ServiceLayer.Services.ComponentData.ContentData.ContentBase<object>
+    public class SilverFormSteps : ContentBase<object>
     {
         [TorveNor.Design.Properties.PropertyClassification(1, "Selected Item DataName", "Input Data")]
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]

@@ -5,7 +5,7 @@ namespace Welnotec.Components
     /// stored in ComponentName.
     /// </summary>
     [TorveNor.Design.ConfigurationStorage.Attributes.Writable]
-    public sealed class SilverWizardNextButton : TorveNor.ServiceLayer.Services.ComponentData.ContentData.ContentBase<object>
+    public sealed class SilverWizardNextButton : ContentBase<object>
     {
         [Decisions.Silverlight.UI.Forms.OutcomePathNameValidation]
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]

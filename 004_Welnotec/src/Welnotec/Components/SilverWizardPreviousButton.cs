@@ -4,7 +4,7 @@ namespace Welnotec.Components
     /// Design-time settings for a wizard previous button; its caption is stored in ComponentName.
     /// </summary>
     [TorveNor.Design.ConfigurationStorage.Attributes.Writable]
-    public sealed class SilverWizardPreviousButton : TorveNor.ServiceLayer.Services.ComponentData.ContentData.ContentBase<object>
+    public sealed class SilverWizardPreviousButton : ContentBase<object>
     {
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]
         [TorveNor.Design.Properties.PropertyClassification(1, "Text", "Data")]

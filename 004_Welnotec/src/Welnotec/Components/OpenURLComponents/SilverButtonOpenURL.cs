@@ -3,7 +3,7 @@ namespace Welnotec.Components.OpenURLComponents
     /// <summary>
     /// Button that opens a web address; its caption is stored in ComponentName.
     /// </summary>
-    public class SilverButtonOpenURL : Welnotec.Components.BaseOpenURL<object>
+    public class SilverButtonOpenURL : BaseOpenURL<object>
     {
         [TorveNor.Design.Properties.PropertyClassification(1, "Text", "Common")]
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]

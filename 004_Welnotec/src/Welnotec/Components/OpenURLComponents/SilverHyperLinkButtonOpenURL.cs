@@ -3,7 +3,7 @@ namespace Welnotec.Components.OpenURLComponents
     /// <summary>
     /// Hyperlink button whose text and component name are one value.
     /// </summary>
-    public class SilverHyperLinkButtonOpenURL : Welnotec.Components.BaseOpenURL<object>
+    public class SilverHyperLinkButtonOpenURL : BaseOpenURL<object>
     {
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]
         [TorveNor.Design.Properties.PropertyClassification(1, "Text", "Common")]

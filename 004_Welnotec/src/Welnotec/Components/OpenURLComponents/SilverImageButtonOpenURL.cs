@@ -3,7 +3,7 @@ namespace Welnotec.Components.OpenURLComponents
     /// <summary>
     /// Image button that opens a web address; the image is its only extra setting.
     /// </summary>
-    public class SilverImageButtonOpenURL : Welnotec.Components.BaseOpenURL<object>
+    public class SilverImageButtonOpenURL : BaseOpenURL<object>
     {
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]
         [TorveNor.Design.Properties.PropertyClassification(1, "Image", "Common")]

@@ -293,7 +293,7 @@ namespace Decisions.Silverlight.UI.Forms
                         }
                         // Only Input-type entries with a form input name take part in the clash
                         // check.
-                        if (input.InputType == FormCustomRuleInputType.Input && input.FormInputName != null)
+                        if (input.InputType == FormCustomRuleInputType.InputData && input.FormInputName != null)
                         {
                             if (registry.ContainsKey(input.FormInputName))
                             {

@@ -3,6 +3,7 @@ using System.Linq;
 using Decisions.Silverlight.UI;
 using Decisions.Silverlight.UI.Controls;
 using TorveNor.Design.ConfigurationStorage;
+using TorveNor.Design.ConfigurationStorage.Attributes;
 using TorveNor.Design.Properties;
 using TorveNor.Design.Properties.Attributes;
 using Decisions.Silverlight.UI.Controls.Matrix;

@@ -1,0 +1,12 @@
+// Stand-in for the platform framework's kinds of designer elements: not the maker's code.
+
+namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
+{
+    public enum ElementType
+    {
+        Flow,
+        DecisionFlow,
+        AdaptiveReport,
+        InterfaceEntity
+    }
+}
