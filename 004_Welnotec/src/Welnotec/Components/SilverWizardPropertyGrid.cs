@@ -53,8 +53,8 @@ namespace Welnotec.Components
         }
 
         /// <summary>
-        /// Saves only the two outcome lists and Type; the button captions read in Read are not
-        /// written here.
+        /// Saves the two outcome lists, Type and the two button captions under the keys Read looks
+        /// up.
         /// </summary>
         public override void Save(TorveNor.Design.ConfigurationStorage.WriteStream stream)
         {
@@ -62,6 +62,8 @@ namespace Welnotec.Components
             stream.Add("RequiredOnOutputs", requiredOnOutputs);
             stream.Add("OptionalOnOutputs", optionalOnOutputs);
             stream.Add("Type", type);
+            stream.Add("WizardNextButton", new SilverWizardNextButton { NextCaption = wizardNextButtonName });
+            stream.Add("PreviousButton", wizardPreviousButtonName);
         }
 
         /// <summary>

@@ -44,6 +44,15 @@ namespace Welnotec.Components.Page.Charts
         }
 
         /// <summary>
+        /// Writes the chart id under the key Read looks up.
+        /// </summary>
+        void IWritable.Save(WriteStream stream)
+        {
+            base.Save(stream);
+            stream.Add(ChartPartStreamName, ChartID);
+        }
+
+        /// <summary>
         /// The legend exports only the id of its chart, so the printed legend is tied to that
         /// chart's export.
         /// </summary>

@@ -30,6 +30,8 @@ namespace Welnotec.Designers.Forms.Containers
             private set => children = value;
         }
 
+        protected override SilverContainerChildInfo[] ChildrenInfo => this.Children.ToArray();
+
         public SilverCanvas()
         {
             Children = new List<SilverCanvasChildInfo>();

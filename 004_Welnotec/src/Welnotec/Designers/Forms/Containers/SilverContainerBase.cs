@@ -84,10 +84,10 @@ namespace Welnotec.Designers.Forms.Containers
             }
         }
         /// <summary>
-        /// used for internal save/reload
+        /// used for internal save/reload; each container hands in its own child list
         /// </summary>
         [TorveNor.Design.Properties.PropertyHidden]
-        protected SilverContainerChildInfo[] ChildrenInfo
+        protected virtual SilverContainerChildInfo[] ChildrenInfo
         {
             get => this.cm;
             set => this.cm = value;

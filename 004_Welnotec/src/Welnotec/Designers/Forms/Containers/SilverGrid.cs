@@ -104,6 +104,8 @@ namespace Welnotec.Designers.Forms.Containers
             private set => children = value;
         }
 
+        protected override SilverContainerChildInfo[] ChildrenInfo => this.Children.ToArray();
+
         [WritableValue]
         [PropertyClassification(0, "Inner Margin", new string[] { "Margins" })]
         public double InnerMargin

@@ -18,7 +18,7 @@ namespace Welnotec.Designers.Forms.Containers
     public sealed class SilverPartContainer
         : SilverPart, IBeforeRead, IReadComplete, IFormContainer, IPrintExport
     {
-        SilverContainerChildInfo child = null;
+        SilverContainerChildInfo child => this.Child;
 
         public SilverPartContainer()
         {

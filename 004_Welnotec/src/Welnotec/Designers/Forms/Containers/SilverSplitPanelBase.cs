@@ -26,8 +26,8 @@ namespace Welnotec.Designers.Forms.Containers
         /// </summary>
         double initialPercent = 50;
         bool rememberPercent = false;
-        SilverContainerChildInfo child1 = null;
-        SilverContainerChildInfo child2 = null;
+        SilverContainerChildInfo child1 => this.Children.FirstOrDefault(c => c.PanelIndex == 1);
+        SilverContainerChildInfo child2 => this.Children.FirstOrDefault(c => c.PanelIndex == 2);
 
         public SilverSplitPanelBase()
         {

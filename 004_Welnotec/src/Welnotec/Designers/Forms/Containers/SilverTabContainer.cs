@@ -29,6 +29,8 @@ namespace Welnotec.Designers.Forms.Containers
             private set { this.children = value; }
         }
 
+        protected override SilverContainerChildInfo[] ChildrenInfo => this.Children.ToArray();
+
         /// <summary>
         /// Clears the list and subscribes to ChildRead so each child the base read yields is
         /// collected; without the subscription ReadChildInfo records nothing.

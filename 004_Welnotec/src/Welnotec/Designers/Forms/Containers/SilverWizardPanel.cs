@@ -61,6 +61,8 @@ namespace Welnotec.Designers.Forms.Containers
             private set { this.children = value; }
         }
 
+        protected override SilverContainerChildInfo[] ChildrenInfo => this.Children.ToArray();
+
         IFormComponent[] IFormContainer.Children
         {
             get
