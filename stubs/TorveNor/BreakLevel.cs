@@ -1,16 +1,17 @@
-// Stand-in for the platform framework's BreakLevel: not the maker's code.
+// Stand-in for the platform framework's validation severity: not the maker's code. The members
+// are those the parts name.
 namespace TorveNor
 {
     public enum BreakLevel
     {
-        BreakOFFlow,
-        Breaking,
-        ContinueFlow,
-        Error,
         Fatal,
-        HardBreak,
+        Error,
+        Breaking,
+        BreakOFFlow,
         Level1,
-        SoftBreak,
-        Warning
+        ContinueFlow,
+        Warning,
+        HardBreak,
+        SoftBreak
     }
 }

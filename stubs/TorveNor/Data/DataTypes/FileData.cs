@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's FileData: not the maker's code.
+// Stand-in for the platform framework's file content value: not the maker's code.
+
 namespace TorveNor.Data.DataTypes
 {
     public partial class FileData

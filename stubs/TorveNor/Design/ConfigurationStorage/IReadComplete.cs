@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's IReadComplete: not the maker's code.
+// Stand-in for the platform framework's hook called after an object is read: not the maker's code.
 namespace TorveNor.Design.ConfigurationStorage
 {
-    public partial interface IReadComplete
+    public interface IReadComplete
     {
+        void ReadComplete();
     }
 }

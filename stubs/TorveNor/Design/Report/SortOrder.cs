@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's SortOrder: not the maker's code.
+// Stand-in for the platform framework's sort orders of report columns: not the maker's code.
+
 namespace TorveNor.Design.Report
 {
     public enum SortOrder

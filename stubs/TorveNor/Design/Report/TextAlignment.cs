@@ -1,8 +1,11 @@
-// Stand-in for the platform framework's TextAlignment: not the maker's code.
+// Stand-in for the platform framework's text alignment of report columns and grids: not the
+// maker's code.
 namespace TorveNor.Design.Report
 {
     public enum TextAlignment
     {
-        Left
+        Left,
+        Center,
+        Right
     }
 }

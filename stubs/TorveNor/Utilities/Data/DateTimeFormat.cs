@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's DateTimeFormat: not the maker's code.
+// Stand-in for the platform framework's date and time display formats: not the maker's code.
+
 namespace TorveNor.Utilities.Data
 {
     public enum DateTimeFormat

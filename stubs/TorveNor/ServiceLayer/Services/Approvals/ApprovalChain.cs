@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's ApprovalChain: not the maker's code.
+// Stand-in for the platform framework's approval chain entity: not the maker's code.
+
 namespace TorveNor.ServiceLayer.Services.Approvals
 {
     public partial class ApprovalChain

@@ -1,20 +1,21 @@
-// Stand-in for the platform framework's ElementType: not the maker's code.
+// Stand-in for the platform framework's kinds of designer elements: not the maker's code.
+
 namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
 {
     public enum ElementType
     {
+        Flow,
+        DecisionFlow,
         AdaptiveReport,
+        InterfaceEntity,
         Branch,
         DataFormJSON,
         DataType,
-        DecisionFlow,
         DocumentGenerator,
         ExternalRule,
-        Flow,
         FormType,
         Inline,
         IntegrationConfig,
-        InterfaceEntity,
         Module,
         ModuleDependency,
         OrgChart,

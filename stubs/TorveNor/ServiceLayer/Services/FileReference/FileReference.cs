@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's FileReference: not the maker's code.
+// Stand-in for the platform framework's reference to a stored file: not the maker's code.
+
 namespace TorveNor.ServiceLayer.Services.FileReference
 {
     public partial class FileReference

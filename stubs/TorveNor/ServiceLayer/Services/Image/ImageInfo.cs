@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's ImageInfo: not the maker's code.
+// Stand-in for the platform framework's stored image reference: not the maker's code.
+
 namespace TorveNor.ServiceLayer.Services.Image
 {
     public partial class ImageInfo
