@@ -1,3 +1,4 @@
+using TorveNor.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Globalization;

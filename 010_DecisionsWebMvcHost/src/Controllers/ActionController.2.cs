@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.HtmlPage;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,3 +1,4 @@
+using TorveNor.ServiceLayer.Services.Groups;
 using System;
 using System.Collections.Generic;
 using System.IO;

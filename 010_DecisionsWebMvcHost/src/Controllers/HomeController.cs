@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.HtmlPage;
 using System;
 using System.IO;
 using System.Collections.Generic;
@@ -459,7 +460,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
             // A request is treated as mobile when the browser capabilities report a mobile device
             // or when the user agent contains "iPad" or "Mobile", ignoring case. A missing user
             // agent always counts as non-mobile.
-            return HttpContext.Current.Request.UserAgent != null && ((HttpContext.Current.Request.Browser.IsMobileDevice) || (HttpContext.Current.Request.UserAgent.IndexOf("iPad", StringComparison.OrdinalIgnoreCase) >= 0) || HttpContext.Current.Request.UserAgent.IndexOf("Mobile", StringComparison.OrdinalIgnoreCase) >= 0);
+            return System.Web.HttpContext.Current.Request.UserAgent != null && ((System.Web.HttpContext.Current.Request.Browser.IsMobileDevice) || (System.Web.HttpContext.Current.Request.UserAgent.IndexOf("iPad", StringComparison.OrdinalIgnoreCase) >= 0) || System.Web.HttpContext.Current.Request.UserAgent.IndexOf("Mobile", StringComparison.OrdinalIgnoreCase) >= 0);
         }
 
         // Any params to send to the Silverlight client
@@ -496,7 +497,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
                 initParams["context"] = sessionUserContext.SessionValue;
             
             string fetcher = String.Empty;
-            HttpRequest request = HttpContext.Current.Request;
+            HttpRequest request = System.Web.HttpContext.Current.Request;
             if (request.ApplicationPath != null)
                 fetcher = String.Format("{0}{1}", TorveNor.ServiceClientFactory.BaseUrl.Replace("localhost", request.Url.Authority), "ServiceFetcher");
 
@@ -526,7 +527,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
         }
 
         public static string GetPortalBaseURLForWelnoTecObject() {
-            HttpRequest request = HttpContext.Current.Request;
+            HttpRequest request = System.Web.HttpContext.Current.Request;
 
             if (request.ApplicationPath != null) {
                 return String.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split('/')[1]);

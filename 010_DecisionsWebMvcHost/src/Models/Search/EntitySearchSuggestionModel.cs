@@ -3,6 +3,8 @@ using TorveNor.ServiceLayer.Services.Folder;
 
 namespace Decisions.Web.Mvc.Host.Models.Search
 {
+    using Folder = TorveNor.ServiceLayer.Services.Folder.Folder;
+
     /// <summary>
     /// Flattens an entity header or a sub-folder into one suggestion shape.
     /// </summary>

@@ -28,6 +28,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     using Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities;
     using System.Web.Script.Serialization;
     using Decisions.Web.Mvc.Host.Models;
+    using Helpers = Decisions.Web.Mvc.Host.Helpers;
 
     public partial class FormController : Controller
     {

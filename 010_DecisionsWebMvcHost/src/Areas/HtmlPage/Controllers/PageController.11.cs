@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.AjaxModels;
 using Decisions.Web.Mvc.Host.Areas.Report.Models;
 using System;
 using System.Collections.Generic;

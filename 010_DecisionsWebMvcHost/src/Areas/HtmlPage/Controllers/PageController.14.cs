@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.AjaxModels;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using TorveNor.Data.ORMapper;
 using TorveNor.Design.Report;

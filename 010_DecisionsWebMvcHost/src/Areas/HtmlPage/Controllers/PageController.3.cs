@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.Report.Models;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using Decisions.Web.Mvc.Host.Controllers;
 using Decisions.Web.Mvc.Host.Helpers;

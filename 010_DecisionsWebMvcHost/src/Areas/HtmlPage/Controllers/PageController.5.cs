@@ -1,3 +1,4 @@
+using Decisions.Web.Mvc.Host.Areas.Report.Models;
 using Decisions.Web.Mvc.Host.Models.Account;
 using TorveNor.Data.DataTypes;
 using TorveNor.Data.ORMapper;

@@ -163,15 +163,15 @@ namespace Decisions.Web.Mvc.Host.Areas.Report.Models
             {
                 // Each view flag tests one bit of the saved ReportViews mask; for example, a mask
                 // holding Grid and Chart leaves Blurb, Calendar, Matrix, Text and Cell false.
-                IsBlurbViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Blurb)) == Welnotec.Components.Page.ReportViewer.ReportViews.Blurb;
-                IsCalendarViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Calendar)) == Welnotec.Components.Page.ReportViewer.ReportViews.Calendar;
-                IsChartViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Chart)) == Welnotec.Components.Page.ReportViewer.ReportViews.Chart;
-                IsMatrixViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Matrix)) == Welnotec.Components.Page.ReportViewer.ReportViews.Matrix;
+                IsBlurbViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Blurb)) == Welnotec.Components.Page.ReportViewer.Views.Blurb;
+                IsCalendarViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Calendar)) == Welnotec.Components.Page.ReportViewer.Views.Calendar;
+                IsChartViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Charts)) == Welnotec.Components.Page.ReportViewer.Views.Charts;
+                IsMatrixViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Matrix)) == Welnotec.Components.Page.ReportViewer.Views.Matrix;
                 // Grid stays enabled only if it was enabled on the way in and the saved mask also
                 // includes it, so the saved part can turn grid off but never on.
-                IsGridViewEnabled = (((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Grid)) == Welnotec.Components.Page.ReportViewer.ReportViews.Grid) && IsGridViewEnabled;
-                IsTextViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Text)) == Welnotec.Components.Page.ReportViewer.ReportViews.Text;
-                IsCellViewEnabled = ((Welnotec.Components.Page.ReportViewer.ReportViews)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.ReportViews.Cell)) == Welnotec.Components.Page.ReportViewer.ReportViews.Cell;
+                IsGridViewEnabled = (((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Data)) == Welnotec.Components.Page.ReportViewer.Views.Data) && IsGridViewEnabled;
+                IsTextViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Text)) == Welnotec.Components.Page.ReportViewer.Views.Text;
+                IsCellViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Cells)) == Welnotec.Components.Page.ReportViewer.Views.Cells;
 
 
                 IsTileViewEnabled = Rvp.IsTileViewEnabled;

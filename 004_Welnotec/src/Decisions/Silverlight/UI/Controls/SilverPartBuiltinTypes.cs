@@ -21,7 +21,12 @@ namespace Decisions.Silverlight.UI.Controls
         BaseContent = 0,
         Container = 1 ,
         Child = 2 ,
-        Chromeless = 3 
+        Chromeless = 3 ,
+        // The names the web portal uses.
+        SilverPart = BaseContent,
+        SilverPartContainer = Container,
+        SilverPartChild = Child,
+        SilverPartChromeless = Chromeless
         }
     }
 

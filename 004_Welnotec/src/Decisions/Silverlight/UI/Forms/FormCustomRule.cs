@@ -141,6 +141,13 @@ namespace Decisions.Silverlight.UI.Forms
                 set { applyToControls = value; OnPropertyChanged("ApplyToControls"); }
             }
 
+            /// <summary>
+            /// The kind of rule; "Mandatory" rules make their controls required in the web portal.
+            /// </summary>
+            [WritableValue]
+            [PropertyHidden]
+            public String RuleType { get; set; }
+
 
             [PropertyClassification(50, "Inputs", new string[] { "Rule Data" })]
             [WritableValue]

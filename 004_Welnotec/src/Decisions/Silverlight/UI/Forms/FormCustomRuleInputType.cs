@@ -8,7 +8,12 @@ namespace Decisions.Silverlight.UI.Forms
         InputData,
         Form,
         LastPostbackButton,
-        PostbackButtonsList
+        PostbackButtonsList,
+        // The kinds of inputs the web portal's rule runner fills.
+        FormElement,
+        ChoiceMacro,
+        Component,
+        FormData
     }
     /// <summary>
     /// Ignore is 0, so a field that was never set behaves as Ignore.
@@ -17,6 +22,7 @@ namespace Decisions.Silverlight.UI.Forms
     {
         Ignore,
         ValidationWarn,
-        ValidationError
+        ValidationError,
+        HardBreak
     }
 }

@@ -11,6 +11,8 @@ namespace Decisions.Silverlight.UI.Forms
         [Description("Enable / Disable")]
         EnableDisable,
         [Description("Hide / Show")]
-        HideShow
+        HideShow,
+        [Browsable(false)]
+        EnableComponents = EnableDisable
     }
 }

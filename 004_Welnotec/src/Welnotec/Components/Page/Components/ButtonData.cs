@@ -43,6 +43,7 @@ namespace Welnotec.Components.Page
 	{
 		KeepOriginal = 0,
 		Primary = 1,
-		Secondary = 2
+		Secondary = 2,
+		InheritFromAction = 3
 	}
 }

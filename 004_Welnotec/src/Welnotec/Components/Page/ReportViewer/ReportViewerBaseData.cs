@@ -78,7 +78,10 @@ namespace Welnotec.Components.Page.ReportViewer
         [Description("For current view in any folder")]
         CurrentView,
 
-        No
+        No,
+
+        [Browsable(false)]
+        None = No
     }
 }
 

@@ -32,7 +32,11 @@ namespace Welnotec.Components.Page.ReportViewer
     {
         Grid = 2,
         Blurb = 32,
-        Text = 64
+        Text = 64,
+        // The names the web portal's drill-down uses: a blurb, a text list, a grid of the cell.
+        DataDrillText = Blurb,
+        TextCollection = Text,
+        ReportCell = Grid
     }
 
     /// <summary>

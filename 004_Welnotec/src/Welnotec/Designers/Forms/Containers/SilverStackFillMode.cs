@@ -16,7 +16,9 @@ namespace Welnotec.Designers.Forms.Containers
     {
         Scroll = 0,
         ExpandChildrenThenScroll = 1,
-        FitChildren = 2
+        FitChildren = 2,
+        MinOnly = 3,
+        Simple = 4
     }
 
 }

@@ -16,6 +16,13 @@ namespace Welnotec.Designers.Forms.Containers.Internals
     {
         Fixed,
         Grow,
-        Resize
+        Resize,
+        // The sizing kinds of the web portal's layout calculation.
+        Fill,
+        Auto,
+        NonResizeable,
+        FullyResizeable,
+        Shrinkable,
+        StackComputing
     }
 }
