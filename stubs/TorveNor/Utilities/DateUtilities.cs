@@ -1,7 +1,11 @@
-// Stand-in for the platform framework's DateUtilities: not the maker's code.
+// Stand-in for the platform framework's date helpers: not the maker's code.
 namespace TorveNor.Utilities
 {
-    public partial class DateUtilities
+    public static partial class DateUtilities
     {
+        public static System.DateTime Now()
+        {
+            return System.DateTime.Now;
+        }
     }
 }

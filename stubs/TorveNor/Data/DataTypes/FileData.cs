@@ -4,5 +4,10 @@ namespace TorveNor.Data.DataTypes
 {
     public partial class FileData
     {
+        public string FileName { get; set; }
+        public byte[] Contents { get; set; }
+        public string FileType { get; set; }
+
+        public long Length { get { return Contents == null ? 0 : Contents.Length; } }
     }
 }

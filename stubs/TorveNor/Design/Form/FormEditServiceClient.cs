@@ -1,7 +1,40 @@
-// Stand-in for the platform framework's FormEditServiceClient: not the maker's code.
+// Stand-in for the platform's form-edit service client: not the maker's code. An editing context
+// holds the object being edited, as a row of the "editcontexts" table of
+// TorveNor.StandIn.PlatformStore ({Id, Value}).
+using System;
+using System.Linq;
+using TorveNor.ServiceLayer.Services.ContextData;
+using TorveNor.ServiceLayer.Utilities;
+using TorveNor.StandIn;
+
 namespace TorveNor.Design.Form
 {
+    public partial class EditContext
+    {
+        public string Id { get; set; }
+        public DataPair Value { get; set; }
+    }
+
     public partial class FormEditServiceClient
     {
+        public string GetEditObjectContext(AbstractUserContext userContext, DataPair value)
+        {
+            lock (PlatformStore.Sync)
+            {
+                var context = new EditContext { Id = Guid.NewGuid().ToString(), Value = value };
+                PlatformStore.Table<EditContext>("editcontexts").Add(context);
+                PlatformStore.Save("editcontexts");
+                return context.Id;
+            }
+        }
+
+        public DataPair GetEditedObject(AbstractUserContext userContext, string contextId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                EditContext context = PlatformStore.Table<EditContext>("editcontexts").FirstOrDefault(c => c.Id == contextId);
+                return context == null ? null : context.Value;
+            }
+        }
     }
 }

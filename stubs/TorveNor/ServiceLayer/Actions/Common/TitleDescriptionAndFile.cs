@@ -1,7 +1,11 @@
-// Stand-in for the platform framework's TitleDescriptionAndFile: not the maker's code.
+// Stand-in for the platform's title, description and file input of an action: not the maker's code.
+using TorveNor.Data.DataTypes;
 namespace TorveNor.ServiceLayer.Actions.Common
 {
     public partial class TitleDescriptionAndFile
     {
+        public string Title { get; set; }
+        public string Description { get; set; }
+        public FileData File { get; set; }
     }
 }

@@ -4,5 +4,8 @@ namespace TorveNor.ServiceLayer.Services.FileReference
 {
     public partial class FileReference
     {
+        public string Id { get; set; }
+        public string FileName { get; set; }
+        public int Size { get; set; }
     }
 }

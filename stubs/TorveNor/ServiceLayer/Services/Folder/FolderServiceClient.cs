@@ -32,8 +32,8 @@ namespace TorveNor.ServiceLayer.Services.Folder
     public partial class FolderServiceClient
     {
         private static List<Folder> Folders { get { return PlatformStore.Table<Folder>("folders"); } }
-        private static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
-        private static List<EntityActionRow> Actions { get { return PlatformStore.Table<EntityActionRow>("actions"); } }
+        internal static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
+        internal static List<EntityActionRow> Actions { get { return PlatformStore.Table<EntityActionRow>("actions"); } }
 
         public Folder GetByID(AbstractUserContext userContext, string folderId)
         {
@@ -239,19 +239,19 @@ namespace TorveNor.ServiceLayer.Services.Folder
             }
         }
 
-        private static IEnumerable<BaseActionType> ActionsFor(string entityTypeName, string entityId, EntityActionType[] actionTypes)
+        internal static IEnumerable<BaseActionType> ActionsFor(string entityTypeName, string entityId, EntityActionType[] actionTypes)
         {
             return Actions.Where(a => a.Action != null && (a.IsGlobal || a.EntityId == entityId || a.EntityId == null && a.EntityTypeName == entityTypeName)
                 && OfActionTypes(a.Action, actionTypes)).Select(a => a.Action);
         }
 
         /// <summary>No types, or only None, means every type (callers pass new EntityActionType[1]).</summary>
-        private static bool OfActionTypes(BaseActionType action, EntityActionType[] actionTypes)
+        internal static bool OfActionTypes(BaseActionType action, EntityActionType[] actionTypes)
         {
             return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || actionTypes.Contains(action.Tp);
         }
 
-        private static ActionHeader Header(BaseActionType action)
+        internal static ActionHeader Header(BaseActionType action)
         {
             return new ActionHeader { Id = action.ActionUniqueName, Name = action.Name, Category = action.Category, Order = action.Order, Tp = action.Tp, DisplayType = action.DisplayType };
         }
@@ -261,7 +261,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
             return entityTypes == null || entityTypes.Length == 0 || entityTypes.Any(t => t != null && (t.EntityTypeName == entity.TypeName || t.EntityTypeName == entity.ShortTypeName));
         }
 
-        private static bool Matches(string value, string text, QueryMatchType matchType)
+        internal static bool Matches(string value, string text, QueryMatchType matchType)
         {
             if (value == null)
                 return false;

@@ -1,7 +1,9 @@
-// Stand-in for the platform framework's FlowCompletedInstruction: not the maker's code.
+// Stand-in for the platform's instruction that a flow has ended, with its results: not the maker's code.
+using TorveNor.ServiceLayer.Services.ContextData;
 namespace TorveNor.Design.Flow.Service.Execution
 {
-    public partial class FlowCompletedInstruction
+    public partial class FlowCompletedInstruction : FlowExecutionStateInstruction
     {
+        public DataPair[] ResultData { get; set; }
     }
 }

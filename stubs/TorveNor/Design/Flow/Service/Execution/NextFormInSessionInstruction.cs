@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's NextFormInSessionInstruction: not the maker's code.
+// Stand-in for the platform's instruction to show the next form of a flow: not the maker's code.
 namespace TorveNor.Design.Flow.Service.Execution
 {
-    public partial class NextFormInSessionInstruction
+    public partial class NextFormInSessionInstruction : BaseFormInSessionInstruction
     {
+
     }
 }

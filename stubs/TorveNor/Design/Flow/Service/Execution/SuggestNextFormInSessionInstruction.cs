@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's SuggestNextFormInSessionInstruction: not the maker's code.
+// Stand-in for the platform's instruction that suggests the next form of a flow: not the maker's code.
 namespace TorveNor.Design.Flow.Service.Execution
 {
-    public partial class SuggestNextFormInSessionInstruction
+    public partial class SuggestNextFormInSessionInstruction : BaseFormInSessionInstruction
     {
+
     }
 }

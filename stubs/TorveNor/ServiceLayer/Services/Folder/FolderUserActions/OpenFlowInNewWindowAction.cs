@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's OpenFlowInNewWindowAction: not the maker's code.
+// Stand-in for the platform's open-a-flow-in-a-new-window action: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.Folder.FolderUserActions
 {
-    public partial class OpenFlowInNewWindowAction
+    public partial class OpenFlowInNewWindowAction : TorveNor.ServiceLayer.Actions.BaseActionType
     {
+        public string FlowId { get; set; }
     }
 }
