@@ -8,5 +8,8 @@ namespace TorveNor.Design.Report
         public SubCalcFieldDefinition[] AvailableSeries { get; set; }
         public SubCalcFieldDefinition[] FieldsDefinition { get; set; }
         public bool UseMatrixAsSource { get; set; }
+        public string Title { get; set; }
+        public TorveNor.Design.Report.Matrix.IntersectionTemplate.ChartType ChartType { get; set; }
+        public bool CanUseCustomColors { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's AbstractDimension: not the maker's code.
+// Stand-in for the platform's dimension kind available for a type: not the maker's code.
 namespace TorveNor.Design.Report.Matrix
 {
     public partial class AbstractDimension
     {
+        public string DimensionTypeName { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ReportMatrixOutput: not the maker's code.
+// Stand-in for the platform's matrix output of a report view: not the maker's code.
 namespace TorveNor.Design.Report.Matrix
 {
-    public partial class ReportMatrixOutput
+    public partial class ReportMatrixOutput : Output
     {
+
     }
 }

@@ -5,5 +5,8 @@ namespace TorveNor.Design.Report.SubcalcFields
     public partial class SubCalcFieldDefinition
     {
         public string OutputName { get; set; }
+        public string FieldName { get; set; }
+        public TorveNor.Design.Report.Matrix.IntersectionTemplate.CalculationType TypeOfCalc { get; set; }
+        public string Format { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ReportTextOutput: not the maker's code.
+// Stand-in for the platform's text or blurb entry of a report row: not the maker's code.
 namespace TorveNor.Design.Report.Service.Comunication
 {
     public partial class ReportTextOutput
     {
+        public string ItemText { get; set; }
     }
 }

@@ -1,7 +1,9 @@
-// Stand-in for the platform framework's ReportViewInfo: not the maker's code.
+// Stand-in for the platform's report view description: not the maker's code.
 namespace TorveNor.Design.Report.Service.Comunication
 {
     public partial class ReportViewInfo
     {
+        public string ReportId { get; set; }
+        public string DefaultTextViewGroupName { get; set; }
     }
 }
