@@ -175,7 +175,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         private bool IsViewAvailable(string viewName)
         {
             if (ViewEngines.Engines.Any(p => {
-                var result = p.FindPartialView(this.ControllerContext, viewName);
+                var result = p.FindPartialView(this.ControllerContext, viewName, false);
                 return result.View != null; })) 
             {
                 return true;

@@ -7,7 +7,8 @@ namespace TorveNor.ServiceLayer.Actions
         public string Name { get; set; }
         public string Category { get; set; }
         public int Order { get; set; }
-        public TorveNor.ServiceLayer.Actions.EntityActionType Tp { get; set; }
+        /// <summary>The full name of the action's type.</summary>
+        public string Tp { get; set; }
         public ActionDisplayType DisplayType { get; set; }
         public string EntityTypeIdentifier { get; set; }
         public string[] EntityIds { get; set; } = new string[0];

@@ -7,7 +7,8 @@ namespace TorveNor.ServiceLayer.Actions
         public string Name { get; set; }
         public string Category { get; set; }
         public int Order { get; set; }
-        public EntityActionType Tp { get; set; }
+        /// <summary>The full name of the action's type.</summary>
+        public string Tp { get; set; }
         public ActionDisplayType DisplayType { get; set; }
         public string ActionGroupName { get; set; }
         public MvcActionHandler MvcActionHandler { get; set; }

@@ -246,6 +246,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             return inputForRule.ToArray();
         }
 
+#if FORM_COMPONENT_REGISTRY
+        // Left out of the build: nothing calls it, and it can't compile against 004 (it yields a
+        // FormCustomRule as a SilverFormComponentBase, and reads ViewModelBase, FolderName and
+        // GetComponentToSilverLightModelMapping, which exist nowhere).
         public IEnumerable<SilverFormComponentBase> GetComponents(SilverlightPageViewModel model)
         {
             Dictionary<string, SilverlightPageViewModel> registry = new Dictionary<string, SilverlightPageViewModel>();
@@ -273,6 +277,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 }
             }
         }
+#endif
 
         public ActionResult RunRulesAtStartUP(FormCollection FormCollectiondata)
         {

@@ -14,7 +14,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             if (string.IsNullOrEmpty(value) == true)
                 return null;
 
-            ApprovalChain listData = Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value) as ApprovalChain;
+            ApprovalChain listData = Host.Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value) as ApprovalChain;
             return listData;
         }
     }

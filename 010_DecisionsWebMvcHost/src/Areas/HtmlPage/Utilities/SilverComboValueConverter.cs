@@ -13,7 +13,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             int index = System.Convert.ToInt32(value.Split(',')[0]);
             if (index > -1)
             {
-                object[] array = (object[])Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value.Split(',')[1]);
+                object[] array = (object[])Host.Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value.Split(',')[1]);
                 if (array != null && array.Length > index)
                     return array[index];
             }

@@ -8,6 +8,11 @@ namespace TorveNor.Design.Flow.Mapping
     {
         public string SilverlightAssemblyQualifiedName { get; set; }
 
+        public static explicit operator DecisionsNativeType(Type type)
+        {
+            return type == null ? null : new DecisionsNativeType { FullName = type.FullName, SilverlightAssemblyQualifiedName = type.AssemblyQualifiedName };
+        }
+
         public Type ToNativeType()
         {
             return TypeUtilities.FindTypeByFullName(FullName, true);

@@ -35,7 +35,7 @@ namespace TorveNor.ServiceLayer.Actions.Common
     {
         private readonly FolderServiceClient folders = new FolderServiceClient();
 
-        public ActionHeader[] GetGlobalActionHeaders(AbstractUserContext userContext, EntityActionType[] actionTypes)
+        public ActionHeader[] GetGlobalActionHeaders(AbstractUserContext userContext, params EntityActionType[] actionTypes)
         {
             lock (PlatformStore.Sync)
                 return folders.GetGlobalActions(userContext, actionTypes).Select(FolderServiceClient.Header).Select(h => { h.IsGlobal = true; return h; }).ToArray();
@@ -45,7 +45,7 @@ namespace TorveNor.ServiceLayer.Actions.Common
         {
             lock (PlatformStore.Sync)
                 return FolderServiceClient.Actions.Where(a => a.Action != null && (a.IsGlobal || a.EntityId == entityId || a.EntityId == null && a.EntityTypeName == entityTypeName)
-                        && FolderServiceClient.OfActionTypes(a.Action, actionTypes))
+                        && FolderServiceClient.OfActionTypes(a, actionTypes))
                     .Select(a =>
                     {
                         ActionHeader header = FolderServiceClient.Header(a.Action);
@@ -78,7 +78,7 @@ namespace TorveNor.ServiceLayer.Actions.Common
         }
 
         public EntityHeaderData[] SearchEntities(AbstractUserContext userContext, string searchText, EntityTypeInfo[] entityTypes, bool excludeHidden, bool searchDescription,
-            DateTime? olderThan, DateTime? newerThan, bool createdByMe, bool lastUpdatedByMe, int? updatedWithinDays, int? notUpdatedWithinDays, string[] tags, string searchFolderId, FolderSearchType? folderSearchType)
+            DateTime? olderThan, DateTime? newerThan, bool createdByMe, bool lastUpdatedByMe, DateTime? updatedWithinDays, DateTime? notUpdatedWithinDays, string[] tags, string searchFolderId, FolderSearchType? folderSearchType)
         {
             return folders.SearchEntities(userContext, searchText, entityTypes, excludeHidden, searchDescription, olderThan, newerThan, createdByMe, lastUpdatedByMe,
                 updatedWithinDays, notUpdatedWithinDays, tags, searchFolderId, folderSearchType);

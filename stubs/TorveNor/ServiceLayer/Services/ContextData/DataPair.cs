@@ -4,6 +4,14 @@ namespace TorveNor.ServiceLayer.Services.ContextData
 {
     public partial class DataPair
     {
+        public DataPair() { }
+
+        public DataPair(string name, object outputValue)
+        {
+            Name = name;
+            OutputValue = outputValue;
+        }
+
         public string Name { get; set; }
         public object OutputValue { get; set; }
         /// <summary>The value types a pair carries as they are (the others are serialized).</summary>

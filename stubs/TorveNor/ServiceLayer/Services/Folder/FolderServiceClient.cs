@@ -20,6 +20,8 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public string EntityTypeName { get; set; }
         public string EntityId { get; set; }
         public bool IsGlobal { get; set; }
+        /// <summary>The list the action shows in (view, edit, delete, ...).</summary>
+        public EntityActionType ActionType { get; set; }
         public BaseActionType Action { get; set; }
     }
 
@@ -81,7 +83,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
             }
         }
 
-        public FolderViewData GetFolderViewData(AbstractUserContext userContext, string folderId, EntityActionType[] actionTypes)
+        public FolderViewData GetFolderViewData(AbstractUserContext userContext, string folderId, params EntityActionType[] actionTypes)
         {
             lock (PlatformStore.Sync)
             {
@@ -174,7 +176,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
         /// given. The date and "by me" filters find nothing to filter on in the stand-in's rows.
         /// </summary>
         public EntityHeaderData[] SearchEntities(AbstractUserContext userContext, string searchText, EntityTypeInfo[] entityTypes, bool excludeHidden, bool searchDescription,
-            DateTime? olderThan, DateTime? newerThan, bool createdByMe, bool lastUpdatedByMe, int? updatedWithinDays, int? notUpdatedWithinDays, string[] tags, string searchFolderId, FolderSearchType? folderSearchType)
+            DateTime? olderThan, DateTime? newerThan, bool createdByMe, bool lastUpdatedByMe, DateTime? updatedWithinDays, DateTime? notUpdatedWithinDays, string[] tags, string searchFolderId, FolderSearchType? folderSearchType)
         {
             lock (PlatformStore.Sync)
             {
@@ -206,7 +208,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public BaseActionType[] GetGlobalActions(AbstractUserContext userContext, EntityActionType[] actionTypes)
         {
             lock (PlatformStore.Sync)
-                return Actions.Where(a => a.IsGlobal && OfActionTypes(a.Action, actionTypes)).Select(a => a.Action).ToArray();
+                return Actions.Where(a => a.IsGlobal && a.Action != null && OfActionTypes(a, actionTypes)).Select(a => a.Action).ToArray();
         }
 
         public EntityDescriptionAndActions GetDescriptionAndActionsForAnyEntity(AbstractUserContext userContext, EntityActionType[] actionTypes, string entityTypeName, string entityId)
@@ -242,13 +244,13 @@ namespace TorveNor.ServiceLayer.Services.Folder
         internal static IEnumerable<BaseActionType> ActionsFor(string entityTypeName, string entityId, EntityActionType[] actionTypes)
         {
             return Actions.Where(a => a.Action != null && (a.IsGlobal || a.EntityId == entityId || a.EntityId == null && a.EntityTypeName == entityTypeName)
-                && OfActionTypes(a.Action, actionTypes)).Select(a => a.Action);
+                && OfActionTypes(a, actionTypes)).Select(a => a.Action);
         }
 
         /// <summary>No types, or only None, means every type (callers pass new EntityActionType[1]).</summary>
-        internal static bool OfActionTypes(BaseActionType action, EntityActionType[] actionTypes)
+        internal static bool OfActionTypes(EntityActionRow row, EntityActionType[] actionTypes)
         {
-            return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || actionTypes.Contains(action.Tp);
+            return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || actionTypes.Contains(row.ActionType);
         }
 
         internal static ActionHeader Header(BaseActionType action)

@@ -1,7 +1,7 @@
 // Stand-in for the platform framework's BulletsChartInfo: not the maker's code.
 namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
 {
-    public partial class BulletsChartInfo
+    public partial class BulletsChartInfo : TorveNor.Design.Report.ChartInfo
     {
     }
 }

@@ -11,7 +11,7 @@ namespace TorveNor.Design.Report.Service.Comunication
         public string FolderId { get; set; }
         public ReportViewConfiguration Configuration { get; set; } = new ReportViewConfiguration();
         public ReportViewResult ReportViewResult { get; set; }
-        public Output ReportAggregationData { get; set; }
+        public ReportMatrixOutput ReportAggregationData { get; set; }
         public SubCalcFieldDefinition[] SubTotals { get; set; }
         public ChartInfo[] Charts { get; set; } = new ChartInfo[0];
         public bool HasBlurbSummary { get; set; }
