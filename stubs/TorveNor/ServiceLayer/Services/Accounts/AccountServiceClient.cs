@@ -15,6 +15,36 @@ namespace TorveNor.ServiceLayer.Services.Accounts
                 return PlatformStore.Table<Account>("accounts").FirstOrDefault(a => string.Equals(a.EmailAddress, email, StringComparison.OrdinalIgnoreCase));
         }
 
+        public Account GetByID(AbstractUserContext userContext, string accountId)
+        {
+            lock (PlatformStore.Sync)
+                return PlatformStore.Table<Account>("accounts").FirstOrDefault(a => a.AccountID == accountId);
+        }
+
+        public string GetAccountIDBySessionID(AbstractUserContext userContext, string sessionValue)
+        {
+            return Authentication.AccountIDFor(new SessionUserContext { SessionValue = sessionValue });
+        }
+
+        /// <summary>Signs the user in with the password and gives the session opened.</summary>
+        public SessionUserContext GetSessionUserContext(string userId, string password)
+        {
+            return LoginUser(new PasswordCredentialsUserContext { UserID = userId, Password = password });
+        }
+
+        /// <summary>The accounts whose name or e-mail address holds the text.</summary>
+        public AccountSearchReturn SearchAccounts(AbstractUserContext userContext, string criteria, string[] groupIds, string[] excludedIds, int maxCount)
+        {
+            lock (PlatformStore.Sync)
+                return new AccountSearchReturn
+                {
+                    AccountIdentifiers = PlatformStore.Table<Account>("accounts")
+                        .Where(a => (a.EntityName ?? "").IndexOf(criteria ?? "", StringComparison.OrdinalIgnoreCase) >= 0 || (a.EmailAddress ?? "").IndexOf(criteria ?? "", StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Where(a => excludedIds == null || !excludedIds.Contains(a.AccountID))
+                        .Take(maxCount).Select(a => new AccountIdentifier { Id = a.AccountID, Name = a.EntityName }).ToArray()
+                };
+        }
+
         /// <summary>Checks the context's credentials and opens a session for its account.</summary>
         public SessionUserContext LoginUser(AbstractUserContext userContext)
         {

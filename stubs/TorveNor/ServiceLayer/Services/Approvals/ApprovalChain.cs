@@ -4,5 +4,6 @@ namespace TorveNor.ServiceLayer.Services.Approvals
 {
     public partial class ApprovalChain
     {
+        public ApprovalData[] Levels { get; set; }
     }
 }

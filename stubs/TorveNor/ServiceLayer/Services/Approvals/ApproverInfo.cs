@@ -1,7 +1,9 @@
-// Stand-in for the platform framework's ApproverInfo: not the maker's code.
+// Stand-in for the platform's approver of an approval level: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.Approvals
 {
     public partial class ApproverInfo
     {
+        public string Name { get; set; }
+        public ApproverType Type { get; set; }
     }
 }

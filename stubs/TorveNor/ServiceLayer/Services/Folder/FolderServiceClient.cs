@@ -154,7 +154,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
         {
             lock (PlatformStore.Sync)
             {
-                var ids = PlatformStore.Table<TagData>("tags").Where(t => string.Equals(t.TagName, tagName, StringComparison.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
+                var ids = PlatformStore.Table<TagData>("tags").Where(t => string.Equals(t.Tag, tagName, StringComparison.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
                 return Entities.Where(e => ids.Contains(e.Id)).ToArray();
             }
         }
@@ -186,7 +186,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
                     found = found.Where(e => e.FolderID == searchFolderId || folderSearchType == FolderSearchType.StartingFromSelectedFolder && IsUnder(e.FolderID, searchFolderId));
                 if (tags != null && tags.Length > 0)
                 {
-                    var tagged = PlatformStore.Table<TagData>("tags").Where(t => tags.Contains(t.TagName, StringComparer.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
+                    var tagged = PlatformStore.Table<TagData>("tags").Where(t => tags.Contains(t.Tag, StringComparer.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
                     found = found.Where(e => tagged.Contains(e.Id));
                 }
                 return found.ToArray();

@@ -21,6 +21,16 @@ namespace TorveNor.ServiceLayer.Services.Groups
                 return PlatformStore.Table<Group>("groups").FirstOrDefault(g => g.EntityName == groupName);
         }
 
+        public GroupSearchReturn SearchGroups(AbstractUserContext userContext, string criteria, int maxCount)
+        {
+            lock (PlatformStore.Sync)
+                return new GroupSearchReturn
+                {
+                    GroupIdentifiers = PlatformStore.Table<Group>("groups").Where(g => (g.EntityName ?? "").IndexOf(criteria ?? "", System.StringComparison.OrdinalIgnoreCase) >= 0)
+                        .Take(maxCount).Select(g => new GroupIdentifier { Id = g.GroupId, Name = g.EntityName }).ToArray()
+                };
+        }
+
         public Group[] GetGroupsForAccount(AbstractUserContext userContext, string accountId)
         {
             lock (PlatformStore.Sync)

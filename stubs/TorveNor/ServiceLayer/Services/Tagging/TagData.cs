@@ -5,6 +5,6 @@ namespace TorveNor.ServiceLayer.Services.Tagging
     {
         public string EntityId { get; set; }
         public string EntityTypeName { get; set; }
-        public string TagName { get; set; }
+        public string Tag { get; set; }
     }
 }
