@@ -6,6 +6,15 @@ namespace TorveNor.Design.Flow.Mapping
     {
         public string FullName { get; set; }
 
+        private string name;
+
+        /// <summary>The type's name; unless set, the last part of its full name.</summary>
+        public string Name
+        {
+            get { return name ?? (FullName == null ? null : FullName.Substring(FullName.LastIndexOf('.') + 1)); }
+            set { name = value; }
+        }
+
         public override bool Equals(object obj)
         {
             var other = obj as DecisionsType;

@@ -1,7 +1,11 @@
-// Stand-in for the platform framework's ElementForTree: not the maker's code.
+// Stand-in for the platform's folder or element node of the element picker: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
 {
     public partial class ElementForTree
     {
+        public string Id { get; set; }
+        public string Name { get; set; }
+        public bool IsElement { get; set; }
+        public ElementForTree[] Children { get; set; } = new ElementForTree[0];
     }
 }
