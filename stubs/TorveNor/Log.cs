@@ -44,6 +44,8 @@ namespace TorveNor
         public void LogError(object source, Exception ex, string message) { Write(LogSeverity.Error, message, ex); }
         public void LogWarn(object source, string format, params object[] args) { Write(LogSeverity.Warn, string.Format(format, args), null); }
 
+        public void LogException(object source, Exception ex) { Write(LogSeverity.Error, null, ex); }
+
         protected void Write(LogSeverity level, string message, Exception ex)
         {
             if ((LoggingLevel & level) == 0)

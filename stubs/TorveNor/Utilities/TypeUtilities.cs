@@ -7,6 +7,19 @@ namespace TorveNor.Utilities
 {
     public static partial class TypeUtilities
     {
+        public static bool IsNullable(this Type type)
+        {
+            return type.IsGenericType && type.GetGenericTypeDefinition() == typeof(Nullable<>);
+        }
+
+        /// <summary>The element type of an array, the value type of a Nullable, else the type itself.</summary>
+        public static Type GetInnerType(this Type type)
+        {
+            if (type.IsArray)
+                return type.GetElementType();
+            return type.IsNullable() ? type.GetGenericArguments()[0] : type;
+        }
+
         public static Type FindTypeByFullName(string name, bool searchAllAssemblies)
         {
             if (string.IsNullOrWhiteSpace(name))

@@ -260,7 +260,8 @@ namespace Welnotec.Components
             
             FileData = 1,
             ByteArray = 2,
-            FileReference = 3
+            FileReference = 3,
+            Base64 = 4
         }
 
     }

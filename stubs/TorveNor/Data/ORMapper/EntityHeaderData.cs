@@ -9,5 +9,11 @@ namespace TorveNor.Data.ORMapper
         public string FolderID { get; set; }
         public string TypeName { get; set; }
         public string ShortTypeName { get; set; }
+        public string CreatedBy { get; set; }
+        public System.DateTime CreatedOnDate { get; set; }
+        public string ModifiedBy { get; set; }
+        public System.DateTime ModifiedDate { get; set; }
+        public bool Hidden { get; set; }
+        public string State { get; set; }
     }
 }

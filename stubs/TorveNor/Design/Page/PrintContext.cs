@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's PrintContext: not the maker's code.
+// Stand-in for the platform's print context: not the maker's code.
 namespace TorveNor.Design.Page
 {
     public partial class PrintContext
     {
+        public string FolderId { get; set; }
     }
 }

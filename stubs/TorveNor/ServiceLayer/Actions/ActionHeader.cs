@@ -18,5 +18,6 @@ namespace TorveNor.ServiceLayer.Actions
         [Newtonsoft.Json.JsonIgnore] public string Ca { get { return Category; } set { Category = value; } }
         [Newtonsoft.Json.JsonIgnore] public string Nm { get { return Name; } set { Name = value; } }
         [Newtonsoft.Json.JsonIgnore] public int Or { get { return Order; } set { Order = value; } }
+        public bool IsDefaultGridAction { get; set; }
     }
 }

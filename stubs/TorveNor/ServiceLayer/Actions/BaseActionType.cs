@@ -12,5 +12,6 @@ namespace TorveNor.ServiceLayer.Actions
         public ActionDisplayType DisplayType { get; set; }
         public string ActionGroupName { get; set; }
         public MvcActionHandler MvcActionHandler { get; set; }
+        public string PersistWindowSizeKey { get; set; }
     }
 }

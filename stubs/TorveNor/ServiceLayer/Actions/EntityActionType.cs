@@ -16,6 +16,7 @@ namespace TorveNor.ServiceLayer.Actions
         Grid,
         Invite,
         Navigate,
+        Page,
         ReadOnly,
         Run,
         UseDetail,

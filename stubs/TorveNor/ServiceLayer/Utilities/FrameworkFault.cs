@@ -3,5 +3,7 @@ namespace TorveNor.ServiceLayer.Utilities
 {
     public partial class FrameworkFault
     {
+        public int ErrorCode { get; set; }
+        public string Message { get; set; }
     }
 }

@@ -11,7 +11,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 		/// A NaN or infinite requested width counts as 0; a child that is not a form component gets
 		/// no min or max limit.
 		/// </summary>
-		public static LayoutElement GetHorizontalCalcElement(SilverStackChildInfo control, LayoutElementType type)
+		public static LayoutElement GetHorizontalCalcElement(this SilverStackChildInfo control, LayoutElementType type)
 		{
 			SilverFormComponentBase dc = control.Child as SilverFormComponentBase;
 			double reqwidth = 0;
@@ -31,7 +31,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 		/// <summary>
 		/// Same as the horizontal version, using the requested height and its height limits.
 		/// </summary>
-		public static LayoutElement GetVerticalCalcElement(SilverStackChildInfo control, LayoutElementType type)
+		public static LayoutElement GetVerticalCalcElement(this SilverStackChildInfo control, LayoutElementType type)
 		{
 			SilverFormComponentBase dc = control.Child as SilverFormComponentBase;
 			double reqheight = 0;

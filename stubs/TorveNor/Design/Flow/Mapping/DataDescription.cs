@@ -19,5 +19,9 @@ namespace TorveNor.Design.Flow.Mapping
         public bool IsList { get; set; }
         public bool CanBeNull { get; set; }
         public bool IsOptional { get; set; }
+        public bool IsComplexType { get; set; }
+        public DataDescription[] ChildNodes { get; set; }
+        [Newtonsoft.Json.JsonIgnore]
+        public DataDescription ParentNode { get; set; }
     }
 }

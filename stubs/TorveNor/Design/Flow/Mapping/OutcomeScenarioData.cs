@@ -5,5 +5,6 @@ namespace TorveNor.Design.Flow.Mapping
     {
         public string OutcomePath { get; set; }
         public DataDescription[] OutputData { get; set; } = new DataDescription[0];
+        public string ScenarioName { get; set; }
     }
 }

@@ -11,5 +11,6 @@ namespace TorveNor.Design.Report.Matrix
         [Newtonsoft.Json.JsonIgnore]
         public DataDimension Parent { get; set; }
         public List<DataDimension> Children { get; set; } = new List<DataDimension>();
+        public bool IsDataSelectionDimension { get; set; }
     }
 }

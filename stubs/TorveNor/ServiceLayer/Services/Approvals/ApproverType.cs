@@ -1,7 +1,10 @@
-// Stand-in for the platform framework's ApproverType: not the maker's code.
+// Stand-in for the platform framework's kinds of approvers: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.Approvals
 {
-    public partial class ApproverType
+    public enum ApproverType
     {
+        User,
+        Group,
+        Relation
     }
 }

@@ -49,6 +49,12 @@ namespace TorveNor.ServiceLayer.Services.Folder
                 return Folders.FirstOrDefault(f => string.Equals(f.FullPath, (path ?? "").Trim('/'), StringComparison.OrdinalIgnoreCase));
         }
 
+        public string GetFolderPath(AbstractUserContext userContext, string folderId)
+        {
+            Folder folder = GetByID(userContext, folderId);
+            return folder == null ? null : folder.FullPath;
+        }
+
         public SubFolderData[] GetFoldersByPath(AbstractUserContext userContext, string pathPart)
         {
             lock (PlatformStore.Sync)

@@ -5,5 +5,6 @@ namespace TorveNor.ServiceLayer.Services.Folder
     {
         public TorveNor.ServiceLayer.Actions.BaseActionType Action { get; set; }
         public EntityTypeAndId[] Entities { get; set; }
+        public string Name { get { return Action == null ? null : Action.Name; } }
     }
 }

@@ -4,5 +4,10 @@ namespace TorveNor.ServiceLayer.Services.Image
 {
     public partial class ImageInfo
     {
+        public ImageInfoType ImageType { get; set; }
+        public byte[] RawData { get; set; }
+        public string ImageUrl { get; set; }
+        public string ImageId { get; set; }
+        public string DocumentId { get; set; }
     }
 }

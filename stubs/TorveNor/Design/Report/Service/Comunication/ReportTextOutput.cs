@@ -4,5 +4,8 @@ namespace TorveNor.Design.Report.Service.Comunication
     public partial class ReportTextOutput
     {
         public string ItemText { get; set; }
+        public string AggregationName { get; set; }
+        public string DataPartName { get; set; }
+        public ReportTextOutputRow[] Rows { get; set; }
     }
 }

@@ -7,5 +7,6 @@ namespace TorveNor.Design.Report.Service.Comunication
         public string TextFilter { get; set; }
         public string[] Groups { get; set; } = new string[0];
         public string[] Sorts { get; set; } = new string[0];
+        public ReportColumnInfo[] Columns { get; set; } = new ReportColumnInfo[0];
     }
 }
