@@ -1,7 +1,10 @@
-// Stand-in for the platform framework's ChatMessage: not the maker's code.
+// Stand-in for the platform's chat message: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.Chat
 {
     public partial class ChatMessage
     {
+        public string From { get; set; }
+        public string Message { get; set; }
+        public System.DateTime PostedOn { get; set; }
     }
 }

@@ -3,5 +3,6 @@ namespace TorveNor.ServiceLayer.Services.Organization
 {
     public partial class Phone
     {
+        public PhoneType PhoneType { get; set; }
     }
 }

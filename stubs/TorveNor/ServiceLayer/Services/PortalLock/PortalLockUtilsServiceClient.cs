@@ -1,7 +1,22 @@
-// Stand-in for the platform framework's PortalLockUtilsServiceClient: not the maker's code.
+// Stand-in for the platform's portal-lock client: not the maker's code. A locked portal session is
+// a row of the "portallocks" table of TorveNor.StandIn.PlatformStore ({SessionId}).
+using System.Linq;
+using TorveNor.ServiceLayer.Utilities;
+using TorveNor.StandIn;
+
 namespace TorveNor.ServiceLayer.Services.PortalLock
 {
+    public partial class PortalLock
+    {
+        public string SessionId { get; set; }
+    }
+
     public partial class PortalLockUtilsServiceClient
     {
+        public bool IsPortalLocked(AbstractUserContext userContext, string sessionId)
+        {
+            lock (PlatformStore.Sync)
+                return PlatformStore.Table<PortalLock>("portallocks").Any(l => l.SessionId == sessionId);
+        }
     }
 }
