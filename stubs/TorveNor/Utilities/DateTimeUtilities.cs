@@ -17,9 +17,9 @@ namespace TorveNor.Utilities
             return new DateTime(date.Year, date.Month, 1, 0, 0, 0, date.Kind);
         }
 
-        public static DateTime DiscardTime(DateTime date)
+        public static DateTime? DiscardTime(DateTime? date)
         {
-            return date.Date;
+            return date.HasValue ? date.Value.Date : (DateTime?)null;
         }
 
         /// <summary>Compares the days of two dates, times ignored: below, at or above zero.</summary>

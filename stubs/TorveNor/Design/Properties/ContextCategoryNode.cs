@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ContextCategoryNode: not the maker's code.
+// Stand-in for the platform's category node of a property grid: not the maker's code.
 namespace TorveNor.Design.Properties
 {
-    public partial class ContextCategoryNode
+    public partial class ContextCategoryNode : ContextNode
     {
+
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ContextListPropertyNode: not the maker's code.
+// Stand-in for the platform's list property node of a property grid: not the maker's code.
 namespace TorveNor.Design.Properties
 {
-    public partial class ContextListPropertyNode
+    public partial class ContextListPropertyNode : ContextPropertyNode
     {
+
     }
 }

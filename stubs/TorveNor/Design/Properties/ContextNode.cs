@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ContextNode: not the maker's code.
+// Stand-in for the platform's node of a property grid (a category, a property, a list, the root): not the maker's code.
 namespace TorveNor.Design.Properties
 {
-    public abstract partial class ContextNode
+    public partial class ContextNode
     {
+        public string Name { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ContextPropertyNode: not the maker's code.
+// Stand-in for the platform's property node of a property grid: not the maker's code.
 namespace TorveNor.Design.Properties
 {
-    public partial class ContextPropertyNode
+    public partial class ContextPropertyNode : ContextNode
     {
+        public string TypeName { get; set; }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform framework's ContextRootNode: not the maker's code.
+// Stand-in for the platform's root node of a property grid: not the maker's code.
 namespace TorveNor.Design.Properties
 {
-    public partial class ContextRootNode
+    public partial class ContextRootNode : ContextNode
     {
+
     }
 }

@@ -73,7 +73,7 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
                 {
                     EntityId = e.Registration.ComponentRegistrationId,
                     Name = e.Registration.Name,
-                    ElementType = e.Registration.ElementAttribute,
+                    ElementType = e.Registration.ElementAttribute.Select(t => t.ToString()).ToArray(),
                     ElementTypeInfo = e.Registration.ElementAttribute.Select(t => t.ToString()).FirstOrDefault(),
                     Tags = e.Tags,
                     HasThumbnail = e.PreviewImage != null,

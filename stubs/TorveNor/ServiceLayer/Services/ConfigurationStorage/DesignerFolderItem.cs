@@ -7,7 +7,7 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         public string EntityId { get; set; }
         public string Name { get; set; }
         public string ElementTypeInfo { get; set; }
-        public ElementType[] ElementType { get; set; } = new ElementType[0];
+        public string[] ElementType { get; set; } = new string[0];
         public string[] Tags { get; set; } = new string[0];
         public bool HasThumbnail { get; set; }
         public DateTime CreatedOn { get; set; }
