@@ -31,11 +31,11 @@ namespace Melsario.MelsarioCommandService {
         /// error.
         /// </summary>
         private void OnsetSubjectAreaDescriptionOperationCompleted(object arg) {
-            if ((this.setSubjectAreaDescriptionCompleted != null)) {
+            if ((this.cg != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // This operation returns nothing, so only the error, the cancel flag and userState
                 // are passed on. There are no Results.
-                this.setSubjectAreaDescriptionCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cg(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -84,11 +84,11 @@ namespace Melsario.MelsarioCommandService {
         /// description and any error are discarded.
         /// </summary>
         private void OngetSubjectAreaDescriptionOperationCompleted(object arg) {
-            if ((this.getSubjectAreaDescriptionCompleted != null)) {
+            if ((this.ch != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // Results is handed over whole. The event-args type reads the return value from
                 // it, and reading it after a failure raises the stored error.
-                this.getSubjectAreaDescriptionCompleted(this, new getSubjectAreaDescriptionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ch(this, new getSubjectAreaDescriptionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -130,9 +130,9 @@ namespace Melsario.MelsarioCommandService {
         /// silently lost.
         /// </summary>
         private void OnsetSubjectAreaOperationCompleted(object arg) {
-            if ((this.setSubjectAreaCompleted != null)) {
+            if ((this.ci != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.setSubjectAreaCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ci(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -171,9 +171,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, a failed asynchronous delete goes unnoticed.
         /// </summary>
         private void OndeleteSubjectAreaOperationCompleted(object arg) {
-            if ((this.deleteSubjectAreaCompleted != null)) {
+            if ((this.cj != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.deleteSubjectAreaCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cj(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -211,9 +211,9 @@ namespace Melsario.MelsarioCommandService {
         /// listSpacesCompletedEventArgs.
         /// </summary>
         private void OnlistSpacesOperationCompleted(object arg) {
-            if ((this.listSpacesCompleted != null)) {
+            if ((this.ck != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.listSpacesCompleted(this, new listSpacesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ck(this, new listSpacesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -253,9 +253,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the returned string and any error are discarded.
         /// </summary>
         private void OndeleteLastDataFromSpaceOperationCompleted(object arg) {
-            if ((this.deleteLastDataFromSpaceCompleted != null)) {
+            if ((this.cl != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.deleteLastDataFromSpaceCompleted(this, new deleteLastDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cl(this, new deleteLastDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -295,9 +295,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the returned string and any error are discarded.
         /// </summary>
         private void OndeleteAllDataFromSpaceOperationCompleted(object arg) {
-            if ((this.deleteAllDataFromSpaceCompleted != null)) {
+            if ((this.cm != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.deleteAllDataFromSpaceCompleted(this, new deleteAllDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cm(this, new deleteAllDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -340,9 +340,9 @@ namespace Melsario.MelsarioCommandService {
         /// subscribed.
         /// </summary>
         private void OnexecuteScheduledReportOperationCompleted(object arg) {
-            if ((this.executeScheduledReportCompleted != null)) {
+            if ((this.cn != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.executeScheduledReportCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cn(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -393,9 +393,9 @@ namespace Melsario.MelsarioCommandService {
         /// exportReportToPNGCompletedEventArgs.
         /// </summary>
         private void OnexportReportToPNGOperationCompleted(object arg) {
-            if ((this.exportReportToPNGCompleted != null)) {
+            if ((this.co != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToPNGCompleted(this, new exportReportToPNGCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.co(this, new exportReportToPNGCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -440,9 +440,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the export result and any error are discarded.
         /// </summary>
         private void OnexportReportToPDFOperationCompleted(object arg) {
-            if ((this.exportReportToPDFCompleted != null)) {
+            if ((this.cp != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToPDFCompleted(this, new exportReportToPDFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cp(this, new exportReportToPDFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -485,9 +485,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToPPTOperationCompleted(object arg) {
-            if ((this.exportReportToPPTCompleted != null)) {
+            if ((this.cq != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToPPTCompleted(this, new exportReportToPPTCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cq(this, new exportReportToPPTCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -530,9 +530,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToXLSOperationCompleted(object arg) {
-            if ((this.exportReportToXLSCompleted != null)) {
+            if ((this.cr != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToXLSCompleted(this, new exportReportToXLSCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cr(this, new exportReportToXLSCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -575,9 +575,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToCSVOperationCompleted(object arg) {
-            if ((this.exportReportToCSVCompleted != null)) {
+            if ((this.cs != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToCSVCompleted(this, new exportReportToCSVCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cs(this, new exportReportToCSVCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -620,9 +620,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToRTFOperationCompleted(object arg) {
-            if ((this.exportReportToRTFCompleted != null)) {
+            if ((this.ct != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.exportReportToRTFCompleted(this, new exportReportToRTFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.ct(this, new exportReportToRTFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -662,9 +662,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the data and any error are discarded.
         /// </summary>
         private void OngetExportDataOperationCompleted(object arg) {
-            if ((this.getExportDataCompleted != null)) {
+            if ((this.cu != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.getExportDataCompleted(this, new getExportDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cu(this, new getExportDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -705,9 +705,9 @@ namespace Melsario.MelsarioCommandService {
         /// Carries no result. Errors are lost when nothing is subscribed.
         /// </summary>
         private void OnsetSpaceSSOPasswordOperationCompleted(object arg) {
-            if ((this.setSpaceSSOPasswordCompleted != null)) {
+            if ((this.cv != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.setSpaceSSOPasswordCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cv(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -747,9 +747,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnextractSalesforceDataOperationCompleted(object arg) {
-            if ((this.extractSalesforceDataCompleted != null)) {
+            if ((this.cw != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.extractSalesforceDataCompleted(this, new extractSalesforceDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cw(this, new extractSalesforceDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -790,9 +790,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the result and any error are discarded.
         /// </summary>
         private void OngetSpaceJNLPFileOperationCompleted(object arg) {
-            if ((this.getSpaceJNLPFileCompleted != null)) {
+            if ((this.cx != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.getSpaceJNLPFileCompleted(this, new getSpaceJNLPFileCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.cx(this, new getSpaceJNLPFileCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
     }
