@@ -2,9 +2,14 @@
 // the maker's code. It serves the server-configuration WCF service (read by
 // Decisions.Web.Security's ServerConfigurationClient) over BasicHttp at the address in the
 // setting "ServerConfigurationAddress", with the values of the settings named after
-// ServerConfiguration's properties. It runs until it is stopped.
+// ServerConfiguration's properties. It also stands in for the service host that
+// 006_DecisionsServiceWatcher watches: when the setting "WatcherSocketPort" is given, it accepts
+// the watcher's connections on that port of 127.0.0.1 and reads and drops its ping bytes. It runs
+// until it is stopped.
 using System;
 using System.Configuration;
+using System.Net;
+using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using Decisions.Web.Security.ServerConfiguration;
@@ -44,7 +49,35 @@ namespace PlatformServer
                 host.AddServiceEndpoint(typeof(IServerConfigurationService), new BasicHttpBinding(), address);
                 host.Open();
                 Console.WriteLine("server configuration at " + address);
+                string watcherSocketPort = ConfigurationManager.AppSettings["WatcherSocketPort"];
+                if (watcherSocketPort != null)
+                {
+                    var listener = new TcpListener(IPAddress.Loopback, int.Parse(watcherSocketPort));
+                    listener.Start();
+                    new Thread(() => AcceptPings(listener)) { IsBackground = true }.Start();
+                    Console.WriteLine("watcher pings at " + listener.LocalEndpoint);
+                }
                 Thread.Sleep(Timeout.Infinite);
+            }
+        }
+
+        private static void AcceptPings(TcpListener listener)
+        {
+            while (true)
+            {
+                TcpClient client = listener.AcceptTcpClient();
+                new Thread(() =>
+                {
+                    using (client)
+                    {
+                        var buffer = new byte[64];
+                        try
+                        {
+                            while (client.GetStream().Read(buffer, 0, buffer.Length) > 0) { }
+                        }
+                        catch (System.IO.IOException) { }
+                    }
+                }) { IsBackground = true }.Start();
             }
         }
     }

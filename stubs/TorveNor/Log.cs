@@ -43,6 +43,14 @@ namespace TorveNor
         public void LogError(object source, Exception ex) { Write(LogSeverity.Error, null, ex); }
         public void LogError(object source, Exception ex, string message) { Write(LogSeverity.Error, message, ex); }
 
+        public bool IsWarnEnabled { get { return (LoggingLevel & LogSeverity.Warn) != 0; } }
+        public void LogWarn(object source, string message) { Write(LogSeverity.Warn, message, null); }
+        public void LogDebug(object source, string message, params object[] args)
+        {
+            if (IsDebugEnabled)
+                Write(LogSeverity.Debug, args == null || args.Length == 0 ? message : string.Format(message, args), null);
+        }
+
         protected void Write(LogSeverity level, string message, Exception ex)
         {
             if ((LoggingLevel & level) == 0)
