@@ -106,7 +106,7 @@ namespace DecisionsServiceWatcher
             }
             try
             {
-                WCFServiceManager.GetInstance().UnRegisterService(typeof(IServiceHostManagerWatcher).FullName);
+                WCFServiceManager.GetInstance().UnRegisterService(SERVICE_NAME);
             }
             catch (Exception ex)
             {

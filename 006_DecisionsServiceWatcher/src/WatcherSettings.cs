@@ -196,7 +196,7 @@ namespace DecisionsServiceWatcher
 
         public override string GetUrl(string serviceName)
         {
-            return string.Format("http://{0}:{1}/{3}/ServiceHostWatcher/{2}", Host, Port, serviceName, TorveNor.ServiceLayer.Settings.InstanceSettings.VirtualDirectory);
+            return string.Format("http://{0}:{1}/{3}/ServiceHostWatcher/{2}", Host, Port, serviceName, TorveNor.ServiceLayer.Settings.InstanceSettings.VirtualDirectory).Replace("//ServiceHostWatcher/", "/ServiceHostWatcher/");
         }
     }
     public class WSHttpEndpoint : WSHTTPEndPointDefinition
@@ -207,7 +207,7 @@ namespace DecisionsServiceWatcher
 
         public override string GetUrl(string serviceName)
         {
-            return string.Format("http://{0}:{1}/{3}/ServiceHostWatcher/{2}/WSHTTP", Host, Port, serviceName, TorveNor.ServiceLayer.Settings.InstanceSettings.VirtualDirectory);
+            return string.Format("http://{0}:{1}/{3}/ServiceHostWatcher/{2}/WSHTTP", Host, Port, serviceName, TorveNor.ServiceLayer.Settings.InstanceSettings.VirtualDirectory).Replace("//ServiceHostWatcher/", "/ServiceHostWatcher/");
         }
     }
 }
