@@ -30,13 +30,11 @@ namespace System.ServiceProcess
         {
             XElement service = Services().FirstOrDefault(s => (string)s.Attribute("name") == name || (string)s.Attribute("displayName") == name);
             ServiceName = service == null ? name : (string)service.Attribute("name");
-            DisplayName = service == null ? name : (string)service.Attribute("displayName") ?? ServiceName;
             command = service == null ? null : (string)service.Attribute("command");
             readyPort = service == null ? null : (int?)service.Attribute("readyPort");
         }
 
         public string ServiceName { get; private set; }
-        public string DisplayName { get; private set; }
 
         public static ServiceController[] GetServices()
         {
@@ -101,11 +99,6 @@ namespace System.ServiceProcess
                 throw new InvalidOperationException("Cannot stop service " + ServiceName + ": it is not started.");
             using (Process kill = Process.Start("kill", File.ReadAllText(StatePath(".pid")).Trim()))
                 kill.WaitForExit();
-        }
-
-        public void WaitForStatus(ServiceControllerStatus desiredStatus)
-        {
-            WaitForStatus(desiredStatus, TimeSpan.MaxValue);
         }
 
         public void WaitForStatus(ServiceControllerStatus desiredStatus, TimeSpan timeout)
