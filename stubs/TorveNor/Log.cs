@@ -3,6 +3,7 @@
 // LoggingLevel lets through.
 using System;
 using System.IO;
+using System.Linq;
 
 namespace TorveNor
 {
@@ -42,6 +43,25 @@ namespace TorveNor
         public void LogError(object source, string message) { Write(LogSeverity.Error, message, null); }
         public void LogError(object source, Exception ex) { Write(LogSeverity.Error, null, ex); }
         public void LogError(object source, Exception ex, string message) { Write(LogSeverity.Error, message, ex); }
+
+        public void LogDebug(string message) { Write(LogSeverity.Debug, message, null); }
+
+        /// <summary>
+        /// One member for the two call shapes (format, args...) and (source, format, args...), which
+        /// would be ambiguous as separate overloads for a string or null first argument.
+        /// </summary>
+        public void LogDebug(object formatOrSource, params object[] args)
+        {
+            if ((LoggingLevel & LogSeverity.Debug) == 0)
+                return;
+            string format = formatOrSource as string;
+            if (format == null && args.Length > 0)
+            {
+                format = args[0] as string;
+                args = args.Skip(1).ToArray();
+            }
+            Write(LogSeverity.Debug, args.Length == 0 ? format : string.Format(format, args), null);
+        }
 
         protected void Write(LogSeverity level, string message, Exception ex)
         {

@@ -30,6 +30,11 @@ namespace TorveNor
             Initialized = BaseUrl != null;
         }
 
+        public static void Shutdown()
+        {
+            Initialized = false;
+        }
+
         public static void Reset()
         {
             Initialized = false;

@@ -8,6 +8,7 @@ using Decisions.CLI.UI;
 using TorveNor.ServiceLayer.Services.ServiceManagement;
 using TorveNor.Data.DataTypes;
 using TorveNor.ServiceLayer;
+using TorveNor;
 using TorveNor.ServiceLayer.Utilities;
 using Decisions.CLI.Host.Utilities;
 

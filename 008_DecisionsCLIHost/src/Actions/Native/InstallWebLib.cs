@@ -1,5 +1,6 @@
 using TorveNor.Data.DataTypes;
 using TorveNor.ServiceLayer.Services.ServiceManagement;
+using TorveNor;
 using TorveNor.ServiceLayer.Utilities;
 using Decisions.CLI.Host.Utilities;
 using Decisions.CLI.UI;

@@ -36,6 +36,7 @@ namespace Decisions.CLI.Host.Actions.Native
             var label = System.Linq.Enumerable.First(args.Keys);
             // The label is mapped to a list index through LabelMaker.
             var index = LabelMaker.GetIndex(label);
+            UIHelper.PickFromLastList(index, input, output);
         }
         #endregion
     }

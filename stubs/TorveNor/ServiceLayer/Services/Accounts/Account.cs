@@ -9,5 +9,10 @@ namespace TorveNor.ServiceLayer.Services.Accounts
         public string EntityName { get; set; }
         public string EmailAddress { get; set; }
         public DateTime CreatedOnDate { get; set; }
+        public bool CanUsePortal { get; set; }
+        public bool IsActive { get; set; }
+        public bool NeverExpires { get; set; }
+        public bool IsConfirmed { get; set; }
+        public UserAuthenticationType AuthenticationType { get; set; }
     }
 }

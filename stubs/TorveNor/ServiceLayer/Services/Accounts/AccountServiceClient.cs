@@ -1,6 +1,7 @@
 // Stand-in for the platform's account service client: not the maker's code. Answers from the
-// "accounts", "credentials" and "sessions" tables of TorveNor.StandIn.PlatformStore.
+// "accounts", "credentials", "sessions" and "groups" tables of TorveNor.StandIn.PlatformStore.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using TorveNor.ServiceLayer.Utilities;
 using TorveNor.StandIn;
@@ -39,6 +40,56 @@ namespace TorveNor.ServiceLayer.Services.Accounts
                     throw new UnauthorizedAccessException("The old password is wrong");
                 credential.Password = newPassword;
                 PlatformStore.Save("credentials");
+            }
+        }
+
+        /// <summary>Adds the account with a password that signs it in; its e-mail address must be new.</summary>
+        public void AddNewAccount(AbstractUserContext userContext, Account account, string[] groupIds, string password)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                if (GetByEmail(userContext, account.EmailAddress) != null)
+                    throw new InvalidOperationException("an account with e-mail " + account.EmailAddress + " already exists");
+                account.AccountID = account.AccountID ?? Guid.NewGuid().ToString();
+                account.EntityName = account.EntityName ?? account.EmailAddress;
+                account.CreatedOnDate = DateTime.Now;
+                PlatformStore.Table<Account>("accounts").Add(account);
+                PlatformStore.Table<Credential>("credentials").Add(new Credential { AccountID = account.AccountID, UserID = account.EmailAddress, Password = password });
+                PlatformStore.Save("accounts");
+                PlatformStore.Save("credentials");
+                if (groupIds != null)
+                    SetAccountGroups(userContext, account.AccountID, groupIds);
+            }
+        }
+
+        /// <summary>Removes the account, what signs it in and its group memberships.</summary>
+        public void Delete(AbstractUserContext userContext, string accountId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                PlatformStore.Table<Account>("accounts").RemoveAll(a => a.AccountID == accountId);
+                PlatformStore.Table<Credential>("credentials").RemoveAll(c => (c.AccountID ?? c.UserID) == accountId);
+                PlatformStore.Save("accounts");
+                PlatformStore.Save("credentials");
+                SetAccountGroups(userContext, accountId, new string[0]);
+            }
+        }
+
+        /// <summary>Makes the account a member of exactly the given groups.</summary>
+        public void SetAccountGroups(AbstractUserContext userContext, string accountId, string[] groupIds)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                foreach (Group group in PlatformStore.Table<Group>("groups"))
+                {
+                    group.AccountIDs.Remove(accountId);
+                    if (groupIds.Contains(group.GroupId))
+                        group.AccountIDs.Add(accountId);
+                }
+                PlatformStore.Save("groups");
             }
         }
     }

@@ -1,5 +1,6 @@
 // Stand-in for the platform's group service client: not the maker's code. Answers from the
 // "groups" and "accounts" tables of TorveNor.StandIn.PlatformStore.
+using System;
 using System.Linq;
 using TorveNor.ServiceLayer.Services.Accounts;
 using TorveNor.ServiceLayer.Utilities;
@@ -35,6 +36,18 @@ namespace TorveNor.ServiceLayer.Services.Groups
                 if (group == null)
                     return new Account[0];
                 return PlatformStore.Table<Account>("accounts").Where(a => group.AccountIDs.Contains(a.AccountID)).ToArray();
+            }
+        }
+
+        /// <summary>Adds the group under a new id when it has none.</summary>
+        public void AddNewGroup(AbstractUserContext userContext, Group group)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                group.GroupId = group.GroupId ?? Guid.NewGuid().ToString();
+                PlatformStore.Table<Group>("groups").Add(group);
+                PlatformStore.Save("groups");
             }
         }
     }

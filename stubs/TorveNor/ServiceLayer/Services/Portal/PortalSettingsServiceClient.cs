@@ -1,5 +1,6 @@
 // Stand-in for the platform's portal-settings service client: not the maker's code. Answers from
-// the single-row table "htmlportalsettings" of TorveNor.StandIn.PlatformStore.
+// the single-row tables "htmlportalsettings" and "portalsettings" of TorveNor.StandIn.PlatformStore.
+using TorveNor.ServiceLayer.Utilities;
 using TorveNor.StandIn;
 
 namespace TorveNor.ServiceLayer.Services.Portal
@@ -16,6 +17,16 @@ namespace TorveNor.ServiceLayer.Services.Portal
         {
             lock (PlatformStore.Sync)
                 return PlatformStore.Single<HTMLPortalSettings>("htmlportalsettings");
+        }
+
+        public void SetDefaultEmailAddress(AbstractUserContext userContext, string emailAddress)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                PlatformStore.Single<PortalSettings>("portalsettings").DefaultEmailAddress = emailAddress;
+                PlatformStore.Save("portalsettings");
+            }
         }
     }
 }

@@ -1,7 +1,8 @@
-// Stand-in for the platform's group data type and membership record: not the maker's code.
+// Stand-in for the platform's group data type and membership record: not the maker's code. In the
+// accounts namespace, where the CLI (008) names it.
 using System.Collections.Generic;
 
-namespace TorveNor.ServiceLayer.Services.Groups
+namespace TorveNor.ServiceLayer.Services.Accounts
 {
     public partial class Group
     {

@@ -1,0 +1,14 @@
+// Stand-in for the platform framework's entity header: not the maker's code. Rows of the table
+// "entities" of TorveNor.StandIn.PlatformStore: the entities in the folders.
+namespace TorveNor.Data.ORMapper
+{
+    public partial class EntityHeaderData
+    {
+        public string Id { get; set; }
+        public string EntityName { get; set; }
+        /// <summary>The full name of the entity's type.</summary>
+        public string TypeName { get; set; }
+        public string ShortTypeName { get; set; }
+        public string FolderID { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the platform framework's flow input description: not the maker's code. The CLI
+// only sends empty lists of them.
+namespace TorveNor.Design.Flow.Mapping
+{
+    public partial class DataDescription
+    {
+    }
+}

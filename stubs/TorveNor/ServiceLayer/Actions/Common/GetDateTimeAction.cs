@@ -1,0 +1,10 @@
+// Stand-in for the platform framework's action asking for a date and time: not the maker's code.
+using System;
+using TorveNor.ServiceLayer.Actions;
+
+namespace TorveNor.ServiceLayer.Actions.Common
+{
+    public partial class GetDateTimeAction : BaseGetDataAction<DateTime>
+    {
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the platform framework's action kinds: not the maker's code. A client asks for the
+// actions of the kinds it can show.
+namespace TorveNor.ServiceLayer.Actions
+{
+    public enum EntityActionType
+    {
+        View,
+        Edit,
+        CLI,
+        WebForm
+    }
+}

@@ -1,0 +1,25 @@
+// Stand-in for the platform server's actions: not the maker's code. Table "actions": the actions
+// that a folder or entity offers (EntityID null: global actions), of which kinds, with the file of
+// a download or open action and the outcome of an action that returns nothing else. Table
+// "actioncontexts": the edit contexts registered for the entity edit page.
+using TorveNor.Data.DataTypes;
+using TorveNor.ServiceLayer.Actions;
+
+namespace TorveNor.StandIn
+{
+    public class StoredAction
+    {
+        public string EntityID { get; set; }
+        public EntityActionType[] ActionTypes { get; set; }
+        public BaseActionType Action { get; set; }
+        public FileData File { get; set; }
+        public string Outcome { get; set; }
+    }
+
+    public class ActionContext
+    {
+        public string ContextID { get; set; }
+        public string ActionUniqueName { get; set; }
+        public string EntityID { get; set; }
+    }
+}
