@@ -9,10 +9,10 @@ using TorveNor.ServiceLayer.Actions.Common;
 namespace Decisions.CLI.Host.Actions.Common
 {
     /// <summary>
-    /// Bound to GetStringAction, so its CurrentAnswer is passed to a prompt that expects a
-    /// DateTime; the answer goes out through ProcessDateTimeAction.
+    /// Asks for a date and time, offering the current answer as the default; the answer goes out
+    /// through ProcessDateTimeAction.
     /// </summary>
-    class GetDateTimeActionHandler : BaseCommonAction<GetStringAction>
+    class GetDateTimeActionHandler : BaseCommonAction<GetDateTimeAction>
     {
         private static Log log = new Log(nameof(GetDateTimeActionHandler));
         public override void Execute(Dictionary<string, Argument> args, TextReader input, TextWriter output)

@@ -13,7 +13,7 @@ namespace Decisions.CLI.Host.Actions.Common
     /// Downloads the current file to use as the default, asks for a file path, and posts the
     /// resulting FileData with ProcessFileAction.
     /// </summary>
-    class GetFileActionHandler : BaseCommonAction<GetTimeSpanAction>
+    class GetFileActionHandler : BaseCommonAction<GetFileAction>
     {
         private static Log log = new Log(nameof(GetFileActionHandler));
         /// <summary>
