@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's action that picks an entity by searching the folders: not the maker's code.
+// Stand-in for the platform framework's action that picks an entity by searching the folders: not
+// the maker's code.
 using TorveNor.ServiceLayer.Actions;
 using TorveNor.ServiceLayer.Services.Folder;
 

@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's action asking for a title, a description and a file: not the maker's code.
+// Stand-in for the platform framework's action asking for a title, a description and a file: not
+// the maker's code.
 using TorveNor.Data.DataTypes;
 using TorveNor.ServiceLayer.Actions;
 
