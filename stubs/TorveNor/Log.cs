@@ -3,6 +3,7 @@
 // LoggingLevel lets through.
 using System;
 using System.IO;
+using System.Linq;
 
 namespace TorveNor
 {
@@ -45,10 +46,23 @@ namespace TorveNor
 
         public bool IsWarnEnabled { get { return (LoggingLevel & LogSeverity.Warn) != 0; } }
         public void LogWarn(object source, string message) { Write(LogSeverity.Warn, message, null); }
-        public void LogDebug(object source, string message, params object[] args)
+        public void LogDebug(string message) { Write(LogSeverity.Debug, message, null); }
+
+        /// <summary>
+        /// One member for the two call shapes (format, args...) and (source, format, args...), which
+        /// would be ambiguous as separate overloads for a string or null first argument.
+        /// </summary>
+        public void LogDebug(object formatOrSource, params object[] args)
         {
-            if (IsDebugEnabled)
-                Write(LogSeverity.Debug, args == null || args.Length == 0 ? message : string.Format(message, args), null);
+            if ((LoggingLevel & LogSeverity.Debug) == 0)
+                return;
+            string format = formatOrSource as string;
+            if (format == null && args.Length > 0)
+            {
+                format = args[0] as string;
+                args = args.Skip(1).ToArray();
+            }
+            Write(LogSeverity.Debug, args.Length == 0 ? format : string.Format(format, args), null);
         }
 
         protected void Write(LogSeverity level, string message, Exception ex)

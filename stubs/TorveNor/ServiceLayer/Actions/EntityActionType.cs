@@ -1,8 +1,12 @@
-// Stand-in for the platform's kinds of entity action (where an action is shown): not the maker's
-// code.
+// Stand-in for the platform framework's action kinds: not the maker's code. A client asks for the
+// actions of the kinds it can show.
 namespace TorveNor.ServiceLayer.Actions
 {
     public enum EntityActionType
     {
+        View,
+        Edit,
+        CLI,
+        WebForm
     }
 }
