@@ -19,7 +19,7 @@ namespace Welnotec.Tests
     {
         public static SilverGrid Page()
         {
-            var report = new ReportViewerPart { ComponentName = "Orders", Title = "Open orders", ReportViews = Views.Data | Views.Charts, RequestedWidth = 400, RequestedHeight = 300 };
+            var report = new ReportViewerPart { ComponentName = "Orders", Title = "Open orders", DefaultReportID = "r-1", TabToPrint = "[Matrix]", ReportViews = Views.Data | Views.Charts, RequestedWidth = 400, RequestedHeight = 300 };
             var chart = new ChartPart { ComponentName = "Totals", ReportId = "r-7", RequestedWidth = 300, RequestedHeight = 200 };
             var holder = new SilverPartContainer { ComponentName = "Holder" };
             typeof(SilverPartContainer).GetProperty("Child").SetValue(holder, new SilverPartContainerChildInfo(chart));

@@ -51,6 +51,29 @@ namespace Welnotec.Tests
             Assert.Equal("Save|Done|Button: Done", ok.Text + "|" + ok.OutcomePathName + "|" + ok.ComponentName);
         }
 
+        [Fact]
+        public void OlderKeyLayoutsLoad()
+        {
+            var report = Definitions.Load<ReportViewerPart>(Definitions.Json("{'ComponentName': 'Orders', 'ReportViews': 'Data, Charts', "
+                + "'AllowSettingsPersitance': true, 'ShowFilterButton': 'None', 'ViewSwitchMode': 'Tabs'}"));
+            Assert.Equal(Views.Data | Views.Charts, report.ReportViews);
+            Assert.Equal(SettingsSaveMode.CurrentView, report.SaveGridSettingsMode);
+            Assert.False(report.ShowSearch);
+            Assert.Equal(ViewSwitchMode.Button, report.ViewSwitchMode);
+            var resaved = Newtonsoft.Json.Linq.JObject.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(report)));
+            Assert.Equal(4, (int)resaved["Version"]);
+            Assert.Null(resaved["ReportViews"]);
+            Assert.Equal(report.ReportViews, Definitions.Load<ReportViewerPart>(ObjectGraphSerializer.Serialize(report)).ReportViews);
+
+            Assert.Equal("Country", Definitions.Load<SilverCombo>(Definitions.Json("{'DataName': 'Country'}")).SelectedItemDataName);
+            Assert.Equal("Country", Definitions.Load<SilverRadioButtonList>(Definitions.Json("{'DataName': 'Country'}")).SelectedItemDataName);
+            Assert.Equal("Tags", Definitions.Load<SilverCheckBoxList>(Definitions.Json("{'SelectedItemsDataName': 'Tags'}")).SelectedItemDataName);
+
+            // A button saved before the sync flag keeps its own text and outcome.
+            var button = Definitions.Load<SilverButton>(Definitions.Json("{'ComponentName': 'Button: Done', 'Text': 'Submit', 'OutcomePathName': 'Done'}"));
+            Assert.Equal("Submit|Done|Button: Done|False", button.Text + "|" + button.OutcomePathName + "|" + button.ComponentName + "|" + button.SyncTextAndPath);
+        }
+
         private static SilverFormComponentBase Reload(SilverFormComponentBase definition)
         {
             var loaded = (SilverFormComponentBase)System.Activator.CreateInstance(definition.GetType());

@@ -19,5 +19,10 @@ namespace TorveNor.Design.Flow.Mapping
         public bool IsList { get; set; }
         public bool CanBeNull { get; set; }
         public bool IsOptional { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

@@ -1,0 +1,42 @@
+using System.Collections.Generic;
+using System.Linq;
+using TorveNor.Design.ConfigurationStorage;
+using TorveNor.Design.Page;
+using TorveNor.Design.Page.Layouts;
+using TorveNor.ServiceLayer.Services.ContextData;
+using Welnotec.Designers.Forms.Containers;
+using Xunit;
+
+namespace Welnotec.Tests
+{
+    public class ExportTests
+    {
+        [Fact]
+        public void PageExportsItsElementTree()
+        {
+            var page = Definitions.Load<SilverGrid>(ObjectGraphSerializer.Serialize(Definitions.Page()));
+            string reportId = ((Decisions.Silverlight.UI.Forms.SilverFormComponentBase)page.Children[0].Child).ComponentId.ToString();
+            var context = new PrintExportContext
+            {
+                FolderId = "f-1",
+                RuntimeData = new Dictionary<string, DataPair[]> { { reportId, new[] { new DataPair { Name = "ReportContextId", OutputValue = "ctx-9" } } } }
+            };
+
+            var grid = Assert.IsType<ExportLayoutGrid>(page.Export(context));
+            Assert.Equal(new[] { "Percentage 25", "Percentage 75" }, grid.Columns.Select(c => c.RequestedWidth.Type + " " + c.RequestedWidth.Value));
+            Assert.Equal(new[] { "Fixed 120", "Percentage 100" }, grid.Rows.Select(r => r.RequestedHeight.Type + " " + r.RequestedHeight.Value));
+
+            ExportLayoutGridCell top = grid.Rows[0].Cells.Single();
+            var matrix = Assert.IsType<ExportMatrixView>(top.Content);
+            Assert.Equal("2|f-1|r-1|ctx-9", top.ColumnSpan + "|" + matrix.FolderId + "|" + matrix.ReportId + "|" + matrix.ReportContextId);
+
+            var chart = Assert.IsType<ExportChart>(grid.Rows[1].Cells[0].Content);
+            Assert.Equal("r-7|f-1|Pixels 300x200", chart.ReportId + "|" + chart.FolderId + "|" + chart.Width.Type + " " + chart.Width.Value + "x" + chart.Height.Value);
+            // The tab container has no print form, so the stack prints the rich text and the legend.
+            var stack = Assert.IsType<ExportLayoutStackVertical>(grid.Rows[1].Cells[1].Content);
+            Assert.Equal("<b>Read me</b>", Assert.IsType<ExportHtmlText>(stack.Children[0]).HtmlText);
+            Assert.Equal("5b0e9a43-3c1f-4d59-9a3e-1f0c2d7b8e61", Assert.IsType<ExportChartLegend>(stack.Children[1]).ChartPartId);
+            Assert.Equal(2, stack.Children.Length);
+        }
+    }
+}
