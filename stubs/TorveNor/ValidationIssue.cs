@@ -22,10 +22,5 @@ namespace TorveNor
         public BreakLevel Level { get; set; }
         /// <summary>The property of the source that the issue is about.</summary>
         public string ReferenceProperty { get; set; }
-
-        public override string ToString()
-        {
-            return Level + ": " + Reason + (ReferenceProperty == null ? "" : " (" + ReferenceProperty + ")");
-        }
     }
 }

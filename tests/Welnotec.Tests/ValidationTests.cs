@@ -9,12 +9,17 @@ namespace Welnotec.Tests
 {
     public class ValidationTests
     {
+        private static string Describe(ValidationIssue issue)
+        {
+            return $"{issue.Level}: {issue.Reason} ({issue.ReferenceProperty})";
+        }
+
         [Fact]
         public void ValidationReportsRuleAndSourceIssues()
         {
             // A wizard next button with no outcome name: the outcome rule and the done text rule.
             var issues = ValidationEngine.RunRulesOnObject(new SilverWizardNextButton { NextCaption = "Next" });
-            Assert.Equal(new[] { "Error: No outcome path specified.", "Error: DoneText must not be empty (DoneText)" }, issues.Select(i => i.ToString()));
+            Assert.Equal(new[] { "Error: No outcome path specified. ()", "Error: DoneText must not be empty (DoneText)" }, issues.Select(Describe));
 
             var money = new DecisionsNativeType { FullName = "System.Decimal" };
             var rule = new FormCustomRule
@@ -33,7 +38,7 @@ namespace Welnotec.Tests
             {
                 "Breaking: Input has declared data that is of different type but same name as other inputs: total (Inputs)",
                 "Breaking: Input Not Valid: limit (Inputs)"
-            }, ValidationEngine.RunRulesOnObject(rule).Select(i => i.ToString()));
+            }, ValidationEngine.RunRulesOnObject(rule).Select(Describe));
 
             rule.Inputs = rule.Inputs.Take(1).ToArray();
             Assert.True(ValidationEngine.IsValid(rule));
