@@ -1,24 +1,29 @@
-// Stand-in for the platform framework's type lookup: not the maker's code. Looks through the
-// assemblies loaded in the application domain.
+// Stand-in for the platform framework's type lookup: not the maker's code. Resolves a full or
+// assembly-qualified type name, searching the loaded assemblies when the runtime can't.
 using System;
+using System.Linq;
 
 namespace TorveNor.Utilities
 {
     public static partial class TypeUtilities
     {
-        /// <summary>The type with that full name in any loaded assembly; null when none has it.</summary>
-        public static Type FindTypeByFullName(string fullName, bool searchAllAssemblies)
+        public static Type FindTypeByFullName(string name, bool searchAllAssemblies)
         {
-            Type type = Type.GetType(fullName, false);
+            if (string.IsNullOrWhiteSpace(name))
+                return null;
+            Type type = Type.GetType(name, false);
             if (type != null || !searchAllAssemblies)
                 return type;
-            foreach (var assembly in AppDomain.CurrentDomain.GetAssemblies())
+            // The full name ends at the first comma outside generic brackets.
+            int depth = 0, end = name.Length;
+            for (int i = 0; i < name.Length && end == name.Length; i++)
             {
-                type = assembly.GetType(fullName, false);
-                if (type != null)
-                    return type;
+                if (name[i] == '[') depth++;
+                else if (name[i] == ']') depth--;
+                else if (name[i] == ',' && depth == 0) end = i;
             }
-            return null;
+            string fullName = name.Substring(0, end).Trim();
+            return AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(fullName, false)).FirstOrDefault(t => t != null);
         }
     }
 }

@@ -1,11 +1,13 @@
-// Stand-in for the platform's configuration-storage marker: not the maker's code. Marks a class
-// whose instances the platform stores and lets users edit.
+// Stand-in for the platform framework's attribute that marks a type the object graph serializer writes: not the maker's code.
 using System;
 
 namespace TorveNor.Design.ConfigurationStorage.Attributes
 {
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct, Inherited = false)]
+    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Struct, Inherited = true)]
     public partial class WritableAttribute : Attribute
     {
+        public WritableAttribute()
+        {
+        }
     }
 }

@@ -7,6 +7,8 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         Rule,
         Page,
         Report,
+        DecisionFlow,
+        AdaptiveReport,
         InterfaceEntity
     }
 }
