@@ -1,0 +1,1 @@
+<%@ Application Inherits="Decisions.Redirector.Global" Language="C#" %>
