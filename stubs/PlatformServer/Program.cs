@@ -2,8 +2,10 @@
 // the maker's code. It serves the server-configuration WCF service (read by
 // Decisions.Web.Security's ServerConfigurationClient) over BasicHttp at the address in the
 // setting "ServerConfigurationAddress", with the values of the settings named after
-// ServerConfiguration's properties. It runs until it is stopped.
+// ServerConfiguration's properties. Arguments "name=value" override its App.config settings. It
+// runs until it is stopped.
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.ServiceModel;
 using System.Threading;
@@ -26,7 +28,7 @@ namespace PlatformServer
             var configuration = new ServerConfiguration();
             foreach (var property in typeof(ServerConfiguration).GetProperties())
             {
-                string value = ConfigurationManager.AppSettings[property.Name];
+                string value = Program.Setting(property.Name);
                 if (value != null)
                     property.SetValue(configuration, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
             }
@@ -36,9 +38,19 @@ namespace PlatformServer
 
     public static class Program
     {
+        private static readonly Dictionary<string, string> overrides = new Dictionary<string, string>();
+
+        public static string Setting(string name)
+        {
+            string value;
+            return overrides.TryGetValue(name, out value) ? value : ConfigurationManager.AppSettings[name];
+        }
+
         public static void Main(string[] args)
         {
-            string address = ConfigurationManager.AppSettings["ServerConfigurationAddress"];
+            foreach (string arg in args)
+                overrides[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
+            string address = Setting("ServerConfigurationAddress");
             using (var host = new ServiceHost(new ServerConfigurationService()))
             {
                 host.AddServiceEndpoint(typeof(IServerConfigurationService), new BasicHttpBinding(), address);
