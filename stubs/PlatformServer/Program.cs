@@ -5,8 +5,9 @@
 // ServerConfiguration's properties. It also stands in for the service host that
 // 006_DecisionsServiceWatcher watches: when the setting "WatcherSocketPort" is given, it accepts
 // the watcher's connections on that port of 127.0.0.1 and reads and drops its ping bytes. It runs
-// until it is stopped.
+// until it is stopped. Arguments "name=value" override its App.config settings.
 using System;
+using System.Collections.Generic;
 using System.Configuration;
 using System.Net;
 using System.Net.Sockets;
@@ -31,7 +32,7 @@ namespace PlatformServer
             var configuration = new ServerConfiguration();
             foreach (var property in typeof(ServerConfiguration).GetProperties())
             {
-                string value = ConfigurationManager.AppSettings[property.Name];
+                string value = Program.Setting(property.Name);
                 if (value != null)
                     property.SetValue(configuration, Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture));
             }
@@ -41,15 +42,25 @@ namespace PlatformServer
 
     public static class Program
     {
+        private static readonly Dictionary<string, string> overrides = new Dictionary<string, string>();
+
+        public static string Setting(string name)
+        {
+            string value;
+            return overrides.TryGetValue(name, out value) ? value : ConfigurationManager.AppSettings[name];
+        }
+
         public static void Main(string[] args)
         {
-            string address = ConfigurationManager.AppSettings["ServerConfigurationAddress"];
+            foreach (string arg in args)
+                overrides[arg.Substring(0, arg.IndexOf('='))] = arg.Substring(arg.IndexOf('=') + 1);
+            string address = Setting("ServerConfigurationAddress");
             using (var host = new ServiceHost(new ServerConfigurationService()))
             {
                 host.AddServiceEndpoint(typeof(IServerConfigurationService), new BasicHttpBinding(), address);
                 host.Open();
                 Console.WriteLine("server configuration at " + address);
-                string watcherSocketPort = ConfigurationManager.AppSettings["WatcherSocketPort"];
+                string watcherSocketPort = Setting("WatcherSocketPort");
                 if (watcherSocketPort != null)
                 {
                     var listener = new TcpListener(IPAddress.Loopback, int.Parse(watcherSocketPort));
