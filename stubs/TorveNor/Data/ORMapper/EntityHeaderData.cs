@@ -1,4 +1,5 @@
-// Stand-in for the platform's entity header (search and listing rows): not the maker's code.
+// Stand-in for the platform framework's entity header: not the maker's code. Rows of the table
+// "entities" of TorveNor.StandIn.PlatformStore: the entities in the folders.
 namespace TorveNor.Data.ORMapper
 {
     public partial class EntityHeaderData
@@ -7,6 +8,7 @@ namespace TorveNor.Data.ORMapper
         public string EntityName { get; set; }
         public string EntityDescription { get; set; }
         public string FolderID { get; set; }
+        /// <summary>The full name of the entity's type.</summary>
         public string TypeName { get; set; }
         public string ShortTypeName { get; set; }
         public string CreatedBy { get; set; }

@@ -1,4 +1,5 @@
-// Stand-in for the platform framework's EntityActionType: not the maker's code.
+// Stand-in for the platform framework's action kinds: not the maker's code. A client asks for the
+// actions of the kinds it can show.
 namespace TorveNor.ServiceLayer.Actions
 {
     public enum EntityActionType
@@ -21,6 +22,8 @@ namespace TorveNor.ServiceLayer.Actions
         Run,
         UseDetail,
         View,
-        ViewActions
+        ViewActions,
+        CLI,
+        WebForm
     }
 }

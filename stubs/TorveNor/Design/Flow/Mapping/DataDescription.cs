@@ -23,5 +23,10 @@ namespace TorveNor.Design.Flow.Mapping
         public DataDescription[] ChildNodes { get; set; }
         [Newtonsoft.Json.JsonIgnore]
         public DataDescription ParentNode { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for the platform's title and description input of an action: not the maker's code.
+// Stand-in for the platform framework's title-and-description answer: not the maker's code.
 namespace TorveNor.ServiceLayer.Actions.Common
 {
     public partial class TitleAndDescription

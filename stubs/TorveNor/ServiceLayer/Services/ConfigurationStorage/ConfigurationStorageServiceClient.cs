@@ -1,7 +1,8 @@
 // Stand-in for the platform's configuration storage client: not the maker's code. Designer
 // elements (flows, forms, pages, reports, ...) are rows of the "elements" table of
 // TorveNor.StandIn.PlatformStore (StoredElement: the registration, its folder, tags and dates, its
-// saved definition and its preview image); folders come from the folder service's "folders".
+// saved definition and its preview image); folders come from the folder service's "folders". The
+// calls only the CLI makes answer only a user context whose credentials are right.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -38,7 +39,7 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         public ElementRegistration[] FindConfigurationsInFolderByName(AbstractUserContext userContext, string folderId, string name)
         {
             lock (PlatformStore.Sync)
-                return Elements.Select(e => e.Registration).Where(r => r.FolderId == folderId && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase)).ToArray();
+                return Elements.Select(e => e.Registration).Where(r => r.EntityFolderID == folderId && string.Equals(r.Name, name, StringComparison.OrdinalIgnoreCase)).ToArray();
         }
 
         public byte[] GetConfigurationData(AbstractUserContext userContext, string id)
@@ -69,7 +70,7 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         public DesignerFolderItem[] GetDesignerItems(AbstractUserContext userContext, string folderId)
         {
             lock (PlatformStore.Sync)
-                return Elements.Where(e => e.Registration.FolderId == folderId).Select(e => new DesignerFolderItem
+                return Elements.Where(e => e.Registration.EntityFolderID == folderId).Select(e => new DesignerFolderItem
                 {
                     EntityId = e.Registration.ComponentRegistrationId,
                     Name = e.Registration.Name,
@@ -114,10 +115,46 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
                     nodes.AddRange(new FolderServiceClient().GetSubFoldersForTree(userContext, folderId)
                         .Select(f => new ElementForTree { Id = f.Folder.FolderID, Name = f.Folder.EntityName, Children = new ElementForTree[0] }));
                 nodes.AddRange(Elements.Select(e => e.Registration)
-                    .Where(r => r.FolderId == folderId && (types == null || types.Length == 0 || r.ElementAttribute.Any(types.Contains))
+                    .Where(r => r.EntityFolderID == folderId && (types == null || types.Length == 0 || r.ElementAttribute.Any(types.Contains))
                         && (filter == null || filter.RequiredElementTypes == null || filter.RequiredElementTypes.All(r.ElementAttribute.Contains)))
                     .Select(r => new ElementForTree { Id = r.ComponentRegistrationId, Name = r.Name, IsElement = true }));
                 return nodes.ToArray();
+            }
+        }
+
+        public ElementRegistration FindConfigurationInFolderByNameAndClassName(AbstractUserContext userContext, string folderId, string name, string className)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                return Elements.Select(e => e.Registration).FirstOrDefault(r => r.EntityFolderID == folderId && r.Name == name && r.ClassName == className);
+            }
+        }
+
+        /// <summary>Adds a registration, or replaces the one with the same ComponentRegistrationId.</summary>
+        public void Save(AbstractUserContext userContext, ElementRegistration registration)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                if (registration.ComponentRegistrationId == null)
+                    registration.ComponentRegistrationId = Guid.NewGuid().ToString();
+                StoredElement element = Find(registration.ComponentRegistrationId);
+                if (element == null)
+                    Elements.Add(element = new StoredElement { CreatedOn = DateTime.Now });
+                element.Registration = registration;
+                element.ModifiedOn = DateTime.Now;
+                PlatformStore.Save("elements");
+            }
+        }
+
+        public void Delete(AbstractUserContext userContext, string componentRegistrationId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                Elements.RemoveAll(e => e.Registration != null && e.Registration.ComponentRegistrationId == componentRegistrationId);
+                PlatformStore.Save("elements");
             }
         }
 

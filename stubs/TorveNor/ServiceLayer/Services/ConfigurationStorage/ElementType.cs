@@ -1,10 +1,12 @@
-// Stand-in for the platform framework's kinds of designer elements: not the maker's code.
-
+// Stand-in for the platform's kinds of registered element: not the maker's code.
 namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
 {
     public enum ElementType
     {
         Flow,
+        Rule,
+        Page,
+        Report,
         DecisionFlow,
         AdaptiveReport,
         InterfaceEntity,
@@ -19,9 +21,6 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         Module,
         ModuleDependency,
         OrgChart,
-        Page,
-        Report,
-        Rule,
         SubDecision,
         SubProcess,
         Subflow,

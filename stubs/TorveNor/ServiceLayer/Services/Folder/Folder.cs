@@ -1,4 +1,5 @@
-// Stand-in for the platform's folder data type: not the maker's code.
+// Stand-in for the platform's folder data type: not the maker's code. Rows of the table "folders"
+// of TorveNor.StandIn.PlatformStore; EntityFolderID names the parent folder, none for a root folder.
 namespace TorveNor.ServiceLayer.Services.Folder
 {
     public partial class Folder
@@ -15,5 +16,6 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public string DefaultPageName { get; set; }
         public TorveNor.ServiceLayer.Services.ContextData.DataPair[] FolderData { get; set; }
         public ViewPageData[] Pages { get; set; }
+        public string FolderBehaviorType { get; set; }
     }
 }

@@ -1,13 +1,16 @@
 // Stand-in for the platform's folder service client: not the maker's code. Answers from tables of
 // TorveNor.StandIn.PlatformStore: "folders" (Folder rows; EntityFolderID names the parent, none for
 // a root folder), "entities" (EntityHeaderData rows; FolderID names their folder), "actions"
-// ({EntityTypeName, EntityId, IsGlobal, Action}: the actions the server offers, for a type, for one
-// entity, or everywhere), "recentfolders" ({AccountID, FolderID}) and "tags" (TagData rows).
+// (StoredAction rows: the actions the server offers, for one entity, for a type, or everywhere),
+// "recentfolders" ({AccountID, FolderID}) and "tags" (TagData rows). The calls only the CLI makes
+// answer only a user context whose credentials are right.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TorveNor.Data.DataTypes;
 using TorveNor.Data.ORMapper;
 using TorveNor.ServiceLayer.Actions;
+using TorveNor.ServiceLayer.Actions.Common;
 using TorveNor.ServiceLayer.Services.ContextData;
 using TorveNor.ServiceLayer.Services.Tagging;
 using TorveNor.ServiceLayer.Utilities;
@@ -15,16 +18,6 @@ using TorveNor.StandIn;
 
 namespace TorveNor.ServiceLayer.Services.Folder
 {
-    public partial class EntityActionRow
-    {
-        public string EntityTypeName { get; set; }
-        public string EntityId { get; set; }
-        public bool IsGlobal { get; set; }
-        /// <summary>The list the action shows in (view, edit, delete, ...).</summary>
-        public EntityActionType ActionType { get; set; }
-        public BaseActionType Action { get; set; }
-    }
-
     public partial class RecentFolder
     {
         public string AccountID { get; set; }
@@ -35,7 +28,71 @@ namespace TorveNor.ServiceLayer.Services.Folder
     {
         private static List<Folder> Folders { get { return PlatformStore.Table<Folder>("folders"); } }
         internal static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
-        internal static List<EntityActionRow> Actions { get { return PlatformStore.Table<EntityActionRow>("actions"); } }
+        internal static List<StoredAction> Actions { get { return PlatformStore.Table<StoredAction>("actions"); } }
+
+        private static List<Folder> FoldersFor(AbstractUserContext userContext)
+        {
+            Authentication.AccountIDFor(userContext);
+            return Folders;
+        }
+
+        public Folder[] GetRootFolders(AbstractUserContext userContext)
+        {
+            lock (PlatformStore.Sync)
+                return FoldersFor(userContext).Where(f => f.EntityFolderID == null).ToArray();
+        }
+
+        public Folder[] GetSubFolders(AbstractUserContext userContext, string folderId)
+        {
+            lock (PlatformStore.Sync)
+                return FoldersFor(userContext).Where(f => f.EntityFolderID == folderId).ToArray();
+        }
+
+        public Folder GetFolderByParentIDAndName(AbstractUserContext userContext, string parentFolderId, string name)
+        {
+            lock (PlatformStore.Sync)
+                return FoldersFor(userContext).FirstOrDefault(f => f.EntityFolderID == parentFolderId && string.Equals(f.EntityName, name, StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>The root folder of that name, made when the store has none yet.</summary>
+        public string GetSystemFolderID(AbstractUserContext userContext, SystemFolder systemFolder)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Folder folder = GetFolderByParentIDAndName(userContext, null, systemFolder.ToString());
+                if (folder == null)
+                {
+                    folder = new Folder { FolderID = Guid.NewGuid().ToString(), EntityName = systemFolder.ToString(), FullPath = systemFolder.ToString() };
+                    Folders.Add(folder);
+                    PlatformStore.Save("folders");
+                }
+                return folder.FolderID;
+            }
+        }
+
+        public void CreateSubFolder(AbstractUserContext userContext, string folderId, string name, string folderBehaviorType, string parentFolderId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                List<Folder> folders = FoldersFor(userContext);
+                if (folders.Any(f => f.FolderID == folderId))
+                    throw new InvalidOperationException("a folder with id " + folderId + " already exists");
+                Folder parent = folders.FirstOrDefault(f => f.FolderID == parentFolderId);
+                if (parent == null)
+                    throw new InvalidOperationException("parent folder " + parentFolderId + " does not exist");
+                folders.Add(new Folder { FolderID = folderId, EntityName = name, FolderBehaviorType = folderBehaviorType, EntityFolderID = parentFolderId, FullPath = parent.FullPath + "/" + name });
+                PlatformStore.Save("folders");
+            }
+        }
+
+        public EntityHeaderData[] GetAllEntities(AbstractUserContext userContext, string folderId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                return Entities.Where(e => e.FolderID == folderId).ToArray();
+            }
+        }
 
         public Folder GetByID(AbstractUserContext userContext, string folderId)
         {
@@ -43,10 +100,21 @@ namespace TorveNor.ServiceLayer.Services.Folder
                 return Folders.FirstOrDefault(f => string.Equals(f.FolderID, folderId, StringComparison.OrdinalIgnoreCase));
         }
 
+        /// <summary>The folder at a path of folder names from a root, such as "/Designers/Forms"; null when there is none.</summary>
         public Folder GetFolderByPath(AbstractUserContext userContext, string path)
         {
             lock (PlatformStore.Sync)
-                return Folders.FirstOrDefault(f => string.Equals(f.FullPath, (path ?? "").Trim('/'), StringComparison.OrdinalIgnoreCase));
+            {
+                Folder folder = null;
+                foreach (string name in (path ?? "").Split(new[] { '/', '\\' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string parentId = folder == null ? null : folder.FolderID;
+                    folder = Folders.FirstOrDefault(f => f.EntityFolderID == parentId && string.Equals(f.EntityName, name, StringComparison.OrdinalIgnoreCase));
+                    if (folder == null)
+                        return null;
+                }
+                return folder;
+            }
         }
 
         public string GetFolderPath(AbstractUserContext userContext, string folderId)
@@ -202,7 +270,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public BaseActionType GetActionByUniqueName(AbstractUserContext userContext, string actionUniqueName)
         {
             lock (PlatformStore.Sync)
-                return Actions.Select(a => a.Action).FirstOrDefault(a => a != null && a.ActionUniqueName == actionUniqueName);
+                return Actions.Where(a => a.Action != null && a.Action.ActionUniqueName == actionUniqueName).Select(WithFile).FirstOrDefault();
         }
 
         public BaseActionType[] GetActionsForAnyEntity(AbstractUserContext userContext, EntityActionType[] actionTypes, string entityTypeName, string entityId)
@@ -214,7 +282,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public BaseActionType[] GetGlobalActions(AbstractUserContext userContext, EntityActionType[] actionTypes)
         {
             lock (PlatformStore.Sync)
-                return Actions.Where(a => a.IsGlobal && a.Action != null && OfActionTypes(a, actionTypes)).Select(a => a.Action).ToArray();
+                return Actions.Where(a => a.IsGlobal && a.Action != null && OfActionTypes(a, actionTypes)).Select(WithFile).ToArray();
         }
 
         public EntityDescriptionAndActions GetDescriptionAndActionsForAnyEntity(AbstractUserContext userContext, EntityActionType[] actionTypes, string entityTypeName, string entityId)
@@ -249,14 +317,28 @@ namespace TorveNor.ServiceLayer.Services.Folder
 
         internal static IEnumerable<BaseActionType> ActionsFor(string entityTypeName, string entityId, EntityActionType[] actionTypes)
         {
-            return Actions.Where(a => a.Action != null && (a.IsGlobal || a.EntityId == entityId || a.EntityId == null && a.EntityTypeName == entityTypeName)
-                && OfActionTypes(a, actionTypes)).Select(a => a.Action);
+            return Actions.Where(a => a.Action != null && AppliesTo(a, entityTypeName, entityId) && OfActionTypes(a, actionTypes)).Select(WithFile);
+        }
+
+        /// <summary>The row's actions are the entity's own, or those of every entity of its type.</summary>
+        internal static bool AppliesTo(StoredAction row, string entityTypeName, string entityId)
+        {
+            return entityId != null && row.EntityID == entityId || row.EntityID == null && row.EntityTypeName != null && row.EntityTypeName == entityTypeName;
         }
 
         /// <summary>No types, or only None, means every type (callers pass new EntityActionType[1]).</summary>
-        internal static bool OfActionTypes(EntityActionRow row, EntityActionType[] actionTypes)
+        internal static bool OfActionTypes(StoredAction row, EntityActionType[] actionTypes)
         {
-            return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || actionTypes.Contains(row.ActionType);
+            return actionTypes == null || actionTypes.All(t => t == EntityActionType.None) || row.ActionTypes != null && row.ActionTypes.Intersect(actionTypes).Any();
+        }
+
+        /// <summary>The row's action; a download action carries its file's name and size.</summary>
+        private static BaseActionType WithFile(StoredAction row)
+        {
+            var download = row.Action as DownloadFileAction;
+            if (download != null && row.File != null)
+                download.FileInfo = new FileData { FileName = row.File.FileName, Length = row.File.Length };
+            return row.Action;
         }
 
         internal static ActionHeader Header(BaseActionType action)

@@ -1,9 +1,10 @@
-// Stand-in for the platform framework's well-known system folders: not the maker's code.
-
+// Stand-in for the platform's system folders: not the maker's code. Each is a root folder of that
+// name.
 namespace TorveNor.ServiceLayer.Services.Folder
 {
     public enum SystemFolder
     {
+        Components,
         Shared
     }
 }

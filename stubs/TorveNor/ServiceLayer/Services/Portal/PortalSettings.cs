@@ -1,8 +1,10 @@
-// Stand-in for the platform's portal settings (the single row of the stand-in store's "portalsettings" table): not the maker's code.
+// Stand-in for the platform's portal settings: not the maker's code. The single row of the table
+// "portalsettings" of TorveNor.StandIn.PlatformStore.
 namespace TorveNor.ServiceLayer.Services.Portal
 {
     public partial class PortalSettings
     {
+        public string DefaultEmailAddress { get; set; }
         public string Theme { get; set; }
         public byte[] Logo { get; set; }
         public bool EnableGuestAccount { get; set; }

@@ -62,5 +62,15 @@ namespace TorveNor.ServiceLayer.Services.Portal
                 };
             }
         }
+
+        public void SetDefaultEmailAddress(AbstractUserContext userContext, string emailAddress)
+        {
+            lock (PlatformStore.Sync)
+            {
+                Authentication.AccountIDFor(userContext);
+                PlatformStore.Single<PortalSettings>("portalsettings").DefaultEmailAddress = emailAddress;
+                PlatformStore.Save("portalsettings");
+            }
+        }
     }
 }
