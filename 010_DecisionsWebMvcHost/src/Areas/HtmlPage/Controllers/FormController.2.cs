@@ -60,7 +60,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 // Get data description of target outcome's input
                 DataDescription[] formInput;
                 var outcome = (formConfig.OutcomeData ?? new OutcomeScenarioData[0])
-                    .FirstOrDefault(o => o.ScenarioName == outcomePath);
+                    .FirstOrDefault(o => o.OutcomePath == outcomePath);
                 if (outcome == null) throw new Exception(string.Format("Outcome path '{0}' not found.", outcomePath));
                 formInput = (outcome.OutputData ?? new DataDescription[0]).Where(d => d != null).ToArray();
 

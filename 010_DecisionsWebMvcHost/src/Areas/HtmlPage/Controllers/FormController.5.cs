@@ -150,7 +150,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 if (Helpers.Helpers.RulesData["CUSTOMRULES"] != null)
                 {
-                    customrules = Helpers.Helpers.RulesData["CUSTOMRULES"];
+                    customrules = Helpers.Helpers.RulesData["CUSTOMRULES"].ToArray();
                 }
             }
 

@@ -30,6 +30,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             var formModel = new SilverlightPageViewModel();
             byte[] vmBytes = new ConfigStorage.ConfigurationStorageServiceClient().GetConfigurationData(UserContextHolder.GetCurrentUserContext(), formId);
             ObjectGraphSerializer.Deserialize<SilverlightPageViewModel>(vmBytes, formModel);         
+            // The form's definition and data, for the actions that submit it and run its rules.
+            Decisions.Web.Mvc.Host.Helpers.Helpers.RulesData["Root"] = formModel.Root;
+            Decisions.Web.Mvc.Host.Helpers.Helpers.RulesData["CUSTOMRULES"] = formModel.CustomRules == null ? null : formModel.CustomRules.ToList();
+            Decisions.Web.Mvc.Host.Helpers.Helpers.RulesData["VISIBILITYRULES"] = (formModel.VisibilityRules ?? new FormVisibilityRule[0]).ToList();
+            TempData[formId] = formData ?? new DataPair[0];
 
             
 
@@ -238,7 +243,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // Assemblies whose full name starts with "System" (any case) are skipped, which keeps
             // framework assemblies out of the scan.
             IEnumerable<Assembly> assemblies = AppDomain.CurrentDomain.GetAssemblies().ToList().Where(t => !t.FullName.StartsWith("System", StringComparison.OrdinalIgnoreCase));
-            var types = assemblies.SelectMany(s => s.GetTypes()).Where(t => type.IsAssignableFrom(t));
+            var types = assemblies.SelectMany(s => s.GetTypes()).Where(t => type.IsAssignableFrom(t) && !t.IsInterface);
             foreach (Type t in types)
             {
                 // Each registration type is created through its parameterless constructor, so a

@@ -39,9 +39,14 @@ namespace TorveNor.Design.Flow.Service.Execution
                 return Flow(flowId).Inputs ?? new DataDescription[0];
         }
 
+        /// <summary>Starts the flow; its first form comes as a suggestion that carries the form and its data.</summary>
         public FlowExecutionStateInstruction StartFlow(AbstractUserContext userContext, string flowId)
         {
-            return StartFlowWithPositionalData(userContext, flowId, null);
+            FlowExecutionStateInstruction next = StartFlowWithPositionalData(userContext, flowId, null);
+            var form = next as NextFormInSessionInstruction;
+            if (form == null)
+                return next;
+            return new SuggestNextFormInSessionInstruction { FlowTrackingId = form.FlowTrackingId, StepTrackingId = form.StepTrackingId, FormID = form.FormID, FormData = form.FormData };
         }
 
         public FlowExecutionStateInstruction StartFlowWithPositionalData(AbstractUserContext userContext, string flowId, DataPair[] data)
