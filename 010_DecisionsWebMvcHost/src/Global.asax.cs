@@ -65,13 +65,13 @@ namespace Decisions.Web.MVC.Host
             routes.MapRoute(
                  "Navigate to Path",                                           // Route name
                  "Path/{*folder}",                           // URL with parameters
-                 new { controller = "Home", action = "Index", navType = HomeController.FolderNavType.Path }  // Parameter defaults
+                 new { controller = "Home", action = "Index", nav = HomeController.FolderNavType.Path }  // Parameter defaults
             );
 
             routes.MapRoute(
                  "Navigate to Folder Id",                                           // Route name
                  "Id/{*folder}",                           // URL with parameters
-                 new { controller = "Home", action = "Index", navType = HomeController.FolderNavType.Id }  // Parameter defaults
+                 new { controller = "Home", action = "Index", nav = HomeController.FolderNavType.Id }  // Parameter defaults
             );
 
             routes.MapRoute(
@@ -117,7 +117,7 @@ namespace Decisions.Web.MVC.Host
             RegisterRoutes(RouteTable.Routes);
             RegisterModelBinders(ModelBinders.Binders);
 
-            String KnownTypesPath = System.Web.HttpContext.Current.Server.MapPath("../SL/Instances/Decisions.CONTROLINSTANCE/KnownTypes");
+            String KnownTypesPath = System.Web.HttpContext.Current.Server.MapPath("~/SL/Instances/Decisions.CONTROLINSTANCE/KnownTypes");
             if (!Directory.Exists(KnownTypesPath))
                 KnownTypesPath = System.Web.HttpContext.Current.Server.MapPath("~/Instances/Decisions.CONTROLINSTANCE/KnownTypes");
             if (!Directory.Exists(KnownTypesPath))
@@ -259,7 +259,7 @@ namespace Decisions.Web.MVC.Host
                         if (userContext is SessionUserContext)
                             Response.Cookies.Add(new System.Web.HttpCookie("DecisionsSessionID", ((SessionUserContext)userContext).SessionValue));
 
-                        DecisionsIdentity dsi = new DecisionsIdentity(name, user, userContext);
+                        DecisionsIdentity dsi = new DecisionsIdentity(TorveNor.ServiceClientFactory.InstanceName, user, userContext);
                         Context.User = new DecisionsPrincipal(dsi);
                     }
                     else

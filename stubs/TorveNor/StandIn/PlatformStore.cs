@@ -12,7 +12,8 @@ namespace TorveNor.StandIn
 {
     public static class PlatformStore
     {
-        /// <summary>The app setting (or, failing that, environment variable) that names the data folder.</summary>
+        /// <summary>The app setting (or, failing that, environment variable) that names the data folder;
+        /// a web app without either keeps its data in ~/App_Data.</summary>
         public const string DataFolderSetting = "TorveNor.DataFolder";
 
         private static readonly object sync = new object();
@@ -39,7 +40,7 @@ namespace TorveNor.StandIn
                     if (string.IsNullOrEmpty(folder))
                         folder = Environment.GetEnvironmentVariable(DataFolderSetting.Replace('.', '_').ToUpperInvariant());
                     if (string.IsNullOrEmpty(folder))
-                        folder = "data";
+                        folder = System.Web.Hosting.HostingEnvironment.IsHosted ? "~/App_Data" : "data";
                     if (folder.StartsWith("~/") && System.Web.Hosting.HostingEnvironment.IsHosted)
                         folder = System.Web.Hosting.HostingEnvironment.MapPath(folder);
                     dataFolder = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, folder));

@@ -18,5 +18,24 @@ namespace TorveNor.ServiceLayer.Services.PortalLock
             lock (PlatformStore.Sync)
                 return PlatformStore.Table<PortalLock>("portallocks").Any(l => l.SessionId == sessionId);
         }
+
+        public void LockPortal(AbstractUserContext userContext, string sessionId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                if (!IsPortalLocked(userContext, sessionId))
+                    PlatformStore.Table<PortalLock>("portallocks").Add(new PortalLock { SessionId = sessionId });
+                PlatformStore.Save("portallocks");
+            }
+        }
+
+        public void UnlockPortal(AbstractUserContext userContext, string sessionId)
+        {
+            lock (PlatformStore.Sync)
+            {
+                PlatformStore.Table<PortalLock>("portallocks").RemoveAll(l => l.SessionId == sessionId);
+                PlatformStore.Save("portallocks");
+            }
+        }
     }
 }

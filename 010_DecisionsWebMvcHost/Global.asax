@@ -1,0 +1,1 @@
+<%@ Application Inherits="Decisions.Web.MVC.Host.MvcApplication" Language="C#" %>
