@@ -1,9 +1,11 @@
 // Stand-in for the platform server's sign-in records: not the maker's code. Table "credentials":
 // the password (and Facebook ID) that signs an account in. Table "sessions": the sessions that
-// LoginUser opened.
+// LoginUser opened. A guest signs in as the account "GUEST ACCOUNT" while the portal settings
+// allow guests.
 using System;
 using System.Linq;
 using TorveNor.ServiceLayer.Services.Accounts;
+using Portal = TorveNor.ServiceLayer.Services.Portal;
 using TorveNor.ServiceLayer.Utilities;
 
 namespace TorveNor.StandIn
@@ -24,6 +26,9 @@ namespace TorveNor.StandIn
 
     public static class Authentication
     {
+        /// <summary>The account a guest context signs in as, while the portal settings allow guests.</summary>
+        public const string GuestAccountID = "GUEST ACCOUNT";
+
         /// <summary>The account that a user context signs in as; an exception when its credentials are wrong.</summary>
         public static string AccountIDFor(AbstractUserContext userContext)
         {
@@ -44,6 +49,8 @@ namespace TorveNor.StandIn
                     if (open != null)
                         return open.AccountID;
                 }
+                else if (userContext is GuestUserContext && PlatformStore.Single<Portal.PortalSettings>("portalsettings").EnableGuestAccount)
+                    return GuestAccountID;
                 if (found == null)
                     throw new UnauthorizedAccessException("Invalid user credentials");
                 return found.AccountID ?? found.UserID;
