@@ -13,7 +13,10 @@ using TorveNor.Design.ConfigurationStorage;
 using TorveNor.Design.Flow.Mapping;
 using TorveNor.Design.Flow.Service.Execution;
 using TorveNor.Design.Form;
+using TorveNor.Data.DataTypes;
 using TorveNor.ServiceLayer.Services.Accounts;
+using TorveNor.ServiceLayer.Services.Approvals;
+using TorveNor.ServiceLayer.Services.ContextData;
 using TorveNor.ServiceLayer.Services.ConfigurationStorage;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.StandIn;
@@ -24,13 +27,15 @@ using Xunit;
 
 namespace WebMvcHost.Tests
 {
-    /// <summary>The portal on its host (ports 19110/19111) over a data folder of its own: a folder with a
+    /// <summary>The portal on its host (ports 19110/19111, the server configuration at the Web.config's address) over a data folder of its own: a folder with a
     /// stored page, and a flow showing two stored forms (the second on a background form).</summary>
     public sealed class PageFormHost : IDisposable
     {
         public const string BaseUri = "http://127.0.0.1:19110/decisions";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "pageform-" + Guid.NewGuid().ToString("N"));
         private readonly CookieContainer cookies = new CookieContainer();
+        private readonly Process server;
+        private static readonly string Root = FindRoot();
 
         public PageFormHost()
         {
@@ -44,24 +49,33 @@ namespace WebMvcHost.Tests
             var name = new SilverTextBox { ComponentName = "NameBox", DataName = "Name", RequiredOnOutputs = new[] { "Submit" } };
             var form = Page(Grid(name, new SilverCheckBox { ComponentName = "Agree", DataName = "Agree" }, new SilverTimePicker { ComponentName = "Start", DataName = "Start" },
                 new SilverCombo { ComponentName = "Color", StaticListItems = true, Items = new[] { "Red", "Green" }, SelectedItemDataName = "Color" },
-                new SilverCSVEditor { ComponentName = "Sheet", DataName = "Sheet" }, new SilverButton { Text = "Send", OutcomePathName = "Submit" }));
+                new SilverCSVEditor { ComponentName = "Sheet", DataName = "Sheet" }, new SilverFileUpload { ComponentName = "File", DataName = "Receipt", OutputType = SilverFileUpload.FileOutputType.FileData },
+                new ApprovalChainEditor { ComponentName = "Chain", DataName = "Approvals" }, new SilverButton { Text = "Send", OutcomePathName = "Submit" }));
             form["CustomRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormCustomRule { RuleId = "rule-not-bob", RuleType = "Mandatory",
                 ApplyToControls = new[] { "NameBox" }, ValidationBreakText = "Bob may not send", Inputs = new[] { new FormCustomRuleInput { IName = "Who", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Name" } } } })));
             form["VisibilityRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormVisibilityRule { RuleName = "AgreeShows", RuleId = "rule-agree",
                 ApplyToControls = new[] { "Start" }, RuleInputs = new[] { new FormCustomRuleInput { IName = "Agree", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Agree" } } } })));
-            Element("form-1", form, Outcome("Submit", Data<string>("Name"), Data<bool>("Agree"), Data<TimeSpan>("Start"), Data<object>("Color")));
+            Element("form-1", form, Outcome("Submit", Data<string>("Name"), Data<bool>("Agree"), Data<TimeSpan>("Start"), Data<object>("Color"), Data<FileData>("Receipt"), Data<ApprovalChain>("Approvals")));
             var thanks = Page(Grid(new SilverTextBlock { Text = "Thanks" }, new SilverFileDownload { Text = "Receipt", DataName = "Receipt" }));
             thanks["FormBackgroundId"] = "form-bg";
             Element("form-2", thanks, Outcome("Done"));
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
 
             PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
+            PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-colors", Outputs = new[] { new DataPair("Items", new[] { "Red", "Blue" }) } });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
             foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "rules" })
                 PlatformStore.Save(table);
+            server = Process.Start(new ProcessStartInfo("mono", Path.Combine(Root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
+                + " ServerConfigurationAddress=http://127.0.0.1:19002/decisions/ServiceConfiguration HttpEndpointPort=19112 WatcherSocketPort=19113") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
+            server.StandardOutput.ReadLine();
             Script("start");
+            Send("POST", "/Account/Login", "Username=admin%40example.com&Password=admin");
         }
+
+        /// <summary>The data the running flows have gathered, as the store keeps it.</summary>
+        public string FlowSessions() { return File.ReadAllText(Path.Combine(folder, "flowsessions.json")); }
 
         private static SilverGrid Grid(params SilverFormComponentBase[] children)
         {
@@ -89,9 +103,10 @@ namespace WebMvcHost.Tests
                 Registration = new ElementRegistration { ComponentRegistrationId = id, Name = id, OutcomeData = outcomes } });
         }
 
-        public string Send(string method, string path, string body = null, string contentType = "application/x-www-form-urlencoded")
+        public string Send(string method, string path, string body = null, string contentType = "application/x-www-form-urlencoded", string userAgent = "Mozilla/5.0 (X11; Linux x86_64)")
         {
             var request = (HttpWebRequest)WebRequest.Create(BaseUri + path);
+            request.UserAgent = userAgent;
             request.Method = method;
             request.CookieContainer = cookies;
             request.AllowAutoRedirect = false;
@@ -125,22 +140,163 @@ namespace WebMvcHost.Tests
         public void Dispose()
         {
             Script("stop");
+            if (!server.HasExited)
+                server.Kill();
+            server.WaitForExit();
             if (Directory.Exists(folder))
                 Directory.Delete(folder, true);
         }
 
-        private void Script(string verb)
+        private static string FindRoot()
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "scripts", "webhost.sh")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19110 /decisions") { WorkingDirectory = root, UseShellExecute = false };
+            return root;
+        }
+
+        private void Script(string verb)
+        {
+            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19110 /decisions") { WorkingDirectory = Root, UseShellExecute = false };
             start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = folder;
             using (Process script = Process.Start(start))
             {
                 script.WaitForExit();
                 Assert.Equal(0, script.ExitCode);
             }
+        }
+    }
+
+    /// <summary>Jobs 8 to 13 of the portal (pages, forms and flows, submit and rules, editors, CSV, files).</summary>
+    public class PageFormJobsTests : IClassFixture<PageFormHost>
+    {
+        private const string Iphone = "Mozilla/5.0 (iPhone; CPU iPhone OS 12_0 like Mac OS X) Mobile/15E148";
+        private readonly PageFormHost host;
+
+        public PageFormJobsTests(PageFormHost host) { this.host = host; }
+
+        private static string Field(string html, string pattern) { return Regex.Match(html, pattern).Groups[1].Value; }
+
+        /// <summary>A new run of flow-1 at its first form: the posted fields of that form.</summary>
+        private Dictionary<string, string> StartForm(out string html)
+        {
+            html = host.Get("/HtmlPage/Form/ExecuteRunFlowAction?ElementId=flow-1");
+            return new Dictionary<string, string>
+            {
+                ["_formId"] = Field(html, "name=\"_formId\" value=\"([^\"]*)\""),
+                ["_flowTrackingId"] = Field(html, "name=\"_flowTrackingId\" value=\"([^\"]*)\""),
+                ["_flowStepTrackingId"] = Field(html, "name=\"_flowStepTrackingId\" value=\"([^\"]*)\""),
+                ["_outcomePath"] = "Submit"
+            };
+        }
+
+        private string Submit(Dictionary<string, string> fields) { return host.Send("POST", "/HtmlPage/Form/ContinueFlow", PageFormHost.Form(fields)); }
+
+        [Fact]
+        public void Job08_RendersTheStoredPageAndItsMobileVariant()
+        {
+            string page = host.Get("/HtmlPage/Page/Index?folderId=f-pages&isSLPage=false");
+            Assert.Contains("<b>Welcome</b>", page);
+            Assert.Contains("<span class=\"silver-text\">Hello page</span>", page);
+            Assert.Contains("<table class=\"silver-grid\">", page);
+
+            string mobile = host.Send("GET", "/HtmlPage/Page/Index?folderId=f-pages&isSLPage=false", userAgent: Iphone);
+            Assert.Contains("<p class=\"silver-text mobile\">Hello page</p>", mobile);
+            Assert.Contains("404", host.Get("/HtmlPage/Page/Index?folderId=nowhere&isSLPage=false"));
+        }
+
+        [Fact]
+        public void Job09_StartsAFlowAtItsFormAndDrawsAFormOnItsBackground()
+        {
+            string form;
+            var fields = StartForm(out form);
+            Assert.Equal("form-1", fields["_formId"]);
+            Assert.NotEqual("", fields["_flowStepTrackingId"]);
+            Assert.Contains("<input type=\"text\" name=\"Name\"", form);
+            Assert.Contains("name=\"_outcomePath\" value=\"Submit\"", form);
+
+            Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/HtmlPage/Form/FillAssignment?formId=flow-1"));
+            string background = host.Get("/HtmlPage/Page/DisplayForm?formId=form-2");
+            Assert.True(background.IndexOf("Company background") < background.IndexOf("Thanks"), background);
+        }
+
+        [Fact]
+        public void Job10_SubmitsThroughTheConvertersAndRunsTheRules()
+        {
+            string form;
+            var fields = StartForm(out form);
+            Assert.StartsWith("handleError({\"NameBox\":[", Submit(fields));
+            fields["Name"] = "Bob";
+            Assert.Contains("Bob may not send", Submit(fields));
+            Assert.Contains("Bob may not send", host.Send("POST", "/HtmlPage/Form/RunFormValidations?formId=form-1", PageFormHost.Form(fields)));
+
+            fields["Name"] = "Alice";
+            fields["Agree"] = "true";
+            fields["_Agree_converter"] = Field(form, "name=\"_Agree_converter\" value=\"([^\"]*)\"");
+            fields["Start"] = "01:02:03";
+            fields["_Start_converter"] = Field(form, "name=\"_Start_converter\" value=\"([^\"]*)\"");
+            fields["Color"] = Field(form, "<option value=\"(1,[^\"]*)\">Green</option>");
+            fields["_Color_converter"] = Field(form, "name=\"_Color_converter\" value=\"([^\"]*)\"");
+            fields["_hasVisibilityRules"] = "true";
+            Assert.Contains("handleComponentsVisibility", host.Send("POST", "/HtmlPage/Form/RunVisibilityRules", PageFormHost.Form(fields)));
+            Assert.Contains("RemovehandleError()", host.Send("POST", "/HtmlPage/Form/RunRulesAtStartUP", PageFormHost.Form(fields)));
+
+            string next = Submit(fields);
+            Assert.Contains("name=\"_formId\" value=\"form-2\"", next);
+            Assert.Contains("Thanks", next);
+            string data = host.FlowSessions();
+            Assert.Contains("\"Agree\"", data);
+            Assert.Contains("\"01:02:03\"", data);
+            Assert.Contains("\"Green\"", data);
+        }
+
+        [Fact]
+        public void Job11_EditsTheApprovalChainInItsContextAndFillsACombo()
+        {
+            string form;
+            var fields = StartForm(out form);
+            string chain = Field(form, "name=\"_Approvals_DynamicEditingContext\" value=\"([^\"]*)\"");
+            host.Get("/HtmlPage/Page/CreateControlInContext?contextId=" + chain + "&approvalControlLevel=0");
+            host.Get("/HtmlPage/Page/AddApprovalInContext?contextId=" + chain + "&approverName=ann&approverType=Group&approvalLevel=0&approvalControlLevel=0");
+            fields["_Approvals_DynamicEditingContext"] = chain;
+            fields["Name"] = "Alice";
+            Assert.Contains("form-2", Submit(fields));
+            Assert.Contains("\"ann\"", host.FlowSessions());
+
+            Assert.Equal("<li class='' itemValue=\"Red\" itemName=\"Red\">Red</li><li class='' itemValue=\"Blue\" itemName=\"Blue\">Blue</li>",
+                host.Get("/HtmlPage/Page/CommonComboDataFromFlow?strName=" + Uri.EscapeDataString("Region#West$flow-colors")));
+        }
+
+        [Fact]
+        public void Job12_CsvEditorUploadsEditsAndSaves()
+        {
+            string form;
+            StartForm(out form);
+            string grid = Field(form, "data-context=\"([^\"]*)\" data-file-name"), name = Field(form, "data-file-name=\"([^\"]*)\""), type = Field(form, "data-file-type=\"([^\"]*)\"");
+            string rows = host.Send("POST", "/HtmlPage/Form/DataForCSVGrid?qqfile=people.csv&showHeaders=true&contextId=" + grid + "&fileNameId=" + name + "&fileTypeId=" + type, "Name,Town\nAnn,Oslo\nBo,Rome\n", "text/csv");
+            Assert.Contains("Oslo", rows);
+            Assert.DoesNotContain("Rome", host.Send("POST", "/HtmlPage/Form/PerformCSVOperation", "action=delete&selectedRowId=2&SelectedColId=0&contextId=" + grid));
+            string saved = host.Get("/HtmlPage/Form/SaveCSVGridData?gridDataId=" + grid + "&fileNameId=" + name + "&fileTypeId=" + type);
+            Assert.Contains("Ann", saved);
+            Assert.DoesNotContain("Rome", saved);
+        }
+
+        [Fact]
+        public void Job13_UploadsAFileThroughTheFormAndDownloadsIt()
+        {
+            string upload = host.Send("POST", "/HtmlPage/Form/UploadFile?qqfile=receipt.txt", "paid in full", "application/octet-stream");
+            var answer = JArray.Parse(upload);
+            Assert.Equal("receipt.txt", (string)answer[0]);
+
+            string form;
+            var fields = StartForm(out form);
+            fields["Name"] = "Alice";
+            fields["Receipt"] = answer[0] + "," + answer[1];
+            fields["_Receipt_converter"] = Field(form, "name=\"_Receipt_converter\" value=\"([^\"]*)\"");
+            string next = Submit(fields);
+            string link = WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*SingleFileDownloadFileData[^\"]*)\""));
+            Assert.Equal("paid in full", host.Get(link));
+            Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes("png")), JToken.Parse(host.Send("POST", "/HtmlPage/Page/UploadImage?qqfile=a.png", "png", "image/png")).ToString());
         }
     }
 }

@@ -462,9 +462,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     Response.ContentType = "application/excel";
                     Response.Write(fileContent);
                     Response.Flush();
-                    // Response.End stops the request here once the content has been flushed. In
-                    // .NET Framework it does this by raising a ThreadAbortException.
-                    Response.End();
+                    // The request ends here once the content has been flushed (without Response.End's
+                    // thread abort, which takes Mono's fastcgi host down).
+                    HttpContext.ApplicationInstance.CompleteRequest();
 
                 }
             }
