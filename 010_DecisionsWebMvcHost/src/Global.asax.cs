@@ -253,6 +253,15 @@ namespace Decisions.Web.MVC.Host
                                 userContext = new GuestUserContext();
                                 user = "GUEST";
                                 break;
+
+                            default:
+                                // The Facebook callback (001's FacebookCredentialsHandler) signs in as "FBC$<facebook id>".
+                                if (userDataArray[0].StartsWith("FBC$"))
+                                {
+                                    user = userDataArray[0].Substring(4);
+                                    userContext = new FacebookCredentialsUserContext() { FacebookID = user };
+                                }
+                                break;
                         }
 
                         // huge hack -- we are storing the session id in our own cookie as well, as the new decisionssessionid
