@@ -266,3 +266,23 @@ namespace WebMvcHost.Tests
         }
     }
 }
+
+namespace WebMvcHost.Tests
+{
+    public class PlatformFaultTests
+    {
+        [Theory]
+        [InlineData(30000, true)]
+        [InlineData(30001, true)]
+        [InlineData(30003, true)]
+        [InlineData(30002, false)]
+        public void OnlyInvalidSessionFaultsAnswerUnauthorized(int code, bool unauthorized)
+        {
+            var context = new System.Web.Mvc.ExceptionContext();
+            new Decisions.Web.Mvc.Host.Filters.HandleInvalidUserSessionException().OnFrameworkFault(context,
+                new System.ServiceModel.FaultException<TorveNor.ServiceLayer.Utilities.FrameworkFault>(new TorveNor.ServiceLayer.Utilities.FrameworkFault { ErrorCode = code }));
+            Assert.Equal(unauthorized, context.Result is System.Web.Mvc.HttpUnauthorizedResult);
+            Assert.Equal(unauthorized, context.ExceptionHandled);
+        }
+    }
+}
