@@ -6,6 +6,7 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Threading;
 using Decisions.Silverlight.UI.Forms;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using Newtonsoft.Json.Linq;
@@ -34,7 +35,7 @@ namespace WebMvcHost.Tests
         public const string BaseUri = "http://127.0.0.1:19110/decisions";
         private readonly string folder = Path.Combine(Path.GetTempPath(), "pageform-" + Guid.NewGuid().ToString("N"));
         private readonly CookieContainer cookies = new CookieContainer();
-        private readonly Process server;
+        private Process server;
         private static readonly string Root = FindRoot();
 
         public PageFormHost()
@@ -62,14 +63,28 @@ namespace WebMvcHost.Tests
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
 
             PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
+            Element("form-grid", Page(Grid(new SilverDynamicDataGrid { ComponentName = "People", InputDataName = "People", DataName = "Kept", GridMode = GridMode.InlineEdit,
+                Type = (DecisionsNativeType)typeof(ApproverInfo) }, new SilverButton { OutcomePathName = "Save" })), Outcome("Save", Data<ApproverInfo[]>("Kept")));
+            Element("form-start", Page(Grid(new SilverTextBlock { Text = "Review the people" })), Outcome("Next"));
+            PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-grid", FormIds = new[] { "form-start", "form-grid" } });
+            PlatformStore.Table<FlowSession>("flowsessions").Add(new FlowSession { FlowTrackingId = "ft-grid", FlowId = "flow-grid", StepTrackingId = "st-grid",
+                Data = new[] { new DataPair("People", new[] { new ApproverInfo { Name = "ann" }, new ApproverInfo { Name = "bo" } }) } });
             PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-colors", Outputs = new[] { new DataPair("Items", new[] { "Red", "Blue" }) } });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
-            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "rules" })
+            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules" })
                 PlatformStore.Save(table);
-            server = Process.Start(new ProcessStartInfo("mono", Path.Combine(Root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
-                + " ServerConfigurationAddress=http://127.0.0.1:19002/decisions/ServiceConfiguration HttpEndpointPort=19112 WatcherSocketPort=19113") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
-            server.StandardOutput.ReadLine();
+            // The Web.config's address may be held for a while by another host's test: started again until it is ours.
+            for (int tries = 0; server == null || server.HasExited; tries++)
+            {
+                Assert.True(tries < 60, "PlatformServer did not start");
+                if (server != null)
+                    Thread.Sleep(500);
+                server = Process.Start(new ProcessStartInfo("mono", Path.Combine(Root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
+                    + " ServerConfigurationAddress=http://127.0.0.1:19002/decisions/ServiceConfiguration HttpEndpointPort=19112 WatcherSocketPort=19113") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
+                server.StandardOutput.ReadLine();
+                Thread.Sleep(300);
+            }
             Script("start");
             Send("POST", "/Account/Login", "Username=admin%40example.com&Password=admin");
         }
@@ -265,6 +280,23 @@ namespace WebMvcHost.Tests
 
             Assert.Equal("<li class='' itemValue=\"Red\" itemName=\"Red\">Red</li><li class='' itemValue=\"Blue\" itemName=\"Blue\">Blue</li>",
                 host.Get("/HtmlPage/Page/CommonComboDataFromFlow?strName=" + Uri.EscapeDataString("Region#West$flow-colors")));
+        }
+
+        [Fact]
+        public void Job11_DeletesADataGridRowInItsContextOnTheNextFormOfARunningFlow()
+        {
+            Assert.Contains("Review the people", host.Get("/HtmlPage/Page/DisplayForm?formId=form-start"));
+            string form = Submit(new Dictionary<string, string> { ["_formId"] = "form-start", ["_flowTrackingId"] = "ft-grid", ["_flowStepTrackingId"] = "st-grid", ["_outcomePath"] = "Next" });
+            Assert.Contains("<td>bo</td>", form);
+            string rows = host.Send("POST", "/HtmlPage/Page/DeleteDataGridFromEditorContext", "rowId=2&editingContextId=" + Uri.EscapeDataString(Field(form, "data-context=\"([^\"]*)\"")));
+            Assert.Contains("ann", rows);
+            Assert.DoesNotContain("bo", rows);
+            var fields = new Dictionary<string, string> { ["_formId"] = "form-grid", ["_flowTrackingId"] = "ft-grid", ["_outcomePath"] = "Save",
+                ["_flowStepTrackingId"] = Field(form, "name=\"_flowStepTrackingId\" value=\"([^\"]*)\""),
+                ["Kept"] = WebUtility.HtmlDecode(Field(form, "name=\"Kept\" value=\"([^\"]*)\"")), ["_Kept_converter"] = Field(form, "name=\"_Kept_converter\" value=\"([^\"]*)\"") };
+            string done = Submit(fields);
+            Assert.Contains("Flow completed.", done);
+            Assert.Contains("<dt>Kept</dt>", done);
         }
 
         [Fact]
