@@ -45,7 +45,7 @@ namespace WebMvcHost.Tests
             PlatformStore.Table<Credential>("credentials").Add(new Credential { AccountID = "a1", UserID = "admin@example.com", Password = "admin" });
             PlatformStore.Table<Folder>("folders").Add(new Folder { FolderID = "f-pages", EntityName = "Pages", DefaultPageName = "Main",
                 Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Main", ConfigurationStorageID = "page-main", Order = 1 } } });
-            Element("page-main", Page(Grid(new RichTextPart { RichText = "<b>Welcome</b>" }, new SilverTextBlock { Text = "Hello page" })));
+            Element("page-main", Page(Grid(new RichTextPart { RichText = "<b>Welcome</b>" }, new SilverTextBlock { Text = "Hello page" }, new SilverLabel { Text = "Desk only" })));
 
             var name = new SilverTextBox { ComponentName = "NameBox", DataName = "Name", RequiredOnOutputs = new[] { "Submit" } };
             var form = Page(Grid(name, new SilverCheckBox { ComponentName = "Agree", DataName = "Agree" }, new SilverTimePicker { ComponentName = "Start", DataName = "Start" },
@@ -216,7 +216,10 @@ namespace WebMvcHost.Tests
             Assert.Contains("<table class=\"silver-grid\">", page);
 
             string mobile = host.Send("GET", "/HtmlPage/Page/Index?folderId=f-pages&isSLPage=false", userAgent: Iphone);
+            Assert.StartsWith("<div class=\"html-page\"", mobile);
             Assert.Contains("<p class=\"silver-text mobile\">Hello page</p>", mobile);
+            Assert.Contains("Desk only", page);
+            Assert.DoesNotContain("Desk only", mobile);
             Assert.Contains("404", host.Get("/HtmlPage/Page/Index?folderId=nowhere&isSLPage=false"));
         }
 
