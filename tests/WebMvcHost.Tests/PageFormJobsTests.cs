@@ -109,7 +109,7 @@ namespace WebMvcHost.Tests
 
         private static OutcomeScenarioData Outcome(string path, params DataDescription[] data)
         {
-            return new OutcomeScenarioData { OutcomePath = path, ScenarioName = path, OutputData = data };
+            return new OutcomeScenarioData { OutcomePath = path, ScenarioName = path + " scenario", OutputData = data };
         }
 
         private static void Element(string id, JObject definition, params OutcomeScenarioData[] outcomes)
