@@ -6,6 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using TorveNor.Design.Flow.Mapping;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Utilities;
 using TorveNor.StandIn;
@@ -86,13 +87,19 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         public ElementInputTypeDescription GetElementInputTypeDescription(AbstractUserContext userContext, string id)
         {
             ElementRegistration registration = GetByID(userContext, id);
-            return registration == null ? null : new ElementInputTypeDescription { TypeDescription = registration.InputData };
+            return registration == null ? null : new ElementInputTypeDescription { TypeDescription = TypeDescriptions(registration.InputData) };
         }
 
         public ElementOutputTypeDescription[] GetElementOutputTypeDescription(AbstractUserContext userContext, string id)
         {
             ElementRegistration registration = GetByID(userContext, id);
-            return registration == null ? null : registration.OutcomeData.Select(o => new ElementOutputTypeDescription { PathName = o.OutcomePath, TypeDescriptions = o.OutputData }).ToArray();
+            return registration == null ? null : registration.OutcomeData.Select(o => new ElementOutputTypeDescription { PathName = o.OutcomePath, TypeDescriptions = TypeDescriptions(o.OutputData) }).ToArray();
+        }
+
+        /// <summary>The type description of each piece of data: the data itself as its parent node, its members as child nodes.</summary>
+        private static DataDescription[] TypeDescriptions(DataDescription[] data)
+        {
+            return (data ?? new DataDescription[0]).Select(d => new DataDescription { ParentNode = d, IsComplexType = d.IsComplexType, ChildNodes = d.ChildNodes }).ToArray();
         }
 
         /// <summary>A node for each of the folders, holding its subfolders and its elements of the types asked.</summary>
