@@ -236,7 +236,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             FolderServiceClient folderServiceClient = new FolderServiceClient();
             var results = folderServiceClient.Search(UserContextHolder.GetCurrentUserContext(), searchString, TorveNor.Data.ORMapper.QueryMatchType.Anywhere);
-            return Json(results);
+            return Json(results, JsonRequestBehavior.AllowGet);
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // filter configuration as the root tree.
             var elementResults = configurationStorageClient.GetSubElementsForTree(userContext,folderId, true, types, filter);
            
-            return Json(elementResults);
+            return Json(elementResults, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult SetElementRegistrationPickerValue(string editingContextId, string entityId, string path)

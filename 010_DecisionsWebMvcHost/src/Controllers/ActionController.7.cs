@@ -185,13 +185,14 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
         /// <summary>
         /// Steps a wizard through property grid pages. TempData[EditorId] holds the current page
-        /// number and TempData[ComponentId] holds the model. Both are written back because TempData
-        /// entries are removed after being read in a request.
+        /// number and TempData[ComponentId] holds the model, the editor's snapshot until one is kept
+        /// there. Both are written back because TempData entries are removed after being read in a
+        /// request.
         /// </summary>
         public ActionResult GetWizardPropertyGridData(string EditorId, string ComponentId, string ButtonName)
         {
             ContextProviderNodeModel viewModel = new ContextProviderNodeModel();
-            viewModel = (ContextProviderNodeModel)TempData[ComponentId];
+            viewModel = (ContextProviderNodeModel)TempData[ComponentId] ?? new ContextProviderNodeModel { EditingContextID = EditorId, ContextProviderNode = new ContextProviderServiceClient().GetSnapshot(UserContextHolder.GetCurrentUserContext(), EditorId) };
             TempData[ComponentId] = viewModel;
             TempData["EditorID"] = EditorId;
             string ContextEditorID = String.Empty;

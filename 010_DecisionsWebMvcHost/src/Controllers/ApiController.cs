@@ -17,7 +17,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         /// <summary>
         /// A constant string containing the relative location of the js api serivce scripts
         /// </summary>
-        public const string JsApiSerivceScriptRelativeFolder = @"~\Scripts\Lib\Decisions";
+        public const string JsApiSerivceScriptRelativeFolder = "~/Scripts/Lib/Decisions";
 
         /// <summary>
         /// A lazy property that determines where the script folder is

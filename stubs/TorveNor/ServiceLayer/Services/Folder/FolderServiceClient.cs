@@ -123,10 +123,11 @@ namespace TorveNor.ServiceLayer.Services.Folder
             return folder == null ? null : folder.FullPath;
         }
 
+        /// <summary>The folders whose path, written "/Designers/Forms", holds the text.</summary>
         public SubFolderData[] GetFoldersByPath(AbstractUserContext userContext, string pathPart)
         {
             lock (PlatformStore.Sync)
-                return Folders.Where(f => f.FullPath != null && f.FullPath.IndexOf(pathPart ?? "", StringComparison.OrdinalIgnoreCase) >= 0)
+                return Folders.Where(f => f.FullPath != null && ("/" + f.FullPath).IndexOf((pathPart ?? "").Replace('\\', '/'), StringComparison.OrdinalIgnoreCase) >= 0)
                     .Select(f => new SubFolderData { FolderId = f.FolderID, FolderDisplayName = f.FullPath }).ToArray();
         }
 
@@ -233,10 +234,12 @@ namespace TorveNor.ServiceLayer.Services.Folder
             }
         }
 
+        /// <summary>The folders whose name matches, as entity headers (the folder picker's search).</summary>
         public EntityHeaderData[] Search(AbstractUserContext userContext, string searchString, QueryMatchType matchType)
         {
             lock (PlatformStore.Sync)
-                return Entities.Where(e => Matches(e.EntityName, searchString, matchType)).ToArray();
+                return Folders.Where(f => Matches(f.EntityName, searchString, matchType))
+                    .Select(f => new EntityHeaderData { Id = f.FolderID, EntityName = f.EntityName, FolderID = f.EntityFolderID, TypeName = typeof(Folder).FullName, ShortTypeName = typeof(Folder).Name }).ToArray();
         }
 
         public EntityHeaderData[] SearchEntities(AbstractUserContext userContext, string searchText, EntityTypeInfo[] entityTypes)
@@ -257,7 +260,7 @@ namespace TorveNor.ServiceLayer.Services.Folder
                 IEnumerable<EntityHeaderData> found = Entities.Where(e => OfTypes(e, entityTypes)
                     && (Matches(e.EntityName, searchText, QueryMatchType.Anywhere) || searchDescription && Matches(e.EntityDescription, searchText, QueryMatchType.Anywhere)));
                 if (!string.IsNullOrEmpty(searchFolderId))
-                    found = found.Where(e => e.FolderID == searchFolderId || folderSearchType == FolderSearchType.StartingFromSelectedFolder && IsUnder(e.FolderID, searchFolderId));
+                    found = found.Where(e => e.FolderID == searchFolderId || (folderSearchType == FolderSearchType.StartingFromSelectedFolder || folderSearchType == FolderSearchType.Starting) && IsUnder(e.FolderID, searchFolderId));
                 if (tags != null && tags.Length > 0)
                 {
                     var tagged = PlatformStore.Table<TagData>("tags").Where(t => tags.Contains(t.Tag, StringComparer.OrdinalIgnoreCase)).Select(t => t.EntityId).ToList();
