@@ -1,0 +1,289 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Text;
+using System.Xml.Linq;
+using TorveNor.Data.DataTypes;
+using TorveNor.Data.ORMapper;
+using TorveNor.Design.Flow.Mapping;
+using TorveNor.Design.Form;
+using TorveNor.Design.Properties;
+using TorveNor.Design.Report.Service.Comunication;
+using TorveNor.ServiceLayer.Actions;
+using TorveNor.ServiceLayer.Actions.Common;
+using TorveNor.ServiceLayer.Services.Accounts;
+using TorveNor.ServiceLayer.Services.ConfigurationStorage;
+using TorveNor.ServiceLayer.Services.ContextData;
+using TorveNor.ServiceLayer.Services.Folder;
+using TorveNor.ServiceLayer.Services.ServiceInformation;
+using TorveNor.ServiceLayer.Services.Tagging;
+using TorveNor.StandIn;
+using Xunit;
+
+namespace WebMvcHost.Tests
+{
+    /// <summary>010 served by scripts/webhost.sh at /decisions/h on port 19060 over a data folder of
+    /// its own (TORVENOR_DATAFOLDER), with the server-configuration stand-in at the Web.config's
+    /// address, signed in as admin@example.com.</summary>
+    public sealed class ActionJobsHost : IDisposable
+    {
+        public const string BaseUri = "http://127.0.0.1:19060/decisions/h";
+        public readonly string Data = Path.Combine(Path.GetTempPath(), "actionjobs-" + Guid.NewGuid().ToString("N"));
+        public readonly string App;
+        private readonly CookieContainer cookies = new CookieContainer();
+        private readonly Process server;
+
+        public ActionJobsHost()
+        {
+            string root = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(root, "scripts", "webhost.sh")))
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            App = Path.Combine(root, "010_DecisionsWebMvcHost");
+            Seed();
+            string address = XDocument.Load(Path.Combine(App, "Web.config")).Descendants("add")
+                .First(a => (string)a.Attribute("key") == "ServerConfigurationAddress").Attribute("value").Value;
+            // When another test run serves that address already, this one exits and that one answers.
+            server = Process.Start(new ProcessStartInfo("mono", Path.Combine(root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
+                + " ServerConfigurationAddress=" + address + " WatcherSocketPort=19063") { UseShellExecute = false, RedirectStandardOutput = true });
+            server.StandardOutput.ReadLine();
+            Script(root, "start");
+            // Signed in: the login answers with a redirect (not followed) and the forms cookie.
+            try
+            {
+                Post("/Account/Login", "Username=admin%40example.com&Password=admin");
+                Assert.Single(cookies.GetCookies(new Uri(BaseUri)).Cast<Cookie>(), c => c.Name == ".MONOAUTH");
+            }
+            catch
+            {
+                Dispose();
+                throw;
+            }
+        }
+
+        private void Seed()
+        {
+            PlatformStore.DataFolder = Data;
+            Rows("accounts", new Account { AccountID = "a1", EntityName = "admin@example.com", EmailAddress = "admin@example.com", CanUsePortal = true, IsActive = true, IsConfirmed = true },
+                new Account { AccountID = "a2", EntityName = "Guest", EmailAddress = "guest@example.com", CanUsePortal = true, IsActive = true, IsConfirmed = true });
+            Rows("credentials", new Credential { AccountID = "a1", UserID = "admin@example.com", Password = "admin" }, new Credential { AccountID = "a2", UserID = "Guest", Password = "guest" });
+            Rows("groups", new Group { GroupId = "g1", EntityName = "Managers" });
+            Rows("folders", new Folder { FolderID = "f1", EntityName = "Designers", FullPath = "Designers", HasSubFolders = true },
+                new Folder { FolderID = "f2", EntityName = "Forms", EntityFolderID = "f1", FullPath = "Designers/Forms" });
+            Rows("entities", new EntityHeaderData { Id = "e1", EntityName = "Order 1", EntityDescription = "first order", TypeName = "Sample.Order", ShortTypeName = "Order", FolderID = "f2" },
+                new EntityHeaderData { Id = "e2", EntityName = "Order 2", EntityDescription = "second order", TypeName = "Sample.Order", ShortTypeName = "Order", FolderID = "f2" });
+            Rows("tags", new TagData { EntityId = "e1", EntityTypeName = "Sample.Order", Tag = "urgent" });
+            Rows("actions", Action(new GetTitleAndDescriptionAction(), "Rename"), Action(new GetIntAction(), "Quantity"), Action(new SimpleAction(), "Pick"),
+                Action(new DeleteEntityAction(), "Delete"), Action(new DownloadFileAction(), "Download", new FileData { FileName = "order.txt", Contents = Encoding.UTF8.GetBytes("hello") }));
+            Rows("editcontexts", new EditContext { Id = "c1", Value = new DataPair("Input", new ReportViewConfiguration { RowsPerPage = 10, TextFilter = "x", Sorts = new[] { "a" } }) });
+            Rows("editors", new RegisteredEditor { EditorId = "ed1", ContextId = "c1" });
+            Rows("reportcontexts", new ReportViewContext { ContextId = "rc1", ReportId = "r1", Configuration = new ReportViewConfiguration { TextFilter = "Order" } });
+            var text = new DecisionsNativeType { Name = "String", FullName = "System.String" };
+            var number = new DecisionsNativeType { Name = "Int32", FullName = "System.Int32" };
+            Rows("elements", new StoredElement { Registration = new ElementRegistration { ComponentRegistrationId = "fl1", Name = "Approve Order", EntityFolderID = "f2",
+                ElementAttribute = new[] { ElementType.Flow }, AllowRESTAPICalls = true, ShouldGenarateService = true, GenratedServiceName = "ApproveOrderService",
+                InputData = new[] { new DataDescription(text, "OrderId", false, true), new DataDescription(number, "Amount", false, false) },
+                OutcomeData = new[] { new OutcomeScenarioData { OutcomePath = "Done", OutputData = new[] { new DataDescription(number, "Approved", false, false) } } } } });
+            Rows("services", new ServiceInformation { Name = "ApproveOrderService", WsdlUrl = "http://127.0.0.1:19060/ApproveOrderService?wsdl",
+                UsedDataTypes = new[] { new ServiceUsedDataType { Name = "Order", FullName = "Sample.Order", Properties = new[] { new DataDescription(number, "Amount", false, false) } } } });
+        }
+
+        private static StoredAction Action(BaseActionType action, string name, FileData file = null)
+        {
+            action.Name = name;
+            action.ActionUniqueName = Unique(name);
+            return new StoredAction { EntityTypeName = "Sample.Order", ActionTypes = new[] { EntityActionType.Grid }, Action = action, File = file };
+        }
+
+        /// <summary>The unique name of a Sample.Order action, "T|!~|Sample.Order|!~|NAME|!~|".</summary>
+        public static string Unique(string name) { return "T|!~|Sample.Order|!~|" + name + "|!~|"; }
+
+        private static void Rows<T>(string table, params T[] rows)
+        {
+            PlatformStore.Table<T>(table).AddRange(rows);
+            PlatformStore.Save(table);
+        }
+
+        /// <summary>A table as the host has written it.</summary>
+        public List<T> Table<T>(string table)
+        {
+            PlatformStore.DataFolder = Data;
+            return PlatformStore.Table<T>(table);
+        }
+
+        public string Get(string path) { return Send(WebRequestFor(path, "GET")); }
+
+        public string Post(string path, string form)
+        {
+            HttpWebRequest request = WebRequestFor(path, "POST");
+            request.ContentType = "application/x-www-form-urlencoded";
+            byte[] body = Encoding.UTF8.GetBytes(form);
+            using (Stream stream = request.GetRequestStream())
+                stream.Write(body, 0, body.Length);
+            return Send(request);
+        }
+
+        private HttpWebRequest WebRequestFor(string path, string method)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(BaseUri + path);
+            request.Method = method;
+            request.CookieContainer = cookies;
+            request.AllowAutoRedirect = false;
+            return request;
+        }
+
+        private static string Send(HttpWebRequest request)
+        {
+            try
+            {
+                using (var response = (HttpWebResponse)request.GetResponse())
+                using (var reader = new StreamReader(response.GetResponseStream()))
+                    return reader.ReadToEnd();
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                using (var reader = new StreamReader(e.Response.GetResponseStream()))
+                    throw new InvalidOperationException(reader.ReadToEnd(), e);
+            }
+        }
+
+        private void Script(string root, string verb)
+        {
+            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19060 /decisions/h") { WorkingDirectory = root, UseShellExecute = false };
+            start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = Data;
+            using (Process script = Process.Start(start))
+            {
+                script.WaitForExit();
+                Assert.Equal(0, script.ExitCode);
+            }
+        }
+
+        public void Dispose()
+        {
+            string root = Path.GetDirectoryName(App);
+            Script(root, "stop");
+            if (!server.HasExited)
+                server.Kill();
+            server.Dispose();
+            if (Directory.Exists(Path.Combine(App, "upload")))
+                Directory.Delete(Path.Combine(App, "upload"), true);
+            Directory.Delete(Data, true);
+        }
+    }
+
+    /// <summary>Issue 11's jobs over HTTP, on one host.</summary>
+    public class ActionJobsTests : IClassFixture<ActionJobsHost>
+    {
+        private readonly ActionJobsHost host;
+
+        public ActionJobsTests(ActionJobsHost host)
+        {
+            this.host = host;
+        }
+
+        private static string Q(string value) { return Uri.EscapeDataString(value); }
+
+        private static string EntityInfo(string action, params string[] entityIds)
+        {
+            return Q("[" + string.Join(",", entityIds.Select(id => "{\"ActionUniqueName\":\"" + ActionJobsHost.Unique(action) + "\",\"EntityId\":\"" + id + "\",\"EntityTypeName\":\"Sample.Order\"}")) + "]");
+        }
+
+        [Fact]
+        public void ActionsReachTheirHandlerAndTheSubmitsChangeTheStore()
+        {
+            string handler = host.Get("/Action/RunAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Rename")) + "&entityId=e1");
+            Assert.Contains("action=\"/decisions/h/Action/ProcessMultiTitleAndDescriptionAction\"", handler);
+            Assert.Contains("&quot;EntityId&quot;:&quot;e1&quot;", handler);
+            Assert.Contains("has no page for actions of type SimpleAction",
+                host.Get("/Action/RunGroupAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Pick")) + "&folderId=f2&entityId=" + Q("[{\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\"}]")));
+
+            host.Post("/Action/ProcessMultiTitleAndDescriptionAction", "entityInfo=" + EntityInfo("Rename", "e1", "e2") + "&title=New&description=Text");
+            host.Post("/Action/ProcessMultiIntAction", "entityInfo=" + EntityInfo("Quantity", "e1") + "&answer=7");
+            host.Post("/Action/PickGroups", "actionUniqueName=" + Q(ActionJobsHost.Unique("Pick")) + "&entityId=e1&getAllListGroups=Managers");
+            host.Post("/Action/DeleteMultiEntityAction", "entityInfo=" + EntityInfo("Delete", "e2"));
+            Assert.Equal("hello", host.Get("/Action/ProcessDownloadFileAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Download")) + "&entityId=e1"));
+
+            List<ActionRun> runs = host.Table<ActionRun>("actionruns");
+            Assert.Equal(new[] { "e1", "e2" }, runs.Where(r => r.ActionUniqueName == ActionJobsHost.Unique("Rename")).Select(r => r.EntityId));
+            Assert.Equal("New", ((TitleAndDescription)runs[0].Input).Title);
+            Assert.Equal(7L, runs.Single(r => r.ActionUniqueName == ActionJobsHost.Unique("Quantity")).Input);
+            Assert.Equal(new[] { "g1" }, (string[])runs.Single(r => r.ActionUniqueName == ActionJobsHost.Unique("Pick")).Input);
+            Assert.Equal(new[] { "e1" }, host.Table<EntityHeaderData>("entities").Select(e => e.Id));
+        }
+
+        [Fact]
+        public void PropertyGridEditsTheStoredObjectAndPagesAWizard()
+        {
+            string grid = host.Get("/Action/AddValueAndOpenEditor2?editorId=ed1&pathString=&itemType=&contextId=c1");
+            Assert.Contains("<span class=\"name\">TextFilter</span>", grid);
+
+            host.Post("/Action/SetTextArrayValue", "editingContextId=ed1&path=Sorts&stringArrayText=b%0Ac");
+            host.Post("/Action/SetSelectedFolderValue", "editingContextId=ed1&path=TextFilter&selectedFolderText=Designers%2FForms");
+            Assert.Contains("data-path=\"Title\"", host.Get("/Action/AddValueAndOpenEditor?editorId=ed1&pathString=Columns&itemType=TorveNor.Design.Report.ReportColumnInfo"));
+            var edited = (ReportViewConfiguration)host.Table<EditContext>("editcontexts").Single(c => c.Id == "c1").Value.OutputValue;
+            Assert.Equal(new[] { "b", "c" }, edited.Sorts);
+            Assert.Equal("f2", edited.TextFilter);
+            Assert.Single(edited.Columns);
+
+            Assert.Equal("<li data-entityId='e1'>Order 1</li>", host.Post("/Action/LoadEntities", "RootFolderId=f2&EntityTypeInfos[0].EntityTypeName=Sample.Order"));
+            Assert.Contains("\"Id\":\"f2\"", host.Get("/Action/GetSearchFoldersResult?searchString=Forms"));
+
+            host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Next");
+            host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Next");
+            Assert.Contains("data-path=\"RowsPerPage\"", host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Prev"));
+            Assert.Equal("1", host.Get("/Action/GetWizardPropertyGridNodeNumber?EditorId=ed1"));
+
+            Assert.Contains("<span class=\"value\">Order</span>", host.Get("/Action/ShowRTEFilters?contextID=rc1&instanceId=7&ShowRTEFilter=true"));
+        }
+
+        [Fact]
+        public void ShareLinksAndApiDocumentation()
+        {
+            Assert.Contains("action=\"/decisions/h/Action/GenerateRunFlowUrl\"", host.Get("/Action/CopyRunFlowUrl?flowId=fl1&folderId=f2"));
+            string url = host.Post("/Action/GenerateRunFlowUrl", "FlowId=fl1&DisplayType=HTML&Credential=Guest");
+            Session guest = host.Table<Session>("sessions").Last(s => s.AccountID == "a2");
+            Assert.Equal("\"http://127.0.0.1:19060/decisions/h/Home/RunFlow?FlowId=fl1&SessionID=" + guest.SessionValue + "\"", url);
+            Assert.Equal("\"Invalid UserId/Password\"", host.Post("/Action/GenerateRunFlowUrl", "FlowId=fl1&Credential=UserId%2FPW&UserID=admin%40example.com&Password=wrong"));
+
+            string json = host.Post("/Action/RenderAPIService", "FolderId=f2&ElementName=Approve+Order&DisplayType=REST&SelectedRestData=JSON&Credential=Guest");
+            Assert.Contains("\"OrderId\":null,", json);
+            Assert.Contains("\"Amount\":0<span class='padLeft'>//of type Int32</span>", json);
+            Assert.Contains("\"Approved\":0", json);
+            Assert.Contains("sl/RunService/Designers/Forms/Approve%20Order?InstanceName=Decisions.CONTROLINSTANCE&userId=Guest&password=guest&outputType=json&OrderId=null&Amount=0", json);
+            Assert.Contains("&lt;Amount&gt;0&lt;/Amount&gt;", host.Post("/Action/DescribeRuleOrFlow", "FolderId=f2&ElementName=Approve+Order&DisplayType=REST&SelectedRestData=XML"));
+
+            string service = host.Post("/Action/DescribeRuleOrFlow", "FolderId=f2&ElementName=Approve+Order&DisplayType=WCF");
+            Assert.Contains("http://127.0.0.1:19060/ApproveOrderService?wsdl", service);
+            Assert.Contains("<tr><td>Amount</td><td>Int32</td></tr>", host.Get("/Action/DisplayServiceDataTypeProperties?typeName=Sample.Order"));
+
+            string scripts = Path.Combine(host.App, "Scripts");
+            bool hadScripts = Directory.Exists(scripts);
+            string script = Path.Combine(Directory.CreateDirectory(Path.Combine(scripts, "Lib", "Decisions")).FullName, "ActionJobsTest.js");
+            File.WriteAllText(script, "var served = true;");
+            try
+            {
+                Assert.Equal("var served = true;", host.Get("/API/Script/ActionJobsTest"));
+            }
+            finally
+            {
+                File.Delete(script);
+                if (!hadScripts)
+                    Directory.Delete(scripts, true);
+            }
+        }
+
+        [Fact]
+        public void SearchFindsEntitiesAndSuggestsByPathAndName()
+        {
+            string results = host.Get("/Search/SearchEntities?textToSearch=first&searchDescription=true&folderId=f1");
+            Assert.Contains("class=\"advanced-search\"", results);
+            Assert.Contains("<td>Order 1</td>", results);
+            Assert.DoesNotContain("Order 2", results);
+            Assert.Equal("[{\"FolderId\":\"f2\",\"EntityName\":\"Designers/Forms\",\"EntityType\":\"Folder\",\"Description\":null,\"EntityId\":\"f2\",\"EntityTypeName\":\"TorveNor.ServiceLayer.Services.Folder.Folder\",\"EntityTags\":null}]",
+                host.Get("/Search/GetSuggestions?searchTerm=%2FDesigners%2FF"));
+            Assert.Contains("\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\",\"EntityTags\":[\"urgent\"]", host.Get("/Search/GetSuggestions?searchTerm=Order+1"));
+        }
+    }
+}
