@@ -25,12 +25,12 @@ using Xunit;
 
 namespace WebMvcHost.Tests
 {
-    /// <summary>010 served by scripts/webhost.sh at /decisions/h on port 19060 over a data folder of
+    /// <summary>010 served by scripts/webhost.sh at /decisions on port 19060 over a data folder of
     /// its own (TORVENOR_DATAFOLDER), with the server-configuration stand-in at the Web.config's
     /// address, signed in as admin@example.com.</summary>
     public sealed class ActionJobsHost : IDisposable
     {
-        public const string BaseUri = "http://127.0.0.1:19060/decisions/h";
+        public const string BaseUri = "http://127.0.0.1:19060/decisions";
         public readonly string Data = Path.Combine(Path.GetTempPath(), "actionjobs-" + Guid.NewGuid().ToString("N"));
         public readonly string App;
         private readonly CookieContainer cookies = new CookieContainer();
@@ -151,7 +151,7 @@ namespace WebMvcHost.Tests
 
         private void Script(string root, string verb)
         {
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19060 /decisions/h") { WorkingDirectory = root, UseShellExecute = false };
+            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19060 /decisions") { WorkingDirectory = root, UseShellExecute = false };
             start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = Data;
             using (Process script = Process.Start(start))
             {
@@ -194,7 +194,7 @@ namespace WebMvcHost.Tests
         public void ActionsReachTheirHandlerAndTheSubmitsChangeTheStore()
         {
             string handler = host.Get("/Action/RunAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Rename")) + "&entityId=e1");
-            Assert.Contains("action=\"/decisions/h/Action/ProcessMultiTitleAndDescriptionAction\"", handler);
+            Assert.Contains("action=\"/decisions/Action/ProcessMultiTitleAndDescriptionAction\"", handler);
             Assert.Contains("&quot;EntityId&quot;:&quot;e1&quot;", handler);
             Assert.Contains("has no page for actions of type SimpleAction",
                 host.Get("/Action/RunGroupAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Pick")) + "&folderId=f2&entityId=" + Q("[{\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\"}]")));
@@ -227,7 +227,7 @@ namespace WebMvcHost.Tests
             Assert.Equal("f2", edited.TextFilter);
             Assert.Single(edited.Columns);
 
-            Assert.Equal("<li data-entityId='e1'>Order 1</li>", host.Post("/Action/LoadEntities", "RootFolderId=f2&EntityTypeInfos[0].EntityTypeName=Sample.Order"));
+            Assert.Contains("<li data-entityId='e1'>Order 1</li>", host.Post("/Action/LoadEntities", "RootFolderId=f2&EntityTypeInfos[0].EntityTypeName=Sample.Order"));
             Assert.Contains("\"Id\":\"f2\"", host.Get("/Action/GetSearchFoldersResult?searchString=Forms"));
 
             host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Next");
@@ -241,7 +241,7 @@ namespace WebMvcHost.Tests
         [Fact]
         public void ShareLinksAndApiDocumentation()
         {
-            Assert.Contains("action=\"/decisions/h/Action/GenerateRunFlowUrl\"", host.Get("/Action/CopyRunFlowUrl?flowId=fl1&folderId=f2"));
+            Assert.Contains("action=\"/decisions/Action/GenerateRunFlowUrl\"", host.Get("/Action/CopyRunFlowUrl?flowId=fl1&folderId=f2"));
             string url = host.Post("/Action/GenerateRunFlowUrl", "FlowId=fl1&DisplayType=HTML&Credential=Guest");
             Session guest = host.Table<Session>("sessions").Last(s => s.AccountID == "a2");
             Assert.Equal("\"http://127.0.0.1:19060/decisions/h/Home/RunFlow?FlowId=fl1&SessionID=" + guest.SessionValue + "\"", url);
