@@ -78,7 +78,8 @@ namespace WebMvcHost.Tests
             Rows("actions", Action(new GetTitleAndDescriptionAction(), "Rename"), Action(new GetIntAction(), "Quantity"), Action(new SimpleAction(), "Pick"),
                 Action(new DeleteEntityAction(), "Delete"), Action(new DownloadFileAction(), "Download", new FileData { FileName = "order.txt", Contents = Encoding.UTF8.GetBytes("hello") }));
             Rows("editcontexts", new EditContext { Id = "c1", Value = new DataPair("Input", new ReportViewConfiguration { RowsPerPage = 10, TextFilter = "x", Sorts = new[] { "a" } }) });
-            Rows("editors", new RegisteredEditor { EditorId = "ed1", ContextId = "c1" });
+            Rows("editcontexts", new EditContext { Id = "c2", Value = new DataPair("Input", new Welnotec.Components.SilverTileLabel()) });
+            Rows("editors", new RegisteredEditor { EditorId = "ed1", ContextId = "c1" }, new RegisteredEditor { EditorId = "ed2", ContextId = "c2" });
             Rows("reportcontexts", new ReportViewContext { ContextId = "rc1", ReportId = "r1", Configuration = new ReportViewConfiguration { TextFilter = "Order" } });
             var text = new DecisionsNativeType { Name = "String", FullName = "System.String" };
             var number = new DecisionsNativeType { Name = "Int32", FullName = "System.Int32" };
@@ -229,6 +230,10 @@ namespace WebMvcHost.Tests
 
             Assert.Contains("<li data-entityId='e1'>Order 1</li>", host.Post("/Action/LoadEntities", "RootFolderId=f2&EntityTypeInfos[0].EntityTypeName=Sample.Order"));
             Assert.Contains("\"Id\":\"f2\"", host.Get("/Action/GetSearchFoldersResult?searchString=Forms"));
+            Assert.Contains("<li data-id=\"f2\" data-iselement=\"False\">Forms", host.Get("/Action/LoadElementRegistrationPickerTree?editingContextId=ed2&path=FlowId"));
+            Assert.Contains("{\"Id\":\"fl1\",\"Name\":\"Approve Order\",\"IsElement\":true", host.Get("/Action/LoadSubElementRegistrationPickerTree?editingContextId=ed2&path=FlowId&folderId=f2"));
+            host.Post("/Action/SetElementRegistrationPickerValue", "editingContextId=ed2&path=FlowId&entityId=fl1");
+            Assert.Equal("fl1", ((Welnotec.Components.SilverTileLabel)host.Table<EditContext>("editcontexts").Single(c => c.Id == "c2").Value.OutputValue).FlowId);
 
             host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Next");
             host.Get("/Action/GetWizardPropertyGridData?EditorId=ed1&ComponentId=w1&ButtonName=Next");

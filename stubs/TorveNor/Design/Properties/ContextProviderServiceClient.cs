@@ -1,7 +1,8 @@
 // Stand-in for the platform's property-grid (context provider) service client: not the maker's
 // code. An editor is registered over an editing context of FormEditServiceClient (the "editors"
 // table of TorveNor.StandIn.PlatformStore: {EditorId, ContextId}); snapshots describe the edited
-// object's properties, and values are set on it through property paths and saved with the context.
+// object's properties (with the data their editor attributes hand the editor), and values are set on
+// it through property paths and saved with the context.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -55,10 +56,13 @@ namespace TorveNor.Design.Properties
                 {
                     Node = path == null || path.Length == 0 ? (ContextNode)new ContextRootNode() : new ContextPropertyNode { Name = path.Last() },
                     Value = new DataPair("value", target),
+                    EditorConfigurationValues = path == null || path.Length == 0 ? new DataPair[0]
+                        : EditorData(ReflectionContextProvider.ValueAt(provider.Target, path.Take(path.Length - 1).ToArray()), path.Last()),
                     Children = nodes.Select(n => new ContextProviderNode
                     {
                         Node = n,
                         Value = new DataPair("value", ReflectionContextProvider.ValueAt(target, new[] { n.Name })),
+                        EditorConfigurationValues = EditorData(target, n.Name),
                         ValidationIssues = issues.Where(i => i != null && i.ReferenceProperty == n.Name).ToArray()
                     }).ToArray()
                 };
@@ -129,6 +133,14 @@ namespace TorveNor.Design.Properties
             if (edited == null)
                 throw new ArgumentException("No editor " + editorId);
             return edited;
+        }
+
+        /// <summary>What the editor attribute of the owner's property hands its editor, in the attribute's order.</summary>
+        private static DataPair[] EditorData(object owner, string name)
+        {
+            PropertyInfo property = owner == null ? null : owner.GetType().GetProperty(name, BindingFlags.Instance | BindingFlags.Public);
+            var editor = property == null ? null : (PropertyEditorDataProviderAttribute)property.GetCustomAttributes(typeof(PropertyEditorDataProviderAttribute), true).FirstOrDefault();
+            return editor == null ? new DataPair[0] : editor.GetEditorData(owner, new MemberInformation()).Select(d => new DataPair(d.Key, d.Value)).ToArray();
         }
 
         private static PropertyInfo Property(object owner, string name)
