@@ -95,7 +95,7 @@ namespace WebMvcHost.Tests
         {
             action.Name = name;
             action.ActionUniqueName = Unique(name);
-            return new StoredAction { EntityTypeName = "Sample.Order", ActionTypes = new[] { EntityActionType.Grid }, Action = action, File = file };
+            return new StoredAction { EntityTypeName = "Sample.Order", ActionTypes = new[] { EntityActionType.Grid, name == "Rename" ? EntityActionType.DefaultGridAction : EntityActionType.View }, Action = action, File = file };
         }
 
         /// <summary>The unique name of a Sample.Order action, "T|!~|Sample.Order|!~|NAME|!~|".</summary>
@@ -197,6 +197,7 @@ namespace WebMvcHost.Tests
             string handler = host.Get("/Action/RunAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Rename")) + "&entityId=e1");
             Assert.Contains("action=\"/decisions/Action/ProcessMultiTitleAndDescriptionAction\"", handler);
             Assert.Contains("&quot;EntityId&quot;:&quot;e1&quot;", handler);
+            Assert.Contains("\"Id\":\"" + ActionJobsHost.Unique("Rename") + "\"", host.Get("/Action/GetDefaultAction?entityId=e1&entityTypeName=Sample.Order"));
             Assert.Contains("has no page for actions of type SimpleAction",
                 host.Get("/Action/RunGroupAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Pick")) + "&folderId=f2&entityId=" + Q("[{\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\"}]")));
 
@@ -205,6 +206,8 @@ namespace WebMvcHost.Tests
             host.Post("/Action/PickGroups", "actionUniqueName=" + Q(ActionJobsHost.Unique("Pick")) + "&entityId=e1&getAllListGroups=Managers");
             host.Post("/Action/DeleteMultiEntityAction", "entityInfo=" + EntityInfo("Delete", "e2"));
             Assert.Equal("hello", host.Get("/Action/ProcessDownloadFileAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Download")) + "&entityId=e1"));
+            host.Post("/Action/UploadFile?actionUniqueId=a1&qqfile=up.txt", "uploaded");
+            Assert.Equal("uploaded", File.ReadAllText(Path.Combine(host.App, "upload", "up.txt_a1")));
 
             List<ActionRun> runs = host.Table<ActionRun>("actionruns");
             Assert.Equal(new[] { "e1", "e2" }, runs.Where(r => r.ActionUniqueName == ActionJobsHost.Unique("Rename")).Select(r => r.EntityId));

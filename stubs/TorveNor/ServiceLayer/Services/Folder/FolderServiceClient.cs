@@ -299,7 +299,14 @@ namespace TorveNor.ServiceLayer.Services.Folder
                 {
                     Description = entity != null ? entity.EntityDescription : folder != null ? folder.EntityName : null,
                     Actions = actions,
-                    ActionHeaders = actions.Select(Header).ToArray()
+                    ActionHeaders = actions.Select(a =>
+                    {
+                        // The default grid action is the one whose row offers it as such.
+                        ActionHeader header = Header(a);
+                        header.IsDefaultGridAction = Actions.Any(r => r.Action != null && r.Action.ActionUniqueName == a.ActionUniqueName
+                            && r.ActionTypes != null && r.ActionTypes.Contains(EntityActionType.DefaultGridAction));
+                        return header;
+                    }).ToArray()
                 };
             }
         }
