@@ -1,5 +1,7 @@
 // Stand-in for the platform's print/export service client: not the maker's code. An export job
-// runs at once: the exported element tree is written (as JSON) into a file of the "exports" table of
+// runs at once: an exported report view is built from the report's rows (an HTML table for "html",
+// tab-separated lines for "excel" and "pdf"), any other exported element tree is written as JSON,
+// into a file of the "exports" table of
 // TorveNor.StandIn.PlatformStore ({Id, Kind, FolderId, Contents}); mail sent with an export is a row
 // of "outbox" ({To, Subject, TextBody, HtmlBody, ExportId}).
 using System;
@@ -79,6 +81,19 @@ namespace TorveNor.Design.Page
             }
         }
 
+        private static string ReportText(string kind, ExportReportView view)
+        {
+            var report = PlatformStore.Table<TorveNor.Design.Report.Service.ReportDefinition>("reports").FirstOrDefault(r => r.ReportId == view.ReportId);
+            if (report == null)
+                throw new ArgumentException("No report " + view.ReportId);
+            string[] fields = report.Columns.Select(c => c.FieldName).ToArray();
+            var lines = new[] { report.Columns.Select(c => c.Title ?? c.FieldName).ToArray() }
+                .Concat(report.Rows.Select(r => fields.Select(f => Convert.ToString(r.Data.Where(d => d.Name == f).Select(d => d.OutputValue).FirstOrDefault())).ToArray()));
+            if (kind != "html")
+                return string.Join("\n", lines.Select(l => string.Join("\t", l)));
+            return "<table>" + string.Concat(lines.Select(l => "<tr>" + string.Concat(l.Select(c => "<td>" + System.Net.WebUtility.HtmlEncode(c) + "</td>")) + "</tr>")) + "</table>";
+        }
+
         private static string Export(string kind, ExportElement element, PrintContext context)
         {
             lock (PlatformStore.Sync)
@@ -88,7 +103,9 @@ namespace TorveNor.Design.Page
                     Id = Guid.NewGuid().ToString(),
                     Kind = kind,
                     FolderId = context == null ? null : context.FolderId,
-                    Contents = Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(element, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto }))
+                    Contents = Encoding.UTF8.GetBytes(element is ExportReportView
+                        ? ReportText(kind, (ExportReportView)element)
+                        : JsonConvert.SerializeObject(element, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto }))
                 };
                 PlatformStore.Table<ExportedFile>("exports").Add(file);
                 PlatformStore.Save("exports");

@@ -131,7 +131,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 				if (filterData.Count > 0)
 				{
-					if (doesNOTMatchDataFilters)
+					if (!doesNOTMatchDataFilters)
 					{
 						if (!rd.Keys.Contains("id"))
 						{
@@ -172,7 +172,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				{
 					if (filterData.Count > 0)
 					{
-						if (doesNOTMatchDataFilters)
+						if (!doesNOTMatchDataFilters)
 							rowCollection.Add(rd);
 					}
 					else
