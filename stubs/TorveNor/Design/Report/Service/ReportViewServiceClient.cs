@@ -2,7 +2,9 @@
 // of the "reports" table of TorveNor.StandIn.PlatformStore (ReportDefinition: the report's columns,
 // rows, matrix, tiles, charts, calendar entries, fields and favourites); a running view of a report
 // is a row of "reportcontexts" (ReportViewContext). A view shows the report's rows that hold the
-// text filter, sorted by the configured sorts and cut into pages of RowsPerPage rows.
+// text filter, sorted by the configured sorts and cut into pages of RowsPerPage rows. A matrix
+// stored without intersections gets them from the rows: where a row and a column dimension meet,
+// the rows holding both names are counted and, with MatrixSumField, that field is summed.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -26,6 +28,8 @@ namespace TorveNor.Design.Report.Service
         public ReportColumnInfo[] Columns { get; set; } = new ReportColumnInfo[0];
         public ReportRow[] Rows { get; set; } = new ReportRow[0];
         public ReportMatrixOutput Matrix { get; set; }
+        /// <summary>The field a matrix computed from the rows sums (else it counts the rows).</summary>
+        public string MatrixSumField { get; set; }
         public Tile[] Tiles { get; set; } = new Tile[0];
         public ChartInfo[] Charts { get; set; } = new ChartInfo[0];
         public CalendarItem[] CalendarItems { get; set; } = new CalendarItem[0];
@@ -65,7 +69,7 @@ namespace TorveNor.Design.Report.Service
                     HasTextSummary = true,
                     HasBlurbSummary = report.Rows.Any(r => r.PreviewText != null),
                     HasPaging = true,
-                    ReportAggregationData = report.Matrix,
+                    ReportAggregationData = Aggregated(report),
                     IsFavorite = report.FavoriteOf.Contains(AccountOf(userContext))
                 };
                 Contexts.Add(context);
@@ -154,7 +158,7 @@ namespace TorveNor.Design.Report.Service
                     Columns = report.Matrix.Columns.Where(columnShown).ToArray(),
                     ShowIntersectionData = report.Matrix.ShowIntersectionData,
                 };
-                matrix.IntersectionData = report.Matrix.IntersectionData.Where(i => (i.Row == null || matrix.Rows.Any(r => r.DimensionId == i.Row.DimensionId))
+                matrix.IntersectionData = Aggregated(report).IntersectionData.Where(i => (i.Row == null || matrix.Rows.Any(r => r.DimensionId == i.Row.DimensionId))
                     && (i.Column == null || matrix.Columns.Any(c => c.DimensionId == i.Column.DimensionId))).ToArray();
                 foreach (DataDimension dimension in matrix.Rows.Concat(matrix.Columns))
                     LinkParents(dimension);
@@ -304,6 +308,26 @@ namespace TorveNor.Design.Report.Service
                 TextOutput = page.Select(r => new ReportTextOutput { ItemText = string.Join(" ", r.Data.Select(d => Convert.ToString(d.OutputValue))) }).ToArray(),
                 BlurbOutput = page.Where(r => r.PreviewText != null).Select(r => new ReportTextOutput { ItemText = r.PreviewText }).ToArray()
             };
+        }
+
+        private static ReportMatrixOutput Aggregated(ReportDefinition report)
+        {
+            ReportMatrixOutput matrix = report.Matrix;
+            if (matrix == null || matrix.IntersectionData.Length > 0)
+                return matrix;
+            Func<DataDimension, IEnumerable<DataDimension>> all = null;
+            all = d => new[] { d }.Concat((d.Children ?? new List<DataDimension>()).SelectMany(all));
+            var computed = new ReportMatrixOutput { Rows = matrix.Rows, Columns = matrix.Columns, ShowIntersectionData = matrix.ShowIntersectionData };
+            computed.IntersectionData = matrix.Rows.SelectMany(all).SelectMany(row => matrix.Columns.SelectMany(all).Select(column =>
+            {
+                ReportRow[] held = report.Rows.Where(r => Holds(r, row) && Holds(r, column)).ToArray();
+                return new IntersectionData
+                {
+                    Row = row, Column = column, DataRowCount = held.Length,
+                    ComputedValue = report.MatrixSumField == null ? held.Length : held.Sum(r => Convert.ToDecimal(Value(r, report.MatrixSumField) ?? 0))
+                };
+            })).ToArray();
+            return computed;
         }
 
         private static void SetDimensionShown(string contextId, string dimensionName, bool isRow, bool shown)
