@@ -2,7 +2,8 @@
 // of the "reports" table of TorveNor.StandIn.PlatformStore (ReportDefinition: the report's columns,
 // rows, matrix, tiles, charts, calendar entries, fields and favourites); a running view of a report
 // is a row of "reportcontexts" (ReportViewContext). A view shows the report's rows that hold the
-// text filter, sorted by the configured sorts and cut into pages of RowsPerPage rows. A matrix
+// text filter, sorted by the configured sorts and cut into pages of RowsPerPage rows; a view asked
+// for with no groups keeps the report's own. A Blurb view has only the rows' preview texts. A matrix
 // stored without intersections gets them from the rows: where a row and a column dimension meet,
 // the rows holding both names are counted and, with MatrixSumField, that field is summed.
 using System;
@@ -72,6 +73,8 @@ namespace TorveNor.Design.Report.Service
                     ReportAggregationData = Aggregated(report),
                     IsFavorite = report.FavoriteOf.Contains(AccountOf(userContext))
                 };
+                if (context.Configuration.Groups.Length == 0 && report.Configuration != null)
+                    context.Configuration.Groups = report.Configuration.Groups;
                 Contexts.Add(context);
                 Fill(context, report, pageIndex, outputType, report.Rows);
                 PlatformStore.Save("reportcontexts");
@@ -305,7 +308,7 @@ namespace TorveNor.Design.Report.Service
                 PageIndex = pageIndex,
                 PageCount = (all.Length + perPage - 1) / perPage,
                 RowCount = all.Length,
-                TextOutput = page.Select(r => new ReportTextOutput { ItemText = string.Join(" ", r.Data.Select(d => Convert.ToString(d.OutputValue))) }).ToArray(),
+                TextOutput = outputType == ReportTextOutputType.Blurb ? null : page.Select(r => new ReportTextOutput { ItemText = string.Join(" ", r.Data.Select(d => Convert.ToString(d.OutputValue))) }).ToArray(),
                 BlurbOutput = page.Where(r => r.PreviewText != null).Select(r => new ReportTextOutput { ItemText = r.PreviewText }).ToArray()
             };
         }
