@@ -370,7 +370,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
 
             AccountServiceClient accountService = new AccountServiceClient();
-            SessionUserContext scontext = (SessionUserContext) userContext;
+            SessionUserContext scontext = userContext as SessionUserContext ?? accountService.LoginUser(userContext);
             string accid = accountService.GetAccountIDBySessionID(userContext, scontext.SessionValue);
             Account acc = accountService.GetByID(userContext, accid);
 
