@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using Newtonsoft.Json.Linq;
+using Xunit;
+
+namespace WebMvcHost.Tests
+{
+    /// <summary>010 served by scripts/webhost.sh at 127.0.0.1:19150/h, from a folder that links the app's
+    /// files with its Web.config pointed at a PlatformServer on 19152, over a data folder of its own
+    /// holding a report (rows, matrix, tile, chart, calendar), an entity with actions, a folder with
+    /// data, knowledge base entries and designer elements; signed in as admin@example.com.</summary>
+    public sealed class ReportHost : IDisposable
+    {
+        private const string Root = "http://127.0.0.1:19150/h";
+        private readonly string work = Path.Combine(Path.GetTempPath(), "reportjobs-" + Guid.NewGuid().ToString("N"));
+        private readonly string repository;
+        private readonly Process server;
+        private readonly CookieContainer cookies = new CookieContainer();
+
+        public string Data { get { return Path.Combine(work, "data"); } }
+
+        public ReportHost()
+        {
+            repository = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(repository, "scripts", "webhost.sh")))
+                repository = Path.GetDirectoryName(repository.TrimEnd('/'));
+            string app = Path.Combine(repository, "010_DecisionsWebMvcHost"), site = Path.Combine(work, "app");
+            Directory.CreateDirectory(site);
+            foreach (string name in new[] { "Areas", "Global.asax", "SL", "Views", "bin" })
+                Run("ln", "-s " + Path.Combine(app, name) + " " + Path.Combine(site, name));
+            File.WriteAllText(Path.Combine(site, "Web.config"), File.ReadAllText(Path.Combine(app, "Web.config")).Replace("127.0.0.1:19002", "127.0.0.1:19152"));
+            Directory.CreateDirectory(Data);
+            foreach (string file in Directory.GetFiles(Path.Combine(app, "App_Data")))
+                File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
+            foreach (KeyValuePair<string, string> table in Tables)
+                File.WriteAllText(Path.Combine(Data, table.Key + ".json"), table.Value.Replace('\'', '"'));
+
+            string exe = Directory.GetFiles(Path.Combine(repository, "stubs", "PlatformServer", "bin"), "PlatformServer.exe", SearchOption.AllDirectories).First();
+            server = Process.Start(new ProcessStartInfo("mono", exe + " ServerConfigurationAddress=http://127.0.0.1:19152/decisions/ServiceConfiguration" +
+                " HttpEndpointPort=19150 HttpsEndpointPort=19154 VirtualDirectory=h Title=Decisions ServerName=localhost WatcherSocketPort=19153")
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            server.StandardOutput.ReadLine();
+            Host("start");
+            Post("/Account/Login", "Username=admin%40example.com&Password=admin");
+        }
+
+        public string Get(string path)
+        {
+            string body;
+            Assert.True(Send(Root + "/HtmlPage/Page/" + path, null, out body) == HttpStatusCode.OK, body);
+            return body;
+        }
+
+        public string Post(string path, string form)
+        {
+            string body;
+            Send(Root + (path.StartsWith("/") ? path : "/HtmlPage/Page/" + path), form, out body);
+            return body;
+        }
+
+        private HttpStatusCode Send(string url, string form, out string body)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(url);
+            request.CookieContainer = cookies;
+            request.AllowAutoRedirect = false;
+            if (form != null)
+            {
+                request.Method = "POST";
+                request.ContentType = "application/x-www-form-urlencoded";
+                using (var writer = new StreamWriter(request.GetRequestStream()))
+                    writer.Write(form);
+            }
+            HttpWebResponse response;
+            try { response = (HttpWebResponse)request.GetResponse(); }
+            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
+            using (response)
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                body = reader.ReadToEnd();
+                return response.StatusCode;
+            }
+        }
+
+        public JArray Table(string name)
+        {
+            return JArray.Parse(File.ReadAllText(Path.Combine(Data, name + ".json")));
+        }
+
+        public void Dispose()
+        {
+            Host("stop");
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(work, true);
+        }
+
+        private void Host(string verb)
+        {
+            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " " + Path.Combine(work, "app") + " 19150 /h") { WorkingDirectory = repository, UseShellExecute = false };
+            start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = Data;
+            using (Process script = Process.Start(start))
+            {
+                script.WaitForExit();
+                Assert.Equal(0, script.ExitCode);
+            }
+        }
+
+        private static void Run(string command, string arguments)
+        {
+            using (Process process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false }))
+                process.WaitForExit();
+        }
+
+        private static readonly Dictionary<string, string> Tables = new Dictionary<string, string>
+        {
+            ["reports"] = @"[{'ReportId':'r1','Name':'Orders','FolderId':'f3','Configuration':{'Groups':['Status']},
+                'Columns':[{'Title':'Name','FieldName':'Name'},{'Title':'Status','FieldName':'Status'},{'Title':'Amount','FieldName':'Amount'}],
+                'Rows':[{'Data':[{'Name':'Name','OutputValue':'Alpha'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':10}],'EntityActions':[{'EntityID':'e1'}],'PreviewText':'Alpha is due'},
+                        {'Data':[{'Name':'Name','OutputValue':'Beta'},{'Name':'Status','OutputValue':'Closed'},{'Name':'Amount','OutputValue':20}],'EntityActions':[{'EntityID':'e2'}]},
+                        {'Data':[{'Name':'Name','OutputValue':'Gamma'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':5}],'EntityActions':[{'EntityID':'e3'}]}],
+                'Matrix':{'Rows':[{'DimensionId':'d-open','Name':'Open'},{'DimensionId':'d-closed','Name':'Closed'}],'Columns':[{'DimensionId':'d-total','Name':'Total','DimensionType':'Totals'}]},
+                'MatrixSumField':'Amount','Tiles':[{'Id':'t1','Name':'Open'}],'Charts':[{'Title':'By status','ChartType':'PieChart'}],
+                'CalendarItems':[{'StartDate':'2026-12-05T10:00:00','Title':'Alpha due','EntityId':'e1'}],'Fields':[{'Name':'Status','FullTypeName':'System.String'}]}]",
+            ["entities"] = "[{'Id':'e1','EntityName':'Alpha','EntityDescription':'The Alpha order','TypeName':'Samples.Order','FolderID':'f3'}]",
+            ["actions"] = @"[{'EntityID':'e1','ActionTypes':['Execute'],'Action':{'$type':'TorveNor.ServiceLayer.Actions.Common.GetStringAction, TorveNor','Name':'Set Title','ActionUniqueName':'set-title','Category':'Edit','Tp':'TorveNor.ServiceLayer.Actions.Common.GetStringAction'}},
+                {'EntityID':'e1','ActionTypes':['Execute'],'Action':{'$type':'TorveNor.ServiceLayer.Actions.Common.FolderEntityBrowseSearchAction, TorveNor','Name':'Browse','ActionUniqueName':'browse','Category':'Edit','Tp':'TorveNor.ServiceLayer.Actions.Common.FolderEntityBrowseSearchAction'}},
+                {'EntityID':'e1','ActionTypes':['Navigate'],'Action':{'$type':'TorveNor.ServiceLayer.Actions.Common.OpenUrlAction, TorveNor','Name':'Open Site','ActionUniqueName':'open-site','Category':'Go','Tp':'TorveNor.ServiceLayer.Actions.Common.OpenUrlAction'}}]",
+            ["folders"] = "[{'FolderID':'f2','EntityName':'Forms','FullPath':'Forms'},{'FolderID':'f3','EntityName':'Reports','FullPath':'Reports'}," +
+                "{'FolderID':'f4','EntityName':'Ann','FullPath':'Ann','FolderData':[{'Name':'FirstName','OutputValue':'Ann'},{'Name':'City','OutputValue':'Oslo'},{'Name':'Notes','OutputValue':'old'}]}]",
+            ["knowledgebase"] = "[{'Id':'k1','Title':'How to close an order','Content':'Press Close.','ItemType':'Article','FolderId':'f3'},{'Id':'k2','Title':'Holidays','Content':'None.','ItemType':'News','FolderId':'f3'}]",
+            ["elements"] = "[{'Registration':{'ComponentRegistrationId':'el1','Name':'Order Flow','EntityFolderID':'f2','ElementAttribute':['Flow']},'Tags':['orders'],'CreatedOn':'2026-01-01T00:00:00','ModifiedOn':'2026-02-01T00:00:00'," +
+                "'PreviewImage':'iVBORw0KGgoAAAANSUhEUgAAAAIAAAACCAIAAAD91JpzAAAAEUlEQVR4nGP4z8AARAxg8j8AG/ID/fPnS7EAAAAASUVORK5CYII='}," +
+                "{'Registration':{'ComponentRegistrationId':'el2','Name':'Orders Report','EntityFolderID':'f2','ElementAttribute':['Report']},'Tags':[],'CreatedOn':'2026-01-02T00:00:00','ModifiedOn':'2026-02-02T00:00:00'}]",
+        };
+    }
+
+    /// <summary>Jobs 14-24 of 010 over HTTP, one test a job, on the data of <see cref="ReportHost"/>.</summary>
+    public class ReportJobsTests : IClassFixture<ReportHost>
+    {
+        private readonly ReportHost host;
+
+        public ReportJobsTests(ReportHost host)
+        {
+            this.host = host;
+        }
+
+        private string Context()
+        {
+            return (string)JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3"))["context"];
+        }
+
+        private static string[] Column(JToken rows, string name)
+        {
+            return rows.Select(r => (string)r[name]).ToArray();
+        }
+
+        [Fact]
+        public void ReportViewerRunsPicksSavesAndMarksFavourites()
+        {
+            Assert.Contains("DisplayGridPage?reportId=r1&amp;folderId=f3", host.Get("RunReport?reportID=r1&folderID=f3"));
+            Assert.Contains("RunReport?reportID=r1&amp;folderID=f3\">Orders</a>", host.Get("DisplayReportView?defaultReportId=r1&defaultFolderId=f3&currentFolderID=f3"));
+
+            Assert.Contains("<h3>My orders</h3>", host.Post("OnSaveReport", "ReportID=r1&FolderId=f3&ReportName=My+orders&saveReportMode=SaveAsMyCopy"));
+            Assert.Contains("My orders", host.Table("reports").Select(r => (string)r["Name"]));
+
+            Assert.Equal("true", host.Post("AddReportToFavorites", "reportId=r1&folderId=f3"));
+            Assert.Equal(new[] { "a1" }, host.Table("reports").First(r => (string)r["ReportId"] == "r1")["FavoriteOf"].Select(a => (string)a));
+            host.Post("RemoveReportFromFavorites", "reportId=r1&folderId=f3");
+            Assert.Empty(host.Table("reports").First(r => (string)r["ReportId"] == "r1")["FavoriteOf"]);
+        }
+
+        [Fact]
+        public void GridJsonPagesFiltersAndDrillsIntoTilesAndDataPoints()
+        {
+            JObject all = JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&instanceId=g1&sidx=Amount&sord=desc"));
+            Assert.Equal(new[] { "Beta", "Alpha", "Gamma" }, Column(all["rows"], "Name"));
+            Assert.Equal("g1_e2", (string)all["rows"][0]["id"]);
+
+            JObject open = JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&filterByData=Status:Open"));
+            Assert.Equal(new[] { "Alpha", "Gamma" }, Column(open["rows"], "Name"));
+
+            string context = Context();
+            Assert.Equal(new[] { "Alpha", "Gamma" }, Column(JObject.Parse(host.Get("DisplayGridPageForTile?reportId=r1&folderId=f3&TileName=Open&TileType=Open&reportContextId=" + context))["rows"], "Name"));
+            Assert.Equal(new[] { "Beta" }, Column(JObject.Parse(host.Get("ShowReportForDataPointChart?id=c&reportId=r1&folderId=f3&reportSearchKey=Closed&reportContextId=" + context))["rows"], "Name"));
+        }
+
+        [Fact]
+        public void TextAndBlurbOutputListTheRows()
+        {
+            string text = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Text&instanceID=i1&rowPerPage=10");
+            Assert.Contains("<li>Beta Closed 20</li>", text);
+            string blurb = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Blurb&instanceID=i1&rowPerPage=10");
+            Assert.Contains("<li>Alpha is due</li>", blurb);
+            Assert.DoesNotContain("Beta", blurb);
+        }
+
+        [Fact]
+        public void ChartsShowTheChartAndSumTheRows()
+        {
+            Assert.Contains("data-type=\"PieChart\"", host.Get("DisplayChartForReport?chartName=By+status&reportId=r1&folderId=f3&chartType=PieChart&height=200&width=300"));
+            Assert.Contains("data-type=\"LineChart\"", host.Get("DisplayChartForReport?chartName=Amounts&reportId=r1&folderId=f3&chartType=Line+Chart&height=200&width=300&fieldName=Amount"));
+            JObject data = JObject.Parse(host.Post("GetChartArray", "reportId=r1&folderId=f3&putAnyGroupOverXIntoOtherCategory=false&groupsOverXCount=0&useMatrixAsSource=false"));
+            Assert.Equal(new[] { "Open", "Closed" }, data["key"].Select(k => (string)k));
+            Assert.Equal(new[] { 15.0, 20.0 }, data["dat"].Select(k => (double)k));
+        }
+
+        [Fact]
+        public void MatrixRendersFiltersHidesAndOffersFields()
+        {
+            string matrix = host.Get("RenderMatrixView?reportId=r1&folderId=f3&InstanceID=i1&componentId=c1&initialData=%7B%7D");
+            Assert.Contains("<th data-dimension=\"d-open\">Open</th>\n    <td>15</td>", matrix);
+            Assert.Contains("<td>20</td>", matrix);
+
+            string context = Context();
+            Assert.DoesNotContain("Open", host.Get("FilterMatrixSearch?matrix=%7B%7D&folderId=f3&componentId=c1&searchText=clo&reportContextId=" + context));
+            string hidden = host.Get("ShowHideMatrixRowCol?folderId=f3&reportId=r1&componentId=c1&reportContextId=" + context + "&dimentionName=Closed&typeOfCell=Row&isHide=true");
+            Assert.DoesNotContain("Closed", hidden);
+            Assert.Contains("Closed", host.Get("ShowHideMatrixRowCol?folderId=f3&reportId=r1&componentId=c1&reportContextId=" + context + "&dimentionName=Closed&typeOfCell=Row&isHide=false"));
+            Assert.Contains("<li class=\"field\">Status</li>", host.Get("RunAddWizard?componentId=c1&isRestore=false&reportContextId=" + context));
+        }
+
+        [Fact]
+        public void TilesListTheReportsTilesAndOpenTheirRows()
+        {
+            string tiles = host.Get("RenderTilesView?ReportID=r1&FolderId=f3&InstanceID=i1");
+            Assert.Contains("<li data-tile=\"t1\">", tiles);
+            Assert.Contains("DisplayGridPageForTile?reportId=r1&amp;folderId=f3&amp;TileId=t1", host.Get("RenderReportForTile?TileId=t1&TileName=Open&ReportId=r1&FolderId=f3&TileType=Open&reportContextId=x&componentId=c1"));
+        }
+
+        [Fact]
+        public void CalendarMonthCountsTheItemsOfEachDay()
+        {
+            string month = host.Get("RenderCalanderView?reportContextId=" + Context() + "&instanceId=i1&date=2026-12-01");
+            Assert.Contains("data-date=\"2026-12-05\">5<span class=\"items\">1</span>", month);
+            Assert.Contains("data-date=\"2026-12-06\">6</td>", month);
+        }
+
+        [Fact]
+        public void ActionMenusShowTheAllowedActionsOfTheAskedCategories()
+        {
+            string menu = host.Get("GetFilteredActions?instanceID=i1&actionEntityName=Samples.Order&actionEntityID=e1&folderId=f3&actionCategoriesToFilter=%5B%22Edit%22%5D");
+            Assert.Contains("data-action=\"set-title\"", menu);
+            Assert.DoesNotContain("browse", menu);
+            Assert.DoesNotContain("open-site", menu);
+            Assert.Contains("<p class=\"description\">The Alpha order</p>", host.Get("GetReportRowDescriptionAndAction?instanceID=i1&actionEntityName=Samples.Order&actionEntityID=e1&folderId=f3"));
+        }
+
+        [Fact]
+        public void PrintExportsTheRowsAndEmailIsRecorded()
+        {
+            string id = (string)JToken.Parse(host.Post("PrintButtonPreview", "currentFolderId=f3&reportId=r1&outputmode=Grid&printExporterType=html"));
+            JToken export = host.Table("exports").First(e => (string)e["Id"] == id);
+            Assert.Contains("<tr><td>Beta</td><td>Closed</td><td>20</td></tr>", System.Text.Encoding.UTF8.GetString(Convert.FromBase64String((string)export["Contents"])));
+
+            string window = host.Get("GetSendEmailWindow?instanceId=i1&currentFolderId=f3&reportId=r1&outputmode=Text&printExporterType=excel");
+            string exported = window.Split(new[] { "name=\"ExportedFolderId\" value=\"" }, StringSplitOptions.None)[1].Split('"')[0];
+            host.Post("SendExportedFileInEmail", "ExportedFolderId=" + exported + "&To=ann%40example.com&Subject=Orders&Message=Here");
+            JToken mail = host.Table("outbox").Single();
+            Assert.Equal("ann@example.com", (string)mail["To"]);
+            Assert.Equal(exported, (string)mail["ExportId"]);
+        }
+
+        [Fact]
+        public void FolderDataDocumentsCommentsChatKnowledgeBaseAndAccountInfoAreStored()
+        {
+            host.Post("AddDocument", "folderId=f3&title=Note&description=A+note&document=note.txt," + WebUtility.UrlEncode(Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes("hello"))));
+            Assert.Equal("Note", (string)host.Table("documents").Single()["Document"]["DocumentName"]);
+            host.Post("AddComment", "folderId=f3&description=Quick+one&commentType=QuickComment");
+            Assert.Equal("Quick one", (string)host.Table("comments").Single()["CommentDescription"]);
+
+            string chat = host.Get("OpenChatPartView?folderId=f3&componentId=c1").Split(new[] { "data-chat=\"" }, StringSplitOptions.None)[1].Split('"')[0];
+            host.Post("ChatPartSendAction", "chatFolderId=" + chat + "&Message=Hello+there");
+            Assert.Contains("<b>admin@example.com</b> Hello there", host.Get("ChatMessageRefresh?days=Beginning&component=c1&chatID=" + chat));
+            Assert.Contains("data-account=\"a1\"", host.Get("refreshChatParticipantsView?componentId=c1&folderId=f3"));
+
+            Assert.Contains("data-item=\"k2\"", host.Get("SearchKnowledeBaseItemsByType?kbType=News&folderId=f3"));
+            Assert.DoesNotContain("k1", host.Get("SearchKnowledeBaseItemsByType?kbType=News&folderId=f3"));
+
+            Assert.Contains("value=\"Bergen\"", host.Post("SaveAccountInfo", "FolderID=f4&FirstName=Anna&City=Bergen"));
+            host.Post("StoreDataPairInSession", "originalText=old&currentText=new+notes&Dataname=Notes");
+            Assert.Equal("f4", host.Post("SaveFolderData", "folderId=f4"));
+            JToken data = host.Table("folders").First(f => (string)f["FolderID"] == "f4")["FolderData"];
+            Assert.Equal(new[] { "Anna", "Bergen", "new notes" }, data.Select(d => (string)d["OutputValue"]));
+        }
+
+        [Fact]
+        public void DesignerFolderListsFiltersAndPreviewsItsElements()
+        {
+            string folder = host.Get("RenderDesignerFolderView?folderId=f2&componentId=c1&InstanceId=i1");
+            Assert.Contains(">Flow (1)</a>", folder);
+            Assert.Contains("<li data-entity=\"el2\" data-type=\"Report\">Orders Report</li>", folder);
+
+            string flows = host.Get("DoDesignerFiltering?folderid=f2&componentid=c1&filterby=Flow&searchText=order&sortby=Name");
+            Assert.Contains("ShowPreview?entityid=el1", flows);
+            Assert.DoesNotContain("el2", flows);
+            Assert.Contains("ShowPreviewImage?elementRegistrationID=el1", host.Get("ShowPreview?entityid=el1"));
+        }
+    }
+}
