@@ -122,7 +122,7 @@ namespace WebMvcHost.Tests
                 'Rows':[{'Data':[{'Name':'Name','OutputValue':'Alpha'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':10}],'EntityActions':[{'EntityID':'e1'}],'PreviewText':'Alpha is due'},
                         {'Data':[{'Name':'Name','OutputValue':'Beta'},{'Name':'Status','OutputValue':'Closed'},{'Name':'Amount','OutputValue':20}],'EntityActions':[{'EntityID':'e2'}]},
                         {'Data':[{'Name':'Name','OutputValue':'Gamma'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':5}],'EntityActions':[{'EntityID':'e3'}]}],
-                'Matrix':{'Rows':[{'DimensionId':'d-open','Name':'Open'},{'DimensionId':'d-closed','Name':'Closed'}],'Columns':[{'DimensionId':'d-total','Name':'Total','DimensionType':'Totals'}]},
+                'Matrix':{'Rows':[{'DimensionId':'d-open','Name':'Open','IsDataSelectionDimension':true},{'DimensionId':'d-closed','Name':'Closed','IsDataSelectionDimension':true}],'Columns':[{'DimensionId':'d-total','Name':'Total','DimensionType':'Totals'}]},
                 'MatrixSumField':'Amount','Tiles':[{'Id':'t1','Name':'Open'}],'Charts':[{'Title':'By status','ChartType':'PieChart'}],
                 'CalendarItems':[{'StartDate':'2026-12-05T10:00:00','Title':'Alpha due','EntityId':'e1'}],'Fields':[{'Name':'Status','FullTypeName':'System.String'}]}]",
             ["entities"] = "[{'Id':'e1','EntityName':'Alpha','EntityDescription':'The Alpha order','TypeName':'Samples.Order','FolderID':'f3'}]",
@@ -174,7 +174,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void GridJsonPagesFiltersAndDrillsIntoTilesAndDataPoints()
+        public void GridJsonPagesFiltersAndDrillsIntoTilesDataPointsCellsAndTheLog()
         {
             JObject all = JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&instanceId=g1&sidx=Amount&sord=desc"));
             Assert.Equal(new[] { "Beta", "Alpha", "Gamma" }, Column(all["rows"], "Name"));
@@ -186,6 +186,14 @@ namespace WebMvcHost.Tests
             string context = Context();
             Assert.Equal(new[] { "Alpha", "Gamma" }, Column(JObject.Parse(host.Get("DisplayGridPageForTile?reportId=r1&folderId=f3&TileName=Open&TileType=Open&reportContextId=" + context))["rows"], "Name"));
             Assert.Equal(new[] { "Beta" }, Column(JObject.Parse(host.Get("ShowReportForDataPointChart?id=c&reportId=r1&folderId=f3&reportSearchKey=Closed&reportContextId=" + context))["rows"], "Name"));
+
+            string matrix = host.Get("LoadMatrixReport?matrix=%7B%7D&folderId=f3&reportId=r1&componentId=c1");
+            string cell = matrix.Split(new[] { "data-cell=\"" }, StringSplitOptions.None)[1].Split('"')[0];
+            string matrixContext = matrix.Split(new[] { "data-context=\"" }, StringSplitOptions.None)[1].Split('"')[0];
+            Assert.Equal(new[] { "Alpha", "Gamma" }, Column(JObject.Parse(host.Get("ShowReportForCell?reportId=r1&folderId=f3&id=" + cell + "&reportContextId=" + matrixContext))["rows"], "Name"));
+
+            host.Post("GetTextReportOutput", "reportId=r1&folderId=f3&outputMode=NoSuchMode");
+            Assert.Contains("NoSuchMode", (string)JObject.Parse(host.Get("GetLogViewerPartData"))["data"].Last["Message"]);
         }
 
         [Fact]
@@ -206,14 +214,17 @@ namespace WebMvcHost.Tests
             JObject data = JObject.Parse(host.Post("GetChartArray", "reportId=r1&folderId=f3&putAnyGroupOverXIntoOtherCategory=false&groupsOverXCount=0&useMatrixAsSource=false"));
             Assert.Equal(new[] { "Open", "Closed" }, data["key"].Select(k => (string)k));
             Assert.Equal(new[] { 15.0, 20.0 }, data["dat"].Select(k => (double)k));
+            JObject source = JObject.Parse(host.Post("SmartUpdateReportContext", "contextId=" + Context() + "&groups=%5B%22Status%22%5D&sorts=%5B%5D&rowsPerPage=10"));
+            Assert.Equal(new[] { "Total" }, source["series"].Select(k => (string)k));
+            Assert.Equal(new[] { "Open", "Closed" }, ((JObject)source["data"]).Properties().Select(p => p.Name));
         }
 
         [Fact]
-        public void MatrixRendersFiltersHidesAndOffersFields()
+        public void MatrixRendersFiltersHidesShowsIntersectionsAndOffersFields()
         {
             string matrix = host.Get("RenderMatrixView?reportId=r1&folderId=f3&InstanceID=i1&componentId=c1&initialData=%7B%7D");
-            Assert.Contains("<th data-dimension=\"d-open\">Open</th>\n    <td>15</td>", matrix);
-            Assert.Contains("<td>20</td>", matrix);
+            Assert.Matches("Open</th>\\s*<td data-cell=\"-?\\d+_-?\\d+\">15</td>", matrix);
+            Assert.Matches("Closed</th>\\s*<td data-cell=\"-?\\d+_-?\\d+\">20</td>", matrix);
 
             string context = Context();
             Assert.DoesNotContain("Open", host.Get("FilterMatrixSearch?matrix=%7B%7D&folderId=f3&componentId=c1&searchText=clo&reportContextId=" + context));
@@ -221,6 +232,8 @@ namespace WebMvcHost.Tests
             Assert.DoesNotContain("Closed", hidden);
             Assert.Contains("Closed", host.Get("ShowHideMatrixRowCol?folderId=f3&reportId=r1&componentId=c1&reportContextId=" + context + "&dimentionName=Closed&typeOfCell=Row&isHide=false"));
             Assert.Contains("<li class=\"field\">Status</li>", host.Get("RunAddWizard?componentId=c1&isRestore=false&reportContextId=" + context));
+            Assert.Contains("<dt>Status</dt><dd>Open</dd>", host.Get("RenderMatrixIntersectiondata?intersectionType=Data&values%5B0%5D.Name=Status&values%5B0%5D.OutputValue=Open&entityReportActions%5B0%5D.EntityID=e1"));
+            Assert.Contains("data-action=\"open-site\"", host.Get("ShowMatrixIntersectionDataActions?componentId=c1&entityId=e1&entityTypeName=Samples.Order"));
         }
 
         [Fact]
