@@ -197,13 +197,16 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void TextAndBlurbOutputListTheRows()
+        public void TextAndBlurbOutputListTheRowsOfTheReportOrOfATile()
         {
             string text = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Text&instanceID=i1&rowPerPage=10");
             Assert.Contains("<li>Beta Closed 20</li>", text);
             string blurb = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Blurb&instanceID=i1&rowPerPage=10");
             Assert.Contains("<li>Alpha is due</li>", blurb);
             Assert.DoesNotContain("Beta", blurb);
+            string tile = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Text&instanceID=i1&rowPerPage=10&isDrill=true&isDrillForTile=true&tileType=Open&reportViewContext=" + Context());
+            Assert.Contains("<li>Gamma Open 5</li>", tile);
+            Assert.DoesNotContain("Beta", tile);
         }
 
         [Fact]
