@@ -20,6 +20,7 @@ using TorveNor.ServiceLayer.Services.Approvals;
 using TorveNor.ServiceLayer.Services.ContextData;
 using TorveNor.ServiceLayer.Services.ConfigurationStorage;
 using TorveNor.ServiceLayer.Services.Folder;
+using TorveNor.ServiceLayer.Services.Image;
 using TorveNor.StandIn;
 using Welnotec.Components;
 using Welnotec.Components.Page;
@@ -57,7 +58,8 @@ namespace WebMvcHost.Tests
             form["VisibilityRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormVisibilityRule { RuleName = "AgreeShows", RuleId = "rule-agree",
                 ApplyToControls = new[] { "Start" }, RuleInputs = new[] { new FormCustomRuleInput { IName = "Agree", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Agree" } } } })));
             Element("form-1", form, Outcome("Submit", Data<string>("Name"), Data<bool>("Agree"), Data<TimeSpan>("Start"), Data<object>("Color"), Data<FileData>("Receipt"), Data<ApprovalChain>("Approvals")));
-            var thanks = Page(Grid(new SilverTextBlock { Text = "Thanks" }, new SilverFileDownload { Text = "Receipt", DataName = "Receipt" }));
+            var thanks = Page(Grid(new SilverTextBlock { Text = "Thanks" }, new SilverFileDownload { Text = "Receipt", DataName = "Receipt" },
+                new SilverMultiFileDownload { Text = "Terms", StaticInput = true, FileDatas = new[] { new FileData { FileName = "terms.txt", Contents = Encoding.UTF8.GetBytes("be nice") } } }));
             thanks["FormBackgroundId"] = "form-bg";
             Element("form-2", thanks, Outcome("Done"));
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
@@ -70,9 +72,10 @@ namespace WebMvcHost.Tests
             PlatformStore.Table<FlowSession>("flowsessions").Add(new FlowSession { FlowTrackingId = "ft-grid", FlowId = "flow-grid", StepTrackingId = "st-grid",
                 Data = new[] { new DataPair("People", new[] { new ApproverInfo { Name = "ann" }, new ApproverInfo { Name = "bo" } }) } });
             PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-colors", Outputs = new[] { new DataPair("Items", new[] { "Red", "Blue" }) } });
+            PlatformStore.Table<StoredImage>("images").Add(new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
-            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules" })
+            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules", "images" })
                 PlatformStore.Save(table);
             // The Web.config's address may be held for a while by another host's test: started again until it is ours.
             for (int tries = 0; server == null || server.HasExited; tries++)
@@ -146,6 +149,13 @@ namespace WebMvcHost.Tests
         }
 
         public string Get(string path) { return Send("GET", path); }
+
+        public byte[] Bytes(string path)
+        {
+            var client = new WebClient();
+            client.Headers[HttpRequestHeader.Cookie] = cookies.GetCookieHeader(new Uri(BaseUri));
+            return client.DownloadData(BaseUri + path);
+        }
 
         public static string Form(IDictionary<string, string> values)
         {
@@ -281,6 +291,7 @@ namespace WebMvcHost.Tests
             Assert.Contains("form-2", Submit(fields));
             Assert.Contains("\"ann\"", host.FlowSessions());
 
+            Assert.Contains("<input type=\"date\" name=\"Due\" />", host.Get("/HtmlPage/Page/DateAndTimePicker?name=Due&id=dtp1&timePickerDisplay=true&dataName=Due&componentName=DuePicker"));
             Assert.Equal("<li class='' itemValue=\"Red\" itemName=\"Red\">Red</li><li class='' itemValue=\"Blue\" itemName=\"Blue\">Blue</li>",
                 host.Get("/HtmlPage/Page/CommonComboDataFromFlow?strName=" + Uri.EscapeDataString("Region#West$flow-colors")));
         }
@@ -331,6 +342,8 @@ namespace WebMvcHost.Tests
             string next = Submit(fields);
             string link = WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*SingleFileDownloadFileData[^\"]*)\""));
             Assert.Equal("paid in full", host.Get(link));
+            Assert.Equal("be nice", host.Get(WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*MultiFileDownloadFileData[^\"]*)\""))));
+            Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF }, host.Bytes("/HtmlPage/Page/ImageFolderGetImg?ImageId=img-1"));
             Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes("png")), JToken.Parse(host.Send("POST", "/HtmlPage/Page/UploadImage?qqfile=a.png", "png", "image/png")).ToString());
         }
     }
