@@ -243,7 +243,8 @@ namespace WebMvcHost.Tests
             Assert.Contains("<input type=\"text\" name=\"Name\"", form);
             Assert.Contains("name=\"_outcomePath\" value=\"Submit\"", form);
 
-            Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/HtmlPage/Form/FillAssignment?formId=flow-1"));
+            foreach (string start in new[] { "FillAssignment?formId=flow-1", "ExecuteOpenFlowInNewWindowAction?flowId=flow-1", "ExecuteRunFolderFlowAction?flowId=flow-1" })
+                Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/HtmlPage/Form/" + start));
             string background = host.Get("/HtmlPage/Page/DisplayForm?formId=form-2");
             Assert.True(background.IndexOf("Company background") < background.IndexOf("Thanks"), background);
         }
