@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Text;
-using System.Xml.Linq;
 using TorveNor.Data.DataTypes;
 using TorveNor.Data.ORMapper;
 using TorveNor.Design.Flow.Mapping;
@@ -25,47 +22,24 @@ using Xunit;
 
 namespace WebMvcHost.Tests
 {
-    /// <summary>010 served by scripts/webhost.sh at /decisions on port 19060 over a data folder of
-    /// its own (TORVENOR_DATAFOLDER), with the server-configuration stand-in at the Web.config's
-    /// address, signed in as admin@example.com.</summary>
-    public sealed class ActionJobsHost : IDisposable
+    /// <summary>010 at /decisions on port 19060, signed in as admin@example.com, over folders, entities with actions,
+    /// editing contexts, a flow element and its service; its requests fail on an error answer.</summary>
+    public sealed class ActionJobsHost : PortalHost
     {
-        public const string BaseUri = "http://127.0.0.1:19060/decisions";
-        public readonly string Data = Path.Combine(Path.GetTempPath(), "actionjobs-" + Guid.NewGuid().ToString("N"));
-        public readonly string App;
-        private readonly CookieContainer cookies = new CookieContainer();
-        private readonly Process server;
+        public ActionJobsHost() : base(19060, "/decisions", "WatcherSocketPort=19063", true) { }
 
-        public ActionJobsHost()
+        public string Get(string path) { return Ok(Browser.Get(path)); }
+
+        public string Post(string path, string form) { return Ok(Browser.Post(path, form)); }
+
+        private string Ok(string body)
         {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "scripts", "webhost.sh")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            App = Path.Combine(root, "010_DecisionsWebMvcHost");
-            Seed();
-            string address = XDocument.Load(Path.Combine(App, "Web.config")).Descendants("add")
-                .First(a => (string)a.Attribute("key") == "ServerConfigurationAddress").Attribute("value").Value;
-            // When another test run serves that address already, this one exits and that one answers.
-            server = Process.Start(new ProcessStartInfo("mono", Path.Combine(root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
-                + " ServerConfigurationAddress=" + address + " WatcherSocketPort=19063") { UseShellExecute = false, RedirectStandardOutput = true });
-            server.StandardOutput.ReadLine();
-            Script(root, "start");
-            // Signed in: the login answers with a redirect (not followed) and the forms cookie.
-            try
-            {
-                Post("/Account/Login", "Username=admin%40example.com&Password=admin");
-                Assert.Single(cookies.GetCookies(new Uri(BaseUri)).Cast<Cookie>(), c => c.Name == ".MONOAUTH");
-            }
-            catch
-            {
-                Dispose();
-                throw;
-            }
+            Assert.True((int)Browser.Status < 400, body);
+            return body;
         }
 
-        private void Seed()
+        protected override void Seed()
         {
-            PlatformStore.DataFolder = Data;
             Rows("accounts", new Account { AccountID = "a1", EntityName = "admin@example.com", EmailAddress = "admin@example.com", CanUsePortal = true, IsActive = true, IsConfirmed = true },
                 new Account { AccountID = "a2", EntityName = "Guest", EmailAddress = "guest@example.com", CanUsePortal = true, IsActive = true, IsConfirmed = true });
             Rows("credentials", new Credential { AccountID = "a1", UserID = "admin@example.com", Password = "admin" }, new Credential { AccountID = "a2", UserID = "Guest", Password = "guest" });
@@ -100,78 +74,6 @@ namespace WebMvcHost.Tests
 
         /// <summary>The unique name of a Sample.Order action, "T|!~|Sample.Order|!~|NAME|!~|".</summary>
         public static string Unique(string name) { return "T|!~|Sample.Order|!~|" + name + "|!~|"; }
-
-        private static void Rows<T>(string table, params T[] rows)
-        {
-            PlatformStore.Table<T>(table).AddRange(rows);
-            PlatformStore.Save(table);
-        }
-
-        /// <summary>A table as the host has written it.</summary>
-        public List<T> Table<T>(string table)
-        {
-            PlatformStore.DataFolder = Data;
-            return PlatformStore.Table<T>(table);
-        }
-
-        public string Get(string path) { return Send(WebRequestFor(path, "GET")); }
-
-        public string Post(string path, string form)
-        {
-            HttpWebRequest request = WebRequestFor(path, "POST");
-            request.ContentType = "application/x-www-form-urlencoded";
-            byte[] body = Encoding.UTF8.GetBytes(form);
-            using (Stream stream = request.GetRequestStream())
-                stream.Write(body, 0, body.Length);
-            return Send(request);
-        }
-
-        private HttpWebRequest WebRequestFor(string path, string method)
-        {
-            var request = (HttpWebRequest)WebRequest.Create(BaseUri + path);
-            request.Method = method;
-            request.CookieContainer = cookies;
-            request.AllowAutoRedirect = false;
-            return request;
-        }
-
-        private static string Send(HttpWebRequest request)
-        {
-            try
-            {
-                using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                    return reader.ReadToEnd();
-            }
-            catch (WebException e) when (e.Response != null)
-            {
-                using (var reader = new StreamReader(e.Response.GetResponseStream()))
-                    throw new InvalidOperationException(reader.ReadToEnd(), e);
-            }
-        }
-
-        private void Script(string root, string verb)
-        {
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19060 /decisions") { WorkingDirectory = root, UseShellExecute = false };
-            start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = Data;
-            using (Process script = Process.Start(start))
-            {
-                script.WaitForExit();
-                Assert.Equal(0, script.ExitCode);
-            }
-        }
-
-        public void Dispose()
-        {
-            string root = Path.GetDirectoryName(App);
-            Script(root, "stop");
-            if (!server.HasExited)
-                server.Kill();
-            server.Dispose();
-            if (Directory.Exists(Path.Combine(App, "upload")))
-                Directory.Delete(Path.Combine(App, "upload"), true);
-            Directory.Delete(Data, true);
-        }
     }
 
     /// <summary>Issue 11's jobs over HTTP, on one host.</summary>

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Decisions.Silverlight.UI.Forms;
 using Decisions.Web.Mvc.Host.Areas.HtmlPage.Models;
 using Newtonsoft.Json.Linq;
@@ -29,22 +26,17 @@ using Xunit;
 
 namespace WebMvcHost.Tests
 {
-    /// <summary>The portal on its host (ports 19110/19111, the server configuration at the Web.config's address) over a data folder of its own: a folder with a
-    /// stored page, and a flow showing two stored forms (the second on a background form).</summary>
-    public sealed class PageFormHost : IDisposable
+    /// <summary>The portal at /decisions on port 19110, signed in as admin@example.com, over a folder with a stored page,
+    /// and a flow showing two stored forms (the second on a background form); an error answer reads "CODE body".</summary>
+    public sealed class PageFormHost : PortalHost
     {
-        public const string BaseUri = "http://127.0.0.1:19110/decisions";
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "pageform-" + Guid.NewGuid().ToString("N"));
-        private readonly CookieContainer cookies = new CookieContainer();
-        private Process server;
-        private static readonly string Root = FindRoot();
+        public PageFormHost() : base(19110, "/decisions", "HttpEndpointPort=19112 WatcherSocketPort=19113", true) { }
 
-        public PageFormHost()
+        protected override void Seed()
         {
-            PlatformStore.DataFolder = folder;
-            PlatformStore.Table<Account>("accounts").Add(new Account { AccountID = "a1", EntityName = "admin@example.com", EmailAddress = "admin@example.com", CanUsePortal = true, IsActive = true });
-            PlatformStore.Table<Credential>("credentials").Add(new Credential { AccountID = "a1", UserID = "admin@example.com", Password = "admin" });
-            PlatformStore.Table<Folder>("folders").Add(new Folder { FolderID = "f-pages", EntityName = "Pages", DefaultPageName = "Main",
+            Rows("accounts", new Account { AccountID = "a1", EntityName = "admin@example.com", EmailAddress = "admin@example.com", CanUsePortal = true, IsActive = true });
+            Rows("credentials", new Credential { AccountID = "a1", UserID = "admin@example.com", Password = "admin" });
+            Rows("folders", new Folder { FolderID = "f-pages", EntityName = "Pages", DefaultPageName = "Main",
                 Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Main", ConfigurationStorageID = "page-main", Order = 1 } } });
             Element("page-main", Page(Grid(new RichTextPart { RichText = "<b>Welcome</b>" }, new SilverTextBlock { Text = "Hello page" }, new SilverLabel { Text = "Desk only" })));
 
@@ -64,36 +56,21 @@ namespace WebMvcHost.Tests
             Element("form-2", thanks, Outcome("Done"));
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
 
-            PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
+            Rows("flows", new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
             Element("form-grid", Page(Grid(new SilverDynamicDataGrid { ComponentName = "People", InputDataName = "People", DataName = "Kept", GridMode = GridMode.InlineEdit,
                 Type = (DecisionsNativeType)typeof(ApproverInfo) }, new SilverButton { OutcomePathName = "Save" })), Outcome("Save", Data<ApproverInfo[]>("Kept")));
             Element("form-start", Page(Grid(new SilverTextBlock { Text = "Review the people" })), Outcome("Next"));
-            PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-grid", FormIds = new[] { "form-start", "form-grid" } });
-            PlatformStore.Table<FlowSession>("flowsessions").Add(new FlowSession { FlowTrackingId = "ft-grid", FlowId = "flow-grid", StepTrackingId = "st-grid",
+            Rows("flows", new FlowDefinition { FlowId = "flow-grid", FormIds = new[] { "form-start", "form-grid" } });
+            Rows("flowsessions", new FlowSession { FlowTrackingId = "ft-grid", FlowId = "flow-grid", StepTrackingId = "st-grid",
                 Data = new[] { new DataPair("People", new[] { new ApproverInfo { Name = "ann" }, new ApproverInfo { Name = "bo" } }) } });
-            PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-colors", Outputs = new[] { new DataPair("Items", new[] { "Red", "Blue" }) } });
-            PlatformStore.Table<StoredImage>("images").Add(new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
-            PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
-            PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
-            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules", "images" })
-                PlatformStore.Save(table);
-            // The Web.config's address may be held for a while by another host's test: started again until it is ours.
-            for (int tries = 0; server == null || server.HasExited; tries++)
-            {
-                Assert.True(tries < 60, "PlatformServer did not start");
-                if (server != null)
-                    Thread.Sleep(500);
-                server = Process.Start(new ProcessStartInfo("mono", Path.Combine(Root, "stubs/PlatformServer/bin/Debug/net48/PlatformServer.exe")
-                    + " ServerConfigurationAddress=http://127.0.0.1:19002/decisions/ServiceConfiguration HttpEndpointPort=19112 WatcherSocketPort=19113") { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardInput = true });
-                server.StandardOutput.ReadLine();
-                Thread.Sleep(300);
-            }
-            Script("start");
-            Send("POST", "/Account/Login", "Username=admin%40example.com&Password=admin");
+            Rows("flows", new FlowDefinition { FlowId = "flow-colors", Outputs = new[] { new DataPair("Items", new[] { "Red", "Blue" }) } });
+            Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
+            Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
+            Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
         }
 
         /// <summary>The data the running flows have gathered, as the store keeps it.</summary>
-        public string FlowSessions() { return File.ReadAllText(Path.Combine(folder, "flowsessions.json")); }
+        public string FlowSessions() { return Stored("flowsessions"); }
 
         private static SilverGrid Grid(params SilverFormComponentBase[] children)
         {
@@ -117,78 +94,27 @@ namespace WebMvcHost.Tests
 
         private static void Element(string id, JObject definition, params OutcomeScenarioData[] outcomes)
         {
-            PlatformStore.Table<StoredElement>("elements").Add(new StoredElement { Data = Encoding.UTF8.GetBytes(definition.ToString()),
+            Rows("elements", new StoredElement { Data = Encoding.UTF8.GetBytes(definition.ToString()),
                 Registration = new ElementRegistration { ComponentRegistrationId = id, Name = id, OutcomeData = outcomes } });
         }
 
         public string Send(string method, string path, string body = null, string contentType = "application/x-www-form-urlencoded", string userAgent = "Mozilla/5.0 (X11; Linux x86_64)")
         {
-            var request = (HttpWebRequest)WebRequest.Create(BaseUri + path);
-            request.UserAgent = userAgent;
-            request.Method = method;
-            request.CookieContainer = cookies;
-            request.AllowAutoRedirect = false;
-            if (body != null)
-            {
-                byte[] bytes = Encoding.UTF8.GetBytes(body);
-                request.ContentType = contentType;
-                using (Stream stream = request.GetRequestStream())
-                    stream.Write(bytes, 0, bytes.Length);
-            }
-            try
-            {
-                using (var response = (HttpWebResponse)request.GetResponse())
-                using (var reader = new StreamReader(response.GetResponseStream()))
-                    return reader.ReadToEnd();
-            }
-            catch (WebException e) when (e.Response != null)
-            {
-                using (var reader = new StreamReader(e.Response.GetResponseStream()))
-                    return ((int)((HttpWebResponse)e.Response).StatusCode) + " " + reader.ReadToEnd();
-            }
+            string answer = Browser.Send(method, path, body, contentType, userAgent);
+            return (int)Browser.Status >= 400 ? (int)Browser.Status + " " + answer : answer;
         }
 
         public string Get(string path) { return Send("GET", path); }
 
         public byte[] Bytes(string path)
         {
-            var client = new WebClient();
-            client.Headers[HttpRequestHeader.Cookie] = cookies.GetCookieHeader(new Uri(BaseUri));
-            return client.DownloadData(BaseUri + path);
+            Browser.Get(path);
+            return Browser.Bytes;
         }
 
         public static string Form(IDictionary<string, string> values)
         {
             return string.Join("&", values.Select(v => Uri.EscapeDataString(v.Key) + "=" + Uri.EscapeDataString(v.Value)));
-        }
-
-        public void Dispose()
-        {
-            Script("stop");
-            if (!server.HasExited)
-                server.Kill();
-            server.WaitForExit();
-            if (Directory.Exists(folder))
-                Directory.Delete(folder, true);
-        }
-
-        private static string FindRoot()
-        {
-            string root = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(root, "scripts", "webhost.sh")))
-                root = Path.GetDirectoryName(root.TrimEnd('/'));
-            return root;
-        }
-
-        private void Script(string verb)
-        {
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 010_DecisionsWebMvcHost 19110 /decisions") { WorkingDirectory = Root, UseShellExecute = false };
-            start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = folder;
-            using (Process script = Process.Start(start))
-            {
-                script.WaitForExit();
-                Assert.Equal(0, script.ExitCode);
-            }
         }
     }
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -9,111 +8,31 @@ using Xunit;
 
 namespace WebMvcHost.Tests
 {
-    /// <summary>010 served by scripts/webhost.sh at 127.0.0.1:19150/h, from a folder that links the app's
-    /// files with its Web.config pointed at a PlatformServer on 19152, over a data folder of its own
-    /// holding a report (rows, matrix, tile, chart, calendar), an entity with actions, a folder with
-    /// data, knowledge base entries and designer elements; signed in as admin@example.com.</summary>
-    public sealed class ReportHost : IDisposable
+    /// <summary>010 at 127.0.0.1:19150/h, signed in as admin@example.com, over the app's App_Data and a report (rows, matrix,
+    /// tile, chart, calendar), an entity with actions, a folder with data, knowledge base entries and designer elements;
+    /// its requests go to the HtmlPage area's Page controller.</summary>
+    public sealed class ReportHost : PortalHost
     {
-        private const string Root = "http://127.0.0.1:19150/h";
-        private readonly string work = Path.Combine(Path.GetTempPath(), "reportjobs-" + Guid.NewGuid().ToString("N"));
-        private readonly string repository;
-        private readonly Process server;
-        private readonly CookieContainer cookies = new CookieContainer();
+        public ReportHost() : base(19150, "/h", "HttpEndpointPort=19150 HttpsEndpointPort=19154 VirtualDirectory=h WatcherSocketPort=19153", true) { }
 
-        public string Data { get { return Path.Combine(work, "data"); } }
-
-        public ReportHost()
+        protected override void Seed()
         {
-            repository = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(repository, "scripts", "webhost.sh")))
-                repository = Path.GetDirectoryName(repository.TrimEnd('/'));
-            string app = Path.Combine(repository, "010_DecisionsWebMvcHost"), site = Path.Combine(work, "app");
-            Directory.CreateDirectory(site);
-            foreach (string name in new[] { "Areas", "Global.asax", "SL", "Views", "bin" })
-                Run("ln", "-s " + Path.Combine(app, name) + " " + Path.Combine(site, name));
-            File.WriteAllText(Path.Combine(site, "Web.config"), File.ReadAllText(Path.Combine(app, "Web.config")).Replace("127.0.0.1:19002", "127.0.0.1:19152"));
-            Directory.CreateDirectory(Data);
-            foreach (string file in Directory.GetFiles(Path.Combine(app, "App_Data")))
+            foreach (string file in Directory.GetFiles(Path.Combine(App, "App_Data")))
                 File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
             foreach (KeyValuePair<string, string> table in Tables)
-                File.WriteAllText(Path.Combine(Data, table.Key + ".json"), table.Value.Replace('\'', '"'));
-
-            string exe = Directory.GetFiles(Path.Combine(repository, "stubs", "PlatformServer", "bin"), "PlatformServer.exe", SearchOption.AllDirectories).First();
-            server = Process.Start(new ProcessStartInfo("mono", exe + " ServerConfigurationAddress=http://127.0.0.1:19152/decisions/ServiceConfiguration" +
-                " HttpEndpointPort=19150 HttpsEndpointPort=19154 VirtualDirectory=h Title=Decisions ServerName=localhost WatcherSocketPort=19153")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            server.StandardOutput.ReadLine();
-            Host("start");
-            Post("/Account/Login", "Username=admin%40example.com&Password=admin");
+                Store(table.Key, table.Value);
         }
 
-        public string Get(string path)
+        public string Get(string action)
         {
-            string body;
-            Assert.True(Send(Root + "/HtmlPage/Page/" + path, null, out body) == HttpStatusCode.OK, body);
+            string body = Browser.Get("/HtmlPage/Page/" + action);
+            Assert.True(Browser.Status == HttpStatusCode.OK, body);
             return body;
         }
 
-        public string Post(string path, string form)
-        {
-            string body;
-            Send(Root + (path.StartsWith("/") ? path : "/HtmlPage/Page/" + path), form, out body);
-            return body;
-        }
+        public string Post(string action, string form) { return Browser.Post("/HtmlPage/Page/" + action, form); }
 
-        private HttpStatusCode Send(string url, string form, out string body)
-        {
-            var request = (HttpWebRequest)WebRequest.Create(url);
-            request.CookieContainer = cookies;
-            request.AllowAutoRedirect = false;
-            if (form != null)
-            {
-                request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
-                using (var writer = new StreamWriter(request.GetRequestStream()))
-                    writer.Write(form);
-            }
-            HttpWebResponse response;
-            try { response = (HttpWebResponse)request.GetResponse(); }
-            catch (WebException e) when (e.Response != null) { response = (HttpWebResponse)e.Response; }
-            using (response)
-            using (var reader = new StreamReader(response.GetResponseStream()))
-            {
-                body = reader.ReadToEnd();
-                return response.StatusCode;
-            }
-        }
-
-        public JArray Table(string name)
-        {
-            return JArray.Parse(File.ReadAllText(Path.Combine(Data, name + ".json")));
-        }
-
-        public void Dispose()
-        {
-            Host("stop");
-            server.Kill();
-            server.WaitForExit();
-            Directory.Delete(work, true);
-        }
-
-        private void Host(string verb)
-        {
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " " + Path.Combine(work, "app") + " 19150 /h") { WorkingDirectory = repository, UseShellExecute = false };
-            start.EnvironmentVariables["TORVENOR_DATAFOLDER"] = Data;
-            using (Process script = Process.Start(start))
-            {
-                script.WaitForExit();
-                Assert.Equal(0, script.ExitCode);
-            }
-        }
-
-        private static void Run(string command, string arguments)
-        {
-            using (Process process = Process.Start(new ProcessStartInfo(command, arguments) { UseShellExecute = false }))
-                process.WaitForExit();
-        }
+        public JArray Table(string name) { return JArray.Parse(Stored(name)); }
 
         private static readonly Dictionary<string, string> Tables = new Dictionary<string, string>
         {
