@@ -19,6 +19,8 @@ using TorveNor.ServiceLayer.Services.Accounts;
 using TorveNor.ServiceLayer.Services.Approvals;
 using TorveNor.ServiceLayer.Services.ContextData;
 using TorveNor.ServiceLayer.Services.ConfigurationStorage;
+using TorveNor.ServiceLayer.Services.Document;
+using TorveNor.ServiceLayer.Services.FileReference;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Image;
 using TorveNor.StandIn;
@@ -52,17 +54,24 @@ namespace WebMvcHost.Tests
             var form = Page(Grid(name, new SilverCheckBox { ComponentName = "Agree", DataName = "Agree" }, new SilverTimePicker { ComponentName = "Start", DataName = "Start" },
                 new SilverCombo { ComponentName = "Color", StaticListItems = true, Items = new[] { "Red", "Green" }, SelectedItemDataName = "Color" },
                 new SilverCSVEditor { ComponentName = "Sheet", DataName = "Sheet" }, new SilverFileUpload { ComponentName = "File", DataName = "Receipt", OutputType = SilverFileUpload.FileOutputType.FileData },
-                new ApprovalChainEditor { ComponentName = "Chain", DataName = "Approvals" }, new SilverButton { Text = "Send", OutcomePathName = "Submit" }));
+                new ApprovalChainEditor { ComponentName = "Chain", DataName = "Approvals" }, new SilverButton { Text = "Send", OutcomePathName = "Submit" },
+                new SilverCheckBoxList { ComponentName = "Drinks", StaticListItems = true, Items = new[] { "Tea", "Coffee" }, SelectedItemDataName = "Drinks" },
+                new SilverFileUpload { ComponentName = "Scan", DataName = "Scan", OutputType = SilverFileUpload.FileOutputType.FileReference },
+                new SilverMultiFileUpload { ComponentName = "Scans", DataName = "Scans", MultiOutputType = SilverMultiFileUpload.MultiFileOutputType.FileReference }));
             form["CustomRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormCustomRule { RuleId = "rule-not-bob", RuleType = "Mandatory",
                 ApplyToControls = new[] { "NameBox" }, ValidationBreakText = "Bob may not send", Inputs = new[] { new FormCustomRuleInput { IName = "Who", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Name" } } } })));
             form["VisibilityRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormVisibilityRule { RuleName = "AgreeShows", RuleId = "rule-agree",
                 ApplyToControls = new[] { "Start" }, RuleInputs = new[] { new FormCustomRuleInput { IName = "Agree", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Agree" } } } })));
-            Element("form-1", form, Outcome("Submit", Data<string>("Name"), Data<bool>("Agree"), Data<TimeSpan>("Start"), Data<object>("Color"), Data<FileData>("Receipt"), Data<ApprovalChain>("Approvals")));
+            Element("form-1", form, Outcome("Submit", Data<string>("Name"), Data<bool>("Agree"), Data<TimeSpan>("Start"), Data<object>("Color"), Data<FileData>("Receipt"), Data<ApprovalChain>("Approvals"),
+                Data<object>("Drinks"), Data<FileReference>("Scan"), Data<FileReference>("Scans")));
             var thanks = Page(Grid(new SilverTextBlock { Text = "Thanks" }, new SilverFileDownload { Text = "Receipt", DataName = "Receipt" },
-                new SilverMultiFileDownload { Text = "Terms", StaticInput = true, FileDatas = new[] { new FileData { FileName = "terms.txt", Contents = Encoding.UTF8.GetBytes("be nice") } } }));
+                new SilverMultiFileDownload { Text = "Terms", StaticInput = true, FileDatas = new[] { new FileData { FileName = "terms.txt", Contents = Encoding.UTF8.GetBytes("be nice") } } },
+                new SilverFileDownload { Text = "Scan", DataName = "Scan" }, new SilverMultiFileDownload { Text = "Scans", DataName = "Scans" }));
             thanks["FormBackgroundId"] = "form-bg";
             Element("form-2", thanks, Outcome("Done"));
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
+            PlatformStore.Table<StoredElement>("elements").Last().PreviewImage = Png;
+            PlatformStore.Table<StoredDocument>("documents").Add(new StoredDocument { Document = new Document { DocumentID = "doc-1" }, File = new FileData { FileName = "notes.txt", FileType = "text/plain", Contents = Encoding.UTF8.GetBytes("chat notes") } });
 
             PlatformStore.Table<FlowDefinition>("flows").Add(new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
             Element("form-grid", Page(Grid(new SilverDynamicDataGrid { ComponentName = "People", InputDataName = "People", DataName = "Kept", GridMode = GridMode.InlineEdit,
@@ -75,7 +84,7 @@ namespace WebMvcHost.Tests
             PlatformStore.Table<StoredImage>("images").Add(new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             PlatformStore.Table<RuleDefinition>("rules").Add(new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
-            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules", "images" })
+            foreach (string table in new[] { "accounts", "credentials", "folders", "elements", "flows", "flowsessions", "rules", "images", "documents" })
                 PlatformStore.Save(table);
             // The Web.config's address may be held for a while by another host's test: started again until it is ours.
             for (int tries = 0; server == null || server.HasExited; tries++)
@@ -90,6 +99,19 @@ namespace WebMvcHost.Tests
             }
             Script("start");
             Send("POST", "/Account/Login", "Username=admin%40example.com&Password=admin");
+        }
+
+        /// <summary>A 48x48 PNG image.</summary>
+        public static readonly byte[] Png = PngImage();
+
+        private static byte[] PngImage()
+        {
+            using (var image = new System.Drawing.Bitmap(48, 48))
+            using (var stream = new MemoryStream())
+            {
+                image.Save(stream, System.Drawing.Imaging.ImageFormat.Png);
+                return stream.ToArray();
+            }
         }
 
         /// <summary>The data the running flows have gathered, as the store keeps it.</summary>
@@ -280,7 +302,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job11_EditsTheApprovalChainInItsContextAndFillsACombo()
+        public void Job11_EditsTheApprovalChainAndContactsInTheirContextsAndFillsACombo()
         {
             string form;
             var fields = StartForm(out form);
@@ -289,8 +311,19 @@ namespace WebMvcHost.Tests
             host.Get("/HtmlPage/Page/AddApprovalInContext?contextId=" + chain + "&approverName=ann&approverType=Group&approvalLevel=0&approvalControlLevel=0");
             fields["_Approvals_DynamicEditingContext"] = chain;
             fields["Name"] = "Alice";
+            string drinks = Field(form, "name=\"Drinks\" value=\"([^\"]*)\"");
+            host.Send("POST", "/HtmlPage/Form/UpdateDynamicCheckBoxListSelection", "selList=1&selDynamicItemsContextId=" + drinks + "&dataContextId=" + Field(form, "data-context=\"([^\"]*)\" data-selection"));
+            fields["Drinks"] = drinks;
+            fields["_Drinks_converter"] = Field(form, "name=\"_Drinks_converter\" value=\"([^\"]*)\"");
             Assert.Contains("form-2", Submit(fields));
             Assert.Contains("\"ann\"", host.FlowSessions());
+            Assert.Contains("\"Coffee\"", host.FlowSessions());
+            Assert.DoesNotContain("\"Tea\"", host.FlowSessions());
+
+            host.Send("POST", "/Action/SavePhoneInTempData", "PhoneType=Home");
+            string phone = Field(host.Get("/Action/OpenEditorWithValues?typeOfContact=Phone&callbackOfAdvancedDialog=done"), "data-editingcontextid=\"([^\"]*)\"");
+            Assert.Equal("{\"PhoneType\":2}", host.Get("/HtmlPage/Page/AddPhoneFromEditorContext?referenceId=a1&typeOfPhone=Mobile&editingContextId=" + phone));
+            Assert.Equal("[{\"PhoneType\":2}]", host.Get("/HtmlPage/Page/GetPhoneList?referenceId=a1&isReadonlyMode=false"));
 
             Assert.Contains("<input type=\"date\" name=\"Due\" />", host.Get("/HtmlPage/Page/DateAndTimePicker?name=Due&id=dtp1&timePickerDisplay=true&dataName=Due&componentName=DuePicker"));
             Assert.Equal("<li class='' itemValue=\"Red\" itemName=\"Red\">Red</li><li class='' itemValue=\"Blue\" itemName=\"Blue\">Blue</li>",
@@ -298,7 +331,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job11_DeletesADataGridRowInItsContextOnTheNextFormOfARunningFlow()
+        public void Job11_DeletesAddsAndEditsDataGridRowsInTheirContextOnTheNextFormOfARunningFlow()
         {
             Assert.Contains("Review the people", host.Get("/HtmlPage/Page/DisplayForm?formId=form-start"));
             string form = Submit(new Dictionary<string, string> { ["_formId"] = "form-start", ["_flowTrackingId"] = "ft-grid", ["_flowStepTrackingId"] = "st-grid", ["_outcomePath"] = "Next" });
@@ -306,6 +339,14 @@ namespace WebMvcHost.Tests
             string rows = host.Send("POST", "/HtmlPage/Page/DeleteDataGridFromEditorContext", "rowId=2&editingContextId=" + Uri.EscapeDataString(Field(form, "data-context=\"([^\"]*)\"")));
             Assert.Contains("ann", rows);
             Assert.DoesNotContain("bo", rows);
+            string[] kept = WebUtility.HtmlDecode(Field(form, "name=\"Kept\" value=\"([^\"]*)\"")).Split(',');
+            string old = Field(form, "data-context=\"[^$]*\\$([^\"]*)\"");
+            string added = Field(host.Get("/Action/AddDataGridWithValues?callbackOfAdvancedDialog=done&editingContextId=" + kept[0] + "," + kept[1]), "data-editingcontextid=\"([^\"]*)\"");
+            Assert.Equal(2, JArray.Parse(host.Send("POST", "/HtmlPage/Page/AddDataGridFromEditorContext", "rowId=0&editingContextId=" + Uri.EscapeDataString(added + "$" + kept[0] + "," + kept[1] + "$" + old + "$" + kept[0]))).Count);
+            host.Send("POST", "/HtmlPage/Form/UpdateDynamicGridSelRow", "rowId=1&selectedRowContextId=" + kept[1]);
+            string edited = Field(host.Get("/Action/EditDataGridWithValues?callbackOfAdvancedDialog=done&editingContextId=" + kept[0] + "," + kept[1]), "data-editingcontextid=\"([^\"]*)\"");
+            host.Send("POST", "/Action/SetSelectedFolderValue", "path=Name&selectedFolderText=&editingContextId=" + edited);
+            Assert.DoesNotContain("ann", host.Send("POST", "/HtmlPage/Page/EditDataGridFromEditorContext", "rowId=1&editingContextId=" + Uri.EscapeDataString(edited + "$" + kept[0] + "$" + old)));
             var fields = new Dictionary<string, string> { ["_formId"] = "form-grid", ["_flowTrackingId"] = "ft-grid", ["_outcomePath"] = "Save",
                 ["_flowStepTrackingId"] = Field(form, "name=\"_flowStepTrackingId\" value=\"([^\"]*)\""),
                 ["Kept"] = WebUtility.HtmlDecode(Field(form, "name=\"Kept\" value=\"([^\"]*)\"")), ["_Kept_converter"] = Field(form, "name=\"_Kept_converter\" value=\"([^\"]*)\"") };
@@ -340,12 +381,27 @@ namespace WebMvcHost.Tests
             fields["Name"] = "Alice";
             fields["Receipt"] = answer[0] + "," + answer[1];
             fields["_Receipt_converter"] = Field(form, "name=\"_Receipt_converter\" value=\"([^\"]*)\"");
+            fields["Scan"] = "scan.txt," + Convert.ToBase64String(Encoding.UTF8.GetBytes("scanned"));
+            fields["Scans"] = "a.txt," + Convert.ToBase64String(Encoding.UTF8.GetBytes("first")) + "#b.txt," + Convert.ToBase64String(Encoding.UTF8.GetBytes("second"));
+            foreach (string name in new[] { "Scan", "Scans" })
+                fields["_" + name + "_converter"] = Field(form, "name=\"_" + name + "_converter\" value=\"([^\"]*)\"");
             string next = Submit(fields);
+            Assert.Equal("scanned", host.Get(WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*SingleFileDownloadReference[^\"]*)\""))));
+            Assert.Equal("first", host.Get(WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*MultiFileDownloadReference[^\"]*)\""))));
+            var empty = StartForm(out form);
+            empty["Name"] = "Alice";
+            empty["Scan"] = "";
+            empty["_Scan_converter"] = fields["_Scan_converter"];
+            Assert.Contains("name=\"_formId\" value=\"form-2\"", Submit(empty));
             string link = WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*SingleFileDownloadFileData[^\"]*)\""));
             Assert.Equal("paid in full", host.Get(link));
             Assert.Equal("be nice", host.Get(WebUtility.HtmlDecode(Field(next, "href=\"/decisions([^\"]*MultiFileDownloadFileData[^\"]*)\""))));
             Assert.Equal(new byte[] { 0xFF, 0xD8, 0xFF }, host.Bytes("/HtmlPage/Page/ImageFolderGetImg?ImageId=img-1"));
             Assert.Equal(Convert.ToBase64String(Encoding.UTF8.GetBytes("png")), JToken.Parse(host.Send("POST", "/HtmlPage/Page/UploadImage?qqfile=a.png", "png", "image/png")).ToString());
+            Assert.Equal("chat notes", host.Get("/HtmlPage/Page/ChatDocumentDownload?documentId=doc-1"));
+            using (var preview = System.Drawing.Image.FromStream(new MemoryStream(host.Bytes("/HtmlPage/Page/ShowPreviewImage?elementRegistrationID=form-bg&maxWidth=20&maxHeight=20"))))
+                Assert.Equal("20x20", preview.Width + "x" + preview.Height);
+            Assert.Equal("[\"100\",\"100\",\"0\",\"50\"]", host.Send("POST", "/HtmlPage/Page/GetImageSize", "parentheight=100&parentWidth=200&image=" + Uri.EscapeDataString(Convert.ToBase64String(PageFormHost.Png))));
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for the platform's form-edit service client: not the maker's code. An editing context
 // holds the object being edited, as a row of the "editcontexts" table of
-// TorveNor.StandIn.PlatformStore ({Id, Value}).
+// TorveNor.StandIn.PlatformStore ({Id, Value}). An editor registered over a context (the "editors"
+// table of ContextProviderServiceClient) reaches it by the editor's id too.
 using System;
 using System.Linq;
 using TorveNor.ServiceLayer.Services.ContextData;
@@ -32,6 +33,9 @@ namespace TorveNor.Design.Form
         {
             lock (PlatformStore.Sync)
             {
+                var editor = PlatformStore.Table<TorveNor.Design.Properties.RegisteredEditor>("editors").FirstOrDefault(e => e.EditorId == contextId);
+                if (editor != null)
+                    contextId = editor.ContextId;
                 EditContext context = PlatformStore.Table<EditContext>("editcontexts").FirstOrDefault(c => c.Id == contextId);
                 return context == null ? null : context.Value;
             }

@@ -13,6 +13,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             if (!(targetType is DecisionsNativeType) || ((DecisionsNativeType)targetType).ToNativeType() != typeof(FileReference))
                 throw new InvalidOperationException("You can only use this converter to get a FileReference value.");
 
+            if (string.IsNullOrEmpty(value))
+                return null;
+
             string[] file_definition = value.Split(',');
 
             FileReferenceServiceClient fileReferenceService = new FileReferenceServiceClient();
