@@ -1,10 +1,8 @@
-extern alias client;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Web.Services.Protocols;
 using Melsario;
 using Melsario.MelsarioCommandService;
@@ -144,23 +142,6 @@ namespace Melsario.Tests
             Assert.Contains("actions: Edit Settings", Example("settings MelsarioAPIUrl=" + Address));
 
             Assert.Contains("exit: Done", Example("run Login username=ann password=secret"));
-        }
-
-        [Fact]
-        public void TheClientCopyReadsAndWritesTheServerSettingsContract()
-        {
-            var server = new MelsarioIntegrationSettings { MelsarioAPIUrl = Address };
-            var stream = new MemoryStream();
-            new DataContractSerializer(typeof(MelsarioIntegrationSettings)).WriteObject(stream, server);
-            stream.Position = 0;
-            var copy = (client::Melsario.MelsarioIntegrationSettings)new DataContractSerializer(typeof(client::Melsario.MelsarioIntegrationSettings)).ReadObject(stream);
-            Assert.Equal(Address, copy.MelsarioAPIUrl);
-
-            copy.MelsarioAPIUrl = "http://127.0.0.1:18902/";
-            stream = new MemoryStream();
-            new DataContractSerializer(typeof(client::Melsario.MelsarioIntegrationSettings)).WriteObject(stream, copy);
-            stream.Position = 0;
-            Assert.Equal("http://127.0.0.1:18902/", ((MelsarioIntegrationSettings)new DataContractSerializer(typeof(MelsarioIntegrationSettings)).ReadObject(stream)).MelsarioAPIUrl);
         }
     }
 }

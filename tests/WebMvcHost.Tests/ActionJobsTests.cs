@@ -23,10 +23,10 @@ using Xunit;
 namespace WebMvcHost.Tests
 {
     /// <summary>010 at /decisions on port 19060, signed in as admin@example.com, over folders, entities with actions,
-    /// editing contexts, a flow element and its service; its requests fail on an error answer.</summary>
+    /// editing contexts, a flow element and its service, from an app folder of its own; its requests fail on an error answer.</summary>
     public sealed class ActionJobsHost : PortalHost
     {
-        public ActionJobsHost() : base(19060, "/decisions", "WatcherSocketPort=19063", true) { }
+        public ActionJobsHost() : base(19060, "/decisions", "WatcherSocketPort=19063", true, true) { }
 
         public string Get(string path) { return Ok(Browser.Get(path)); }
 
@@ -99,7 +99,7 @@ namespace WebMvcHost.Tests
             string handler = host.Get("/Action/RunAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Rename")) + "&entityId=e1");
             Assert.Contains("action=\"/decisions/Action/ProcessMultiTitleAndDescriptionAction\"", handler);
             Assert.Contains("&quot;EntityId&quot;:&quot;e1&quot;", handler);
-            Assert.Contains("\"Id\":\"" + ActionJobsHost.Unique("Rename") + "\"", host.Get("/Action/GetDefaultAction?entityId=e1&entityTypeName=Sample.Order"));
+            Assert.Contains("\"Id\":\"" + ActionJobsHost.Unique("Rename") + "\"", host.Post("/Action/GetDefaultAction", "entityId=e1&entityTypeName=Sample.Order"));
             Assert.Contains("has no page for actions of type SimpleAction",
                 host.Get("/Action/RunGroupAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Pick")) + "&folderId=f2&entityId=" + Q("[{\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\"}]")));
 
@@ -134,9 +134,9 @@ namespace WebMvcHost.Tests
             Assert.Single(edited.Columns);
 
             Assert.Contains("<li data-entityId='e1'>Order 1</li>", host.Post("/Action/LoadEntities", "RootFolderId=f2&EntityTypeInfos[0].EntityTypeName=Sample.Order"));
-            Assert.Contains("\"Id\":\"f2\"", host.Get("/Action/GetSearchFoldersResult?searchString=Forms"));
+            Assert.Contains("\"Id\":\"f2\"", host.Post("/Action/GetSearchFoldersResult", "searchString=Forms"));
             Assert.Contains("<li data-id=\"f2\" data-iselement=\"False\">Forms", host.Get("/Action/LoadElementRegistrationPickerTree?editingContextId=ed2&path=FlowId"));
-            Assert.Contains("{\"Id\":\"fl1\",\"Name\":\"Approve Order\",\"IsElement\":true", host.Get("/Action/LoadSubElementRegistrationPickerTree?editingContextId=ed2&path=FlowId&folderId=f2"));
+            Assert.Contains("{\"Id\":\"fl1\",\"Name\":\"Approve Order\",\"IsElement\":true", host.Post("/Action/LoadSubElementRegistrationPickerTree", "editingContextId=ed2&path=FlowId&folderId=f2"));
             host.Post("/Action/SetElementRegistrationPickerValue", "editingContextId=ed2&path=FlowId&entityId=fl1");
             Assert.Equal("fl1", ((Welnotec.Components.SilverTileLabel)host.Table<EditContext>("editcontexts").Single(c => c.Id == "c2").Value.OutputValue).FlowId);
 
@@ -168,20 +168,8 @@ namespace WebMvcHost.Tests
             Assert.Contains("http://127.0.0.1:19060/ApproveOrderService?wsdl", service);
             Assert.Contains("<tr><td>Amount</td><td>Int32</td></tr>", host.Get("/Action/DisplayServiceDataTypeProperties?typeName=Sample.Order"));
 
-            string scripts = Path.Combine(host.App, "Scripts");
-            bool hadScripts = Directory.Exists(scripts);
-            string script = Path.Combine(Directory.CreateDirectory(Path.Combine(scripts, "Lib", "Decisions")).FullName, "ActionJobsTest.js");
-            File.WriteAllText(script, "var served = true;");
-            try
-            {
-                Assert.Equal("var served = true;", host.Get("/API/Script/ActionJobsTest"));
-            }
-            finally
-            {
-                File.Delete(script);
-                if (!hadScripts)
-                    Directory.Delete(scripts, true);
-            }
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(host.App, "Scripts", "Lib", "Decisions")).FullName, "ActionJobsTest.js"), "var served = true;");
+            Assert.Equal("var served = true;", host.Get("/API/Script/ActionJobsTest"));
         }
 
         [Fact]

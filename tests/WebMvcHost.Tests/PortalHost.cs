@@ -9,6 +9,8 @@ using System.Xml.Linq;
 using TorveNor.StandIn;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace WebMvcHost.Tests
 {
     /// <summary>010 served by scripts/webhost.sh on 127.0.0.1:port under a virtual directory, over a data folder of
@@ -25,9 +27,15 @@ namespace WebMvcHost.Tests
         private Process server;
 
         /// <param name="serverSettings">The PlatformServer's settings besides its address ("name=value ...").</param>
-        protected PortalHost(int port, string virtualDirectory, string serverSettings, bool signIn)
+        /// <param name="appOfItsOwn">Serves a folder of the fixture's own that links to 010's files (cp -rs), for files a test adds to the app.</param>
+        protected PortalHost(int port, string virtualDirectory, string serverSettings, bool signIn, bool appOfItsOwn = false)
         {
             App = Path.Combine(Root, "010_DecisionsWebMvcHost");
+            if (appOfItsOwn)
+            {
+                Process.Start(new ProcessStartInfo("cp", "-rs " + App + " " + Data + "-app") { UseShellExecute = false }).WaitForExit();
+                App = Data + "-app";
+            }
             BaseUri = "http://127.0.0.1:" + port + virtualDirectory;
             script = App + " " + port + " " + virtualDirectory;
             Browser = new Browser(this);
@@ -98,6 +106,8 @@ namespace WebMvcHost.Tests
             server?.WaitForExit();
             if (Directory.Exists(Path.Combine(App, "upload")))
                 Directory.Delete(Path.Combine(App, "upload"), true);
+            if (App == Data + "-app")
+                Directory.Delete(App, true);
             Directory.Delete(Data, true);
         }
 

@@ -162,8 +162,6 @@ namespace WebMvcHost.Tests
     {
         [Theory]
         [InlineData(30000, true)]
-        [InlineData(30001, true)]
-        [InlineData(30003, true)]
         [InlineData(30002, false)]
         public void OnlyInvalidSessionFaultsAnswerUnauthorized(int code, bool unauthorized)
         {

@@ -42,7 +42,7 @@ namespace WebMvcHost.Tests
                         {'Data':[{'Name':'Name','OutputValue':'Beta'},{'Name':'Status','OutputValue':'Closed'},{'Name':'Amount','OutputValue':20}],'EntityActions':[{'EntityID':'e2'}]},
                         {'Data':[{'Name':'Name','OutputValue':'Gamma'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':5}],'EntityActions':[{'EntityID':'e3'}]}],
                 'Matrix':{'Rows':[{'DimensionId':'d-open','Name':'Open','IsDataSelectionDimension':true},{'DimensionId':'d-closed','Name':'Closed','IsDataSelectionDimension':true}],'Columns':[{'DimensionId':'d-total','Name':'Total','DimensionType':'Totals'}]},
-                'MatrixSumField':'Amount','Tiles':[{'Id':'t1','Name':'Open'}],'Charts':[{'Title':'By status','ChartType':'PieChart'}],
+                'MatrixSumField':'Amount','Tiles':[{'Id':'t1','Name':'Open','TileDataInformation':{'Field':'Status'}}],'Charts':[{'Title':'By status','ChartType':'PieChart'}],
                 'CalendarItems':[{'StartDate':'2026-12-05T10:00:00','Title':'Alpha due','EntityId':'e1'}],'Fields':[{'Name':'Status','FullTypeName':'System.String'}]}]",
             ["entities"] = "[{'Id':'e1','EntityName':'Alpha','EntityDescription':'The Alpha order','TypeName':'Samples.Order','FolderID':'f3'}]",
             ["actions"] = @"[{'EntityID':'e1','ActionTypes':['Execute'],'Action':{'$type':'TorveNor.ServiceLayer.Actions.Common.GetStringAction, TorveNor','Name':'Set Title','ActionUniqueName':'set-title','Category':'Edit','Tp':'TorveNor.ServiceLayer.Actions.Common.GetStringAction'}},
@@ -70,6 +70,12 @@ namespace WebMvcHost.Tests
         private string Context()
         {
             return (string)JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3"))["context"];
+        }
+
+        /// <summary>The link of a tile view to its text output, as the host's Get takes it.</summary>
+        private static string TextLink(string view)
+        {
+            return WebUtility.HtmlDecode(view.Split(new[] { "class=\"text\" href=\"/h/HtmlPage/Page/" }, StringSplitOptions.None)[1].Split('"')[0]);
         }
 
         private static string[] Column(JToken rows, string name)
@@ -123,9 +129,6 @@ namespace WebMvcHost.Tests
             string blurb = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Blurb&instanceID=i1&rowPerPage=10");
             Assert.Contains("<li>Alpha is due</li>", blurb);
             Assert.DoesNotContain("Beta", blurb);
-            string tile = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Text&instanceID=i1&rowPerPage=10&isDrill=true&isDrillForTile=true&tileType=Open&reportViewContext=" + Context());
-            Assert.Contains("<li>Gamma Open 5</li>", tile);
-            Assert.DoesNotContain("Beta", tile);
         }
 
         [Fact]
@@ -164,6 +167,12 @@ namespace WebMvcHost.Tests
             string tiles = host.Get("RenderTilesView?ReportID=r1&FolderId=f3&InstanceID=i1");
             Assert.Contains("<li data-tile=\"t1\">", tiles);
             Assert.Contains("DisplayGridPageForTile?reportId=r1&amp;folderId=f3&amp;TileId=t1", host.Get("RenderReportForTile?TileId=t1&TileName=Open&ReportId=r1&FolderId=f3&TileType=Open&reportContextId=x&componentId=c1"));
+            string text = host.Get(TextLink(tiles));
+            Assert.Contains("<li>Gamma Open 5</li>", text);
+            Assert.DoesNotContain("Beta", text);
+            string data = host.Get(TextLink(host.Get("RenderTileReportView?TileType=Open&ReportId=r1&FolderId=f3&componentId=c1&reportContextId=" + Context())));
+            Assert.Contains("<li>Gamma Open 5</li>", data);
+            Assert.DoesNotContain("Beta", data);
         }
 
         [Fact]

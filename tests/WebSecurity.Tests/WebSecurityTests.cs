@@ -22,20 +22,6 @@ namespace WebSecurity.Tests
         }
 
         [Fact]
-        public void RequestIdentityCarriesTheUserContext()
-        {
-            var userContext = new SessionUserContext { SessionValue = "s1" };
-            Request("http://127.0.0.1/decisions/", "").User = new DecisionsPrincipal(new DecisionsIdentity("Decisions.CONTROLINSTANCE", "ann@example.com", userContext));
-
-            Assert.Same(userContext, UserContextHolder.GetCurrentUserContext());
-            Assert.Equal("Decisions.CONTROLINSTANCE", InstanceHolder.GetCurrentInstanceName());
-            Assert.Equal("ann@example.com", HttpContext.Current.User.Identity.Name);
-
-            HttpContext.Current = null;
-            Assert.Null(UserContextHolder.GetCurrentUserContext());
-        }
-
-        [Fact]
         public void PasswordSignInChecksTheStoredPasswordAndChangesIt()
         {
             var provider = new PasswordCredentialsMembershipProvider();

@@ -236,7 +236,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             FolderServiceClient folderServiceClient = new FolderServiceClient();
             var results = folderServiceClient.Search(UserContextHolder.GetCurrentUserContext(), searchString, TorveNor.Data.ORMapper.QueryMatchType.Anywhere);
-            return Json(results, JsonRequestBehavior.AllowGet);
+            return Json(results);
         }
 
         /// <summary>
@@ -461,7 +461,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // filter configuration as the root tree.
             var elementResults = configurationStorageClient.GetSubElementsForTree(userContext,folderId, true, types, filter);
            
-            return Json(elementResults, JsonRequestBehavior.AllowGet);
+            return Json(elementResults);
         }
 
         public ActionResult SetElementRegistrationPickerValue(string editingContextId, string entityId, string path)

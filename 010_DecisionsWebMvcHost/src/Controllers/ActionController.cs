@@ -227,7 +227,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // serializes null.
             ActionHeader actionHeader = entityDescriptionAndActions.ActionHeaders.FirstOrDefault(t => t.IsDefaultGridAction);
 
-            return this.Json(actionHeader, JsonRequestBehavior.AllowGet);
+            return this.Json(actionHeader);
         }
 
         public ActionResult OpenGridPopupEditor(string editorId, string pathString, string callbackOfAdvancedDialog)

@@ -31,6 +31,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     using TorveNor.ServiceLayer.Services.Folder;
     using TorveNor.Design.ConfigurationStorage.Attributes;
     using TorveNor.RequestObjects.Folder;
+    using FormCustomRuleInput = Silverlight.UI.Forms.FormCustomRuleInput;
+    using FormVisibilityRule = Silverlight.UI.Forms.FormVisibilityRule;
 
     public partial class FormController : Controller
     {

@@ -136,8 +136,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
 
 
-            // The job is polled every 100 ms for at most a minute.
-            DateTime giveUpAt = DateTime.UtcNow.AddMinutes(1);
             do
             {
                 if (printExpServiceClient.IsJobCompleted(UserContextHolder.GetCurrentUserContext(), jobuniqueid))
@@ -145,8 +143,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     requestedFolderID = printExpServiceClient.GetJobResult(UserContextHolder.GetCurrentUserContext(), jobuniqueid);
                     break;
                 }
-                System.Threading.Thread.Sleep(100);
-            } while (string.IsNullOrWhiteSpace(requestedFolderID) && DateTime.UtcNow < giveUpAt);
+            } while (string.IsNullOrWhiteSpace(requestedFolderID));
             return requestedFolderID;
         }
 

@@ -91,14 +91,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             if (textModel.isDrillForTile && textModel.isDrill && !string.IsNullOrEmpty(textModel.tileType))
             {
                 var tiles = reportViewServiceClient.GetTiles(userContext, textModel.reportViewContext);
-                var tile = tiles.FirstOrDefault(t => t.Name == textModel.tileType);
+                var tile = tiles.FirstOrDefault(t => t.Id.Equals(textModel.tileType));
                 if(string.IsNullOrEmpty(textModel.reportSearchKey))
                 {
                     // A null search key is replaced with an empty string before it is passed to
                     // LoadReportTileData.
                     textModel.reportSearchKey = "";
                 }
-                // When the tile name is not found, context stays null and no text output is
+                // When the tile id is not found, context stays null and no text output is
                 // produced.
                 if (tile != null)
                     context = reportViewServiceClient.LoadReportTileData(userContext, textModel.reportViewContext, 0, viewOutputType, tile.Id, textModel.reportSearchKey);

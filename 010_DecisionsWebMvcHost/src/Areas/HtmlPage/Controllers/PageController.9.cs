@@ -44,9 +44,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             if (textModel.isDrillForTile && textModel.isDrill && !string.IsNullOrEmpty(textModel.tileType))
             {
                 Tile[] tiles = client.GetTiles(user, textModel.reportViewContext);
-                // The tile is matched by its Name, as the other tile actions match tileType. If no tile matches,
+                // The tile is matched by the runtime type name of its TileDataInformation, so
+                // tileType must hold a bare class name with no namespace. If no tile matches,
                 // reportViewResult stays null.
-                Tile currentTile = tiles.FirstOrDefault(tile => tile.Name == textModel.tileType);
+                Tile currentTile = tiles.FirstOrDefault(tile => tile.TileDataInformation.GetType().Name == textModel.tileType);
                 // Replaces a null search key with an empty string before it is passed to
                 // LoadReportTileData.
                 if (string.IsNullOrEmpty(textModel.reportSearchKey)) textModel.reportSearchKey = "";
