@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.ComponentModel;
 using System.IO;
 using System.Linq;
 using Decisions.CLI.UI;
@@ -17,12 +16,6 @@ using Xunit;
 
 namespace CLIHost.Tests
 {
-    /// <summary>A component class for registercomponentsassembly to find in this assembly.</summary>
-    [ToolboxItem(true), DisplayName("Test Gauge")]
-    public class TestGauge
-    {
-    }
-
     /// <summary>An external command, for installclilib to bring in.</summary>
     public class TestCommand : ICommand
     {
@@ -133,11 +126,11 @@ namespace CLIHost.Tests
         [Fact]
         public void Components_RegisterUpdateUnregisterAndRegisterAnAssembly()
         {
-            string bin = AppDomain.CurrentDomain.BaseDirectory;
+            string bin = AppDomain.CurrentDomain.BaseDirectory, welnotec = typeof(Welnotec.Components.SilverTextBox).Assembly.Location;
             var result = RunScript("registercomponent -name Grid -classname Samples.Grid -type Page|Report -folder Samples/Grids\n" +
                 "registercomponent -name Grid -classname Samples.Grid -type page -folder Samples/Grids\n" +
                 "unregistercomponent -name Grid -classname Samples.Grid\n" +
-                "registercomponentsassembly -source \"" + typeof(TestGauge).Assembly.Location + "\" -shmdir \"" + bin + "\"\n" +
+                string.Concat(Enumerable.Repeat("registercomponentsassembly -source \"" + welnotec + "\" -shmdir \"" + bin + "\"\n", 2)) +
                 "registercomponent -name Grid -classname Samples.Grid -type Page -folder Samples/Grids -new\n");
             Assert.Equal(1, result.Item1);
             Assert.Contains("Updating Component Grid", result.Item2);
@@ -151,7 +144,13 @@ namespace CLIHost.Tests
             ElementRegistration grid = Table<StoredElement>("elements").Select(e => e.Registration).Single(r => r.Name == "Grid");
             Assert.Equal(new[] { ElementType.Page }, grid.ElementAttribute);
             Assert.Equal(grids.FolderID, grid.EntityFolderID);
-            Assert.Contains(Table<StoredElement>("elements").Select(e => e.Registration), r => r.Name == "Test Gauge" && r.ClassName == typeof(TestGauge).FullName);
+            Assert.Contains("Updating Component SilverTextBox", result.Item2);
+            ElementRegistration textBox = Table<StoredElement>("elements").Select(e => e.Registration).Single(r => r.ClassName == typeof(Welnotec.Components.SilverTextBox).FullName);
+            Assert.Equal("SilverTextBox", textBox.Name);
+            Assert.DoesNotContain(Table<StoredElement>("elements"), e => e.Registration.ClassName == typeof(Welnotec.Designers.Forms.Containers.SilverGridColumn).FullName);
+            var listed = Run(Login + "tree\n\ngoto -folder /Components/Welnotec.Components\nlist\n\n").Item2;
+            Assert.Contains("/Components/Welnotec.Components", listed);
+            Assert.Contains(") SilverTextBox", listed);
 
             Assert.Equal(0, RunScript("unregistercomponent -name Grid -classname Samples.Grid -folder Samples/Grids\n").Item1);
             Assert.DoesNotContain(Table<StoredElement>("elements").Select(e => e.Registration), r => r.Name == "Grid");

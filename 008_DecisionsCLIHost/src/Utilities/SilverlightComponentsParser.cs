@@ -8,12 +8,15 @@ using TorveNor.Utilities;
 namespace Decisions.CLI.Host.Utilities
 {
     /// <summary>
-    /// Reads a components assembly: its components are the public, concrete classes marked as
-    /// toolbox items. The platform assemblies they are built on are looked for in the service host
-    /// manager directory.
+    /// Reads a components assembly: its components are the public, concrete classes implementing
+    /// the form-component interface, matched by its full name (this program doesn't reference the
+    /// components' library). The platform assemblies they are built on are looked for in the service
+    /// host manager directory.
     /// </summary>
     internal class SilverlightComponentsParser
     {
+        private const string FormComponentInterface = "Decisions.Silverlight.UI.Forms.IFormComponent";
+
         private static Log log = new Log("SilverlightComponentsParser");
 
         private readonly string assemblyPath;
@@ -48,7 +51,7 @@ namespace Decisions.CLI.Host.Utilities
 
             string folder = assembly.GetName().Name;
             return assembly.GetExportedTypes()
-                .Where(t => t.IsClass && !t.IsAbstract && t.IsDefined(typeof(ToolboxItemAttribute), true))
+                .Where(t => t.IsClass && !t.IsAbstract && t.GetInterface(FormComponentInterface) != null)
                 .Select(t =>
                 {
                     var displayName = (DisplayNameAttribute)Attribute.GetCustomAttribute(t, typeof(DisplayNameAttribute));

@@ -2,8 +2,9 @@
 // TorveNor.StandIn.PlatformStore: "folders" (Folder rows; EntityFolderID names the parent, none for
 // a root folder), "entities" (EntityHeaderData rows; FolderID names their folder), "actions"
 // (StoredAction rows: the actions the server offers, for one entity, for a type, or everywhere),
-// "recentfolders" ({AccountID, FolderID}) and "tags" (TagData rows). The calls only the CLI makes
-// answer only a user context whose credentials are right.
+// "recentfolders" ({AccountID, FolderID}) and "tags" (TagData rows); a folder's entities include the
+// components registered in it ("elements"). The calls only the CLI makes answer only a user context
+// whose credentials are right.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -11,6 +12,7 @@ using TorveNor.Data.DataTypes;
 using TorveNor.Data.ORMapper;
 using TorveNor.ServiceLayer.Actions;
 using TorveNor.ServiceLayer.Actions.Common;
+using TorveNor.ServiceLayer.Services.ConfigurationStorage;
 using TorveNor.ServiceLayer.Services.ContextData;
 using TorveNor.ServiceLayer.Services.Tagging;
 using TorveNor.ServiceLayer.Utilities;
@@ -90,7 +92,10 @@ namespace TorveNor.ServiceLayer.Services.Folder
             lock (PlatformStore.Sync)
             {
                 Authentication.AccountIDFor(userContext);
-                return Entities.Where(e => e.FolderID == folderId).ToArray();
+                return Entities.Where(e => e.FolderID == folderId)
+                    .Concat(PlatformStore.Table<StoredElement>("elements").Select(e => e.Registration).Where(r => r != null && r.EntityFolderID == folderId)
+                        .Select(r => new EntityHeaderData { Id = r.ComponentRegistrationId, EntityName = r.EntityName, FolderID = folderId, TypeName = typeof(ElementRegistration).FullName, ShortTypeName = typeof(ElementRegistration).Name }))
+                    .ToArray();
             }
         }
 
