@@ -42,7 +42,7 @@ namespace DecisionsServiceWatcher
             // 
             this.serviceInstaller1.Description = "Start and Stops the Service Host Manager Win32 Service";
             this.serviceInstaller1.DisplayName = "Decisions Service Manager Watcher";
-            this.serviceInstaller1.ServiceName = "Decisions Service Manager";
+            this.serviceInstaller1.ServiceName = "ServiceHostManagerWatcher";
             this.serviceInstaller1.StartType = System.ServiceProcess.ServiceStartMode.Automatic;
             // 
             // ProjectInstaller

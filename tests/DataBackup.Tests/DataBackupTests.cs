@@ -1,8 +1,14 @@
+extern alias watcher;
+extern alias winservices;
+
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
+using System.Resources;
+using System.Text.RegularExpressions;
 using Decisions.DataBackup;
 using Xunit;
 using ServiceController = System.ServiceProcess.ServiceController;
@@ -18,7 +24,8 @@ namespace DataBackup.Tests
     public class DataBackupTests : IDisposable
     {
         private static readonly string bin = AppDomain.CurrentDomain.BaseDirectory;
-        private static readonly string[] serviceNames = { "ServiceHostManagerWatcher", "ServiceHostManager", "MongoDB" };
+        // the watcher under the name its installer gives it
+        private static readonly string[] serviceNames = { ((winservices::System.ServiceProcess.ServiceInstaller)new watcher::DecisionsServiceWatcher.ProjectInstaller().Installers[1]).ServiceName, "ServiceHostManager", "MongoDB" };
         private readonly string folder = Path.Combine(Path.GetTempPath(), "databackup-" + Guid.NewGuid().ToString("N"));
         private readonly string install, backup, dbFile;
         private readonly BackupHelper helper = new BackupHelper();
@@ -101,6 +108,15 @@ namespace DataBackup.Tests
             {
                 BackupHelper.StartServices(sc1, sc2, sc3);
             }
+        }
+
+        [Fact]
+        public void StartupUriNamesTheWindowWhereTheBuildPutsIt()
+        {
+            string app = File.ReadAllText(Path.Combine(bin, "../../../../../002_DecisionsDataBackup/src/App.xaml"));
+            string baml = Regex.Match(app, "StartupUri=\"(.+)\\.xaml\"").Groups[1].Value.ToLowerInvariant() + ".baml";
+            using (var resources = new ResourceReader(typeof(BackupHelper).Assembly.GetManifestResourceStream("DecisionsDataBackup.g.resources")))
+                Assert.Contains(baml, resources.Cast<DictionaryEntry>().Select(entry => (string)entry.Key));
         }
 
         [Fact]

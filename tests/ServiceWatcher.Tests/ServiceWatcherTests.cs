@@ -6,6 +6,7 @@ using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading;
 using DecisionsServiceWatcher;
+using TorveNor.ServiceLayer.Utilities;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -135,11 +136,12 @@ namespace ServiceWatcher.Tests
             using (var run = new WatcherRun())
             {
                 IServiceHostManagerWatcher api = run.Client(false);
+                var user = new PasswordCredentialsUserContext { UserID = "admin@example.com", Password = "admin" };
                 Assert.Contains("is already running", Assert.ThrowsAny<FaultException>(() => api.StartService(null)).Message);
 
-                api.StopService(null);
+                api.StopService(user);
                 Thread.Sleep(3000);
-                Assert.False(api.IsServiceRunning(null));
+                Assert.False(run.Client(true).IsServiceRunning(user));
                 Assert.False(WatcherRun.Alive(run.ShmPid));
                 Assert.Contains("is already stopped", Assert.ThrowsAny<FaultException>(() => api.StopService(null)).Message);
 

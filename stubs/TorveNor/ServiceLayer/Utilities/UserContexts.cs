@@ -1,8 +1,11 @@
 // Stand-in for the platform framework's user contexts: not the maker's code. A context is the
 // credential a client sends with each call; the stand-in server checks it in
-// AccountServiceClient.LoginUser.
+// AccountServiceClient.LoginUser. Its subclasses are known types, so WCF calls carry any of them.
+using System.Runtime.Serialization;
+
 namespace TorveNor.ServiceLayer.Utilities
 {
+    [KnownType(typeof(PasswordCredentialsUserContext)), KnownType(typeof(FacebookCredentialsUserContext)), KnownType(typeof(SessionUserContext)), KnownType(typeof(GuestUserContext))]
     public abstract partial class AbstractUserContext
     {
     }
