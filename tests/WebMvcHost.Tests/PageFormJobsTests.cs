@@ -21,9 +21,15 @@ using TorveNor.ServiceLayer.Services.Document;
 using TorveNor.ServiceLayer.Services.FileReference;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Image;
+using TorveNor.ServiceLayer.Services.KnowledgeBase;
 using TorveNor.StandIn;
 using Welnotec.Components;
 using Welnotec.Components.Page;
+using Welnotec.Components.Page.ActionButtons;
+using Welnotec.Components.Page.FolderData;
+using Welnotec.Components.Page.KnowledgeBase;
+using Welnotec.Components.Page.Logging;
+using Welnotec.Designers.Flows.Executioner;
 using Welnotec.Designers.Forms.Containers;
 using Xunit;
 
@@ -77,6 +83,18 @@ namespace WebMvcHost.Tests
             Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
+
+            // A folder whose page holds one page part of each kind, with the folder's data, documents, articles and image.
+            Rows("folders", new Folder { FolderID = "f-parts", EntityName = "Parts", FolderData = new[] { new DataPair("FirstName", "Ann"), new DataPair("City", "Oslo"),
+                new DataPair("Notes", "old notes"), new DataPair("Mood", "happy") }, Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Parts", ConfigurationStorageID = "page-parts" } } });
+            Element("page-parts", Page(Grid(new FolderDataTextBlock { DataName = "City" }, new FolderDataTextBoxPart { DataName = "Notes" }, new FolderDataSaveButtonPart { Text = "Save" },
+                new DynamicImage { DataName = "Mood", ImageValuePairs = new[] { new ImageValuePair { ValueToMatch = "sad", ImageData = new byte[] { 0 } }, new ImageValuePair { ValueToMatch = "happy", ImageData = new byte[] { 1, 2, 3 } } } },
+                new RunFlowButton { Text = "Start", FlowId = "flow-1" }, new FlowRunSilverPart { FlowId = "flow-1" }, new AccountInfoSilverPart(), new AddDocumentPart(),
+                new AddCommentPart { ShowComments = ShowCommentsOptions.QuickComment }, new KnowledgeBasePart(), new LogViewerPart { Title = "Log" },
+                new ImagePart { Image = new ImageInfo { ImageType = ImageInfoType.StoredImageId, ImageId = "img-1" } }, new ImageViewerSilverPart())));
+            Rows("documents", new StoredDocument { Document = new Document { DocumentID = "doc-parts", DocumentName = "Plan", EntityFolderID = "f-parts" } },
+                new StoredDocument { Document = new Document { DocumentID = "f-parts.image", EntityFolderID = "f-parts" }, File = new FileData { FileName = "a.png", Contents = Png } });
+            Rows("knowledgebase", new KnowledgeBaseResult { Id = "kb-parts", Title = "How to plan", ItemType = "Article", FolderId = "f-parts" });
         }
 
         /// <summary>A 48x48 PNG image.</summary>
@@ -329,6 +347,44 @@ namespace WebMvcHost.Tests
             using (var preview = System.Drawing.Image.FromStream(new MemoryStream(host.Bytes("/HtmlPage/Page/ShowPreviewImage?elementRegistrationID=form-bg&maxWidth=20&maxHeight=20"))))
                 Assert.Equal("20x20", preview.Width + "x" + preview.Height);
             Assert.Equal("[\"100\",\"100\",\"0\",\"50\"]", host.Send("POST", "/HtmlPage/Page/GetImageSize", "parentheight=100&parentWidth=200&image=" + Uri.EscapeDataString(Convert.ToBase64String(PageFormHost.Png))));
+        }
+
+        [Fact]
+        public void PagePartsShowAndSaveTheFolderData()
+        {
+            string page = host.Get("/HtmlPage/Page/Index?folderId=f-parts&isSLPage=false");
+            Assert.Contains("data-name=\"City\">Oslo</span>", page);
+            Assert.Contains("src=\"data:image/jpeg;base64,AQID\"", page);
+            Assert.Contains("name=\"currentText\" value=\"old notes\"", page);
+            host.Send("POST", "/HtmlPage/Page/StoreDataPairInSession", "Dataname=Notes&originalText=old+notes&currentText=new+notes");
+            Assert.Contains("name=\"folderId\" value=\"f-parts\" /><button type=\"submit\">Save</button>", page);
+            Assert.Equal("f-parts", host.Send("POST", "/HtmlPage/Page/SaveFolderData", "folderId=f-parts"));
+            Assert.Contains("\"new notes\"", host.Stored("folders"));
+        }
+
+        [Fact]
+        public void PagePartsRunTheFlowAtItsFirstForm()
+        {
+            string page = host.Get("/HtmlPage/Page/Index?folderId=f-parts&isSLPage=false");
+            Assert.Matches("data-flow=\"flow-1\">\\s*<form", page);
+            Assert.Contains("name=\"_formId\" value=\"form-1\"", page);
+            Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get(WebUtility.HtmlDecode(Field(page, "class=\"run-flow\" href=\"/decisions([^\"]*)\">Start</a>"))));
+        }
+
+        [Fact]
+        public void PagePartsShowTheFoldersAccountDocumentsArticlesLogAndImagesAndTakeComments()
+        {
+            string page = host.Get("/HtmlPage/Page/Index?folderId=f-parts&isSLPage=false");
+            Assert.Contains("name=\"FirstName\" value=\"Ann\"", page);
+            Assert.Contains("<li data-document=\"doc-parts\">Plan</li>", page);
+            Assert.Contains("<li data-item=\"kb-parts\" data-type=\"Article\">How to plan</li>", page);
+            Assert.Contains("src=\"data:image/jpeg;base64,/9j/\"", page);
+            Assert.Contains("src=\"data:image/jpeg;base64," + Convert.ToBase64String(PageFormHost.Png).Substring(0, 8), page);
+            Assert.NotNull(JObject.Parse(host.Get(Field(page, "class=\"grid\" href=\"/decisions([^\"]*)\">Log</a>")))["data"]);
+
+            Assert.Contains("name=\"commentType\" value=\"QuickComment\"", page);
+            host.Send("POST", "/HtmlPage/Page/AddComment", "folderId=f-parts&commentType=QuickComment&description=Looks+good");
+            Assert.Contains("Looks good", host.Stored("comments"));
         }
     }
 }
