@@ -22,6 +22,7 @@ using TorveNor.ServiceLayer.Services.FileReference;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Image;
 using TorveNor.ServiceLayer.Services.KnowledgeBase;
+using TorveNor.ServiceLayer.Services.ServiceCatalog;
 using TorveNor.StandIn;
 using Welnotec.Components;
 using Welnotec.Components.Page;
@@ -29,6 +30,9 @@ using Welnotec.Components.Page.ActionButtons;
 using Welnotec.Components.Page.FolderData;
 using Welnotec.Components.Page.KnowledgeBase;
 using Welnotec.Components.Page.Logging;
+using Welnotec.Components.Page.Resources;
+using Welnotec.Components.Page.ServiceCatalog;
+using Welnotec.Components.Page.Tagging;
 using Welnotec.Designers.Flows.Executioner;
 using Welnotec.Designers.Forms.Containers;
 using Xunit;
@@ -86,12 +90,18 @@ namespace WebMvcHost.Tests
 
             // A folder whose page holds one page part of each kind, with the folder's data, documents, articles and image.
             Rows("folders", new Folder { FolderID = "f-parts", EntityName = "Parts", FolderData = new[] { new DataPair("FirstName", "Ann"), new DataPair("City", "Oslo"),
-                new DataPair("Notes", "old notes"), new DataPair("Mood", "happy") }, Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Parts", ConfigurationStorageID = "page-parts" } } });
+                new DataPair("Notes", "old notes"), new DataPair("Mood", "happy"), new DataPair("Due", "2026-12-05T10:00:00") }, Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Parts", ConfigurationStorageID = "page-parts" } } });
             Element("page-parts", Page(Grid(new FolderDataTextBlock { DataName = "City" }, new FolderDataTextBoxPart { DataName = "Notes" }, new FolderDataSaveButtonPart { Text = "Save" },
                 new DynamicImage { DataName = "Mood", ImageValuePairs = new[] { new ImageValuePair { ValueToMatch = "sad", ImageData = new byte[] { 0 } }, new ImageValuePair { ValueToMatch = "happy", ImageData = new byte[] { 1, 2, 3 } } } },
                 new RunFlowButton { Text = "Start", FlowId = "flow-1" }, new FlowRunSilverPart { FlowId = "flow-1" }, new AccountInfoSilverPart(), new AddDocumentPart(),
                 new AddCommentPart { ShowComments = ShowCommentsOptions.QuickComment }, new KnowledgeBasePart(), new LogViewerPart { Title = "Log" },
-                new ImagePart { Image = new ImageInfo { ImageType = ImageInfoType.StoredImageId, ImageId = "img-1" } }, new ImageViewerSilverPart())));
+                new ImagePart { Image = new ImageInfo { ImageType = ImageInfoType.StoredImageId, ImageId = "img-1" } }, new ImageViewerSilverPart(),
+                new FolderDataSilverPart { DataName = "FirstName" }, new FolderDataRichTextBoxPart { DataName = "Notes" }, new FolderDataDateTimePart { DataName = "Due" },
+                new RunFlow { Text = "Run", FlowId = "flow-1" }, new RunReportSettingsFlow { Text = "Settings", FlowId = "flow-1" }, new RunReportButton { Text = "Report", ReportId = "r-1" },
+                new RunFolderActionButton { Text = "Pages", FolderId = "f-pages", PageName = "Main" }, new ServiceCatalogPart(), new MultipleCategoryServiceCatalog { UseCompactStyle = true },
+                new OpenURL { Text = "Site", Url = "http://127.0.0.1/site" }, new ContactInfoSilverPart(), new CompactTagsPart(), new TagBrowser(), new IncrementalSearchPart(),
+                new OpenChatPart(), new ResourcesViewer { Title = "Resources", EntitiesReportId = "r-1" })));
+            Rows("servicecatalog", new ServiceCatalogItem { Id = "sc-parts", FolderId = "f-parts", EntityName = "Order a laptop" });
             Rows("documents", new StoredDocument { Document = new Document { DocumentID = "doc-parts", DocumentName = "Plan", EntityFolderID = "f-parts" } },
                 new StoredDocument { Document = new Document { DocumentID = "f-parts.image", EntityFolderID = "f-parts" }, File = new FileData { FileName = "a.png", Contents = Png } });
             Rows("knowledgebase", new KnowledgeBaseResult { Id = "kb-parts", Title = "How to plan", ItemType = "Article", FolderId = "f-parts" });
@@ -356,6 +366,7 @@ namespace WebMvcHost.Tests
             Assert.Contains("data-name=\"City\">Oslo</span>", page);
             Assert.Contains("src=\"data:image/jpeg;base64,AQID\"", page);
             Assert.Contains("name=\"currentText\" value=\"old notes\"", page);
+            Assert.Contains("name=\"currentText\" value=\"2026-12-05T10:00\"", page);
             host.Send("POST", "/HtmlPage/Page/StoreDataPairInSession", "Dataname=Notes&originalText=old+notes&currentText=new+notes");
             Assert.Contains("name=\"folderId\" value=\"f-parts\" /><button type=\"submit\">Save</button>", page);
             Assert.Equal("f-parts", host.Send("POST", "/HtmlPage/Page/SaveFolderData", "folderId=f-parts"));
@@ -369,6 +380,8 @@ namespace WebMvcHost.Tests
             Assert.Matches("data-flow=\"flow-1\">\\s*<form", page);
             Assert.Contains("name=\"_formId\" value=\"form-1\"", page);
             Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get(WebUtility.HtmlDecode(Field(page, "class=\"run-flow\" href=\"/decisions([^\"]*)\">Start</a>"))));
+            Assert.Contains("<b>Welcome</b>", host.Get(WebUtility.HtmlDecode(Field(page, "class=\"run-folder-action\" href=\"/decisions([^\"]*)\""))));
+            Assert.Contains("<li data-key=\"sc-parts\">0 Order a laptop</li>", page);
         }
 
         [Fact]
@@ -376,6 +389,7 @@ namespace WebMvcHost.Tests
         {
             string page = host.Get("/HtmlPage/Page/Index?folderId=f-parts&isSLPage=false");
             Assert.Contains("name=\"FirstName\" value=\"Ann\"", page);
+            Assert.Contains("data-user=\"admin@example.com\"", page);
             Assert.Contains("<li data-document=\"doc-parts\">Plan</li>", page);
             Assert.Contains("<li data-item=\"kb-parts\" data-type=\"Article\">How to plan</li>", page);
             Assert.Contains("src=\"data:image/jpeg;base64,/9j/\"", page);
