@@ -191,6 +191,9 @@ namespace WebMvcHost.Tests
             Assert.Contains("class=\"advanced-search\"", results);
             Assert.Contains("<td>Order 1</td>", results);
             Assert.DoesNotContain("Order 2", results);
+            string form = host.Get("/Search/SearchEntities");
+            Assert.Contains("<input type=\"hidden\" name=\"folderId\" />", form);
+            Assert.Contains("<td>Order 1</td>", host.Get("/Search/SearchEntities?TextToSearch=Order+1&Tags=&SearchDescription=false&folderType=0&folderId="));
             Assert.Equal("[{\"FolderId\":\"f2\",\"EntityName\":\"Designers/Forms\",\"EntityType\":\"Folder\",\"Description\":null,\"EntityId\":\"f2\",\"EntityTypeName\":\"TorveNor.ServiceLayer.Services.Folder.Folder\",\"EntityTags\":null}]",
                 host.Get("/Search/GetSuggestions?searchTerm=%2FDesigners%2FF"));
             Assert.Contains("\"EntityId\":\"e1\",\"EntityTypeName\":\"Sample.Order\",\"EntityTags\":[\"urgent\"]", host.Get("/Search/GetSuggestions?searchTerm=Order+1"));

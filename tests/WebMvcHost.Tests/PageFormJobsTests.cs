@@ -77,6 +77,9 @@ namespace WebMvcHost.Tests
             Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
+
+            // Silverlight pages allowed: a page asked for as "<name>_SL" embeds the Silverlight portal's page.
+            Rows("htmlportalsettings", new TorveNor.ServiceLayer.Services.Portal.HTMLPortalSettings { EnableHtmlPortal = true, ShowSilverLight = true });
         }
 
         /// <summary>A 48x48 PNG image.</summary>
@@ -180,6 +183,9 @@ namespace WebMvcHost.Tests
             Assert.Contains("Desk only", page);
             Assert.DoesNotContain("Desk only", mobile);
             Assert.Contains("404", host.Get("/HtmlPage/Page/Index?folderId=nowhere&isSLPage=false"));
+
+            Assert.Contains("<b>Welcome</b>", host.Get("/Home/AssignmentAtStatUpPopup?pageName=Main&folderId=f-pages"));
+            Assert.Contains("<param name=\"initParams\" value=\"folderId=f-pages,pageName=Main\" />", host.Get("/Id/f-pages?pageName=Main_SL"));
         }
 
         [Fact]
@@ -194,6 +200,7 @@ namespace WebMvcHost.Tests
 
             foreach (string start in new[] { "FillAssignment?formId=flow-1", "ExecuteOpenFlowInNewWindowAction?flowId=flow-1", "ExecuteRunFolderFlowAction?flowId=flow-1" })
                 Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/HtmlPage/Form/" + start));
+            Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/Home/RunFlow?FlowId=flow-1"));
             string background = host.Get("/HtmlPage/Page/DisplayForm?formId=form-2");
             Assert.True(background.IndexOf("Company background") < background.IndexOf("Thanks"), background);
         }
@@ -236,6 +243,8 @@ namespace WebMvcHost.Tests
             string chain = Field(form, "name=\"_Approvals_DynamicEditingContext\" value=\"([^\"]*)\"");
             host.Get("/HtmlPage/Page/CreateControlInContext?contextId=" + chain + "&approvalControlLevel=0");
             host.Get("/HtmlPage/Page/AddApprovalInContext?contextId=" + chain + "&approverName=ann&approverType=Group&approvalLevel=0&approvalControlLevel=0");
+            Assert.Contains("<li data-type=\"Group\">ann</li>", host.Get("/Action/GetApprovalChainEditorView?contextId=" + chain));
+            Assert.Contains("action=\"/decisions/HtmlPage/Page/GetApprovalList\"", host.Get("/HtmlPage/Page/GetRelationEntityPickerContent"));
             fields["_Approvals_DynamicEditingContext"] = chain;
             fields["Name"] = "Alice";
             string drinks = Field(form, "name=\"Drinks\" value=\"([^\"]*)\"");
@@ -328,6 +337,10 @@ namespace WebMvcHost.Tests
             Assert.Equal("chat notes", host.Get("/HtmlPage/Page/ChatDocumentDownload?documentId=doc-1"));
             using (var preview = System.Drawing.Image.FromStream(new MemoryStream(host.Bytes("/HtmlPage/Page/ShowPreviewImage?elementRegistrationID=form-bg&maxWidth=20&maxHeight=20"))))
                 Assert.Equal("20x20", preview.Width + "x" + preview.Height);
+            host.Get("/HtmlPage/Page/ShowPreviewImage?elementRegistrationID=form-1");
+            Assert.Equal("/decisions/Content/Images/no-preview.png", host.Browser.Location);
+            using (var placeholder = System.Drawing.Image.FromStream(new MemoryStream(host.Bytes("/Content/Images/no-preview.png"))))
+                Assert.Equal("image/png", host.Browser.ContentType);
             Assert.Equal("[\"100\",\"100\",\"0\",\"50\"]", host.Send("POST", "/HtmlPage/Page/GetImageSize", "parentheight=100&parentWidth=200&image=" + Uri.EscapeDataString(Convert.ToBase64String(PageFormHost.Png))));
         }
     }

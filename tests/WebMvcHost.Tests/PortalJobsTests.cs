@@ -28,6 +28,9 @@ namespace WebMvcHost.Tests
             Store("themes", "[{'Id':'t1','Name':'Blue','Css':'body { color: navy; }','MobileCss':'body { font-size: 20px; }'}]");
             Store("themedocuments", "[{'Id':'d1','Data':'" + Png + "'}]");
             Store("servicecatalog", "[{'Id':'s1','EntityName':'Laptop','CatalogItemOrder':0},{'Id':'s2','EntityName':'Phone','CatalogItemOrder':1}]");
+
+            // The theme the portal ships ("Decisions"), with its colours, gradient, font and brushes.
+            Rows("themes", Newtonsoft.Json.JsonConvert.DeserializeObject<TorveNor.ServiceLayer.Services.Theme.ThemeData[]>(File.ReadAllText(Path.Combine(App, "App_Data", "themes.json"))));
         }
     }
 
@@ -110,6 +113,13 @@ namespace WebMvcHost.Tests
             Assert.Equal(PortalJobsHost.Png, Convert.ToBase64String(browser.Bytes));
             browser.Get("/Theme/Image?documentId=none");
             Assert.Equal(HttpStatusCode.NotFound, browser.Status);
+
+            string css = browser.Get("/Theme/Index?themeName=Decisions");
+            Assert.Matches(@"body \{\s*background:\s*rgba\(255, 255, 255, 1\);\s*color: rgba\(34, 34, 34, 1\);\s*font-family: ""Arial""; font-size: 13px;", css);
+            Assert.Matches(@"#header \{\s*background:\s*linear-gradient\(to bottom, rgba\(31, 78, 121, 1\) 0%, rgba\(46, 117, 182, 1\) 100%\);", css);
+            Assert.StartsWith("text/css", browser.ContentType);
+            Assert.Contains("filter: progid:DXImageTransform.Microsoft.gradient(startColorstr='#1f4e79', endColorstr='#2e75b6');", browser.Get("/Theme/IndexIE?themeName=Decisions"));
+            Assert.Matches(@"form input\[type=submit\] \{\s*background:\s*linear-gradient", browser.Get("/Theme/IndexPortalLock?themeName=Decisions"));
         }
 
         [Fact]
@@ -129,6 +139,7 @@ namespace WebMvcHost.Tests
             Assert.Contains("ERROR [Ajax Error] " + message, File.ReadAllText(Path.Combine(host.Root, "010_DecisionsWebMvcHost/logfile.log")));
 
             Assert.Contains("<dt>User</dt><dd>ann@example.com</dd>", browser.Get("/Action/SystemInformation"));
+            Assert.Contains("<tr><td>Decisions.Web.Mvc.Host</td>", browser.Get("/HtmlPage/Page/ShowAssemblies"));
         }
 
         [Fact]

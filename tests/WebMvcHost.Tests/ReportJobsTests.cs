@@ -126,6 +126,9 @@ namespace WebMvcHost.Tests
             string tile = host.Get("GetTextReportOutput?reportId=r1&folderId=f3&outputMode=Text&instanceID=i1&rowPerPage=10&isDrill=true&isDrillForTile=true&tileType=Open&reportViewContext=" + Context());
             Assert.Contains("<li>Gamma Open 5</li>", tile);
             Assert.DoesNotContain("Beta", tile);
+
+            string drill = host.Get("RenderReportView?ReportID=r1&FolderId=f3&InstanceID=i1&InitialData=%7B%7D&IsDrillMode=true&DataDrillModeType=DataDrillText");
+            Assert.Contains("<li>Alpha is due</li>", host.Get(System.Net.WebUtility.HtmlDecode(drill.Split(new[] { "href=\"/h/HtmlPage/Page/" }, StringSplitOptions.None)[1].Split('"')[0])));
         }
 
         [Fact]
@@ -194,6 +197,8 @@ namespace WebMvcHost.Tests
             string window = host.Get("GetSendEmailWindow?instanceId=i1&currentFolderId=f3&reportId=r1&outputmode=Text&printExporterType=excel");
             string exported = window.Split(new[] { "name=\"ExportedFolderId\" value=\"" }, StringSplitOptions.None)[1].Split('"')[0];
             host.Post("SendExportedFileInEmail", "ExportedFolderId=" + exported + "&To=ann%40example.com&Subject=Orders&Message=Here");
+            Assert.Contains("<li>To not specified</li>", host.Post("SendExportedFileInEmail", "ExportedFolderId=" + exported + "&To=&Subject=Orders"));
+            Assert.Equal(HttpStatusCode.BadRequest, host.Browser.Status);
             JToken mail = host.Table("outbox").Single();
             Assert.Equal("ann@example.com", (string)mail["To"]);
             Assert.Equal(exported, (string)mail["ExportId"]);
