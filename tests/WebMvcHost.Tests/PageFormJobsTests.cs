@@ -77,6 +77,23 @@ namespace WebMvcHost.Tests
             Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
+
+            // A running flow at a stored form; a page of two stacks; a form whose ruled field bears its component's name.
+            Rows("flowsessions", new FlowSession { FlowTrackingId = "ft-form", FlowId = "flow-1", StepTrackingId = "st-form", Data = new[] { new DataPair("Name", "Carol") } });
+            var across = new SilverHorizontalStack { RequestedWidth = 300, RequestedHeight = 40 };
+            var down = new SilverVerticalStack { RequestedWidth = 300, RequestedHeight = 100 };
+            foreach (string text in new[] { "East", "West" })
+                across.Children.Add(new SilverStackChildInfo(new SilverTextBlock { Text = text, RequestedWidth = 100 }));
+            foreach (string text in new[] { "North", "South" })
+                down.Children.Add(new SilverStackChildInfo(new SilverTextBlock { Text = text, RequestedHeight = 30 }));
+            Element("page-stacks", Page(Grid(across, down)));
+            Rows("folders", new Folder { FolderID = "f-stacks", EntityName = "Stacks", DefaultPageName = "Stacks",
+                Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Stacks", ConfigurationStorageID = "page-stacks", Order = 1 } } });
+            var dept = Page(Grid(new SilverTextBox { ComponentName = "Dept", DataName = "Dept" }, new SilverTextBox { ComponentName = "NoteBox", DataName = "Note" }));
+            dept["CustomRules"] = JToken.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new[] { new FormCustomRule { RuleId = "rule-dept", RuleType = "Mandatory",
+                ApplyToControls = new[] { "Dept" }, ValidationBreakText = "Only Sales", Inputs = new[] { new FormCustomRuleInput { IName = "Dept", InputType = FormCustomRuleInputType.FormElement, FormDataName = "Dept" } } } })));
+            Element("form-dept", dept, Outcome("Submit", Data<string>("Dept"), Data<string>("Note")));
+            Rows("rules", new RuleDefinition { RuleId = "rule-dept", DataName = "Dept", Value = "Sales" });
         }
 
         /// <summary>A 48x48 PNG image.</summary>
@@ -180,6 +197,8 @@ namespace WebMvcHost.Tests
             Assert.Contains("Desk only", page);
             Assert.DoesNotContain("Desk only", mobile);
             Assert.Contains("404", host.Get("/HtmlPage/Page/Index?folderId=nowhere&isSLPage=false"));
+            string stacks = host.Get("/HtmlPage/Page/Index?folderId=f-stacks&isSLPage=false");
+            Assert.Matches("(?s)silver-hstack.*East.*West.*silver-vstack.*North.*South", stacks);
         }
 
         [Fact]
@@ -194,6 +213,7 @@ namespace WebMvcHost.Tests
 
             foreach (string start in new[] { "FillAssignment?formId=flow-1", "ExecuteOpenFlowInNewWindowAction?flowId=flow-1", "ExecuteRunFolderFlowAction?flowId=flow-1" })
                 Assert.Contains("name=\"_formId\" value=\"form-1\"", host.Get("/HtmlPage/Form/" + start));
+            Assert.Contains("name=\"Name\" value=\"Carol\"", host.Get("/HtmlPage/Form/ExecuteRunFlowWithFormAction?flowAction.Intruction.FlowTrackingId=ft-form&flowAction.Intruction.StepTrackingId=st-form&flowAction.Intruction.FormID=form-1"));
             string background = host.Get("/HtmlPage/Page/DisplayForm?formId=form-2");
             Assert.True(background.IndexOf("Company background") < background.IndexOf("Thanks"), background);
         }
@@ -218,6 +238,7 @@ namespace WebMvcHost.Tests
             fields["_hasVisibilityRules"] = "true";
             Assert.Contains("handleComponentsVisibility", host.Send("POST", "/HtmlPage/Form/RunVisibilityRules", PageFormHost.Form(fields)));
             Assert.Contains("RemovehandleError()", host.Send("POST", "/HtmlPage/Form/RunRulesAtStartUP", PageFormHost.Form(fields)));
+            Assert.Contains("Bob may not send", host.Send("POST", "/HtmlPage/Form/RunRulesAtStartUP", PageFormHost.Form(new Dictionary<string, string>(fields) { ["Name"] = "Bob" })));
 
             string next = Submit(fields);
             Assert.Contains("name=\"_formId\" value=\"form-2\"", next);
@@ -226,6 +247,8 @@ namespace WebMvcHost.Tests
             Assert.Contains("\"Agree\"", data);
             Assert.Contains("\"01:02:03\"", data);
             Assert.Contains("\"Green\"", data);
+            host.Get("/HtmlPage/Page/DisplayForm?formId=form-dept");
+            Assert.StartsWith("handleError({\"Dept\":[\"Only Sales\"]", host.Send("POST", "/HtmlPage/Form/RunRulesAtStartUP", "_formId=form-dept&Dept=Sales&Note=n"));
         }
 
         [Fact]

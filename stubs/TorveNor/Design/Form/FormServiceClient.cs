@@ -52,8 +52,8 @@ namespace TorveNor.Design.Form
                 RuleDefinition rule = PlatformStore.Table<RuleDefinition>("rules").FirstOrDefault(r => r.RuleId == ruleId);
                 if (rule == null)
                     throw new ArgumentException("No rule " + ruleId);
-                DataPair input = (inputs ?? new DataPair[0]).FirstOrDefault(p => p.Name == rule.DataName);
-                return input != null && string.Equals(Convert.ToString(input.OutputValue), rule.Value, StringComparison.OrdinalIgnoreCase);
+                DataPair input = (inputs ?? new DataPair[0]).FirstOrDefault(p => p != null && p.Name == rule.DataName);
+                return string.Equals(Convert.ToString(input == null ? null : input.OutputValue), rule.Value, StringComparison.OrdinalIgnoreCase);
             }
         }
     }

@@ -50,9 +50,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             return DisplayFlowInstruction(instruction);
         }
 
-        public ActionResult ExecuteRunFlowWithFormAction(RunFlowWithFormAction action, string flowId)
+        public ActionResult ExecuteRunFlowWithFormAction(RunFlowWithFormAction flowAction, string flowId)
         {
-            RunFlowWithFormInstruction instruction = action.Intruction;
+            RunFlowWithFormInstruction instruction = flowAction.Intruction;
 
             FormServiceClient formClient = new FormServiceClient();
             DataPair[] formData = null;

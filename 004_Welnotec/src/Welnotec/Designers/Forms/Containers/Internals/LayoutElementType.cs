@@ -23,6 +23,6 @@ namespace Welnotec.Designers.Forms.Containers.Internals
         NonResizeable,
         FullyResizeable,
         Shrinkable,
-        StackComputing
+        StackComputing = FullyResizeable
     }
 }
