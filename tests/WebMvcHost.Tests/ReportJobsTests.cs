@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -21,6 +22,10 @@ namespace WebMvcHost.Tests
                 File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
             foreach (KeyValuePair<string, string> table in Tables)
                 Store(table.Key, table.Value);
+
+            // A report over a type with two String fields, offering two dimensions.
+            Store("reports", Tables["reports"].TrimEnd(']') + ",{'ReportId':'r2','Name':'Tasks','FolderId':'f5','Fields':[{'Name':'Owner','FullTypeName':'Samples.Task'}," +
+                "{'Name':'Title','FullTypeName':'Samples.Task'}],'Dimensions':[{'DimensionTypeName':'Text'},{'DimensionTypeName':'First letter'}]}]");
         }
 
         public string Get(string action)
@@ -139,6 +144,11 @@ namespace WebMvcHost.Tests
             JObject source = JObject.Parse(host.Post("SmartUpdateReportContext", "contextId=" + Context() + "&groups=%5B%22Status%22%5D&sorts=%5B%5D&rowsPerPage=10"));
             Assert.Equal(new[] { "Total" }, source["series"].Select(k => (string)k));
             Assert.Equal(new[] { "Open", "Closed" }, ((JObject)source["data"]).Properties().Select(p => p.Name));
+            JObject byName = JObject.Parse(host.Post("SmartUpdateReportContext", "contextId=" + Context() + "&groups=%5B%22Name%22%5D&sorts=%5B%5D&rowsPerPage=10"));
+            Assert.Equal(new[] { "Alpha", "Beta", "Gamma" }, ((JObject)byName["data"]).Properties().Select(p => p.Name));
+            Assert.Equal(5.0, (double)byName["data"]["Gamma"]["Total"][0]["Value"]);
+            foreach (string kind in new[] { "Gauges", "CounterChart", "CountersChart", "BulletChart" })
+                Assert.Contains("data-type=\"" + kind + "\"", host.Get("DisplayChartForReport?chartName=Ad+hoc&reportId=r1&folderId=f3&chartType=" + kind + "&height=200&width=300&fieldName=Amount"));
         }
 
         [Fact]
@@ -154,6 +164,7 @@ namespace WebMvcHost.Tests
             Assert.DoesNotContain("Closed", hidden);
             Assert.Contains("Closed", host.Get("ShowHideMatrixRowCol?folderId=f3&reportId=r1&componentId=c1&reportContextId=" + context + "&dimentionName=Closed&typeOfCell=Row&isHide=false"));
             Assert.Contains("<li class=\"field\">Status</li>", host.Get("RunAddWizard?componentId=c1&isRestore=false&reportContextId=" + context));
+            Assert.Equal(new[] { "Text ", "First letter " }, Regex.Matches(host.Get("GetDimensionsForType?typeName=Samples.Task&field=Owner&isRowDimension=true"), ">([^<]*)</div>").Cast<Match>().Select(m => m.Groups[1].Value));
             Assert.Contains("<dt>Status</dt><dd>Open</dd>", host.Get("RenderMatrixIntersectiondata?intersectionType=Data&values%5B0%5D.Name=Status&values%5B0%5D.OutputValue=Open&entityReportActions%5B0%5D.EntityID=e1"));
             Assert.Contains("data-action=\"open-site\"", host.Get("ShowMatrixIntersectionDataActions?componentId=c1&entityId=e1&entityTypeName=Samples.Order"));
         }

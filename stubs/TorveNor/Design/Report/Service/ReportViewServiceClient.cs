@@ -3,7 +3,8 @@
 // rows, matrix, tiles, charts, calendar entries, fields and favourites); a running view of a report
 // is a row of "reportcontexts" (ReportViewContext). A view shows the report's rows that hold the
 // text filter, sorted by the configured sorts and cut into pages of RowsPerPage rows; a view asked
-// for with no groups keeps the report's own. A Blurb view has only the rows' preview texts. A matrix
+// for with no groups keeps the report's own; its aggregation counts the rows (or sums MatrixSumField)
+// by its groups against the matrix's columns. A Blurb view has only the rows' preview texts. A matrix
 // stored without intersections gets them from the rows: where a row and a column dimension meet,
 // the rows holding both names are counted and, with MatrixSumField, that field is summed.
 using System;
@@ -70,11 +71,11 @@ namespace TorveNor.Design.Report.Service
                     HasTextSummary = true,
                     HasBlurbSummary = report.Rows.Any(r => r.PreviewText != null),
                     HasPaging = true,
-                    ReportAggregationData = Aggregated(report),
                     IsFavorite = report.FavoriteOf.Contains(AccountOf(userContext))
                 };
                 if (context.Configuration.Groups.Length == 0 && report.Configuration != null)
                     context.Configuration.Groups = report.Configuration.Groups;
+                context.ReportAggregationData = Grouped(report, context.Configuration.Groups);
                 Contexts.Add(context);
                 Fill(context, report, pageIndex, outputType, report.Rows);
                 PlatformStore.Save("reportcontexts");
@@ -95,6 +96,7 @@ namespace TorveNor.Design.Report.Service
                 if (configuration != null)
                     context.Configuration = configuration;
                 ReportDefinition report = Report(context.ReportId);
+                context.ReportAggregationData = Grouped(report, context.Configuration.Groups);
                 Fill(context, report, pageIndex, outputType, report.Rows);
                 PlatformStore.Save("reportcontexts");
                 return context;
@@ -194,7 +196,7 @@ namespace TorveNor.Design.Report.Service
         public AbstractDimension[] GetDimensionsForType(AbstractUserContext userContext, string typeName)
         {
             lock (PlatformStore.Sync)
-                return Reports.SelectMany(r => r.Fields.Where(f => f.FullTypeName == typeName).Select(f => r)).SelectMany(r => r.Dimensions).ToArray();
+                return Reports.Where(r => r.Fields.Any(f => f.FullTypeName == typeName)).SelectMany(r => r.Dimensions).GroupBy(d => d.DimensionTypeName).Select(g => g.First()).ToArray();
         }
 
         public CalendarItem[] GetCalendarForCalendarSummary(AbstractUserContext userContext, string contextId, DateTime first, DateTime last, string searchText)
@@ -331,6 +333,32 @@ namespace TorveNor.Design.Report.Service
                 };
             })).ToArray();
             return computed;
+        }
+
+        /// <summary>The rows aggregated by the groups, else by the report's own (the first group's values, each holding
+        /// the next group's values among its rows), against the matrix's columns; with no groups, the matrix.</summary>
+        private static ReportMatrixOutput Grouped(ReportDefinition report, string[] groups)
+        {
+            if (groups == null || groups.Length == 0)
+                groups = report.Configuration?.Groups;
+            if (report.Matrix == null || groups == null || groups.Length == 0)
+                return Aggregated(report);
+            var cells = new List<IntersectionData>();
+            Func<IEnumerable<ReportRow>, int, DataDimension, List<DataDimension>> level = null;
+            level = (rows, depth, parent) => depth == groups.Length ? new List<DataDimension>() : rows.GroupBy(r => Convert.ToString(Value(r, groups[depth]))).Select(g =>
+            {
+                var row = new DataDimension { DimensionId = (parent == null ? "" : parent.DimensionId + "/") + g.Key, Name = g.Key, IsDataSelectionDimension = true, Parent = parent };
+                foreach (DataDimension column in report.Matrix.Columns)
+                {
+                    ReportRow[] held = g.Where(r => Holds(r, column)).ToArray();
+                    cells.Add(new IntersectionData { Row = row, Column = column, DataRowCount = held.Length,
+                        ComputedValue = report.MatrixSumField == null ? held.Length : held.Sum(r => Convert.ToDecimal(Value(r, report.MatrixSumField) ?? 0)) });
+                }
+                row.Children = level(g, depth + 1, row);
+                return row;
+            }).ToList();
+            DataDimension[] grouped = level(report.Rows, 0, null).ToArray();
+            return new ReportMatrixOutput { Rows = grouped, Columns = report.Matrix.Columns, IntersectionData = cells.ToArray(), ShowIntersectionData = report.Matrix.ShowIntersectionData };
         }
 
         private static void SetDimensionShown(string contextId, string dimensionName, bool isRow, bool shown)
