@@ -95,7 +95,7 @@ namespace WebMvcHost.Tests
         /// <summary>The data the running flows have gathered, as the store keeps it.</summary>
         public string FlowSessions() { return Stored("flowsessions"); }
 
-        private static SilverGrid Grid(params SilverFormComponentBase[] children)
+        internal static SilverGrid Grid(params SilverFormComponentBase[] children)
         {
             var grid = new SilverGrid { Columns = new[] { new SilverGridColumn { RequestedSize = 400 } }, Rows = children.Select(c => new SilverGridRow { RequestedSize = 40 }).ToArray() };
             for (int i = 0; i < children.Length; i++)
@@ -103,7 +103,7 @@ namespace WebMvcHost.Tests
             return grid;
         }
 
-        private static JObject Page(SilverGrid root)
+        internal static JObject Page(SilverGrid root)
         {
             return JObject.Parse(Encoding.UTF8.GetString(ObjectGraphSerializer.Serialize(new SilverlightPageViewModel { Root = root })));
         }

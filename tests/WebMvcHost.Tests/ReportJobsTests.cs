@@ -3,7 +3,23 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
 using Newtonsoft.Json.Linq;
+using TorveNor.Design.Flow.Service.Execution;
+using TorveNor.Design.Report;
+using TorveNor.Design.Report.Matrix.IntersectionTemplate;
+using TorveNor.ServiceLayer.Actions;
+using TorveNor.ServiceLayer.Actions.Common;
+using TorveNor.ServiceLayer.Services.ConfigurationStorage;
+using TorveNor.ServiceLayer.Services.ContextData;
+using TorveNor.ServiceLayer.Services.Folder;
+using TorveNor.StandIn;
+using Welnotec.Components;
+using Welnotec.Components.Page;
+using Welnotec.Components.Page.Charts;
+using Welnotec.Components.Page.Matrix;
+using Welnotec.Components.Page.ReportViewer;
+using Welnotec.Components.Page.Tiles;
 using Xunit;
 
 namespace WebMvcHost.Tests
@@ -21,6 +37,22 @@ namespace WebMvcHost.Tests
                 File.Copy(file, Path.Combine(Data, Path.GetFileName(file)));
             foreach (KeyValuePair<string, string> table in Tables)
                 Store(table.Key, table.Value);
+
+            // A page of parts in folder f5 (under f3), with its data, an action, and the flow its tile runs.
+            Rows("folders", new Folder { FolderID = "f5", EntityName = "Parts", EntityFolderID = "f3", FullPath = "Reports/Parts", FolderData = new[] { new DataPair("Owner", "Ann") },
+                Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Parts", ConfigurationStorageID = "page-parts", Order = 1 } } });
+            Rows("actions", new StoredAction { EntityID = "f5", ActionTypes = new[] { EntityActionType.Execute },
+                Action = new GetStringAction { Name = "Rename", ActionUniqueName = "rename", Category = "Edit", Tp = typeof(GetStringAction).FullName } });
+            Rows("flows", new FlowDefinition { FlowId = "flow-tile", FormIds = new[] { "form-tile" } });
+            Element("form-tile", PageFormHost.Grid(new SilverTextBlock { Text = "Tile form" }));
+            Element("page-parts", PageFormHost.Grid(new PieChartPart { ReportId = "r1", ChartInfo = new ChartInfo { Title = "By status", ChartType = ChartType.PieChart } },
+                new MatrixPart { ReportId = "r1" }, new AbstractMetroTileSilverPart { FlowId = "flow-tile", Title = "Start" }, new TextOutputReportViewer { DefaultReportID = "r1" },
+                new FolderTreePart(), new NavigateToParentFolder { Text = "Up" }, new FolderActionsBarPart(), new FolderHeaderDataPart()));
+        }
+
+        private static void Element(string id, Welnotec.Designers.Forms.Containers.SilverGrid root)
+        {
+            Rows("elements", new StoredElement { Data = Encoding.UTF8.GetBytes(PageFormHost.Page(root).ToString()), Registration = new ElementRegistration { ComponentRegistrationId = id, Name = id } });
         }
 
         public string Get(string action)
@@ -139,6 +171,35 @@ namespace WebMvcHost.Tests
             JObject source = JObject.Parse(host.Post("SmartUpdateReportContext", "contextId=" + Context() + "&groups=%5B%22Status%22%5D&sorts=%5B%5D&rowsPerPage=10"));
             Assert.Equal(new[] { "Total" }, source["series"].Select(k => (string)k));
             Assert.Equal(new[] { "Open", "Closed" }, ((JObject)source["data"]).Properties().Select(p => p.Name));
+        }
+
+        /// <summary>The address (below the virtual directory) of the first link of a page to an action.</summary>
+        private static string Link(string page, string action)
+        {
+            return WebUtility.HtmlDecode(page.Split(new[] { "href=\"/h" }, StringSplitOptions.None).Select(h => h.Split('"')[0]).First(h => h.Contains(action)));
+        }
+
+        [Fact]
+        public void APageShowsItsReportPartsFromTheStore()
+        {
+            string page = host.Get("Index?folderId=f5&isSLPage=false");
+            Assert.Contains("data-type=\"PieChart\"", page);
+            string[] chart = Link(page, "GetChartArray").Split('?');
+            Assert.Equal(new[] { 15.0, 20.0 }, JObject.Parse(host.Browser.Post(chart[0], chart[1]))["dat"].Select(k => (double)k));
+            Assert.Matches("Open</th>\\s*<td data-cell=\"-?\\d+_-?\\d+\">15</td>", page);
+            Assert.Contains("<li>Beta Closed 20</li>", host.Browser.Get(Link(page, "GetTextReportOutput") + "&rowPerPage=10"));
+            Assert.Contains("Tile form", host.Browser.Get(Link(page, "ExecuteRunFlowAction")));
+        }
+
+        [Fact]
+        public void APageShowsItsFolderTreeDataActionsAndWayUp()
+        {
+            string page = host.Get("Index?folderId=f5&isSLPage=false");
+            Assert.Contains("\"EntityName\":\"Reports\"", host.Browser.Post(Link(page, "GetMyRootFoldersForTree"), ""));
+            Assert.Contains("<dt>Owner</dt><dd>Ann</dd>", page);
+            Assert.Contains("data-action=\"rename\"", page);
+            host.Browser.Get(Link(page, "NavigateToFolder"));
+            Assert.EndsWith("/Path/Reports", host.Browser.Location);
         }
 
         [Fact]
