@@ -46,6 +46,7 @@ namespace WebMvcHost.Tests
             Rows("flows", new FlowDefinition { FlowId = "flow-tile", FormIds = new[] { "form-tile" } });
             Element("form-tile", PageFormHost.Grid(new SilverTextBlock { Text = "Tile form" }));
             Element("page-parts", PageFormHost.Grid(new PieChartPart { ReportId = "r1", ChartInfo = new ChartInfo { Title = "By status", ChartType = ChartType.PieChart } },
+                new CounterChartPart { ReportId = "r1", ChartInfo = new ChartInfo { Title = "Count", ChartType = ChartType.CounterChart } },
                 new MatrixPart { ReportId = "r1" }, new AbstractMetroTileSilverPart { FlowId = "flow-tile", Title = "Start" }, new TextOutputReportViewer { DefaultReportID = "r1" },
                 new FolderTreePart(), new NavigateToParentFolder { Text = "Up" }, new FolderActionsBarPart(), new FolderHeaderDataPart()));
         }
@@ -184,6 +185,7 @@ namespace WebMvcHost.Tests
         {
             string page = host.Get("Index?folderId=f5&isSLPage=false");
             Assert.Contains("data-type=\"PieChart\"", page);
+            Assert.Contains("data-type=\"CounterChart\"", page);
             string[] chart = Link(page, "GetChartArray").Split('?');
             Assert.Equal(new[] { 15.0, 20.0 }, JObject.Parse(host.Browser.Post(chart[0], chart[1]))["dat"].Select(k => (double)k));
             Assert.Matches("Open</th>\\s*<td data-cell=\"-?\\d+_-?\\d+\">15</td>", page);

@@ -3,5 +3,6 @@ namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
 {
     public partial class BulletsChartInfo : TorveNor.Design.Report.ChartInfo
     {
+        public BulletsChartInfo() { ChartType = ChartType.BulletChart; }
     }
 }

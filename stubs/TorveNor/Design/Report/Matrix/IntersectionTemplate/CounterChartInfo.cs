@@ -3,5 +3,6 @@ namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
 {
     public partial class CounterChartInfo : TorveNor.Design.Report.ChartInfo
     {
+        public CounterChartInfo() { ChartType = ChartType.CounterChart; }
     }
 }

@@ -3,5 +3,6 @@ namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
 {
     public partial class CountersChartInfo : TorveNor.Design.Report.ChartInfo
     {
+        public CountersChartInfo() { ChartType = ChartType.CountersChart; }
     }
 }

@@ -3,5 +3,6 @@ namespace TorveNor.Design.Report.Matrix.IntersectionTemplate
 {
     public partial class GaugeChartInfo : TorveNor.Design.Report.ChartInfo
     {
+        public GaugeChartInfo() { ChartType = ChartType.Gauges; }
     }
 }
