@@ -25,7 +25,7 @@ using Xunit;
 namespace WebMvcHost.Tests
 {
     /// <summary>010 at 127.0.0.1:19150/h, signed in as admin@example.com, over the app's App_Data and a report (rows, matrix,
-    /// tile, chart, calendar), an entity with actions, a folder with data, knowledge base entries and designer elements;
+    /// tile, chart, calendar), an entity with actions, a folder with data, knowledge base entries, designer elements and a page of parts;
     /// its requests go to the HtmlPage area's Page controller.</summary>
     public sealed class ReportHost : PortalHost
     {
