@@ -59,6 +59,11 @@ namespace Welnotec.Tests
             split.Children.Add(new SilverSplitPanelChildInfo(1, new SilverLabel { ComponentName = "Hint" }));
             split.Children.Add(new SilverSplitPanelChildInfo(2, new SilverDatePicker { ComponentName = "When", DataName = "When" }));
             var wizard = new SilverWizardPropertyGrid { ComponentName = "Steps", WizardNextButtonName = "Onward", WizardPreviousButtonName = "Back" };
+            var scroll = new SilverScrollBox { ComponentName = "Scroll" };
+            scroll.Children.Add(new SilverScrollBoxChildInfo(new SilverTextBlock { ComponentName = "Terms", Text = "Terms apply" }));
+            var panel = new SilverWizardPanel { ComponentName = "Panel", RequestedWidth = 300, RequestedHeight = 200 };
+            panel.Children.Add(new SilverWizardChildInfo(new SilverTextBlock { ComponentName = "Intro", Text = "Welcome" }, 20, 30));
+            panel.Children.Add(new SilverWizardChildInfo(new SilverWizardNextButton { OutcomePathName = "Next", NextCaption = "Next" }, 200, 150));
 
             var canvas = new SilverCanvas { ComponentName = "FormRoot", RequestedWidth = 640, RequestedHeight = 480 };
             canvas.Children.Add(new SilverCanvasChildInfo(name, 10, 10));
@@ -67,6 +72,8 @@ namespace Welnotec.Tests
             canvas.Children.Add(new SilverCanvasChildInfo(split, 10, 130));
             canvas.Children.Add(new SilverCanvasChildInfo(wizard, 10, 300));
             canvas.Children.Add(new SilverCanvasChildInfo(buttons, 400, 420));
+            canvas.Children.Add(new SilverCanvasChildInfo(scroll, 300, 10));
+            canvas.Children.Add(new SilverCanvasChildInfo(panel, 300, 100));
             return canvas;
         }
 

@@ -38,5 +38,18 @@ namespace Welnotec.Tests
             Assert.Equal("5b0e9a43-3c1f-4d59-9a3e-1f0c2d7b8e61", Assert.IsType<ExportChartLegend>(stack.Children[1]).ChartPartId);
             Assert.Equal(2, stack.Children.Length);
         }
+
+        [Fact]
+        public void FormExportsScrollBoxAndWizardPanelChildren()
+        {
+            var form = Definitions.Load<SilverCanvas>(ObjectGraphSerializer.Serialize(Definitions.Form()));
+            var canvas = Assert.IsType<ExportLayoutCanvas>(form.Export(new PrintExportContext()));
+            // Of the form's children only the button stack, the scroll box and the wizard panel print.
+            Assert.Equal(new[] { "400,420", "300,10", "300,100" }, canvas.Children.Select(c => c.Left + "," + c.Top));
+            Assert.Equal("Terms apply", Assert.IsType<ExportText>(canvas.Children[1].Content).Text);
+            // The Next button has no print form; the text block prints where it stands.
+            ExportLayoutCanvasChild intro = Assert.IsType<ExportLayoutCanvas>(canvas.Children[2].Content).Children.Single();
+            Assert.Equal("Welcome 20,30", ((ExportText)intro.Content).Text + " " + intro.Left + "," + intro.Top);
+        }
     }
 }

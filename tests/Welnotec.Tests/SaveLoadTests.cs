@@ -42,13 +42,15 @@ namespace Welnotec.Tests
             Assert.Equal("More", tabs.DefaultTab);
 
             var form = (SilverCanvas)Reload(Definitions.Form());
-            Assert.Equal(new[] { "10,10", "10,50", "10,90", "10,130", "10,300", "400,420" }, form.Children.Select(c => $"{c.Left},{c.Top}"));
+            Assert.Equal(new[] { "10,10", "10,50", "10,90", "10,130", "10,300", "400,420", "300,10", "300,100" }, form.Children.Select(c => $"{c.Left},{c.Top}"));
             Assert.Equal(new[] { "NL", "DE", "FR" }, ((SilverCombo)form.Children[1].Child).Items);
             Assert.Equal(new[] { 1, 2 }, ((SilverSplitPanelHorizontal)form.Children[3].Child).Children.Select(c => c.PanelIndex));
             var steps = (SilverWizardPropertyGrid)form.Children[4].Child;
             Assert.Equal("Onward|Back", steps.WizardNextButtonName + "|" + steps.WizardPreviousButtonName);
             var ok = (SilverButton)((SilverHorizontalStack)form.Children[5].Child).Children[0].Child;
             Assert.Equal("Save|Done|Button: Done", ok.Text + "|" + ok.OutcomePathName + "|" + ok.ComponentName);
+            Assert.Equal("Terms apply", ((SilverTextBlock)((SilverScrollBox)form.Children[6].Child).Children.Single().Child).Text);
+            Assert.Equal(new[] { "Intro 20,30", "Next 200,150" }, ((SilverWizardPanel)form.Children[7].Child).Children.Select(c => ((SilverFormComponentBase)c.Child).ComponentName + " " + c.Left + "," + c.Top));
         }
 
         [Fact]

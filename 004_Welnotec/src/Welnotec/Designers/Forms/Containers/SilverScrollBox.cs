@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using Decisions.Silverlight.Misc;
@@ -14,8 +15,33 @@ namespace Welnotec.Designers.Forms.Containers
 	/// <summary>
 	/// The silver scroll box.
 	/// </summary>
-	public class SilverScrollBox : SilverContainerBase, IPrintExport
+	public class SilverScrollBox : SilverContainerBase, IBeforeRead, IReadComplete, IFormContainer, IPrintExport
 	{
+		public List<SilverScrollBoxChildInfo> Children { get; private set; } = new List<SilverScrollBoxChildInfo>();
+
+		protected override SilverContainerChildInfo[] ChildrenInfo => this.Children.ToArray();
+
+		public void BeforeRead()
+		{
+			this.Children.Clear();
+			this.ChildRead += this.OnChildRead;
+		}
+
+		private void OnChildRead( SilverScrollBoxChildInfo obj )
+		{
+			this.Children.Add( obj );
+		}
+
+		public void ReadComplete()
+		{
+			this.ChildRead -= this.OnChildRead;
+		}
+
+		IFormComponent[] IFormContainer.Children
+		{
+			get { return this.Children.Select( x => x.Child ).OfType<IFormComponent>().ToArray(); }
+		}
+
 		/// <summary>
 		/// Raises ChildRead after the base read, so subscribers see a child whose base info is
 		/// already loaded.
@@ -36,8 +62,7 @@ namespace Welnotec.Designers.Forms.Containers
 		/// </summary>
 		public ExportElement Export( PrintExportContext context )
 		{
-			// A null ChildrenInfo is treated as empty.
-			IPrintExport childExport = ( this.ChildrenInfo ?? new SilverContainerChildInfo[0] ).FirstOrDefault() as IPrintExport;
+			IPrintExport childExport = this.Children.Select( x => x.Child ).FirstOrDefault() as IPrintExport;
 
 			if ( childExport != null )
 			{

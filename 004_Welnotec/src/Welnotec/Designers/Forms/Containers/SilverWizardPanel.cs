@@ -34,10 +34,11 @@ namespace Welnotec.Designers.Forms.Containers
 
         /// <summary>
         /// Clears the list and subscribes so children read by the base are collected with their
-        /// positions.
+        /// positions, here and in the canvas's list that the inherited Export prints.
         /// </summary>
         public void BeforeRead()
         {
+            base.BeforeRead();
             this.Children.Clear();
             this.ChildRead += this.OnChildRead;
         }
@@ -52,6 +53,7 @@ namespace Welnotec.Designers.Forms.Containers
         /// </summary>
         public void ReadComplete()
         {
+            base.ReadComplete();
             this.ChildRead -= this.OnChildRead;
         }
 
