@@ -23,6 +23,7 @@ using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Image;
 using TorveNor.StandIn;
 using Welnotec.Components;
+using Welnotec.Components.OpenURLComponents;
 using Welnotec.Components.Page;
 using Welnotec.Designers.Forms.Containers;
 using Xunit;
@@ -77,6 +78,23 @@ namespace WebMvcHost.Tests
             Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
+
+            // flow-kinds: a first form with a wizard Next button, then a form of buttons, links, display components and containers.
+            Element("form-k1", Page(Grid(new SilverTextBox { ComponentName = "NotesBox", DataName = "Notes" }, new SilverTextBox { ComponentName = "DoneBox", DataName = "Done" },
+                new SilverWizardNextButton { OutcomePathName = "Onward", NextCaption = "Go on" })), Outcome("Onward", Data<string>("Notes"), Data<string>("Done")));
+            var tall = new SilverSplitPanelVertical { InitialPercent = 40 };
+            tall.Children.Add(new SilverSplitPanelChildInfo(1, new SilverTextBlock { Text = "Top pane" }));
+            tall.Children.Add(new SilverSplitPanelChildInfo(2, new SilverTextBlock { Text = "Bottom pane" }));
+            var wide = new SilverSplitPanelHorizontal();
+            wide.Children.Add(new SilverSplitPanelChildInfo(2, new SilverTextBlock { Text = "Right pane" }));
+            var wizard = new SilverWizardPanel();
+            wizard.Children.Add(new SilverWizardChildInfo(new SilverTextBlock { Text = "Wizard text" }, 5, 15));
+            var scroll = new SilverScrollBox();
+            scroll.Children.Add(new SilverScrollBoxChildInfo(new SilverTextBlock { Text = "Scrolled text" }));
+            Element("form-k2", Page(Grid(new SilverPreviousButton { Text = "Back" }, new SilverRichTextDisplay { DataName = "Notes" }, new SilverProgress { DataName = "Done", Max = 100 },
+                new SilverCurrentUser(), new SilverButtonOpenURL { Text = "Home", URL = "HtmlPage/Page/Index?folderId=f-pages&isSLPage=false", RelativeToBaseURL = true },
+                new SilverStartFlowHyperLinkButton { Text = "Again", FlowType = StartFlowType.Pick, FlowID = "flow-1" }, tall, wide, wizard, scroll)), Outcome("Done"));
+            Rows("flows", new FlowDefinition { FlowId = "flow-kinds", FormIds = new[] { "form-k1", "form-k2" } });
         }
 
         /// <summary>A 48x48 PNG image.</summary>
@@ -165,6 +183,24 @@ namespace WebMvcHost.Tests
         }
 
         private string Submit(Dictionary<string, string> fields) { return host.Send("POST", "/HtmlPage/Form/ContinueFlow", PageFormHost.Form(fields)); }
+
+        /// <summary>Posts a form's tracking fields with the outcome and the values given (name, value, ...): the answer.</summary>
+        private string Continue(string form, string outcome, params string[] values)
+        {
+            var fields = new Dictionary<string, string> { ["_outcomePath"] = outcome };
+            foreach (string name in new[] { "_formId", "_flowTrackingId", "_flowStepTrackingId" })
+                fields[name] = Field(form, "name=\"" + name + "\" value=\"([^\"]*)\"");
+            for (int i = 0; i < values.Length; i += 2)
+                fields[values[i]] = values[i + 1];
+            return Submit(fields);
+        }
+
+        /// <summary>A new run of flow-kinds, past its first form through the outcome of its Next button: the second form.</summary>
+        private string KindsForm()
+        {
+            string first = host.Get("/HtmlPage/Form/ExecuteRunFlowAction?ElementId=flow-kinds");
+            return Continue(first, Field(first, "name=\"_outcomePath\" value=\"([^\"]*)\">Go on<"), "Notes", "<i>Checked</i>", "Done", "40");
+        }
 
         [Fact]
         public void Job08_RendersTheStoredPageAndItsMobileVariant()
@@ -329,6 +365,44 @@ namespace WebMvcHost.Tests
             using (var preview = System.Drawing.Image.FromStream(new MemoryStream(host.Bytes("/HtmlPage/Page/ShowPreviewImage?elementRegistrationID=form-bg&maxWidth=20&maxHeight=20"))))
                 Assert.Equal("20x20", preview.Width + "x" + preview.Height);
             Assert.Equal("[\"100\",\"100\",\"0\",\"50\"]", host.Send("POST", "/HtmlPage/Page/GetImageSize", "parentheight=100&parentWidth=200&image=" + Uri.EscapeDataString(Convert.ToBase64String(PageFormHost.Png))));
+        }
+
+        [Fact]
+        public void Job10_ButtonsPostTheirOutcomeAndPreviousGoesBackToTheFormBefore()
+        {
+            string second = KindsForm();
+            Assert.Contains("name=\"_formId\" value=\"form-k2\"", second);
+            string first = Continue(second, Field(second, "name=\"_outcomePath\" value=\"([^\"]*)\">Back<"));
+            Assert.Contains("name=\"_formId\" value=\"form-k1\"", first);
+            Assert.Contains("name=\"Notes\" value=\"&lt;i&gt;Checked&lt;/i&gt;\"", first);
+        }
+
+        [Fact]
+        public void Job10_LinksOpenWhereTheyPoint()
+        {
+            string form = KindsForm();
+            Func<string, string> follow = kind => host.Get(WebUtility.HtmlDecode(Field(form, "class=\"" + kind + "\" href=\"/decisions([^\"]*)\"")));
+            Assert.Contains("<b>Welcome</b>", follow("silver-button"));
+            Assert.Contains("name=\"_formId\" value=\"form-1\"", follow("silver-link"));
+        }
+
+        [Fact]
+        public void Job10_DisplayComponentsShowTheFlowData()
+        {
+            string form = KindsForm();
+            Assert.Contains("<div class=\"silver-rich-text\"><i>Checked</i></div>", form);
+            Assert.Contains("<progress class=\"silver-progress\" max=\"100\" value=\"40\"></progress>", form);
+            Assert.Contains("<span class=\"silver-current-user\">admin@example.com</span>", form);
+        }
+
+        [Fact]
+        public void Job10_SplitPanelsWizardPanelAndScrollBoxShowTheirChildren()
+        {
+            string form = KindsForm();
+            Assert.Matches("silver-split-vertical.*\\s*<div style=\"height:40%\"><span class=\"silver-text\">Top pane</span>\\s*</div>\\s*<div style=\"height:60%\"><span class=\"silver-text\">Bottom pane", form);
+            Assert.Matches("silver-split-horizontal.*\\s*<div style=\"width:50%\"></div>\\s*<div style=\"width:50%\"><span class=\"silver-text\">Right pane", form);
+            Assert.Matches("silver-wizard-panel.*\\s*<div style=\"position:absolute;left:5px;top:15px\"><span class=\"silver-text\">Wizard text", form);
+            Assert.Matches("silver-scroll-box.*\\s*<span class=\"silver-text\">Scrolled text", form);
         }
     }
 }

@@ -27,7 +27,8 @@ namespace TorveNor.Design.Form
                 return FlowExecutionServiceClient.Session(flowTrackingId, stepTrackingId).Data;
         }
 
-        /// <summary>Takes the form's data into the flow and moves it on to its next step.</summary>
+        /// <summary>Takes the form's data into the flow and moves it on to its next step, or back to the
+        /// form before on the portal's go-back outcome ("GO_TO_PRIOR_STEP").</summary>
         public FlowExecutionStateInstruction ProcessForm(AbstractUserContext userContext, string flowTrackingId, string stepTrackingId, string outcomePath, DataPair[] formData)
         {
             lock (PlatformStore.Sync)
@@ -40,7 +41,7 @@ namespace TorveNor.Design.Form
                     data.Add(pair);
                 }
                 session.Data = data.ToArray();
-                session.StepIndex++;
+                session.StepIndex = outcomePath == "GO_TO_PRIOR_STEP" ? Math.Max(0, session.StepIndex - 1) : session.StepIndex + 1;
                 return FlowExecutionServiceClient.Next(session);
             }
         }
