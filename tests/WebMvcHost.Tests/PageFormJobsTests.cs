@@ -21,6 +21,7 @@ using TorveNor.ServiceLayer.Services.Document;
 using TorveNor.ServiceLayer.Services.FileReference;
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Image;
+using TorveNor.ServiceLayer.Services.Tagging;
 using TorveNor.StandIn;
 using Welnotec.Components;
 using Welnotec.Components.Page;
@@ -77,6 +78,30 @@ namespace WebMvcHost.Tests
             Rows("images", new StoredImage { Id = "img-1", Data = new byte[] { 0xFF, 0xD8, 0xFF } });
             Rows("rules", new RuleDefinition { RuleId = "rule-not-bob", DataName = "Who", Value = "Alice" });
             Rows("rules", new RuleDefinition { RuleId = "rule-agree", DataName = "Agree", Value = "True" });
+
+            // The inputs form: four runs of flow-inputs (ft-in1..4) at its first form, with the data the inputs show; a form after it keeps the run.
+            Element("form-inputs", Page(Grid(new SilverNumberBox { ComponentName = "Count", DataName = "Count", Maximum = 100, RequiredOnOutputs = new[] { "Send" } },
+                new SilverSlider { ComponentName = "Level", DataName = "Level", Max = 10 }, new SilverDateTimePicker { ComponentName = "Due", DataName = "Due" },
+                new SilverCalendar { ComponentName = "Day", DataName = "Day" },
+                new SilverAutoCompleteBox { ComponentName = "City", StaticListItems = true, InputItems = new[] { "Oslo", "Rome" }, SelectedItemsDataName = "City" },
+                new SilverRadioButtonList { ComponentName = "Size", InputDataName = "Sizes", SelectedItemDataName = "Size" },
+                new SilverSortableCheckBoxList { ComponentName = "Steps", StaticListItems = true, Items = new[] { "Plan", "Build", "Ship" }, SelectedItemDataName = "Order" },
+                new SilverCheckBox { ComponentName = "Maybe", DataName = "Maybe", IsThreeState = true }, new SilverRichTextBox { ComponentName = "Notes", DataName = "Notes" },
+                new SilverCompactTag { ComponentName = "Tags", DataName = "Tags", OutPutDataType = CompactTagOutputType.TagsData }, new SilverCompactTag { ComponentName = "Labels", DataName = "Labels" },
+                new SilverPropertyGrid { ComponentName = "Approver", InputDataName = "Approver", OutputDataName = "EditedApprover" },
+                new SilverWizardPropertyGrid { ComponentName = "Wizard", InputDataFrom = DataFrom.ContextProviderId, ContextProviderIdDataName = "Ctx", OutputDataName = "Edited" },
+                new SilverContactEditor { ComponentName = "Contacts", DataName = "Who" },
+                new SilverEntityViewer { ComponentName = "Entity", StaticEntityType = true, EntityTypeName = "Account", EntityIdDataName = "Who" },
+                new SilverTimeline { Steps = new[] { "Plan", "Build" }, CurrentStep = "Build" }, new SilverButton { Text = "Send", OutcomePathName = "Send" })),
+                Outcome("Send", Data<decimal>("Count"), Data<double>("Level"), Data<DateTime>("Due"), Data<DateTime>("Day"), Data<string>("City"), Data<object>("Size"),
+                    Data<string[]>("Order"), Data<bool>("Maybe"), Data<string>("Notes"), Data<TagData[]>("Tags"), Data<string>("Labels"), Data<ApproverInfo>("EditedApprover"), Data<ApproverInfo>("Edited")));
+            Rows("flows", new FlowDefinition { FlowId = "flow-inputs", FormIds = new[] { "form-start", "form-inputs", "form-start" } });
+            Rows("editcontexts", new EditContext { Id = "ctx-1", Value = new DataPair("Input", new ApproverInfo { Name = "cy" }) });
+            for (int run = 1; run <= 4; run++)
+                Rows("flowsessions", new FlowSession { FlowTrackingId = "ft-in" + run, FlowId = "flow-inputs", StepTrackingId = "st-in" + run, Data = new[] { new DataPair("Count", 12.5m),
+                    new DataPair("Due", new DateTime(2026, 12, 24, 10, 30, 0)), new DataPair("Sizes", new[] { "S", "M", "L" }), new DataPair("Size", "M"), new DataPair("Order", new[] { "Build" }),
+                    new DataPair("Maybe", false), new DataPair("Notes", "<i>old</i>"), new DataPair("Tags", new[] { new TagData { Tag = "red" } }),
+                    new DataPair("Approver", new ApproverInfo { Name = "ed" }), new DataPair("Ctx", "ctx-1"), new DataPair("Who", "a1") } });
         }
 
         /// <summary>A 48x48 PNG image.</summary>
@@ -165,6 +190,23 @@ namespace WebMvcHost.Tests
         }
 
         private string Submit(Dictionary<string, string> fields) { return host.Send("POST", "/HtmlPage/Form/ContinueFlow", PageFormHost.Form(fields)); }
+
+        /// <summary>Run N of flow-inputs moved on to its inputs form: the form, and the fields a browser posts for it unchanged
+        /// (its hidden, text, number, range and date inputs) with the outcome Send.</summary>
+        private Dictionary<string, string> InputsForm(int run, out string html)
+        {
+            html = Submit(new Dictionary<string, string> { ["_formId"] = "form-start", ["_flowTrackingId"] = "ft-in" + run, ["_flowStepTrackingId"] = "st-in" + run, ["_outcomePath"] = "Next" });
+            var fields = Regex.Matches(html, "<input type=\"(?!radio|checkbox)[^\"]*\" name=\"([^\"]*)\" value=\"([^\"]*)\"").Cast<Match>()
+                .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
+            fields["_outcomePath"] = "Send";
+            return fields;
+        }
+
+        /// <summary>The data run N of flow-inputs has gathered, with the types the store keeps.</summary>
+        private Dictionary<string, object> InputsData(int run)
+        {
+            return host.Table<FlowSession>("flowsessions").Single(s => s.FlowTrackingId == "ft-in" + run).Data.ToDictionary(p => p.Name, p => p.OutputValue);
+        }
 
         [Fact]
         public void Job08_RendersTheStoredPageAndItsMobileVariant()
@@ -280,6 +322,85 @@ namespace WebMvcHost.Tests
             string done = Submit(fields);
             Assert.Contains("Flow completed.", done);
             Assert.Contains("<dt>Kept</dt>", done);
+        }
+
+        [Fact]
+        public void Job10_NumberSliderAndDateInputsShowTheFlowDataAndPostTypedValues()
+        {
+            string form;
+            var fields = InputsForm(1, out form);
+            Assert.Contains("<input type=\"number\" name=\"Count\" value=\"12.5\"", form);
+            Assert.Contains("<input type=\"datetime-local\" name=\"Due\" value=\"2026-12-24T10:30\"", form);
+            Assert.Contains("<option value=\"Rome\" />", form);
+            Assert.Contains("<li class=\"current\">Build</li>", form);
+            Assert.Contains("data-reference=\"a1\"", form);
+            Assert.Contains("<span class=\"entity-type\">Account</span> <span class=\"entity-id\">a1</span>", form);
+            fields["Count"] = "120";
+            Assert.Contains("Number should between 0 and 100", Submit(fields));
+
+            fields["Count"] = "12.5";
+            fields["Level"] = "7.5";
+            fields["Day"] = "2026-12-31";
+            fields["City"] = "Rome";
+            Assert.Contains("name=\"_formId\" value=\"form-start\"", Submit(fields));
+            var data = InputsData(1);
+            Assert.Equal(12.5, data["Count"]);
+            Assert.Equal(7.5, data["Level"]);
+            Assert.Equal(new DateTime(2026, 12, 24, 10, 30, 0), data["Due"]);
+            Assert.Equal(new DateTime(2026, 12, 31), data["Day"]);
+            Assert.Equal("Rome", data["City"]);
+        }
+
+        [Fact]
+        public void Job10_RadioListSortableListAndThreeStateCheckBoxPostTheirChoices()
+        {
+            string form;
+            var fields = InputsForm(2, out form);
+            Assert.Matches("name=\"Size\" value=\"1,[^\"]*\" checked />M", form);
+            Assert.Contains("name=\"Order\" value=\"Build\" checked />Build", form);
+            Assert.Contains("<option selected>False</option>", form);
+            fields["Size"] = Field(form, "name=\"Size\" value=\"(2,[^\"]*)\"");
+            fields["Order"] = "Ship,Plan";
+            fields["Maybe"] = "True";
+            foreach (string name in new[] { "Size", "Order", "Maybe" })
+                fields["_" + name + "_converter"] = Field(form, "name=\"_" + name + "_converter\" value=\"([^\"]*)\"");
+            Assert.Contains("name=\"_formId\" value=\"form-start\"", Submit(fields));
+            var data = InputsData(2);
+            Assert.Equal("L", data["Size"]);
+            Assert.Equal(new[] { "Ship", "Plan" }, data["Order"]);
+            Assert.Equal(true, data["Maybe"]);
+        }
+
+        [Fact]
+        public void Job10_RichTextAndTagsPostThroughTheirConverters()
+        {
+            string form;
+            var fields = InputsForm(3, out form);
+            Assert.Contains("<textarea name=\"Notes\">&lt;i&gt;old&lt;/i&gt;</textarea>", form);
+            Assert.Contains("name=\"Tags\" value=\"red\"", form);
+            fields["Notes"] = "&lt;b&gt;Hi&lt;/b&gt;";
+            fields["Tags"] = "red,blue";
+            fields["Labels"] = "x,y";
+            Assert.Contains("name=\"_formId\" value=\"form-start\"", Submit(fields));
+            var data = InputsData(3);
+            Assert.Equal("<b>Hi</b>", data["Notes"]);
+            Assert.Equal(new[] { "red", "blue" }, ((TagData[])data["Tags"]).Select(t => t.Tag));
+            Assert.Equal(new[] { "x", "y" }, data["Labels"]);
+        }
+
+        [Fact]
+        public void Job11_PropertyGridsPostTheObjectEditedInItsContext()
+        {
+            string form;
+            var fields = InputsForm(4, out form);
+            Assert.Contains("data-path=\"EditedApprover,Name\" value=\"ed\"", form);
+            Assert.Contains("<span class=\"value\">cy</span>", form);
+            host.Send("POST", "/HtmlPage/Form/SetDynamicContextValue", "path=EditedApprover,Name&value=flo&dynamicEditingContextID=" + fields["_EditedApprover_DynamicEditingContext"]);
+            host.Send("POST", "/Action/SetSelectedFolderValue", "path=Name&selectedFolderText=&editingContextId=ctx-1");
+            Assert.Contains("name=\"_formId\" value=\"form-start\"", Submit(fields));
+            var data = InputsData(4);
+            Assert.Equal("flo", ((ApproverInfo)data["EditedApprover"]).Name);
+            Assert.Equal("", ((ApproverInfo)data["Edited"]).Name);
         }
 
         [Fact]

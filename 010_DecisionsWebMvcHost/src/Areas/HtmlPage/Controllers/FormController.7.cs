@@ -64,9 +64,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             var arrayofstrNumberboxdata = strNumberboxData as DataPair[] ?? strNumberboxData.ToArray();
                             if (arrayofstrNumberboxdata.Any())
                             {
-                                // The cast assumes the submitted value is a string; any other type
-                                // throws here.
-                                var textval = arrayofstrNumberboxdata.First().OutputValue != null ? (string)arrayofstrNumberboxdata.First().OutputValue : null;
+                                // The value is a string, or the number that the box's posted type gave.
+                                var textval = arrayofstrNumberboxdata.First().OutputValue != null ? Convert.ToString(arrayofstrNumberboxdata.First().OutputValue) : null;
                                 if (textval != null && (Convert.ToDouble(textval) > max || Convert.ToDouble(textval) < min))
                                 {
                                     return new ValidationIssue[]
