@@ -191,10 +191,11 @@ namespace WebMvcHost.Tests
 
         private string Submit(Dictionary<string, string> fields) { return host.Send("POST", "/HtmlPage/Form/ContinueFlow", PageFormHost.Form(fields)); }
 
-        /// <summary>Run N of flow-inputs moved on to its inputs form: the form, and the fields a browser posts for it unchanged
+        /// <summary>Run N of flow-inputs, its first form shown, moved on to its inputs form: the form, and the fields a browser posts for it unchanged
         /// (its hidden, text, number, range and date inputs) with the outcome Send.</summary>
         private Dictionary<string, string> InputsForm(int run, out string html)
         {
+            host.Get("/HtmlPage/Page/DisplayForm?formId=form-start");
             html = Submit(new Dictionary<string, string> { ["_formId"] = "form-start", ["_flowTrackingId"] = "ft-in" + run, ["_flowStepTrackingId"] = "st-in" + run, ["_outcomePath"] = "Next" });
             var fields = Regex.Matches(html, "<input type=\"(?!radio|checkbox)[^\"]*\" name=\"([^\"]*)\" value=\"([^\"]*)\"").Cast<Match>()
                 .ToDictionary(m => m.Groups[1].Value, m => WebUtility.HtmlDecode(m.Groups[2].Value));
