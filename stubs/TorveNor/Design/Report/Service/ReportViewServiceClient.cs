@@ -324,15 +324,19 @@ namespace TorveNor.Design.Report.Service
             all = d => new[] { d }.Concat((d.Children ?? new List<DataDimension>()).SelectMany(all));
             var computed = new ReportMatrixOutput { Rows = matrix.Rows, Columns = matrix.Columns, ShowIntersectionData = matrix.ShowIntersectionData };
             computed.IntersectionData = matrix.Rows.SelectMany(all).SelectMany(row => matrix.Columns.SelectMany(all).Select(column =>
-            {
-                ReportRow[] held = report.Rows.Where(r => Holds(r, row) && Holds(r, column)).ToArray();
-                return new IntersectionData
-                {
-                    Row = row, Column = column, DataRowCount = held.Length,
-                    ComputedValue = report.MatrixSumField == null ? held.Length : held.Sum(r => Convert.ToDecimal(Value(r, report.MatrixSumField) ?? 0))
-                };
-            })).ToArray();
+                Cell(report, row, column, report.Rows.Where(r => Holds(r, row))))).ToArray();
             return computed;
+        }
+
+        /// <summary>Where a row and a column meet: the rows that hold the column counted, or MatrixSumField summed over them.</summary>
+        private static IntersectionData Cell(ReportDefinition report, DataDimension row, DataDimension column, IEnumerable<ReportRow> rows)
+        {
+            ReportRow[] held = rows.Where(r => Holds(r, column)).ToArray();
+            return new IntersectionData
+            {
+                Row = row, Column = column, DataRowCount = held.Length,
+                ComputedValue = report.MatrixSumField == null ? held.Length : held.Sum(r => Convert.ToDecimal(Value(r, report.MatrixSumField) ?? 0))
+            };
         }
 
         /// <summary>The rows aggregated by the groups, else by the report's own (the first group's values, each holding
@@ -348,12 +352,7 @@ namespace TorveNor.Design.Report.Service
             level = (rows, depth, parent) => depth == groups.Length ? new List<DataDimension>() : rows.GroupBy(r => Convert.ToString(Value(r, groups[depth]))).Select(g =>
             {
                 var row = new DataDimension { DimensionId = (parent == null ? "" : parent.DimensionId + "/") + g.Key, Name = g.Key, IsDataSelectionDimension = true, Parent = parent };
-                foreach (DataDimension column in report.Matrix.Columns)
-                {
-                    ReportRow[] held = g.Where(r => Holds(r, column)).ToArray();
-                    cells.Add(new IntersectionData { Row = row, Column = column, DataRowCount = held.Length,
-                        ComputedValue = report.MatrixSumField == null ? held.Length : held.Sum(r => Convert.ToDecimal(Value(r, report.MatrixSumField) ?? 0)) });
-                }
+                cells.AddRange(report.Matrix.Columns.Select(column => Cell(report, row, column, g)));
                 row.Children = level(g, depth + 1, row);
                 return row;
             }).ToList();
