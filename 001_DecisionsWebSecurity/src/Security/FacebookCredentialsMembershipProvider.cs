@@ -39,6 +39,7 @@ namespace Decisions.Web.Security.Security
                     if(httpHandlerSection==null)
                         httpHandlerSection = WebConfigurationManager.GetSection("system.webServer/handlers") as HttpHandlersSection;
 
+                    if (httpHandlerSection != null)
                     foreach (HttpHandlerAction handlerInfo in httpHandlerSection.Handlers)
                     {
                         // Unresolvable handler types return null instead of throwing and are
