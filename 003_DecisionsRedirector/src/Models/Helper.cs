@@ -10,7 +10,7 @@ namespace Decisions.Redirector.Models
             HttpRequest request = HttpContext.Current.Request;
             if (request.ApplicationPath != null)
             {
-                return string.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split(new Char[] { '/' }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                return string.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Trim('/').Split(new Char[] { '/' })[0]).TrimEnd('/');
             }
             else
                 return string.Empty;
