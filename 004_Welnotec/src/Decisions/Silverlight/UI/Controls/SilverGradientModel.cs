@@ -27,6 +27,10 @@ namespace Decisions.Silverlight.UI.Controls
                 if (this.gradientStops != null)
                 {
                     this.gradientStops.CollectionChanged -= OnGradientStopsCollectionChanged;
+                    foreach (DesignerGradient gradient in this.gradientStops.Cast<DesignerGradient>())
+                    {
+                        gradient.PropertyChanged -= this.OnSilverGradientModelPropertyChanged;
+                    }
                 }
 
                 this.gradientStops = value;
@@ -34,6 +38,12 @@ namespace Decisions.Silverlight.UI.Controls
                 if (this.gradientStops != null)
                 {
                     this.gradientStops.CollectionChanged += OnGradientStopsCollectionChanged;
+                    foreach (DesignerGradient gradient in this.gradientStops.Cast<DesignerGradient>())
+                    {
+                        gradient.PropertyChanged += this.OnSilverGradientModelPropertyChanged;
+                    }
+
+                    this.UpdateDesignerGradientsProperties();
                 }
 
                 this.OnPropertyChanged("GradientStops");
