@@ -46,12 +46,12 @@ namespace Welnotec.Components.Navigation
         }
 
         /// <summary>
-        /// The root folder picker is hidden while SpecifyRootFolder is true, so this is not a plain
-        /// "show when checked" toggle.
+        /// The root folder picker is hidden while SpecifyRootFolder is false, so it is shown only
+        /// when the option is checked.
         /// </summary>
         [WritableValue]
         [PropertyClassification(20, "Root folder", new string[] { "Navigation Tree" })]
-        [PropertyHiddenByValue("SpecifyRootFolder", true)]
+        [PropertyHiddenByValue("SpecifyRootFolder", false)]
         [FolderPickerEditor]
         public string RootFolderId
         {
