@@ -39,7 +39,7 @@ namespace Welnotec.Components.Page.ActionButtons
         /// The read-only name shows only once a catalog item id holds non-whitespace text.
         /// </summary>
         [ReadonlyEditor()]
-        [PropertyHiddenByValue("HasCatalogItemId", true)]
+        [PropertyHiddenByValue("HasCatalogItemId", false)]
         [WritableValue]
         [PropertyClassification(10, "Catalog Item", "Link Information")]  
         public string CatalogItemName { get; set; }
