@@ -67,7 +67,7 @@ namespace Welnotec.Components
                     // Example: outcome "Ok" changed to "Yes" turns "Button: Ok" into "Button:
                     // Yes". A custom name is left alone.
                     if (this.ComponentName == prev || this.ComponentName == string.Format("Button: {0}", prev))
-                        this.ComponentName = string.Format("Button: {0}", OutcomePathName);
+                        this.ComponentName = string.Format("Button: {0}", outcomePathName);
                 }
             }
         }
