@@ -81,7 +81,7 @@ namespace Welnotec.Components
 
                     // Renames the component only if it still matched the old outcome name, so a
                     // custom name the user typed is kept.
-                    if (ComponentName == oldValue || ComponentName == string.Format("Link: {0}", oldValue))
+                    if (!string.IsNullOrWhiteSpace(outcomePathName) && (ComponentName == oldValue || ComponentName == string.Format("Link: {0}", oldValue)))
                         ComponentName = string.Format("Link: {0}", OutcomePathName);
                 }
             }
