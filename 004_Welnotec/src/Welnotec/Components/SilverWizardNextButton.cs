@@ -1,8 +1,8 @@
 namespace Welnotec.Components
 {
     /// <summary>
-    /// Design-time settings for a wizard next button; its outcome name and its done text are both
-    /// stored in ComponentName.
+    /// Design-time settings for a wizard next button; its outcome name is stored in ComponentName
+    /// and its done text in its own field.
     /// </summary>
     [TorveNor.Design.ConfigurationStorage.Attributes.Writable]
     public sealed class SilverWizardNextButton : ContentBase<object>
@@ -12,8 +12,7 @@ namespace Welnotec.Components
         [TorveNor.Design.Properties.PropertyClassification(1, "Outcome Name", "Data")]
         public string OutcomePathName
         {
-            // Reads and writes ComponentName, so setting DoneText later replaces this value, and
-            // the outcome validation sees whichever was set last.
+            // Reads and writes ComponentName, which the outcome validation checks.
             get { return this.ComponentName; }
             set { this.ComponentName = value; }
         }
@@ -30,10 +29,10 @@ namespace Welnotec.Components
         [TorveNor.Utilities.validation.Rules.EmptyStringRule(TorveNor.BreakLevel.Error)]
         public string DoneText
         {
-            // Shares ComponentName with OutcomePathName; the two properties can never hold
-            // different values.
-            get { return this.ComponentName; }
-            set { this.ComponentName = value; }
+            // Held apart from OutcomePathName, so the two properties can hold different values;
+            // until set, it reads as the outcome name.
+            get { return this.doneText ?? this.ComponentName; }
+            set { this.doneText = value; }
         }
         [TorveNor.Design.ConfigurationStorage.Attributes.WritableValue]
         [TorveNor.Design.Properties.PropertyClassification(2, "Button Font Attributes", "Common")]
@@ -55,6 +54,7 @@ namespace Welnotec.Components
         /// Defaults to "Next", so an unset caption still passes the empty-string rule.
         /// </summary>
         private string nextCaption="Next";
+        private string doneText;
         private Decisions.Silverlight.UI.Utilities.LabelAttributes buttonFontAttributes = null;
     }
 }
