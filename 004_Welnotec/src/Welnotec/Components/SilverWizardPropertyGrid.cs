@@ -46,9 +46,9 @@ namespace Welnotec.Components
             this.requiredOnOutputs = stream.GetValue<string[]>("RequiredOnOutputs");
             this.optionalOnOutputs = stream.GetValue<string[]>("OptionalOnOutputs");
             this.type = stream.GetValue<DecisionsType>("Type");
-            // A missing "WizardNextButton" value makes this dereference throw, so older saved data
-            // must contain it.
-            this.wizardNextButtonName = stream.GetValue<SilverWizardNextButton>("WizardNextButton").NextCaption;
+            // A missing "WizardNextButton" value leaves the next caption unset.
+            SilverWizardNextButton wizardNextButton = stream.GetValue<SilverWizardNextButton>("WizardNextButton");
+            this.wizardNextButtonName = wizardNextButton == null ? null : wizardNextButton.NextCaption;
             this.wizardPreviousButtonName = stream.GetValue<string>("PreviousButton");
         }
 
