@@ -230,7 +230,7 @@ namespace Welnotec.Designers.Forms.Containers
                     // Leaving a row fills the uncovered columns to its right with empty cells
                     // before the row is closed.
                     for (int i = lastCol; i < matrix.GetLength(0); i++)
-                        if (!matrix[i, currRow])
+                        if (currRow >= matrix.GetLength(1) || !matrix[i, currRow])
                             row.Add(new ExportLayoutGridCell() { ColumnSpan = 1, RowSpan = 1, Content = new ExportText() { Id = Guid.NewGuid().ToString(), Text = "" } });
 
                     // Row heights come from the computed list, with no height when the grid
@@ -242,7 +242,7 @@ namespace Welnotec.Designers.Forms.Containers
                     for (; child.Row > currRow; currRow++)
                     {
                         for (int i = 0; i < matrix.GetLength(0); i++)
-                            if (!matrix[i, currRow])
+                            if (currRow >= matrix.GetLength(1) || !matrix[i, currRow])
                                 row.Add(new ExportLayoutGridCell() { ColumnSpan = 1, RowSpan = 1, Content = new ExportText() { Id = Guid.NewGuid().ToString(), Text = "" } });
 
                         rows.Add(new ExportLayoutGridRow() { RequestedHeight = rowsheights == null || rowsheights.Length <= currRow ? null : rowsheights[currRow], Cells = row.ToArray() });
@@ -253,7 +253,7 @@ namespace Welnotec.Designers.Forms.Containers
 
                 //if child is not right after lastCol, add an empty cell
                 for (int i = lastCol; (i < child.Column) && (i < matrix.GetLength(0)); i++)
-                    if (!matrix[i, currRow])
+                    if (currRow >= matrix.GetLength(1) || !matrix[i, currRow])
                         row.Add(new ExportLayoutGridCell() { ColumnSpan = 1, RowSpan = 1, Content = new ExportText() { Id = Guid.NewGuid().ToString(), Text = "" } });
 
                 //export child
