@@ -74,12 +74,12 @@ namespace Welnotec.Designers.Forms.Containers
             base.Save(stream);
 
             // An empty type name marks "no child"; Read treats it as such and skips the body.
-            if (this.child == null || this.child.Child == null)
+            if (this.Child == null || this.Child.Child == null)
                 stream.Add("child_type", string.Empty);
             else
             {
-                stream.Add("child_type", this.child.ChildType.AssemblyQualifiedName);
-                stream.Add("child_body", this.child.Child);
+                stream.Add("child_type", this.Child.ChildType.AssemblyQualifiedName);
+                stream.Add("child_body", this.Child.Child);
             }
         }
 
