@@ -109,11 +109,11 @@ namespace Welnotec.Designers.Forms.Containers
         public string DefaultTab
         {
             // Falls back to the first non-blank page header when the stored name matches no
-            // header, so a renamed or removed tab never stays selected. Pages must be non-null
-            // here.
+            // header, so a renamed or removed tab never stays selected. Null Pages yields no
+            // default.
             get
             {
-                var allTabNames = this.Pages
+                var allTabNames = (this.Pages ?? new TabPageInformation[0])
                      .Select( p => p.Header )
                      .Where( h => !string.IsNullOrWhiteSpace( h ) )
                      .ToArray();
