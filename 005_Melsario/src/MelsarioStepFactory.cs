@@ -41,12 +41,14 @@ namespace Melsario
                 if (stepInfo.Count > 0)
                     return stepInfo.ToArray();
 
-                MethodInfo[] methods = ProxyType.GetMethods();
+                MethodInfo[] methods = ProxyType.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
                 foreach (MethodInfo i in methods)
                 {
                     // Skips the asynchronous variants and their completion members so that each
                     // operation shows up as a single step.
                     if (i.Name.EndsWith("Async") || i.Name.EndsWith("Completed"))
+                        continue;
+                    if (i.IsSpecialName || i.ReturnType == typeof(IAsyncResult) || i.GetParameters().Any(p => p.ParameterType == typeof(IAsyncResult)))
                         continue;
 
                     // The id "Melsario-" plus the method name links a toolbox entry to the step that
@@ -117,8 +119,8 @@ namespace Melsario
         private static Melsario.MelsarioCommandService.CommandWebService melsarioCommandService = null;
 
         /// <summary>
-        /// The proxy is created once with whatever URL is set at that moment. Changing the setting
-        /// later does not reach the cached proxy until the process restarts.
+        /// The proxy is created once; the current setting is applied to the cached proxy on each
+        /// call.
         /// </summary>
         public static object GetService()
         {
@@ -127,9 +129,10 @@ namespace Melsario
             if (melsarioCommandService == null)
             {
                 Melsario.MelsarioCommandService.CommandWebService newService = new Melsario.MelsarioCommandService.CommandWebService();
-                newService.Url = url;
                 melsarioCommandService = newService;
             }
+            if (melsarioCommandService.Url != url)
+                melsarioCommandService.Url = url;
             return melsarioCommandService;
         }
 
