@@ -307,8 +307,25 @@ namespace DecisionsServiceWatcher
         private static State TryStartService()
         {
 
-            winservice.Refresh();
-            if (winservice.Status == ServiceControllerStatus.Stopped)
+            ServiceControllerStatus status;
+            try
+            {
+                winservice.Refresh();
+                status = winservice.Status;
+            }
+            catch (ThreadAbortException)
+            {
+                throw;
+            }
+            catch (Exception ex)
+            {
+                if (log.IsErrorEnabled)
+                    log.LogError(null, ex, "error querying SHM Win32Service status");
+
+                Thread.Sleep(WatcherSettings.FailToStartRetryIntervalInSeconds * 1000);
+                return State.TryingToStartService;
+            }
+            if (status == ServiceControllerStatus.Stopped)
             {
                 try
                 {
@@ -337,7 +354,7 @@ namespace DecisionsServiceWatcher
 
                 return State.TryingToConnect;
             }
-            else if (winservice.Status == ServiceControllerStatus.Running)
+            else if (status == ServiceControllerStatus.Running)
             {
                 // win service is running, check connection
                 return State.TryingToConnect;
