@@ -92,7 +92,17 @@ namespace Decisions.CLI.Host.Actions.Common
             {
                 // Process.Start may return null when an existing process handles the file; then
                 // the folder cannot be waited on and is left in place.
-                Process process = Process.Start(new ProcessStartInfo(filename) { Verb = "open" });
+                Process process;
+                try
+                {
+                    process = Process.Start(new ProcessStartInfo(filename) { Verb = "open" });
+                }
+                catch (Exception ex)
+                {
+                    log.LogError((object)null, ex, string.Format("cannot open '{0}'", filename));
+                    instances.Remove(Thread.CurrentThread);
+                    return;
+                }
                 if (process != null)
                 {
                     process.WaitForExit();
@@ -108,7 +118,6 @@ namespace Decisions.CLI.Host.Actions.Common
                         catch (Exception ex)
                         {
                             log.LogError((object)null, ex, string.Format("cannot delete temp directory '{0}'", dir));
-                            throw;
                         }
                     }
                     finally
