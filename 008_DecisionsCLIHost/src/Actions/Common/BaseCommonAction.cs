@@ -142,9 +142,8 @@ namespace Decisions.CLI.Host.Actions.Common
             // A null option means no choice was made; nothing is sent.
             if (line != null)
             {
-                // Required notes are enforced only when the notes answer is null; an empty string
-                // passes this check.
-                if (_entityAction.AskForNotes && notes == null)
+                // Required notes are enforced when the notes answer is null or an empty string.
+                if (_entityAction.AskForNotes && string.IsNullOrEmpty(notes))
                 {
                     if ((line == approveOption && _entityAction.RequireApproveNotes) ||
                         (line == rejctionOption && _entityAction.RequireRejectNotes))
