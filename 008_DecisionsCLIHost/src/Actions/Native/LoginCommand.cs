@@ -60,7 +60,7 @@ namespace Decisions.CLI.Host.Actions.Native
             try
             {
                 // A failed login throws only when no user was logged in before; otherwise it is
-                // logged and execution continues.
+                // logged and the previous context is kept.
                 ApiHelper.AccountService.LoginUser(userContext);
             } catch( Exception ex )
             {
@@ -69,10 +69,10 @@ namespace Decisions.CLI.Host.Actions.Native
                 {
                     throw new Exception("error logging in", ex);
                 }
+                return;
             }
 
-            // Runs even after a failed login when a previous context existed, so those unverified
-            // credentials replace it.
+            // Runs only after a successful login, so the verified credentials replace the context.
             Utilities.Global.UserContext = userContext;
 
             // For now we are ignoring whether it is called cond. or actual login, so we will always replace user
