@@ -51,9 +51,9 @@ namespace Decisions.CLI.Host.Utilities
 
         private static int GetNumber(char letter)
         {
-            // IsLetter accepts any letter, so capitals and non-Latin letters give values outside 0
+            // Only the lowercase letters 'a' to 'z' are accepted, giving values 0
             // to 25.
-            if (!char.IsLetter(letter)) throw new ArgumentException("'letter' argument must represent a letter", "letter");
+            if (letter < firstLetter || letter >= firstLetter + alphabetSize) throw new ArgumentException("'letter' argument must represent a letter", "letter");
             return letter - firstLetter;
         }
     }
