@@ -28,8 +28,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
                 }
                 else
                 {
-                    // Unlike the branch above, this uses subTotal without a null check.
-                    Value = string.Format( subTotal.Format ?? "{0:G}", adi.Value );
+                    // A null subTotal falls back to general format.
+                    Value = string.Format( subTotal?.Format ?? "{0:G}", adi.Value );
                 }
             }
         }
