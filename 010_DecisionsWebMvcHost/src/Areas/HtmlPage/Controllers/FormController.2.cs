@@ -246,7 +246,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     foreach (ValidationIssue in_boggy in boggy)
                     {
                         ValidationIssue zz = in_boggy;
-                        if (zz.Source != null)
+                        if (zz.Source is ContentBase<object>)
                         {
                             ContentBase<object> thebase = (ContentBase<object>)zz.Source;
                             string compareMe = thebase.ComponentName.Replace(" ", "");
