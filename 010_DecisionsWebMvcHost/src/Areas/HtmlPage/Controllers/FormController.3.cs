@@ -131,7 +131,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     }
                     else
                     {
-                        propValue = Convert.ChangeType(newValue, myPropInfo.PropertyType);
+                        Type underlyingType = Nullable.GetUnderlyingType(myPropInfo.PropertyType);
+                        propValue = (underlyingType != null && string.IsNullOrEmpty(newValue)) ? null : Convert.ChangeType(newValue, underlyingType ?? myPropInfo.PropertyType);
                     }
                     myPropInfo.SetValue(objTemp, propValue, null);
                     arrUpdated[cnt] = objTemp;
