@@ -58,8 +58,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             List<object> TableColumns = new List<object>();
             List<string> TableColumnNames = new List<string>();
             // Blank lines are dropped, so they never become rows. Rows are split on
-            // Environment.NewLine, which is "\r\n" on Windows.
-            string[] rowWiseFileData = csvFileContent.Split(new string[] { rowDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+            // Environment.NewLine and also on "\r\n", "\n" or "\r" line endings.
+            string[] rowWiseFileData = csvFileContent.Split(new string[] { rowDelimiter, "\r\n", "\n", "\r" }, StringSplitOptions.RemoveEmptyEntries);
            
             #region Add additional Column
             //Add first additional column
