@@ -159,7 +159,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 foreach (DataPair pair in formData)
                 {
-                    d_formdata.Add(pair.Name, pair.OutputValue);
+                    d_formdata[pair.Name] = pair.OutputValue;
                 }
             }
 
@@ -327,7 +327,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             foreach (OutcomeScenarioData scenario in outcomeData)
             {
-                DataDescription[] outputData = scenario.OutputData;
+                DataDescription[] outputData = scenario.OutputData ?? new DataDescription[0];
 
                 foreach (DataDescription outputDataDescription in outputData)
                 {
