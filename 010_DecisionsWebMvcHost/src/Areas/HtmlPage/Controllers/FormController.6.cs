@@ -208,7 +208,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 			foreach (var rule in validRules)
 			{
-				foreach (var input in rule.RuleInputs)
+				foreach (var input in rule.RuleInputs ?? new FormCustomRuleInput[0])
 				{
 					var key = input.FormDataName != null ? input.FormDataName : input.FormInputName;
 					if (!formInputsDict.ContainsKey(key))
@@ -470,7 +470,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 		protected Tuple<string, bool?> InternalRun(IDictionary<string, object> rawData, string flowTrackingId,
 			FormVisibilityRule rule)
 		{
-			var inputData = GetInputData(rawData, rule.RuleInputs);
+			var inputData = GetInputData(rawData, rule.RuleInputs ?? new FormCustomRuleInput[0]);
 			var fs = new FormServiceClient();
 
 			bool? resultString = null;
