@@ -42,11 +42,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         case "SilverPasswordBox":
                             int minLen = contentControl.MinimumLength;
                             dataname = contentControl.DataName;
-                            var pwobj = formdata.Where(s => s.Name == dataname).Select(s => s.OutputValue.ToString());
-                            // FirstOrDefault gives null when no pair matches the data name, so
-                            // Count() throws; a matching pair is expected here. Count() is the
+                            var pwobj = formdata.Where(s => s.Name == dataname).Select(s => s.OutputValue != null ? s.OutputValue.ToString() : null);
+                            // FirstOrDefault gives null when no pair matches the data name or the
+                            // value is null; the length check is then skipped. Count() is the
                             // number of characters in the value's string form.
-                            if (minLen > pwobj.FirstOrDefault().Count())
+                            if (pwobj.FirstOrDefault() != null && minLen > pwobj.FirstOrDefault().Count())
                             {
                                 return new ValidationIssue[]
                          {
@@ -66,7 +66,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             {
                                 // The value is a string, or the number that the box's posted type gave.
                                 var textval = arrayofstrNumberboxdata.First().OutputValue != null ? Convert.ToString(arrayofstrNumberboxdata.First().OutputValue) : null;
-                                if (textval != null && (Convert.ToDouble(textval) > max || Convert.ToDouble(textval) < min))
+                                double number;
+                                if (!string.IsNullOrEmpty(textval) && (!double.TryParse(textval, out number) || number > max || number < min))
                                 {
                                     return new ValidationIssue[]
                                     {
