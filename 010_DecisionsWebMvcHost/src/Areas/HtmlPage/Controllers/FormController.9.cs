@@ -44,8 +44,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         }
         public int GetHashCode(FormCustomRuleInput obj)
         {
-            // A null input hashes to 0, and a null data name hashes like an empty one.
-            return obj != null ? (obj.FormDataName ?? string.Empty).GetHashCode() : 0;
+            // A null input hashes to 0, and a null name hashes like an empty one.
+            return obj != null ? ((obj.InputType == FormCustomRuleInputType.FormData ? obj.FormDataName : obj.FormInputName) ?? string.Empty).GetHashCode() : 0;
         }
     }
 }
