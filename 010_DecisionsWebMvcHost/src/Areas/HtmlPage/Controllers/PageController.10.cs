@@ -152,8 +152,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             result2.ComputedValue = result + newdata.ComputedValue;
                         foreach (var dup in newDupes)
                         {
-                            // Values go through their text form into an int and then to float.
-                            col.Add((float)int.Parse((dup.ComputedValue).ToString()));
+                            // Values go through their text form into a float.
+                            float dupValue = 0;
+                            float.TryParse((dup.ComputedValue).ToString(), out dupValue);
+                            col.Add(dupValue);
                             x.Add(name);
                         }
                     }
@@ -212,7 +214,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 newDupes.Remove(intersection);
                             }
                         }
-                        var result2 = newDupes.Where(p => p != intersectionsData).FirstOrDefault();
+                        var result2 = intersectionsData;
                         if (result2 != null)
                             result2.ComputedValue = result + intersectionsData.ComputedValue;
                     }
@@ -246,7 +248,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         // When GetName yields an empty string, the row's own name is used as the
                         // label instead.
                         x.Add(grpName.Row.Name);
-                        col.Add((float)int.Parse((grpName.ComputedValue).ToString()));
+                        float grpValue = 0;
+                        float.TryParse((grpName.ComputedValue).ToString(), out grpValue);
+                        col.Add(grpValue);
                     }
                 }
             }
@@ -294,9 +298,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     var topBars = groupedBarsList.Where(p => p.GroupNo == i.ToString())
                         .OrderByDescending(p => p.StackValue).ToList();
 
-                    // This takes the groupsOverXCount largest bars from each group. Each group
-                    // must hold at least that many bars, or topBars[j] is out of range.
-                    for (int j = 0; j < groupsOverXCount; j++)
+                    // This takes the groupsOverXCount largest bars from each group. A group
+                    // holding fewer bars contributes all of them.
+                    for (int j = 0; j < groupsOverXCount && j < topBars.Count; j++)
                     {
                         includedGroupedBars.Add(topBars[j]);
                     }
