@@ -118,16 +118,16 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     {
                         if (searchText != null && !string.IsNullOrWhiteSpace(searchText))
                         {
-                            if (filterbytag.Any((string p) => p == designerFolderItem.ElementTypeInfo) && designerFolderItem.Name.ToLower().Contains(searchText.ToLower()))
+                            if (filterbytag.Any((string p) => designerFolderItem.Tags.Contains(p)) && designerFolderItem.Name.ToLower().Contains(searchText.ToLower()))
                             {
                                 filterItem.itemSource.Add(designerFolderItem);
                             }
-                            else if (filterbytag.Any((string p) => p == designerFolderItem.ElementTypeInfo) && designerFolderItem.Tags.Any((string tag) => tag == searchText))
+                            else if (filterbytag.Any((string p) => designerFolderItem.Tags.Contains(p)) && designerFolderItem.Tags.Any((string tag) => tag == searchText))
                             {
                                 filterItem.itemSource.Add(designerFolderItem);
                             }
                         }
-                        else if (filterbytag.Any((string p) => p == designerFolderItem.ElementTypeInfo))
+                        else if (filterbytag.Any((string p) => designerFolderItem.Tags.Contains(p)))
                         {
                             filterItem.itemSource.Add(designerFolderItem);
                         }
