@@ -137,7 +137,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext;
                 KnowledgeBaseServiceClient client = new KnowledgeBaseServiceClient();
 
-                var kbResults = client.SearchKnowledeBaseItemsByType(userContext, searchString, postedBy, typesToSearch, null, null, folderId);
+                DateTime parsedDate;
+                DateTime? afterDate = DateTime.TryParse(postedAfter, out parsedDate) ? (DateTime?)parsedDate : null;
+                DateTime? beforeDate = DateTime.TryParse(postedBefore, out parsedDate) ? (DateTime?)parsedDate : null;
+                var kbResults = client.SearchKnowledeBaseItemsByType(userContext, searchString, postedBy, typesToSearch, afterDate, beforeDate, folderId);
                 ViewData["FolderID"] = folderId;
 
                 return View("~/Areas/HtmlPage/Views/Page/_KnowledgeBasePartContentView.cshtml", kbResults);
