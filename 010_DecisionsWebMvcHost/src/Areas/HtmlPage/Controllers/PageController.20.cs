@@ -602,6 +602,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 // For example, with datalist = [a, null, b] and rowId "2", the loop reaches b with
                 // index 1, matches "1", and index becomes 2, the array slot of b.
                 int index = -1;
+                bool found = false;
 
                 for (int i = 0; i < datalist.Length; i++)
                 {
@@ -615,15 +616,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             // non-null rows; the assignment below depends on this swap. If no row
                             // matches, index ends at the count of non-null rows minus one, not -1.
                             index = i;
+                            found = true;
                             break;
                         }
                     }
                 }
 
-                // When rowId is past the last non-null row, index still ends at 0 or above, so the
-                // last non-null slot is overwritten. Only an all-null or empty list leaves index
-                // at -1 and skips the update.
-                if (index > -1)
+                // The update runs only when a row matched rowId; otherwise no slot is overwritten.
+                if (found)
                 {
                     datalist[index] = editingObject;
 
