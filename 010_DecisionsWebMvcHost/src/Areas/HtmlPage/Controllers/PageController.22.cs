@@ -51,7 +51,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                 if (prop != null)
                 {
-                    var value = prop.GetValue(objoutputvalue);
+                    var value = Convert.ToString(prop.GetValue((object)objoutputvalue));
 
                     if (string.IsNullOrEmpty(value))
                     {
