@@ -125,9 +125,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     {
                         if (!string.IsNullOrEmpty(entityID))
                         {
-                            // This requires the id field to yield a non-null value, because
-                            // ToString is called on the result directly.
-                            actionDetail.Add("EntityID", DataUtilities.GetValue(entity, entityID, false, true).ToString());
+                            // An id field without a value gives an empty string.
+                            actionDetail.Add("EntityID", Convert.ToString(DataUtilities.GetValue(entity, entityID, false, true)));
                         }
                         // entityType must be a DecisionsNativeType, or this cast throws
                         // InvalidCastException.
