@@ -75,9 +75,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			}
 			else
 			{
-				// When a context id is given, the existing report context is refreshed and page
-				// index 0 is passed, whatever currentPage is.
-				viewInfo = viewServiceClient.RefreshReportData(abstractUserContext, reportContextId, configuration, 0,
+				// When a context id is given, the existing report context is refreshed for the
+				// zero-based index of currentPage.
+				viewInfo = viewServiceClient.RefreshReportData(abstractUserContext, reportContextId, configuration, Math.Max(0, pageForStats - 1),
 				ReportTextOutputType.Default);
 			}
 
