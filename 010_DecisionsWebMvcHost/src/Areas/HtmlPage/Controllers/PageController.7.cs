@@ -129,7 +129,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             {
                                 var tempContext = reportViewServiceClient.BuildReportViewInfo(userContext,
                                     textModel.reportId, textModel.folderId,
-                                    null, null, configuration, Math.Max(0, textModel.pageIndex - 1), ReportTextOutputType.MatrixMode);
+                                    null, null, configuration, Math.Max(0, textModel.pageIndex), ReportTextOutputType.MatrixMode);
                                 matrixInfo = tempContext.ReportAggregationData;
                                 // The context built here replaces the one sent by the client, so
                                 // LoadReportIntersectionData below reads from this matrix-mode
@@ -259,11 +259,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             ViewData["groupNo"] = textModel.groupNo;
             ViewData["NoDataMessage"] = textModel.NoDataMessage;
 
-            // This reads context without a null check, so it fails when no tile matched in the
-            // tile drill path.
-            ViewData["hasBlurbSummary"] = (viewOutputType == ReportTextOutputType.Blurb || context.HasBlurbSummary);
+            // When no tile matched in the tile drill path, context is null and the summary flags
+            // depend only on the output type.
+            ViewData["hasBlurbSummary"] = (viewOutputType == ReportTextOutputType.Blurb || (context != null && context.HasBlurbSummary));
 
-            ViewData["hasTextSummary"] = (viewOutputType == ReportTextOutputType.Text || context.HasTextSummary);
+            ViewData["hasTextSummary"] = (viewOutputType == ReportTextOutputType.Text || (context != null && context.HasTextSummary));
             
             
 
