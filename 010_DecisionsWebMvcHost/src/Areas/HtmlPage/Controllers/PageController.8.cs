@@ -95,7 +95,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                      UserContext = currentUserContext,
                      ItemCount = 0,
                      TotalCount = 0,
-                     reportId = folderId,
+                     reportId = reportId,
                      ReportItems = itemsToMaintain.ToArray(),
                      TotalPages = 1,
                      DefaultGroupName = reportViewInfo.DefaultTextViewGroupName,
@@ -134,9 +134,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             entityTypesToCheck.Add(folderEntityInfo);
             TorveNor.ServiceLayer.Utilities.AbstractUserContext currentUserContext = ((Decisions.Web.Security.DecisionsIdentity)User.Identity).UserContext;
             FolderServiceClient folderService = new FolderServiceClient();
-            // The search key is not used. The search always runs on the fixed string "System" and
-            // is limited to Folder entities.
-            EntityHeaderData[] searchallroots = folderService.SearchEntities(currentUserContext, "System", entityTypesToCheck.ToArray());
+            // The search runs on the given search key and is limited to Folder entities.
+            EntityHeaderData[] searchallroots = folderService.SearchEntities(currentUserContext, searchingKey, entityTypesToCheck.ToArray());
             return Json(searchallroots.ToArray());
         }
        
