@@ -127,9 +127,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 reportViewResult = client.RefreshReportData(user, textModel.reportViewContext, config, textModel.pageIndex, mode);
             }
 
-            // reportViewResult is null when a tile drill finds no matching tile, and this line
-            // then throws.
-            var result = reportViewResult.ReportViewResult;
+            // reportViewResult is null when a tile drill finds no matching tile, and no text output
+            // is then produced.
+            var result = reportViewResult != null ? reportViewResult.ReportViewResult : new ReportViewResult { TextOutput = new ReportTextOutput[0] };
             ReportTextOutput[] output = result.TextOutput;
 
             if (!string.IsNullOrWhiteSpace(textModel.searchString))
