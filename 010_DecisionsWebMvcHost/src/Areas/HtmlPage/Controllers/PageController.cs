@@ -78,9 +78,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				}
 			    catch (Exception e)
 			    {
-			        // A failure while loading the folder returns the exception text as the
-			        // response body instead of a view.
-			        return Content(e.ToString());
+			        // A failure while loading the folder returns an error status
+			        // instead of a view.
+			        return new HttpStatusCodeResult(500, "Folder could not be loaded.");
 			    }
             }
 
