@@ -1,5 +1,6 @@
 using Welnotec.Designers.Forms.Containers;
 using System;
+using System.Globalization;
 using System.Web;
 
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
@@ -54,7 +55,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 
                 // CSS order is top-left, top-right, bottom-right, bottom-left; negative values are
                 // clamped to 0.
-                string value = string.Format("border-radius:{0}px {1}px {2}px {3}px;", radiusTopLeft < 0 ? 0 : radiusTopLeft,
+                string value = string.Format(CultureInfo.InvariantCulture, "border-radius:{0}px {1}px {2}px {3}px;", radiusTopLeft < 0 ? 0 : radiusTopLeft,
                     radiusTopRight < 0 ? 0 : radiusTopRight, radiusBottomLeft < 0 ? 0 : radiusBottomLeft,
                     radiusBottomRight < 0 ? 0 : radiusBottomRight);
                 result = value;
