@@ -186,6 +186,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 			rowAreaWidth = 0;
 			colAreaHeight = 0;
 			int	maxLevel = 0;
+			colsHeight.Clear();
+			rowsWidth.Clear();
 			HeaderInfo	headerInfo;
 
 			//build columns areas
@@ -203,8 +205,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 					colHeight = Math.Max(colHeight, getSizeOfHeader(headerInfo).Height);
 				}
 				
-				// These lists are only appended to and never cleared here. After a second pass,
-				// lookups by level still return the entries from the first pass.
+				// These lists are cleared at the start of PreRender, so lookups by level return
+				// the entries from this pass.
 				colsHeight.Add(colHeight);
 				colAreaHeight += colHeight;
 			}
@@ -331,14 +333,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 			double measuredWidth = MeasureColumns(0, 0, matrix.Columns).Width;
 			double measuredHeight = MeasureRows(0, 0, matrix.Rows).Height;
 			// Width is checked against the space left beside the row headers. Height is checked
-			// against fullHeight, but diffHeight is what gets distributed.
+			// against the space left below the column headers.
 			if (ColumnSizeMode == MatrixCellSizeMode.Stretch &&
 				measuredWidth < diffWidth)
 			{
 				StretchHeaders(this.MatrixInfo.GetFinalColumns(), diffWidth, true);
 			}
 
-			if (RowSizeMode == MatrixCellSizeMode.Stretch && measuredHeight < fullHeight)
+			if (RowSizeMode == MatrixCellSizeMode.Stretch && measuredHeight < diffHeight)
 			{
 				StretchHeaders(this.MatrixInfo.GetFinalRows(), diffHeight, false);
 			}
