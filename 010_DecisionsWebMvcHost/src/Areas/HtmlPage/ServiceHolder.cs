@@ -1,4 +1,5 @@
 using Decisions.Web.Mvc.Host.Areas.HtmlPage;
+using System.ServiceModel;
 using TorveNor.ServiceLayer;
 using TorveNor.ServiceLayer.Actions.Common;
 using TorveNor.ServiceLayer.Services.ConfigurationStorage;
@@ -46,8 +47,13 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
         {
             get
             {
-                // Once created, the shared client is never replaced here, so a client in a failed
-                // state would stay in use.
+                // A shared client that has entered the faulted state is aborted and replaced with a
+                // new one.
+                if (_commonActionServiceClient != null && _commonActionServiceClient.State == CommunicationState.Faulted)
+                {
+                    _commonActionServiceClient.Abort();
+                    _commonActionServiceClient = null;
+                }
                 if (_commonActionServiceClient == null)
                 {
                     _commonActionServiceClient = new CommonActionServiceClient();

@@ -30,6 +30,11 @@ namespace TorveNor.ServiceLayer.Actions.Common
     {
         private readonly FolderServiceClient folders = new FolderServiceClient();
 
+        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
+        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
+
+        public void Abort() { }
+
         /// <summary>The stored action of that name offered by the entity (or globally).</summary>
         private static StoredAction Find(AbstractUserContext userContext, string actionUniqueName, string entityId)
         {
