@@ -36,6 +36,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
                 for (int j = currentIndex; j < fileReference.Size; j += chunkSize) {
                     if (remainingBytes <= chunkSize) {
                         chunkSize = remainingBytes;
+                        fileChunk = new byte[chunkSize];
                         isLastChunk = true;
                     }
                     Array.ConstrainedCopy(fileData, j, fileChunk, 0, chunkSize);
