@@ -31,6 +31,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             for (int i = currentIndex; i < fileReference.Size; i += chunkSize) {
                 if (remainingBytes <= chunkSize) {
                     chunkSize = remainingBytes;
+                    fileChunk = new byte[chunkSize];
                     isLastChunk = true;
                 }
                 Array.ConstrainedCopy(fileData, i, fileChunk, 0, chunkSize);
