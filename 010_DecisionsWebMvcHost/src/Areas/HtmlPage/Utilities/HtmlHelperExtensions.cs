@@ -318,7 +318,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
                                 byte[] data = client.DownloadData(imageInfo.ImageUrl);
                                 imageSize = GetImageSize(data, requestedWidth, requestedHeight);
                             }
-                            catch (WebException ex)
+                            catch (Exception ex)
                             {
                                 //we attempted to get the size of an image at a URL and failed for some reason, return the form values
                                 imageSize = new System.Drawing.Size(requestedWidth, requestedHeight);
@@ -364,17 +364,19 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
         {
             if (rawImage != null && rawImage.Length > 0)
             { 
-                var ms = new MemoryStream(rawImage);
+                using (var ms = new MemoryStream(rawImage))
                 // Throws ArgumentException if the bytes are not an image GDI+ can read.
-                System.Drawing.Image rawImageAsImage = System.Drawing.Image.FromStream(ms);
-                var orgWidth = rawImageAsImage.Width;
-                var orgHeight = rawImageAsImage.Height;
-                var widthRatio = (double)requestedWidth / (double)orgWidth;
-                var heightRatio = (double)requestedHeight / (double)orgHeight;
-                var ratio = widthRatio < heightRatio ? widthRatio : heightRatio;
-                var newHeight = Convert.ToInt32(orgHeight * ratio);
-                var newWidth = Convert.ToInt32(orgWidth * ratio);
-                return new System.Drawing.Size(newWidth, newHeight);
+                using (System.Drawing.Image rawImageAsImage = System.Drawing.Image.FromStream(ms))
+                {
+                    var orgWidth = rawImageAsImage.Width;
+                    var orgHeight = rawImageAsImage.Height;
+                    var widthRatio = (double)requestedWidth / (double)orgWidth;
+                    var heightRatio = (double)requestedHeight / (double)orgHeight;
+                    var ratio = widthRatio < heightRatio ? widthRatio : heightRatio;
+                    var newHeight = Convert.ToInt32(orgHeight * ratio);
+                    var newWidth = Convert.ToInt32(orgWidth * ratio);
+                    return new System.Drawing.Size(newWidth, newHeight);
+                }
             }
             return new System.Drawing.Size(requestedWidth, requestedHeight);
         }
