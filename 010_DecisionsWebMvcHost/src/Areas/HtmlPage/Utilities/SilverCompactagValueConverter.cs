@@ -14,6 +14,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
                 throw new InvalidOperationException("You can only use this converter to get a TagData[] value.");
 
             List<TagData> result = new List<TagData>();
+            if (string.IsNullOrEmpty(value))
+                return result.ToArray();
             string[] list = value.Split(',');
             string[] old_list = new string[list.Length];
             for (int i = 0; i < list.Length; i++)
