@@ -44,6 +44,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             }
             return View(viewApiSecond);
         }
+        [Authorize]
         public ActionResult RenderAPIService(ViewServiceCallAPI model)
         {
             switch (model.Credential)
@@ -290,6 +291,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             return View(model);
         }
 
+        [Authorize]
         public JsonResult GeneratePageUrl(CopyPageAndReportUrlModel model)
         {
             string baseUri = Helper.GetBaseUri();
