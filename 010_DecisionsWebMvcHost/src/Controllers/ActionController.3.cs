@@ -194,13 +194,13 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 }
                 else if (outputType == JSON_OUTPUT)
                 {
-                    // In JSON mode the path name is not HTML-encoded, unlike the XML branch.
+                    // In JSON mode the path name is HTML-encoded, as in the XML branch.
                     if (elementType == ElementType.SubDecision)
                     {
                         outComeString.Append('{');
                         outComeString.Append("<span class = 'pad'>");
                         outComeString.Append('"');
-                        outComeString.Append(subDecisions.PathName);
+                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
                         outComeString.Append('"');
                         outComeString.Append(":");
                     }
@@ -393,7 +393,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 {
                     outPut.Append("<span class = 'pad'>");
                     outPut.Append('"');
-                    outPut.Append(typeDescription.ParentNode.Name);
+                    outPut.Append(HttpUtility.HtmlEncode(typeDescription.ParentNode.Name));
                     outPut.Append('"');
                     outPut.Append(":");
                     outPut.Append(GetDefault(typeDescription.ParentNode.Type));
@@ -406,7 +406,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 {
                     outPut.Append("<span class = 'pad'>");
                     outPut.Append('"');
-                    outPut.Append(typeDescription.ParentNode.Name);
+                    outPut.Append(HttpUtility.HtmlEncode(typeDescription.ParentNode.Name));
                     outPut.Append('"');
                     outPut.Append(":[");
                     outPut.Append(GetDefault(typeDescription.ParentNode.Type));
@@ -419,7 +419,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 {
                     outPut.Append("<span class = 'pad'>");
                     outPut.Append('"');
-                    outPut.Append(typeDescription.ParentNode.Name);
+                    outPut.Append(HttpUtility.HtmlEncode(typeDescription.ParentNode.Name));
                     outPut.Append('"');
                     outPut.Append(typeDescription.ParentNode.IsList ? ":[{" : ":{");
                     // ChildNodes is used here without a null check, unlike the XML builder.
@@ -427,7 +427,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     {
                         outPut.Append("<span class = 'pad'>");
                         outPut.Append('"');
-                        outPut.Append(node.Name);
+                        outPut.Append(HttpUtility.HtmlEncode(node.Name));
                         outPut.Append('"');
                         outPut.Append(":");
                         outPut.Append(GetDefault(node.Type));
@@ -500,7 +500,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     foreach (var typeDescription in elementInputTypeDescription.TypeDescription)
                     {
                         if (!typeDescription.IsComplexType && !typeDescription.ParentNode.IsList)
-                            values += string.Format("&{0}={1}", typeDescription.ParentNode.Name, GetDefault(typeDescription.ParentNode.Type));
+                            values += string.Format("&{0}={1}", HttpUtility.HtmlEncode(typeDescription.ParentNode.Name), GetDefault(typeDescription.ParentNode.Type));
                     }
                 }
             }
@@ -544,9 +544,9 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             HttpRequest request = System.Web.HttpContext.Current.Request;
             // Takes only the first segment of the application path. A root application ("/")
-            // yields no segments, so indexing [0] throws.
+            // yields no segments, giving just the scheme and authority.
             if (request.ApplicationPath != null)
-                return String.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                return String.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault()).TrimEnd('/');
             return String.Empty;
         }
 
@@ -554,7 +554,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             HttpRequest request = System.Web.HttpContext.Current.Request;
             if (request.ApplicationPath != null)
-                return String.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries)[0]);
+                return String.Format("{0}://{1}/{2}", request.Url.Scheme, request.Url.Authority, request.ApplicationPath.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).FirstOrDefault()).TrimEnd('/');
             return String.Empty;
         }
 
