@@ -51,7 +51,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 else
                     obj1 = new DynamicObject()
                     {
-                        Type = new DecisionsDefinedType() {Name = arr.GetType().GetElementType().Name, DefinitionId = ((DecisionsNativeType) arr.GetType().GetElementType()).FullName}
+                        Type = new DecisionsDefinedType() {Name = decisionsNativeType.Name, DefinitionId = decisionsNativeType.FullName}
                     };
             }
             var pgs = new FormEditServiceClient();
