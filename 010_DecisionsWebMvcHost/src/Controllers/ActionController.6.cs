@@ -304,7 +304,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
             List<Group> list = new List<Group>();
             // Each comma-separated name is looked up and applied to every entity in entityInfo.
-            string[] groups = getAllListGroups.Split(',');
+            string[] groups = string.IsNullOrWhiteSpace(getAllListGroups) ? new string[0] : getAllListGroups.Split(',');
             foreach (string g in groups)
             {
                 Group group = groupServiceClient.GetByGroupName(UserContextHolder.GetCurrentUserContext(), g);
