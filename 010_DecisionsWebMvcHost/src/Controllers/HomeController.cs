@@ -103,7 +103,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
             model.CurrentFolder = GetCurrentFolder(portalSetup, folder, nav, folders);
 
             FolderServiceClient folderManager = ServiceHolder.FolderServiceClient;
-            model.CurrentFolderView = folderManager.GetFolderViewData(UserContextHolder.GetCurrentUserContext(), model.CurrentFolder.FolderID, new EntityActionType[1]);
+            model.CurrentFolderView = model.CurrentFolder == null ? null : folderManager.GetFolderViewData(UserContextHolder.GetCurrentUserContext(), model.CurrentFolder.FolderID, new EntityActionType[1]);
 
 
             if (isMobileRequest == true) {
@@ -111,7 +111,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
                 // On mobile, a folder nested below the first level that is not the home folder
                 // shows its siblings instead of the root tree. The root folders go to the view
                 // separately, together with the joined chain of ancestor IDs.
-                if (model.CurrentFolder.NestingLevel > 1 && (portalSetup.HomeFolder == null || model.CurrentFolder.FolderID != portalSetup.HomeFolder.FolderID)) {
+                if (model.CurrentFolder != null && model.CurrentFolder.NestingLevel > 1 && (portalSetup.HomeFolder == null || model.CurrentFolder.FolderID != portalSetup.HomeFolder.FolderID)) {
                     string parenFolderId = null;
                     folders = GetParentOfCurrentFolder(model.CurrentFolderView, portalSetup, ref parenFolderId);
                     isLoadLeftTree = false;
@@ -268,8 +268,8 @@ namespace Decisions.Web.MVC.Host.Controllers {
             // Only the app-store and home nodes have been added at this point, so this counts the
             // custom nodes that precede the real root folders.
             rootCustomNodesCount = applicationNodes.Count;
-            // RootFolders is enumerated here before the null check below, so a null list throws at
-            // this line.
+            // RootFolders is enumerated here only when the list is present.
+            if (portalSetup.RootFolders != null)
             folders.AddRange(portalSetup.RootFolders.Select(f => new FolderForTreeViewModel {
                 FolderForTree = f,
                 Path = String.Format("{0}{1}", FolderNavigationUrlPrefix, f.Folder.FullPath),
@@ -609,11 +609,11 @@ namespace Decisions.Web.MVC.Host.Controllers {
             }
             ViewBag.EmailAddress = emailData.OutputValue;
             // Page names are compared exactly, by case and invariant culture, and only Silverlight
-            // pages are considered. When no page matches, the property read below throws.
+            // pages are considered. When no page matches, the registration ID is left null.
             SilverlightPortalPage pageFromFunction = (folder.Pages ?? new ViewPageData[0]).Where(p => p is SilverlightPortalPage && 0 == string.Compare(p.ViewPageName, pageName, System.StringComparison.InvariantCulture)).Cast<SilverlightPortalPage>().FirstOrDefault();
             ViewBag.PageName = pageName;
             ViewBag.FolderID = folderId;
-            ViewBag.RegistrationID = pageFromFunction.ConfigurationStorageID;
+            ViewBag.RegistrationID = pageFromFunction == null ? null : pageFromFunction.ConfigurationStorageID;
             return PartialView("_StartUpAssignment");
         }
 
