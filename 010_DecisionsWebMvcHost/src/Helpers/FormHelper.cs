@@ -33,7 +33,7 @@ namespace Decisions.Web.Mvc.Host.Helpers
                     if (typeof(TD).IsNullable())
                     {
                         var baseType = typeof(TD).GetInnerType();
-                        convertedVal = val is IConvertible ? Convert.ChangeType(val, baseType, null) : convertedVal;
+                        convertedVal = (val as string) == string.Empty ? null : val is IConvertible ? Convert.ChangeType(val, baseType, null) : convertedVal;
                     }
                     else
                     {
