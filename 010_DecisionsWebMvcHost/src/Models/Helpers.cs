@@ -25,7 +25,7 @@ namespace Decisions.Web.Mvc.Host.Models
 
                 foreach ( ContextNode childNode in nodes)
                 {
-                    var childrenPath = new string[] { }.Concat(new string[] { childNode.Name }).ToArray();
+                    var childrenPath = (path ?? new string[] { }).Concat(new string[] { childNode.Name }).ToArray();
                     ContextProviderNode child;
                     //just build their tree
                     if (childNode is ContextCategoryNode)
