@@ -35,8 +35,8 @@ namespace Decisions.Web.Mvc.Host.Models
         public BaseActionType BaseActionType { get { return this.action; } }
         public EntityHeaderData EntityHeader { get { return this.entity; } }
 
-        public string EntityId { get { return this.EntityHeader.Id; } }
+        public string EntityId { get { return this.EntityHeader != null ? this.EntityHeader.Id : null; } }
         public string ActionUniqueName { get { return this.BaseActionType.ActionUniqueName; } }
-        public string EntityTypeName { get { return this.EntityHeader.TypeName; } }
+        public string EntityTypeName { get { return this.EntityHeader != null ? this.EntityHeader.TypeName : null; } }
     }
 }
