@@ -29,21 +29,30 @@ namespace Decisions.Web.Mvc.Host.Models.PropertyGrid
                 dynamicContextId = $"{DYNAMIC_CONTEXT_ID}{editingContextId}";
 
             }
-            DynamicObjectHolderDictionary.Add(dynamicContextId, obj);
+            lock (DynamicObjectHolderDictionary)
+            {
+                DynamicObjectHolderDictionary.Add(dynamicContextId, obj);
+            }
             return dynamicContextId;
         }
 
         public static void UnRegisterDynamicObjectContext(string editingContextId)
         {
-            DynamicObjectHolderDictionary.Remove($"{DYNAMIC_CONTEXT_ID}{editingContextId}");
+            lock (DynamicObjectHolderDictionary)
+            {
+                DynamicObjectHolderDictionary.Remove($"{DYNAMIC_CONTEXT_ID}{editingContextId}");
+            }
         }
 
         public static object GetRegisteredObject(string dynamicEditingContextID)
         {
-            if (DynamicObjectHolderDictionary.ContainsKey(dynamicEditingContextID))
+            lock (DynamicObjectHolderDictionary)
             {
-                object ret = DynamicObjectHolderDictionary[dynamicEditingContextID];
-                return ret;
+                if (DynamicObjectHolderDictionary.ContainsKey(dynamicEditingContextID))
+                {
+                    object ret = DynamicObjectHolderDictionary[dynamicEditingContextID];
+                    return ret;
+                }
             }
             return null;
         }
