@@ -55,7 +55,8 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
             // Example: category "Grid" and member "Header" looks for brushes in category
             // "Grid.Header".
             var subCategoryName = string.Format("{0}.{1}", this._categoryName, binder.Name);
-            var subCategoryBrushes = this._categoryBrushes.Where(b => string.Equals(b.Category, subCategoryName));
+            var subCategoryBrushes = this._categoryBrushes.Where(b => string.Equals(b.Category, subCategoryName)
+                || (b.Category != null && b.Category.StartsWith(subCategoryName + ".", StringComparison.Ordinal)));
             if (subCategoryBrushes.Count() > 0)
             {
                 result = new ThemeCategoryCollectionViewModel(subCategoryName, subCategoryBrushes, this._themeData);
