@@ -490,7 +490,7 @@ namespace Decisions.Web.MVC.Host.Controllers
 
                         // Brushes of type Solid always want to map to S-class brushes
                         if (key.StartsWith("C"))
-                            key = key.Replace("C", "S");
+                            key = "S" + key.Substring(1);
 
                         // An alias whose target key is not found is dropped without error.
                         var pair = gradientAttributes.FirstOrDefault(p => ((XAttribute)p.First).Value.Equals(key));
@@ -533,7 +533,7 @@ namespace Decisions.Web.MVC.Host.Controllers
                     {
                         key = brush.Color;
                         if (key.StartsWith("C"))
-                            key = key.Replace("C", "S");
+                            key = "S" + key.Substring(1);
                         pair = gradientAttributes.Where(p => ((XAttribute)p.First).Value.Equals(key))
                             .FirstOrDefault();
                     }
@@ -853,7 +853,7 @@ namespace Decisions.Web.MVC.Host.Controllers
                             First = GetAttributeForKey(themeDefault.Name),
                             Second = GetElementForThemeDefault(themeDefault)
                         };
-                        imageAttributes.Add(newColor);
+                        shapeAttributes.Add(newColor);
                     }
                     else
                     {
