@@ -35,9 +35,10 @@ namespace Decisions.Web.Mvc.Host.Utilities
             if (!String.IsNullOrEmpty(base64EncodedFile))
             {
                 uploadedFile = new FileData();
-                // Expected format is "fileName,base64data"; a name containing a comma or a missing
+                // Expected format is "fileName,base64data"; the last comma ends the name, and a missing
                 // data part breaks the split or the decode.
-                string[] FileInformation = base64EncodedFile.Split(',');
+                int separatorIndex = base64EncodedFile.LastIndexOf(',');
+                string[] FileInformation = new[] { base64EncodedFile.Substring(0, separatorIndex), base64EncodedFile.Substring(separatorIndex + 1) };
                 uploadedFile.FileName = FileInformation[0];
                 uploadedFile.Contents = Convert.FromBase64String(FileInformation[1]);
             }
