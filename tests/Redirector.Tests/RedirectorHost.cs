@@ -17,10 +17,12 @@ namespace Redirector.Tests
         private const string ServerAddress = "http://127.0.0.1:18802/decisions/ServiceConfiguration";
 
         private readonly HttpClient client = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
+        private readonly string vdir;
         private ServiceHost server;
 
-        public RedirectorHost(bool serverUp)
+        public RedirectorHost(bool serverUp, string vdir = "/decisions")
         {
+            this.vdir = vdir;
             if (serverUp)
             {
                 server = new ServiceHost(new PlatformServer.ServerConfigurationService());
@@ -32,7 +34,7 @@ namespace Redirector.Tests
 
         public HttpResponseMessage Send(HttpMethod method, string path, string userAgent = null, HttpContent content = null)
         {
-            var request = new HttpRequestMessage(method, BaseUri + path) { Content = content };
+            var request = new HttpRequestMessage(method, "http://127.0.0.1:18810" + vdir.TrimEnd('/') + path) { Content = content };
             if (userAgent != null)
                 request.Headers.TryAddWithoutValidation("User-Agent", userAgent);
             return client.SendAsync(request).Result;
@@ -58,12 +60,12 @@ namespace Redirector.Tests
             client.Dispose();
         }
 
-        private static void Script(string verb)
+        private void Script(string verb)
         {
             string root = AppDomain.CurrentDomain.BaseDirectory;
             while (!File.Exists(Path.Combine(root, "scripts", "webhost.sh")))
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
-            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 003_DecisionsRedirector 18810 /decisions")
+            var start = new ProcessStartInfo("bash", "scripts/webhost.sh " + verb + " 003_DecisionsRedirector 18810 " + vdir)
             {
                 WorkingDirectory = root,
                 UseShellExecute = false

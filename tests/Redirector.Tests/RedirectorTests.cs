@@ -25,6 +25,13 @@ namespace Redirector.Tests
             using (var host = new RedirectorHost(serverUp: false))
                 Assert.Contains("<p>local decisions server is down</p>", host.Text("/Default.aspx"));
         }
+
+        [Fact]
+        public void AtTheSiteRootTheChooserWritesTheSiteAddress()
+        {
+            using (var host = new RedirectorHost(serverUp: true, vdir: "/"))
+                Assert.Contains("RedirectPortal('http://127.0.0.1:18810','False','False','True','/Flows/x')", host.Text("/Default.aspx?orgURL=%2fFlows%2fx", RedirectorTests.Desktop));
+        }
     }
 
     /// <summary>The other jobs on one host, its server up. The stored portal settings are
