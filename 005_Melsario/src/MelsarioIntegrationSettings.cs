@@ -15,7 +15,7 @@ namespace Melsario
 {
     /// <summary>
     /// Administrators edit this entry through the "Edit Settings" action, and the steps read
-    /// MelsarioAPIUrl when they first build the service proxy.
+    /// MelsarioAPIUrl each time they call the service.
     /// </summary>
     [Writable()]
     [DataContract]
