@@ -105,6 +105,17 @@ namespace Melsario.Tests
         }
 
         [Fact]
+        public void SettingTheAddressReachesTheStepsAlreadyRun()
+        {
+            var factory = new MelsarioStepFactory();
+            factory.GetStepsInformation(Nodes, null, null);
+            Assert.Equal("Error", Run(factory, "Login", "username", "ann", "password", "secret").ExitPointName);
+
+            ModuleSettingsAccessor<MelsarioIntegrationSettings>.Instance.MelsarioAPIUrl = Address;
+            Assert.Equal("Done", Run(factory, "Login", "username", "ann", "password", "secret").ExitPointName);
+        }
+
+        [Fact]
         public void AWrongTokenGivesTheServicesFault()
         {
             ModuleSettingsAccessor<MelsarioIntegrationSettings>.Instance.MelsarioAPIUrl = Address;
