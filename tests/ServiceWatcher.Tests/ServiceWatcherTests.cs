@@ -21,7 +21,7 @@ namespace ServiceWatcher.Tests
     {
         public readonly string Folder = Path.Combine(Path.GetTempPath(), "watcher-" + Guid.NewGuid().ToString("N"));
 
-        public WatcherRun()
+        public WatcherRun(bool installed = true)
         {
             string bin = AppDomain.CurrentDomain.BaseDirectory;
             Directory.CreateDirectory(Folder);
@@ -29,13 +29,15 @@ namespace ServiceWatcher.Tests
                 File.Copy(Path.Combine(bin, file), Path.Combine(Folder, file));
             File.WriteAllText(Path.Combine(Folder, "WatcherSettings.xml"),
                 "<WatcherSettings><watcherSocketPort>18860</watcherSocketPort><HttpPort>18861</HttpPort><TcpPort>18862</TcpPort><HostName>127.0.0.1</HostName></WatcherSettings>");
-            File.WriteAllText(Path.Combine(Folder, "ServiceManager.xml"),
-                "<services><service name='ServiceHostManager' displayName='Service Host Manager' command='mono PlatformServer.exe' readyPort='18860' /></services>");
+            File.WriteAllText(Path.Combine(Folder, "ServiceManager.xml"), installed
+                ? "<services><service name='ServiceHostManager' displayName='Service Host Manager' command='mono PlatformServer.exe' readyPort='18860' /></services>"
+                : "<services />");
             File.WriteAllText(Path.Combine(Folder, "PlatformServer.exe.config"),
                 "<configuration><appSettings><add key='ServerConfigurationAddress' value='http://127.0.0.1:18863/decisions/ServiceConfiguration' />" +
                 "<add key='WatcherSocketPort' value='18860' /></appSettings></configuration>");
             Run("mono-service", "-l:" + Path.Combine(Folder, "watcher.lock") + " -d:" + Folder + " " + Path.Combine(Folder, "DecisionsServiceWatcher.exe"));
-            Until(() => ShmPid != null && Log.Contains("Watcher State : CheckingConnection"));
+            if (installed)
+                Until(() => ShmPid != null && Log.Contains("Watcher State : CheckingConnection"));
         }
 
         public string Log { get { return Read("logfile.log") ?? ""; } }
@@ -127,6 +129,17 @@ namespace ServiceWatcher.Tests
                 WatcherRun.Run("kill", "-9 " + first);
                 WatcherRun.Until(() => run.ShmPid != first && run.Client(true).IsServiceRunning(null));
                 Assert.True(WatcherRun.Alive(run.ShmPid));
+            }
+        }
+
+        [Fact]
+        public void KeepsWatchingWhileTheServiceHostIsNotInstalled()
+        {
+            using (var run = new WatcherRun(installed: false))
+            {
+                WatcherRun.Until(() => run.Log.Contains("Service Host Manager was not found"));
+                Thread.Sleep(3000);
+                Assert.True(WatcherRun.Alive(run.WatcherPid));
             }
         }
 
