@@ -51,7 +51,7 @@ namespace Welnotec.Components.Page.ActionButtons
         /// <summary>
         /// FolderName and FolderPath raise no change notification when assigned.
         /// </summary>
-        [PropertyHiddenByValue("HasFolderId", true)]
+        [PropertyHiddenByValue("HasFolderId", false)]
         [WritableValue]
         [PropertyClassification(10, "Folder Name", new[] { "Link Information" })]
         [ReadonlyEditor]
@@ -61,14 +61,14 @@ namespace Welnotec.Components.Page.ActionButtons
         string folderPath;
 
         
-        [PropertyHiddenByValue("HasFolderId", true)]
+        [PropertyHiddenByValue("HasFolderId", false)]
         [PropertyClassification(15, "Path", new[] { "Link Information" })]
         [ReadonlyEditor]
         [WritableValue]
         public string FolderPath { get => folderPath; set => folderPath = value; }
        
         [WritableValue]
-        [PropertyHiddenByValue("HasPageName", true)]
+        [PropertyHiddenByValue("HasPageName", false)]
         [ReadonlyEditor]
         [PropertyClassification(20, "Page Name", new[] { "Link Information" })]
         public string PageName
