@@ -42,13 +42,13 @@ namespace Welnotec.Components.Page.ActionButtons
         /// Shown only when HasFolderId is true, yet setting FolderId never raises a HasFolderId
         /// change, so the view may not refresh until it is reloaded.
         /// </summary>
-        [PropertyHiddenByValue("HasFolderId", true)]
+        [PropertyHiddenByValue("HasFolderId", false)]
         [WritableValue]
         [PropertyClassification(10, "Folder Name", "Link Information")]
         [ReadonlyEditor()]
         public string FolderName { get; set; }
 
-        [PropertyHiddenByValue("HasFolderId", true)]
+        [PropertyHiddenByValue("HasFolderId", false)]
         [WritableValue]
         [PropertyClassification(15, "Path", "Link Information")]
         [ReadonlyEditor()]
@@ -67,7 +67,7 @@ namespace Welnotec.Components.Page.ActionButtons
         }
 
         private string pageName;
-        [PropertyHiddenByValue("HasPageName", true)]
+        [PropertyHiddenByValue("HasPageName", false)]
         [ReadonlyEditor()]
         [PropertyClassification(20, "Page Name", "Link Information")]
         [WritableValue]
@@ -124,7 +124,7 @@ namespace Welnotec.Components.Page.ActionButtons
         private string actionName;
         [PropertyClassification(30, "Action Name", "Link Information")]
         [WritableValue]
-        [PropertyHiddenByValue("HasActionName", true)]
+        [PropertyHiddenByValue("HasActionName", false)]
         [ReadonlyEditor()]
         public string ActionName
         {
