@@ -70,7 +70,7 @@ namespace Welnotec.Components.Page.ActionButtons
         /// </summary>
         [ReadonlyEditor()]
         [PropertyClassification(10, "Report Name", "Link Information")]
-        [PropertyHiddenByValue("HasReportId", true)]
+        [PropertyHiddenByValue("HasReportId", false)]
         [PropertyHiddenByValue("CanChangeReport", true, true)]
         public string ReportName { get; set; }
 
