@@ -137,7 +137,7 @@ namespace Welnotec.Components
         /// <summary>
         /// Shown only while SpecifyVisibility is true.
         /// </summary>
-        [PropertyHiddenByValue("SpecifyVisibility", true)]
+        [PropertyHiddenByValue("SpecifyVisibility", false)]
         [PropertyClassification(60, "Visibility Data Name", new string[] { "Data" })]
         [WritableValue]
         public string VisiblityDataName
