@@ -22,8 +22,7 @@ namespace Welnotec.Designers.Forms.Containers
 
             // Blank headers are dropped and duplicates kept, so entries may not match page
             // positions.
-            return tabContainer
-                .Pages
+            return (tabContainer.Pages ?? new TabPageInformation[0])
                 .Select(p => p.Header)
                 .Where(h => !string.IsNullOrWhiteSpace(h))
                 .ToArray();
