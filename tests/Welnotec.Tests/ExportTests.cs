@@ -4,7 +4,9 @@ using TorveNor.Design.ConfigurationStorage;
 using TorveNor.Design.Page;
 using TorveNor.Design.Page.Layouts;
 using TorveNor.ServiceLayer.Services.ContextData;
+using Welnotec.Components;
 using Welnotec.Designers.Forms.Containers;
+using Welnotec.Designers.Forms.Containers.Internals;
 using Xunit;
 
 namespace Welnotec.Tests
@@ -50,6 +52,22 @@ namespace Welnotec.Tests
             // The Next button has no print form; the text block prints where it stands.
             ExportLayoutCanvasChild intro = Assert.IsType<ExportLayoutCanvas>(canvas.Children[2].Content).Children.Single();
             Assert.Equal("Welcome 20,30", ((ExportText)intro.Content).Text + " " + intro.Left + "," + intro.Top);
+        }
+
+        [Fact]
+        public void GridPrintsAChildBelowItsDeclaredRows()
+        {
+            // Rows were removed after "Below" was placed in the second row.
+            var grid = new SilverGrid
+            {
+                Columns = new[] { new SilverGridColumn { LayoutType = LayoutElementType.Grow, RequestedSize = 1 }, new SilverGridColumn { LayoutType = LayoutElementType.Grow, RequestedSize = 1 } },
+                Rows = new[] { new SilverGridRow { LayoutType = LayoutElementType.Grow, RequestedSize = 1 } },
+            };
+            grid.Children.Add(new SilverGridChildInfo(new SilverTextBlock { Text = "Top" }, 0, 1, 0, 1));
+            grid.Children.Add(new SilverGridChildInfo(new SilverTextBlock { Text = "Below" }, 1, 1, 1, 1));
+
+            var printed = Assert.IsType<ExportLayoutGrid>(grid.Export(new PrintExportContext()));
+            Assert.Equal(new[] { "Top|", "|Below" }, printed.Rows.Select(r => string.Join("|", r.Cells.Select(c => ((ExportText)c.Content).Text))));
         }
     }
 }
