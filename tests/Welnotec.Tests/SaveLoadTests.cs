@@ -76,6 +76,13 @@ namespace Welnotec.Tests
             Assert.Equal("Submit|Done|Button: Done|False", button.Text + "|" + button.OutcomePathName + "|" + button.ComponentName + "|" + button.SyncTextAndPath);
         }
 
+        [Fact]
+        public void NewTabContainerWithoutTabsSavesAndLoads()
+        {
+            var tabs = (SilverTabContainer)Reload(new SilverTabContainer { ComponentName = "Tabs" });
+            Assert.Equal("Tabs|", tabs.ComponentName + "|" + tabs.DefaultTab);
+        }
+
         private static SilverFormComponentBase Reload(SilverFormComponentBase definition)
         {
             var loaded = (SilverFormComponentBase)System.Activator.CreateInstance(definition.GetType());
