@@ -130,7 +130,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             }
                             else
                             {
-                                val = System.Convert.ChangeType(val, val_type);
+                                val = (val as string) == string.Empty && val_type.IsValueType ? null : System.Convert.ChangeType(val, val_type);
                             }
                         }
                     }
