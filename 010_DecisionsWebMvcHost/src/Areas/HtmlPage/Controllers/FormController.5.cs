@@ -114,7 +114,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             }
                             else
                             {
-                                formValue = Convert.ChangeType(formValue, valueType);
+                                formValue = (formValue as string) == string.Empty && valueType.IsValueType ? null : Convert.ChangeType(formValue, valueType);
                             }
                         }
                     }
@@ -382,7 +382,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             }
                             else
                             {
-                                formValue = Convert.ChangeType(formValue, valueType);
+                                formValue = (formValue as string) == string.Empty && valueType.IsValueType ? null : Convert.ChangeType(formValue, valueType);
                             }
                         }
                     }
@@ -466,7 +466,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     var dictValidationCongtrols = new Dictionary<string, List<string>>();
                     foreach (ValidationIssue issue in listValidations)
                     {
-                        if (issue.Source != null)
+                        if (issue.Source is Welnotec.Components.ContentBase<object>)
                         {
                             Welnotec.Components.ContentBase<object> contentBase = (Welnotec.Components.ContentBase<object>)issue.Source;
                             string componentName = contentBase.ComponentName.Replace(" ", "");
