@@ -104,7 +104,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 			foreach (var output in outputs)
 			{
-				var outputData = output.OutputData;
+				var outputData = output.OutputData ?? new DataDescription[0];
 
 				foreach (var data in outputData)
 				{
@@ -158,7 +158,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 							}
 							else
 							{
-								postValue = Convert.ChangeType(postValue, type);
+								postValue = (postValue as string) == string.Empty && type.IsValueType ? null : Convert.ChangeType(postValue, type);
 							}
 						}
 					}
