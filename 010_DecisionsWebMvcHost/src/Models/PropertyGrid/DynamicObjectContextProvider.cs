@@ -63,7 +63,7 @@ namespace Decisions.Web.Mvc.Host.Models.PropertyGrid
             if (obj != null && !string.IsNullOrWhiteSpace(path) && !string.IsNullOrWhiteSpace(value))
             {
                 PropertyInfo objProperty = obj.GetType().GetProperty(path.Split(',')[1]);
-                object valueForSet = System.Convert.ChangeType(value, objProperty.PropertyType);
+                object valueForSet = System.Convert.ChangeType(value, Nullable.GetUnderlyingType(objProperty.PropertyType) ?? objProperty.PropertyType);
                 objProperty.SetValue(obj, valueForSet, null);
             }
         }
