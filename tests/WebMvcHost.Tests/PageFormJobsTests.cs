@@ -628,5 +628,13 @@ namespace WebMvcHost.Tests
             Assert.Matches("silver-wizard-panel.*\\s*<div style=\"position:absolute;left:5px;top:15px\"><span class=\"silver-text\">Wizard text", form);
             Assert.Matches("silver-scroll-box.*\\s*<span class=\"silver-text\">Scrolled text", form);
         }
+
+        [Fact]
+        public void Job10_ARequiredNumberBoxLeftEmptyIsReportedMissing()
+        {
+            string first = host.Get("/HtmlPage/Form/ExecuteRunFlowAction?ElementId=flow-inputs");
+            string form = Continue(first, "Next");
+            Assert.StartsWith("handleError({\"Count\":[", Continue(form, "Send", "Count", "", "_Count_type", Field(form, "name=\"_Count_type\" value=\"([^\"]*)\"")));
+        }
     }
 }
