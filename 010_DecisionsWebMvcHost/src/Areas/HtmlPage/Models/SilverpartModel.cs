@@ -1,6 +1,7 @@
 using TorveNor.ServiceLayer.Services.Folder;
 using TorveNor.ServiceLayer.Services.Portal;
 using Decisions.Silverlight.UI.Controls;
+using System.Globalization;
 using System.Linq;
 using Decisions.Web.Mvc.Host.Helpers;
 using Decisions.Silverlight.UI.Forms;
@@ -433,14 +434,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
             }
             // The CSS margin shorthand runs top, right, bottom, left, which is why the arguments
             // are not in declaration order.
-            style += string.Format("margin:{0}px {1}px {2}px {3}px;", margin.Top, margin.Right, margin.Bottom, margin.Left);
+            style += string.Format(CultureInfo.InvariantCulture, "margin:{0}px {1}px {2}px {3}px;", margin.Top, margin.Right, margin.Bottom, margin.Left);
             if(SilverPart.SetMinSize)
             {
-                style += string.Format("min-height:{0}px;min-width:{1}px;", SilverPart.RequestedMinHeight, SilverPart.RequestedMinWidth);
+                style += string.Format(CultureInfo.InvariantCulture, "min-height:{0}px;min-width:{1}px;", SilverPart.RequestedMinHeight, SilverPart.RequestedMinWidth);
             }
             if(SilverPart.SetMaxSize)
             {
-                style += string.Format("max-height:{0}px;max-width:{1}px;", SilverPart.RequestedMaxHeight, SilverPart.RequestedMaxWidth);
+                style += string.Format(CultureInfo.InvariantCulture, "max-height:{0}px;max-width:{1}px;", SilverPart.RequestedMaxHeight, SilverPart.RequestedMaxWidth);
             }
         }
 
