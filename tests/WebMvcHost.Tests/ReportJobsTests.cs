@@ -320,5 +320,13 @@ namespace WebMvcHost.Tests
             Assert.DoesNotContain("el2", flows);
             Assert.Contains("ShowPreviewImage?elementRegistrationID=el1", host.Get("ShowPreview?entityid=el1"));
         }
+
+        [Fact]
+        public void GridPagesThroughAnExistingContext()
+        {
+            JObject second = JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&numberOfRowsPerPage=2&currentPage=2&reportContextId=" + Context()));
+            Assert.Equal(new[] { "Gamma" }, Column(second["rows"], "Name"));
+            Assert.Equal(2, (int)second["page"]);
+        }
     }
 }
