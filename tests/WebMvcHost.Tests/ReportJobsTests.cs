@@ -328,5 +328,13 @@ namespace WebMvcHost.Tests
             Assert.Equal(new[] { "Gamma" }, Column(second["rows"], "Name"));
             Assert.Equal(2, (int)second["page"]);
         }
+
+        [Fact]
+        public void ChartResortsGroupsHoldingFewerBarsThanAsked()
+        {
+            JObject data = JObject.Parse(host.Post("GetChartArray", "reportId=r1&folderId=f3&putAnyGroupOverXIntoOtherCategory=true&groupsOverXCount=3&useMatrixAsSource=false&shldResort=true"));
+            Assert.Equal(HttpStatusCode.OK, host.Browser.Status);
+            Assert.Empty(data["key"]);
+        }
     }
 }
