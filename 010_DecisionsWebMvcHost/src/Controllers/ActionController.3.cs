@@ -34,6 +34,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
     {
         #region ContentMethods
 
+        [Authorize]
         public JsonResult GenerateReportUrl(CopyPageAndReportUrlModel model)
         {
             // Each credential mode fills model.SessionValue in its own way. A mode not matched
