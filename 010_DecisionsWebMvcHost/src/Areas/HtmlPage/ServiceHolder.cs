@@ -10,7 +10,8 @@ using Welnotec.Components.Page.ReportViewer;
 namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
 {
     /// <summary>
-    /// One client of each service is created lazily and shared by all requests in the process.
+    /// One client of each service is created lazily and shared by all requests in the process
+    /// until it faults.
     /// </summary>
     public static class ServiceHolder
     {
@@ -21,6 +22,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             {
                 // The null check is not locked, so two requests arriving together may each create
                 // a client, and only the last one assigned is kept.
+                if (_folderService != null && _folderService.State == CommunicationState.Faulted)
+                {
+                    _folderService.Abort();
+                    _folderService = null;
+                }
                 if (_folderService == null)
                     _folderService = new FolderServiceClient();
                 return _folderService;
@@ -34,6 +40,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             {
                 // Same lazy pattern: the first call pays for creating the client and later calls
                 // reuse it.
+                if (_configurationStorageService != null && _configurationStorageService.State == CommunicationState.Faulted)
+                {
+                    _configurationStorageService.Abort();
+                    _configurationStorageService = null;
+                }
                 if (_configurationStorageService == null)
                 {
                     _configurationStorageService = new ConfigurationStorageServiceClient();
@@ -68,7 +79,12 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
         {
             get
             {
-                // Created on first use; every later caller gets this same instance.
+                // Created on first use; every later caller gets this same instance until it faults.
+                if (_reportViewServiceClient != null && _reportViewServiceClient.State == CommunicationState.Faulted)
+                {
+                    _reportViewServiceClient.Abort();
+                    _reportViewServiceClient = null;
+                }
                 if (_reportViewServiceClient == null)
                 {
                     _reportViewServiceClient = new TorveNor.Design.Report.Service.ReportViewServiceClient();
@@ -84,6 +100,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             get
             {
                 // Created on first use and shared like the other service clients.
+                if (_lockUtilsServiceClient != null && _lockUtilsServiceClient.State == CommunicationState.Faulted)
+                {
+                    _lockUtilsServiceClient.Abort();
+                    _lockUtilsServiceClient = null;
+                }
                 if (_lockUtilsServiceClient == null)
                 {
                     _lockUtilsServiceClient = new TorveNor.ServiceLayer.Services.PortalLock.PortalLockUtilsServiceClient();

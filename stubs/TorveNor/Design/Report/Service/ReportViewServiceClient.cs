@@ -46,6 +46,11 @@ namespace TorveNor.Design.Report.Service
 
     public partial class ReportViewServiceClient
     {
+        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
+        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
+
+        public void Abort() { }
+
         private static List<ReportDefinition> Reports { get { return PlatformStore.Table<ReportDefinition>("reports"); } }
         private static List<ReportViewContext> Contexts { get { return PlatformStore.Table<ReportViewContext>("reportcontexts"); } }
 

@@ -26,6 +26,11 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
 
     public partial class ConfigurationStorageServiceClient
     {
+        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
+        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
+
+        public void Abort() { }
+
         private static List<StoredElement> Elements { get { return PlatformStore.Table<StoredElement>("elements"); } }
 
         public ElementRegistration GetByID(AbstractUserContext userContext, string id)

@@ -28,6 +28,11 @@ namespace TorveNor.ServiceLayer.Services.Folder
 
     public partial class FolderServiceClient
     {
+        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
+        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
+
+        public void Abort() { }
+
         private static List<Folder> Folders { get { return PlatformStore.Table<Folder>("folders"); } }
         internal static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
         internal static List<StoredAction> Actions { get { return PlatformStore.Table<StoredAction>("actions"); } }

@@ -13,6 +13,11 @@ namespace TorveNor.ServiceLayer.Services.PortalLock
 
     public partial class PortalLockUtilsServiceClient
     {
+        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
+        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
+
+        public void Abort() { }
+
         public bool IsPortalLocked(AbstractUserContext userContext, string sessionId)
         {
             lock (PlatformStore.Sync)
