@@ -164,6 +164,16 @@ namespace WebMvcHost.Tests
             Assert.Equal("/decisions", browser.Location);
             Assert.Contains("<span id=\"user\">fb1</span>", browser.Get("/"));
         }
+
+        [Fact]
+        public void AFolderPathThatNamesNoFolderShowsHome()
+        {
+            var browser = new Browser(host).SignIn("ann@example.com", "secret");
+            string home = browser.Get("/Path/Designers/NoSuch");
+            Assert.Equal(HttpStatusCode.OK, browser.Status);
+            Assert.Contains("<title>Home - Decisions</title>", home);
+            Assert.Contains("<a href=\"/decisions/Path/Reports\">Reports</a>", home);
+        }
     }
 }
 
