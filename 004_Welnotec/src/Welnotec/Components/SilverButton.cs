@@ -67,7 +67,7 @@ namespace Welnotec.Components
                     // Example: outcome "Ok" changed to "Yes" turns "Button: Ok" into "Button:
                     // Yes". A custom name is left alone.
                     if (this.ComponentName == prev || this.ComponentName == string.Format("Button: {0}", prev))
-                        this.ComponentName = string.Format("Button: {0}", OutcomePathName);
+                        this.ComponentName = string.Format("Button: {0}", outcomePathName);
                 }
             }
         }
@@ -137,7 +137,7 @@ namespace Welnotec.Components
         /// <summary>
         /// Shown only while SpecifyVisibility is true.
         /// </summary>
-        [PropertyHiddenByValue("SpecifyVisibility", true)]
+        [PropertyHiddenByValue("SpecifyVisibility", false)]
         [PropertyClassification(60, "Visibility Data Name", new string[] { "Data" })]
         [WritableValue]
         public string VisiblityDataName

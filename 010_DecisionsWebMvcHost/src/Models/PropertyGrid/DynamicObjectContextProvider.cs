@@ -29,21 +29,30 @@ namespace Decisions.Web.Mvc.Host.Models.PropertyGrid
                 dynamicContextId = $"{DYNAMIC_CONTEXT_ID}{editingContextId}";
 
             }
-            DynamicObjectHolderDictionary.Add(dynamicContextId, obj);
+            lock (DynamicObjectHolderDictionary)
+            {
+                DynamicObjectHolderDictionary.Add(dynamicContextId, obj);
+            }
             return dynamicContextId;
         }
 
         public static void UnRegisterDynamicObjectContext(string editingContextId)
         {
-            DynamicObjectHolderDictionary.Remove($"{DYNAMIC_CONTEXT_ID}{editingContextId}");
+            lock (DynamicObjectHolderDictionary)
+            {
+                DynamicObjectHolderDictionary.Remove($"{DYNAMIC_CONTEXT_ID}{editingContextId}");
+            }
         }
 
         public static object GetRegisteredObject(string dynamicEditingContextID)
         {
-            if (DynamicObjectHolderDictionary.ContainsKey(dynamicEditingContextID))
+            lock (DynamicObjectHolderDictionary)
             {
-                object ret = DynamicObjectHolderDictionary[dynamicEditingContextID];
-                return ret;
+                if (DynamicObjectHolderDictionary.ContainsKey(dynamicEditingContextID))
+                {
+                    object ret = DynamicObjectHolderDictionary[dynamicEditingContextID];
+                    return ret;
+                }
             }
             return null;
         }
@@ -54,7 +63,7 @@ namespace Decisions.Web.Mvc.Host.Models.PropertyGrid
             if (obj != null && !string.IsNullOrWhiteSpace(path) && !string.IsNullOrWhiteSpace(value))
             {
                 PropertyInfo objProperty = obj.GetType().GetProperty(path.Split(',')[1]);
-                object valueForSet = System.Convert.ChangeType(value, objProperty.PropertyType);
+                object valueForSet = System.Convert.ChangeType(value, Nullable.GetUnderlyingType(objProperty.PropertyType) ?? objProperty.PropertyType);
                 objProperty.SetValue(obj, valueForSet, null);
             }
         }
