@@ -98,7 +98,7 @@ namespace Decisions.Web.Security.ServerConfiguration {
 		{
 			if (factory == null)
 				factory = new ChannelFactory<IServerConfigurationService>(Address.StartsWith("http")
-					? (Binding)new BasicHttpBinding() : new NetNamedPipeBinding(NetNamedPipeSecurityMode.None));
+					? new BasicHttpBinding() : new NetNamedPipeBinding(NetNamedPipeSecurityMode.None));
 
 			return factory;
 		}
