@@ -9,8 +9,7 @@ namespace Decisions.Redirector.Models
         public IHttpHandler GetHttpHandler(RequestContext requestContext)
         {
             // A new handler is made on every request, which matches IsReusable returning false.
-            IHttpHandler h = Activator.CreateInstance(typeof(RouteHandler)) as IHttpHandler;
-            return h;
+            return Activator.CreateInstance(typeof(RouteHandler)) as IHttpHandler;
         }
     }
 }
