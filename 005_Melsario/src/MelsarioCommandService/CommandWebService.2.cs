@@ -52,143 +52,143 @@ namespace Melsario.MelsarioCommandService {
         /// any thread while asynchronous calls are in flight.
         /// </summary>
         public event listGroupsInSpaceCompletedEventHandler listGroupsInSpaceCompleted {
-            add { AddEventHandler(ref q, value); }
-            remove { RemoveEventHandler(ref q, value); }
+            add { AddEventHandler(ref listGroupsInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listGroupsInSpaceCompletedHandler, value); }
         }
 
         public event listGroupAclsInSpaceCompletedEventHandler listGroupAclsInSpaceCompleted {
-            add { AddEventHandler(ref r, value); }
-            remove { RemoveEventHandler(ref r, value); }
+            add { AddEventHandler(ref listGroupAclsInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listGroupAclsInSpaceCompletedHandler, value); }
         }
 
         public event addAclToGroupInSpaceCompletedEventHandler addAclToGroupInSpaceCompleted {
-            add { AddEventHandler(ref s, value); }
-            remove { RemoveEventHandler(ref s, value); }
+            add { AddEventHandler(ref addAclToGroupInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref addAclToGroupInSpaceCompletedHandler, value); }
         }
 
         public event removeAclFromGroupInSpaceCompletedEventHandler removeAclFromGroupInSpaceCompleted {
-            add { AddEventHandler(ref t, value); }
-            remove { RemoveEventHandler(ref t, value); }
+            add { AddEventHandler(ref removeAclFromGroupInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref removeAclFromGroupInSpaceCompletedHandler, value); }
         }
 
         public event addUserToGroupInSpaceCompletedEventHandler addUserToGroupInSpaceCompleted {
-            add { AddEventHandler(ref u, value); }
-            remove { RemoveEventHandler(ref u, value); }
+            add { AddEventHandler(ref addUserToGroupInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref addUserToGroupInSpaceCompletedHandler, value); }
         }
 
         public event removeUserFromGroupInSpaceCompletedEventHandler removeUserFromGroupInSpaceCompleted {
-            add { AddEventHandler(ref v, value); }
-            remove { RemoveEventHandler(ref v, value); }
+            add { AddEventHandler(ref removeUserFromGroupInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref removeUserFromGroupInSpaceCompletedHandler, value); }
         }
 
         public event listUsersInGroupInSpaceCompletedEventHandler listUsersInGroupInSpaceCompleted {
-            add { AddEventHandler(ref w, value); }
-            remove { RemoveEventHandler(ref w, value); }
+            add { AddEventHandler(ref listUsersInGroupInSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listUsersInGroupInSpaceCompletedHandler, value); }
         }
 
         public event listUserGroupMembershipCompletedEventHandler listUserGroupMembershipCompleted {
-            add { AddEventHandler(ref x, value); }
-            remove { RemoveEventHandler(ref x, value); }
+            add { AddEventHandler(ref listUserGroupMembershipCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listUserGroupMembershipCompletedHandler, value); }
         }
 
         public event listProxyUsersCompletedEventHandler listProxyUsersCompleted {
-            add { AddEventHandler(ref y, value); }
-            remove { RemoveEventHandler(ref y, value); }
+            add { AddEventHandler(ref listProxyUsersCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listProxyUsersCompletedHandler, value); }
         }
 
         public event listOpenIDsCompletedEventHandler listOpenIDsCompleted {
-            add { AddEventHandler(ref z, value); }
-            remove { RemoveEventHandler(ref z, value); }
+            add { AddEventHandler(ref listOpenIDsCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listOpenIDsCompletedHandler, value); }
         }
 
         public event addOpenIDCompletedEventHandler addOpenIDCompleted {
-            add { AddEventHandler(ref aa, value); }
-            remove { RemoveEventHandler(ref aa, value); }
+            add { AddEventHandler(ref addOpenIDCompletedHandler, value); }
+            remove { RemoveEventHandler(ref addOpenIDCompletedHandler, value); }
         }
 
         public event removeOpenIDCompletedEventHandler removeOpenIDCompleted {
-            add { AddEventHandler(ref ab, value); }
-            remove { RemoveEventHandler(ref ab, value); }
+            add { AddEventHandler(ref removeOpenIDCompletedHandler, value); }
+            remove { RemoveEventHandler(ref removeOpenIDCompletedHandler, value); }
         }
 
         public event setUserDefaultSpaceCompletedEventHandler setUserDefaultSpaceCompleted {
-            add { AddEventHandler(ref ac, value); }
-            remove { RemoveEventHandler(ref ac, value); }
+            add { AddEventHandler(ref setUserDefaultSpaceCompletedHandler, value); }
+            remove { RemoveEventHandler(ref setUserDefaultSpaceCompletedHandler, value); }
         }
 
         public event listReleasesCompletedEventHandler listReleasesCompleted {
-            add { AddEventHandler(ref ad, value); }
-            remove { RemoveEventHandler(ref ad, value); }
+            add { AddEventHandler(ref listReleasesCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listReleasesCompletedHandler, value); }
         }
 
         public event getUserReleaseCompletedEventHandler getUserReleaseCompleted {
-            add { AddEventHandler(ref ae, value); }
-            remove { RemoveEventHandler(ref ae, value); }
+            add { AddEventHandler(ref getUserReleaseCompletedHandler, value); }
+            remove { RemoveEventHandler(ref getUserReleaseCompletedHandler, value); }
         }
 
         public event setUserReleaseCompletedEventHandler setUserReleaseCompleted {
-            add { AddEventHandler(ref af, value); }
-            remove { RemoveEventHandler(ref af, value); }
+            add { AddEventHandler(ref setUserReleaseCompletedHandler, value); }
+            remove { RemoveEventHandler(ref setUserReleaseCompletedHandler, value); }
         }
 
         public event enableUserCompletedEventHandler enableUserCompleted {
-            add { AddEventHandler(ref ag, value); }
-            remove { RemoveEventHandler(ref ag, value); }
+            add { AddEventHandler(ref enableUserCompletedHandler, value); }
+            remove { RemoveEventHandler(ref enableUserCompletedHandler, value); }
         }
 
         public event unlockUserCompletedEventHandler unlockUserCompleted {
-            add { AddEventHandler(ref ah, value); }
-            remove { RemoveEventHandler(ref ah, value); }
+            add { AddEventHandler(ref unlockUserCompletedHandler, value); }
+            remove { RemoveEventHandler(ref unlockUserCompletedHandler, value); }
         }
 
         public event deleteUserCompletedEventHandler deleteUserCompleted {
-            add { AddEventHandler(ref ai, value); }
-            remove { RemoveEventHandler(ref ai, value); }
+            add { AddEventHandler(ref deleteUserCompletedHandler, value); }
+            remove { RemoveEventHandler(ref deleteUserCompletedHandler, value); }
         }
 
         public event enableAccountCompletedEventHandler enableAccountCompleted {
-            add { AddEventHandler(ref aj, value); }
-            remove { RemoveEventHandler(ref aj, value); }
+            add { AddEventHandler(ref enableAccountCompletedHandler, value); }
+            remove { RemoveEventHandler(ref enableAccountCompletedHandler, value); }
         }
 
         public event addProxyUserCompletedEventHandler addProxyUserCompleted {
-            add { AddEventHandler(ref ak, value); }
-            remove { RemoveEventHandler(ref ak, value); }
+            add { AddEventHandler(ref addProxyUserCompletedHandler, value); }
+            remove { RemoveEventHandler(ref addProxyUserCompletedHandler, value); }
         }
 
         public event removeProxyUserCompletedEventHandler removeProxyUserCompleted {
-            add { AddEventHandler(ref al, value); }
-            remove { RemoveEventHandler(ref al, value); }
+            add { AddEventHandler(ref removeProxyUserCompletedHandler, value); }
+            remove { RemoveEventHandler(ref removeProxyUserCompletedHandler, value); }
         }
 
         public event listCreatedUsersCompletedEventHandler listCreatedUsersCompleted {
-            add { AddEventHandler(ref am, value); }
-            remove { RemoveEventHandler(ref am, value); }
+            add { AddEventHandler(ref listCreatedUsersCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listCreatedUsersCompletedHandler, value); }
         }
 
         public event listManagedUsersCompletedEventHandler listManagedUsersCompleted {
-            add { AddEventHandler(ref an, value); }
-            remove { RemoveEventHandler(ref an, value); }
+            add { AddEventHandler(ref listManagedUsersCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listManagedUsersCompletedHandler, value); }
         }
 
         public event listAllowedIpsCompletedEventHandler listAllowedIpsCompleted {
-            add { AddEventHandler(ref ao, value); }
-            remove { RemoveEventHandler(ref ao, value); }
+            add { AddEventHandler(ref listAllowedIpsCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listAllowedIpsCompletedHandler, value); }
         }
 
         public event addAllowedIpCompletedEventHandler addAllowedIpCompleted {
-            add { AddEventHandler(ref ap, value); }
-            remove { RemoveEventHandler(ref ap, value); }
+            add { AddEventHandler(ref addAllowedIpCompletedHandler, value); }
+            remove { RemoveEventHandler(ref addAllowedIpCompletedHandler, value); }
         }
 
         public event removeAllowedIpCompletedEventHandler removeAllowedIpCompleted {
-            add { AddEventHandler(ref aq, value); }
-            remove { RemoveEventHandler(ref aq, value); }
+            add { AddEventHandler(ref removeAllowedIpCompletedHandler, value); }
+            remove { RemoveEventHandler(ref removeAllowedIpCompletedHandler, value); }
         }
 
         public event listAllowedIPAddrsForAccountCompletedEventHandler listAllowedIPAddrsForAccountCompleted {
-            add { AddEventHandler(ref ar, value); }
-            remove { RemoveEventHandler(ref ar, value); }
+            add { AddEventHandler(ref listAllowedIPAddrsForAccountCompletedHandler, value); }
+            remove { RemoveEventHandler(ref listAllowedIPAddrsForAccountCompletedHandler, value); }
         }
     }
 }

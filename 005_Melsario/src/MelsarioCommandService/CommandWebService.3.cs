@@ -20,7 +20,7 @@ namespace Melsario.MelsarioCommandService
             {
                 // A single read of the field seeds the loop. Later rounds reuse the value
                 // CompareExchange returns, so the field is not read again.
-                getLoadStatusCompletedEventHandler loadStatusCompletedEventHandler = this.bv;
+                getLoadStatusCompletedEventHandler loadStatusCompletedEventHandler = this.getLoadStatusCompletedHandler;
                 getLoadStatusCompletedEventHandler target;
                 do
                 {
@@ -34,7 +34,7 @@ namespace Melsario.MelsarioCommandService
                     // The swap happens only if the field still holds the snapshot. The call always
                     // returns what the field held before, which equals the snapshot exactly when
                     // the swap succeeded.
-                    loadStatusCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getLoadStatusCompletedEventHandler>(ref this.bv, handler, target);
+                    loadStatusCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getLoadStatusCompletedEventHandler>(ref this.getLoadStatusCompletedHandler, handler, target);
                 }
                 while ((object)loadStatusCompletedEventHandler != (object)target);
             }
@@ -44,7 +44,7 @@ namespace Melsario.MelsarioCommandService
             {
                 // Seeds the loop from the field. Later rounds use the value returned by the failed
                 // swap.
-                getLoadStatusCompletedEventHandler statusCompletedEventHandler = this.bv;
+                getLoadStatusCompletedEventHandler statusCompletedEventHandler = this.getLoadStatusCompletedHandler;
                 getLoadStatusCompletedEventHandler target;
                 do
                 {
@@ -57,7 +57,7 @@ namespace Melsario.MelsarioCommandService
                     // loop test force reference identity. Delegate equality compares invocation
                     // lists by content, so without the casts, an equal but different list written
                     // by another thread would count as a match.
-                    statusCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getLoadStatusCompletedEventHandler>(ref this.bv, handler, target);
+                    statusCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getLoadStatusCompletedEventHandler>(ref this.getLoadStatusCompletedHandler, handler, target);
                 }
                 while ((object)statusCompletedEventHandler != (object)target);
             }
@@ -71,7 +71,7 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                createNewSpaceCompletedEventHandler spaceCompletedEventHandler = this.bw;
+                createNewSpaceCompletedEventHandler spaceCompletedEventHandler = this.createNewSpaceCompletedHandler;
                 createNewSpaceCompletedEventHandler target;
                 do
                 {
@@ -79,7 +79,7 @@ namespace Melsario.MelsarioCommandService
                     // could drop a concurrent subscriber.
                     target = spaceCompletedEventHandler;
                     createNewSpaceCompletedEventHandler handler = (createNewSpaceCompletedEventHandler)System.Delegate.Combine(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createNewSpaceCompletedEventHandler>(ref this.bw, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createNewSpaceCompletedEventHandler>(ref this.createNewSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
@@ -87,13 +87,13 @@ namespace Melsario.MelsarioCommandService
             // nothing.
             remove
             {
-                createNewSpaceCompletedEventHandler spaceCompletedEventHandler = this.bw;
+                createNewSpaceCompletedEventHandler spaceCompletedEventHandler = this.createNewSpaceCompletedHandler;
                 createNewSpaceCompletedEventHandler target;
                 do
                 {
                     target = spaceCompletedEventHandler;
                     createNewSpaceCompletedEventHandler handler = (createNewSpaceCompletedEventHandler)System.Delegate.Remove(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createNewSpaceCompletedEventHandler>(ref this.bw, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createNewSpaceCompletedEventHandler>(ref this.createNewSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
@@ -106,7 +106,7 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                deleteSpaceCompletedEventHandler spaceCompletedEventHandler = this.bx;
+                deleteSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteSpaceCompletedHandler;
                 deleteSpaceCompletedEventHandler target;
                 do
                 {
@@ -114,13 +114,13 @@ namespace Melsario.MelsarioCommandService
                     // the swap.
                     target = spaceCompletedEventHandler;
                     deleteSpaceCompletedEventHandler handler = (deleteSpaceCompletedEventHandler)System.Delegate.Combine(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSpaceCompletedEventHandler>(ref this.bx, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSpaceCompletedEventHandler>(ref this.deleteSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
             remove
             {
-                deleteSpaceCompletedEventHandler spaceCompletedEventHandler = this.bx;
+                deleteSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteSpaceCompletedHandler;
                 deleteSpaceCompletedEventHandler target;
                 do
                 {
@@ -128,7 +128,7 @@ namespace Melsario.MelsarioCommandService
                     // Only the last matching occurrence is removed. Earlier duplicates stay
                     // subscribed.
                     deleteSpaceCompletedEventHandler handler = (deleteSpaceCompletedEventHandler)System.Delegate.Remove(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSpaceCompletedEventHandler>(ref this.bx, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSpaceCompletedEventHandler>(ref this.deleteSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
@@ -142,7 +142,7 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                copyCustomSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.bz;
+                copyCustomSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.copyCustomSubjectAreaCompletedHandler;
                 copyCustomSubjectAreaCompletedEventHandler target;
                 do
                 {
@@ -150,19 +150,19 @@ namespace Melsario.MelsarioCommandService
                     // Combine with a null value returns the snapshot, so the swap is a no-op that
                     // still ends the loop.
                     copyCustomSubjectAreaCompletedEventHandler handler = (copyCustomSubjectAreaCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<copyCustomSubjectAreaCompletedEventHandler>(ref this.bz, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<copyCustomSubjectAreaCompletedEventHandler>(ref this.copyCustomSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
             remove
             {
-                copyCustomSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.bz;
+                copyCustomSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.copyCustomSubjectAreaCompletedHandler;
                 copyCustomSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     copyCustomSubjectAreaCompletedEventHandler handler = (copyCustomSubjectAreaCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<copyCustomSubjectAreaCompletedEventHandler>(ref this.bz, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<copyCustomSubjectAreaCompletedEventHandler>(ref this.copyCustomSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
@@ -176,19 +176,19 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                listCustomSubjectAreasCompletedEventHandler subjectAreasCompletedEventHandler = this.ca;
+                listCustomSubjectAreasCompletedEventHandler subjectAreasCompletedEventHandler = this.listCustomSubjectAreasCompletedHandler;
                 listCustomSubjectAreasCompletedEventHandler target;
                 do
                 {
                     target = subjectAreasCompletedEventHandler;
                     listCustomSubjectAreasCompletedEventHandler handler = (listCustomSubjectAreasCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreasCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listCustomSubjectAreasCompletedEventHandler>(ref this.ca, handler, target);
+                    subjectAreasCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listCustomSubjectAreasCompletedEventHandler>(ref this.listCustomSubjectAreasCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreasCompletedEventHandler != (object)target);
             }
             remove
             {
-                listCustomSubjectAreasCompletedEventHandler subjectAreasCompletedEventHandler = this.ca;
+                listCustomSubjectAreasCompletedEventHandler subjectAreasCompletedEventHandler = this.listCustomSubjectAreasCompletedHandler;
                 listCustomSubjectAreasCompletedEventHandler target;
                 do
                 {
@@ -196,7 +196,7 @@ namespace Melsario.MelsarioCommandService
                     // An emptied list becomes null, not an empty delegate. Code that raises the
                     // event must check for null.
                     listCustomSubjectAreasCompletedEventHandler handler = (listCustomSubjectAreasCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreasCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listCustomSubjectAreasCompletedEventHandler>(ref this.ca, handler, target);
+                    subjectAreasCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listCustomSubjectAreasCompletedEventHandler>(ref this.listCustomSubjectAreasCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreasCompletedEventHandler != (object)target);
             }
@@ -210,7 +210,7 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                getSubjectAreaContentCompletedEventHandler contentCompletedEventHandler = this.cb;
+                getSubjectAreaContentCompletedEventHandler contentCompletedEventHandler = this.getSubjectAreaContentCompletedHandler;
                 getSubjectAreaContentCompletedEventHandler target;
                 do
                 {
@@ -218,19 +218,19 @@ namespace Melsario.MelsarioCommandService
                     getSubjectAreaContentCompletedEventHandler handler = (getSubjectAreaContentCompletedEventHandler)System.Delegate.Combine(target, value);
                     // A failed swap hands back the newer list, which becomes the next snapshot
                     // without a second read of the field.
-                    contentCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaContentCompletedEventHandler>(ref this.cb, handler, target);
+                    contentCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaContentCompletedEventHandler>(ref this.getSubjectAreaContentCompletedHandler, handler, target);
                 }
                 while ((object)contentCompletedEventHandler != (object)target);
             }
             remove
             {
-                getSubjectAreaContentCompletedEventHandler contentCompletedEventHandler = this.cb;
+                getSubjectAreaContentCompletedEventHandler contentCompletedEventHandler = this.getSubjectAreaContentCompletedHandler;
                 getSubjectAreaContentCompletedEventHandler target;
                 do
                 {
                     target = contentCompletedEventHandler;
                     getSubjectAreaContentCompletedEventHandler handler = (getSubjectAreaContentCompletedEventHandler)System.Delegate.Remove(target, value);
-                    contentCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaContentCompletedEventHandler>(ref this.cb, handler, target);
+                    contentCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaContentCompletedEventHandler>(ref this.getSubjectAreaContentCompletedHandler, handler, target);
                 }
                 while ((object)contentCompletedEventHandler != (object)target);
             }
@@ -243,25 +243,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                createSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cc;
+                createSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.createSubjectAreaCompletedHandler;
                 createSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     createSubjectAreaCompletedEventHandler handler = (createSubjectAreaCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createSubjectAreaCompletedEventHandler>(ref this.cc, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createSubjectAreaCompletedEventHandler>(ref this.createSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
             remove
             {
-                createSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cc;
+                createSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.createSubjectAreaCompletedHandler;
                 createSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     createSubjectAreaCompletedEventHandler handler = (createSubjectAreaCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createSubjectAreaCompletedEventHandler>(ref this.cc, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<createSubjectAreaCompletedEventHandler>(ref this.createSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
@@ -274,7 +274,7 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                renameSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cd;
+                renameSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.renameSubjectAreaCompletedHandler;
                 renameSubjectAreaCompletedEventHandler target;
                 do
                 {
@@ -282,19 +282,19 @@ namespace Melsario.MelsarioCommandService
                     // A new list is built on every pass. The snapshot itself is never modified, so
                     // readers holding it stay consistent.
                     renameSubjectAreaCompletedEventHandler handler = (renameSubjectAreaCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<renameSubjectAreaCompletedEventHandler>(ref this.cd, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<renameSubjectAreaCompletedEventHandler>(ref this.renameSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
             remove
             {
-                renameSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cd;
+                renameSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.renameSubjectAreaCompletedHandler;
                 renameSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     renameSubjectAreaCompletedEventHandler handler = (renameSubjectAreaCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<renameSubjectAreaCompletedEventHandler>(ref this.cd, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<renameSubjectAreaCompletedEventHandler>(ref this.renameSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
@@ -307,25 +307,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                setSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.ce;
+                setSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.setSubjectAreaPermissionsCompletedHandler;
                 setSubjectAreaPermissionsCompletedEventHandler target;
                 do
                 {
                     target = permissionsCompletedEventHandler;
                     setSubjectAreaPermissionsCompletedEventHandler handler = (setSubjectAreaPermissionsCompletedEventHandler)System.Delegate.Combine(target, value);
-                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaPermissionsCompletedEventHandler>(ref this.ce, handler, target);
+                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaPermissionsCompletedEventHandler>(ref this.setSubjectAreaPermissionsCompletedHandler, handler, target);
                 }
                 while ((object)permissionsCompletedEventHandler != (object)target);
             }
             remove
             {
-                setSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.ce;
+                setSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.setSubjectAreaPermissionsCompletedHandler;
                 setSubjectAreaPermissionsCompletedEventHandler target;
                 do
                 {
                     target = permissionsCompletedEventHandler;
                     setSubjectAreaPermissionsCompletedEventHandler handler = (setSubjectAreaPermissionsCompletedEventHandler)System.Delegate.Remove(target, value);
-                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaPermissionsCompletedEventHandler>(ref this.ce, handler, target);
+                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaPermissionsCompletedEventHandler>(ref this.setSubjectAreaPermissionsCompletedHandler, handler, target);
                 }
                 while ((object)permissionsCompletedEventHandler != (object)target);
             }
@@ -338,25 +338,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                getSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.cf;
+                getSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.getSubjectAreaPermissionsCompletedHandler;
                 getSubjectAreaPermissionsCompletedEventHandler target;
                 do
                 {
                     target = permissionsCompletedEventHandler;
                     getSubjectAreaPermissionsCompletedEventHandler handler = (getSubjectAreaPermissionsCompletedEventHandler)System.Delegate.Combine(target, value);
-                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaPermissionsCompletedEventHandler>(ref this.cf, handler, target);
+                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaPermissionsCompletedEventHandler>(ref this.getSubjectAreaPermissionsCompletedHandler, handler, target);
                 }
                 while ((object)permissionsCompletedEventHandler != (object)target);
             }
             remove
             {
-                getSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.cf;
+                getSubjectAreaPermissionsCompletedEventHandler permissionsCompletedEventHandler = this.getSubjectAreaPermissionsCompletedHandler;
                 getSubjectAreaPermissionsCompletedEventHandler target;
                 do
                 {
                     target = permissionsCompletedEventHandler;
                     getSubjectAreaPermissionsCompletedEventHandler handler = (getSubjectAreaPermissionsCompletedEventHandler)System.Delegate.Remove(target, value);
-                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaPermissionsCompletedEventHandler>(ref this.cf, handler, target);
+                    permissionsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaPermissionsCompletedEventHandler>(ref this.getSubjectAreaPermissionsCompletedHandler, handler, target);
                 }
                 while ((object)permissionsCompletedEventHandler != (object)target);
             }
@@ -370,25 +370,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                setSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.cg;
+                setSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.setSubjectAreaDescriptionCompletedHandler;
                 setSubjectAreaDescriptionCompletedEventHandler target;
                 do
                 {
                     target = descriptionCompletedEventHandler;
                     setSubjectAreaDescriptionCompletedEventHandler handler = (setSubjectAreaDescriptionCompletedEventHandler)System.Delegate.Combine(target, value);
-                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaDescriptionCompletedEventHandler>(ref this.cg, handler, target);
+                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaDescriptionCompletedEventHandler>(ref this.setSubjectAreaDescriptionCompletedHandler, handler, target);
                 }
                 while ((object)descriptionCompletedEventHandler != (object)target);
             }
             remove
             {
-                setSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.cg;
+                setSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.setSubjectAreaDescriptionCompletedHandler;
                 setSubjectAreaDescriptionCompletedEventHandler target;
                 do
                 {
                     target = descriptionCompletedEventHandler;
                     setSubjectAreaDescriptionCompletedEventHandler handler = (setSubjectAreaDescriptionCompletedEventHandler)System.Delegate.Remove(target, value);
-                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaDescriptionCompletedEventHandler>(ref this.cg, handler, target);
+                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaDescriptionCompletedEventHandler>(ref this.setSubjectAreaDescriptionCompletedHandler, handler, target);
                 }
                 while ((object)descriptionCompletedEventHandler != (object)target);
             }
@@ -402,25 +402,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                getSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.ch;
+                getSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.getSubjectAreaDescriptionCompletedHandler;
                 getSubjectAreaDescriptionCompletedEventHandler target;
                 do
                 {
                     target = descriptionCompletedEventHandler;
                     getSubjectAreaDescriptionCompletedEventHandler handler = (getSubjectAreaDescriptionCompletedEventHandler)System.Delegate.Combine(target, value);
-                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaDescriptionCompletedEventHandler>(ref this.ch, handler, target);
+                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaDescriptionCompletedEventHandler>(ref this.getSubjectAreaDescriptionCompletedHandler, handler, target);
                 }
                 while ((object)descriptionCompletedEventHandler != (object)target);
             }
             remove
             {
-                getSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.ch;
+                getSubjectAreaDescriptionCompletedEventHandler descriptionCompletedEventHandler = this.getSubjectAreaDescriptionCompletedHandler;
                 getSubjectAreaDescriptionCompletedEventHandler target;
                 do
                 {
                     target = descriptionCompletedEventHandler;
                     getSubjectAreaDescriptionCompletedEventHandler handler = (getSubjectAreaDescriptionCompletedEventHandler)System.Delegate.Remove(target, value);
-                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaDescriptionCompletedEventHandler>(ref this.ch, handler, target);
+                    descriptionCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSubjectAreaDescriptionCompletedEventHandler>(ref this.getSubjectAreaDescriptionCompletedHandler, handler, target);
                 }
                 while ((object)descriptionCompletedEventHandler != (object)target);
             }
@@ -433,25 +433,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                setSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.ci;
+                setSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.setSubjectAreaCompletedHandler;
                 setSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     setSubjectAreaCompletedEventHandler handler = (setSubjectAreaCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaCompletedEventHandler>(ref this.ci, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaCompletedEventHandler>(ref this.setSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
             remove
             {
-                setSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.ci;
+                setSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.setSubjectAreaCompletedHandler;
                 setSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     setSubjectAreaCompletedEventHandler handler = (setSubjectAreaCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaCompletedEventHandler>(ref this.ci, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSubjectAreaCompletedEventHandler>(ref this.setSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
@@ -464,25 +464,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                deleteSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cj;
+                deleteSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.deleteSubjectAreaCompletedHandler;
                 deleteSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     deleteSubjectAreaCompletedEventHandler handler = (deleteSubjectAreaCompletedEventHandler)System.Delegate.Combine(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSubjectAreaCompletedEventHandler>(ref this.cj, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSubjectAreaCompletedEventHandler>(ref this.deleteSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
             remove
             {
-                deleteSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.cj;
+                deleteSubjectAreaCompletedEventHandler subjectAreaCompletedEventHandler = this.deleteSubjectAreaCompletedHandler;
                 deleteSubjectAreaCompletedEventHandler target;
                 do
                 {
                     target = subjectAreaCompletedEventHandler;
                     deleteSubjectAreaCompletedEventHandler handler = (deleteSubjectAreaCompletedEventHandler)System.Delegate.Remove(target, value);
-                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSubjectAreaCompletedEventHandler>(ref this.cj, handler, target);
+                    subjectAreaCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteSubjectAreaCompletedEventHandler>(ref this.deleteSubjectAreaCompletedHandler, handler, target);
                 }
                 while ((object)subjectAreaCompletedEventHandler != (object)target);
             }
@@ -495,25 +495,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                listSpacesCompletedEventHandler spacesCompletedEventHandler = this.ck;
+                listSpacesCompletedEventHandler spacesCompletedEventHandler = this.listSpacesCompletedHandler;
                 listSpacesCompletedEventHandler target;
                 do
                 {
                     target = spacesCompletedEventHandler;
                     listSpacesCompletedEventHandler handler = (listSpacesCompletedEventHandler)System.Delegate.Combine(target, value);
-                    spacesCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listSpacesCompletedEventHandler>(ref this.ck, handler, target);
+                    spacesCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listSpacesCompletedEventHandler>(ref this.listSpacesCompletedHandler, handler, target);
                 }
                 while ((object)spacesCompletedEventHandler != (object)target);
             }
             remove
             {
-                listSpacesCompletedEventHandler spacesCompletedEventHandler = this.ck;
+                listSpacesCompletedEventHandler spacesCompletedEventHandler = this.listSpacesCompletedHandler;
                 listSpacesCompletedEventHandler target;
                 do
                 {
                     target = spacesCompletedEventHandler;
                     listSpacesCompletedEventHandler handler = (listSpacesCompletedEventHandler)System.Delegate.Remove(target, value);
-                    spacesCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listSpacesCompletedEventHandler>(ref this.ck, handler, target);
+                    spacesCompletedEventHandler = System.Threading.Interlocked.CompareExchange<listSpacesCompletedEventHandler>(ref this.listSpacesCompletedHandler, handler, target);
                 }
                 while ((object)spacesCompletedEventHandler != (object)target);
             }
@@ -527,25 +527,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                deleteLastDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.cl;
+                deleteLastDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteLastDataFromSpaceCompletedHandler;
                 deleteLastDataFromSpaceCompletedEventHandler target;
                 do
                 {
                     target = spaceCompletedEventHandler;
                     deleteLastDataFromSpaceCompletedEventHandler handler = (deleteLastDataFromSpaceCompletedEventHandler)System.Delegate.Combine(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteLastDataFromSpaceCompletedEventHandler>(ref this.cl, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteLastDataFromSpaceCompletedEventHandler>(ref this.deleteLastDataFromSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
             remove
             {
-                deleteLastDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.cl;
+                deleteLastDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteLastDataFromSpaceCompletedHandler;
                 deleteLastDataFromSpaceCompletedEventHandler target;
                 do
                 {
                     target = spaceCompletedEventHandler;
                     deleteLastDataFromSpaceCompletedEventHandler handler = (deleteLastDataFromSpaceCompletedEventHandler)System.Delegate.Remove(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteLastDataFromSpaceCompletedEventHandler>(ref this.cl, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteLastDataFromSpaceCompletedEventHandler>(ref this.deleteLastDataFromSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
@@ -559,25 +559,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                deleteAllDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.cm;
+                deleteAllDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteAllDataFromSpaceCompletedHandler;
                 deleteAllDataFromSpaceCompletedEventHandler target;
                 do
                 {
                     target = spaceCompletedEventHandler;
                     deleteAllDataFromSpaceCompletedEventHandler handler = (deleteAllDataFromSpaceCompletedEventHandler)System.Delegate.Combine(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteAllDataFromSpaceCompletedEventHandler>(ref this.cm, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteAllDataFromSpaceCompletedEventHandler>(ref this.deleteAllDataFromSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
             remove
             {
-                deleteAllDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.cm;
+                deleteAllDataFromSpaceCompletedEventHandler spaceCompletedEventHandler = this.deleteAllDataFromSpaceCompletedHandler;
                 deleteAllDataFromSpaceCompletedEventHandler target;
                 do
                 {
                     target = spaceCompletedEventHandler;
                     deleteAllDataFromSpaceCompletedEventHandler handler = (deleteAllDataFromSpaceCompletedEventHandler)System.Delegate.Remove(target, value);
-                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteAllDataFromSpaceCompletedEventHandler>(ref this.cm, handler, target);
+                    spaceCompletedEventHandler = System.Threading.Interlocked.CompareExchange<deleteAllDataFromSpaceCompletedEventHandler>(ref this.deleteAllDataFromSpaceCompletedHandler, handler, target);
                 }
                 while ((object)spaceCompletedEventHandler != (object)target);
             }
@@ -590,25 +590,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                executeScheduledReportCompletedEventHandler reportCompletedEventHandler = this.cn;
+                executeScheduledReportCompletedEventHandler reportCompletedEventHandler = this.executeScheduledReportCompletedHandler;
                 executeScheduledReportCompletedEventHandler target;
                 do
                 {
                     target = reportCompletedEventHandler;
                     executeScheduledReportCompletedEventHandler handler = (executeScheduledReportCompletedEventHandler)System.Delegate.Combine(target, value);
-                    reportCompletedEventHandler = System.Threading.Interlocked.CompareExchange<executeScheduledReportCompletedEventHandler>(ref this.cn, handler, target);
+                    reportCompletedEventHandler = System.Threading.Interlocked.CompareExchange<executeScheduledReportCompletedEventHandler>(ref this.executeScheduledReportCompletedHandler, handler, target);
                 }
                 while ((object)reportCompletedEventHandler != (object)target);
             }
             remove
             {
-                executeScheduledReportCompletedEventHandler reportCompletedEventHandler = this.cn;
+                executeScheduledReportCompletedEventHandler reportCompletedEventHandler = this.executeScheduledReportCompletedHandler;
                 executeScheduledReportCompletedEventHandler target;
                 do
                 {
                     target = reportCompletedEventHandler;
                     executeScheduledReportCompletedEventHandler handler = (executeScheduledReportCompletedEventHandler)System.Delegate.Remove(target, value);
-                    reportCompletedEventHandler = System.Threading.Interlocked.CompareExchange<executeScheduledReportCompletedEventHandler>(ref this.cn, handler, target);
+                    reportCompletedEventHandler = System.Threading.Interlocked.CompareExchange<executeScheduledReportCompletedEventHandler>(ref this.executeScheduledReportCompletedHandler, handler, target);
                 }
                 while ((object)reportCompletedEventHandler != (object)target);
             }
@@ -622,25 +622,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToPNGCompletedEventHandler pngCompletedEventHandler = this.co;
+                exportReportToPNGCompletedEventHandler pngCompletedEventHandler = this.exportReportToPNGCompletedHandler;
                 exportReportToPNGCompletedEventHandler target;
                 do
                 {
                     target = pngCompletedEventHandler;
                     exportReportToPNGCompletedEventHandler handler = (exportReportToPNGCompletedEventHandler)System.Delegate.Combine(target, value);
-                    pngCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPNGCompletedEventHandler>(ref this.co, handler, target);
+                    pngCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPNGCompletedEventHandler>(ref this.exportReportToPNGCompletedHandler, handler, target);
                 }
                 while ((object)pngCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToPNGCompletedEventHandler pngCompletedEventHandler = this.co;
+                exportReportToPNGCompletedEventHandler pngCompletedEventHandler = this.exportReportToPNGCompletedHandler;
                 exportReportToPNGCompletedEventHandler target;
                 do
                 {
                     target = pngCompletedEventHandler;
                     exportReportToPNGCompletedEventHandler handler = (exportReportToPNGCompletedEventHandler)System.Delegate.Remove(target, value);
-                    pngCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPNGCompletedEventHandler>(ref this.co, handler, target);
+                    pngCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPNGCompletedEventHandler>(ref this.exportReportToPNGCompletedHandler, handler, target);
                 }
                 while ((object)pngCompletedEventHandler != (object)target);
             }
@@ -653,25 +653,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToPDFCompletedEventHandler pdfCompletedEventHandler = this.cp;
+                exportReportToPDFCompletedEventHandler pdfCompletedEventHandler = this.exportReportToPDFCompletedHandler;
                 exportReportToPDFCompletedEventHandler target;
                 do
                 {
                     target = pdfCompletedEventHandler;
                     exportReportToPDFCompletedEventHandler handler = (exportReportToPDFCompletedEventHandler)System.Delegate.Combine(target, value);
-                    pdfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPDFCompletedEventHandler>(ref this.cp, handler, target);
+                    pdfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPDFCompletedEventHandler>(ref this.exportReportToPDFCompletedHandler, handler, target);
                 }
                 while ((object)pdfCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToPDFCompletedEventHandler pdfCompletedEventHandler = this.cp;
+                exportReportToPDFCompletedEventHandler pdfCompletedEventHandler = this.exportReportToPDFCompletedHandler;
                 exportReportToPDFCompletedEventHandler target;
                 do
                 {
                     target = pdfCompletedEventHandler;
                     exportReportToPDFCompletedEventHandler handler = (exportReportToPDFCompletedEventHandler)System.Delegate.Remove(target, value);
-                    pdfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPDFCompletedEventHandler>(ref this.cp, handler, target);
+                    pdfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPDFCompletedEventHandler>(ref this.exportReportToPDFCompletedHandler, handler, target);
                 }
                 while ((object)pdfCompletedEventHandler != (object)target);
             }
@@ -684,25 +684,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToPPTCompletedEventHandler pptCompletedEventHandler = this.cq;
+                exportReportToPPTCompletedEventHandler pptCompletedEventHandler = this.exportReportToPPTCompletedHandler;
                 exportReportToPPTCompletedEventHandler target;
                 do
                 {
                     target = pptCompletedEventHandler;
                     exportReportToPPTCompletedEventHandler handler = (exportReportToPPTCompletedEventHandler)System.Delegate.Combine(target, value);
-                    pptCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPPTCompletedEventHandler>(ref this.cq, handler, target);
+                    pptCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPPTCompletedEventHandler>(ref this.exportReportToPPTCompletedHandler, handler, target);
                 }
                 while ((object)pptCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToPPTCompletedEventHandler pptCompletedEventHandler = this.cq;
+                exportReportToPPTCompletedEventHandler pptCompletedEventHandler = this.exportReportToPPTCompletedHandler;
                 exportReportToPPTCompletedEventHandler target;
                 do
                 {
                     target = pptCompletedEventHandler;
                     exportReportToPPTCompletedEventHandler handler = (exportReportToPPTCompletedEventHandler)System.Delegate.Remove(target, value);
-                    pptCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPPTCompletedEventHandler>(ref this.cq, handler, target);
+                    pptCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToPPTCompletedEventHandler>(ref this.exportReportToPPTCompletedHandler, handler, target);
                 }
                 while ((object)pptCompletedEventHandler != (object)target);
             }
@@ -715,25 +715,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToXLSCompletedEventHandler xlsCompletedEventHandler = this.cr;
+                exportReportToXLSCompletedEventHandler xlsCompletedEventHandler = this.exportReportToXLSCompletedHandler;
                 exportReportToXLSCompletedEventHandler target;
                 do
                 {
                     target = xlsCompletedEventHandler;
                     exportReportToXLSCompletedEventHandler handler = (exportReportToXLSCompletedEventHandler)System.Delegate.Combine(target, value);
-                    xlsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToXLSCompletedEventHandler>(ref this.cr, handler, target);
+                    xlsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToXLSCompletedEventHandler>(ref this.exportReportToXLSCompletedHandler, handler, target);
                 }
                 while ((object)xlsCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToXLSCompletedEventHandler xlsCompletedEventHandler = this.cr;
+                exportReportToXLSCompletedEventHandler xlsCompletedEventHandler = this.exportReportToXLSCompletedHandler;
                 exportReportToXLSCompletedEventHandler target;
                 do
                 {
                     target = xlsCompletedEventHandler;
                     exportReportToXLSCompletedEventHandler handler = (exportReportToXLSCompletedEventHandler)System.Delegate.Remove(target, value);
-                    xlsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToXLSCompletedEventHandler>(ref this.cr, handler, target);
+                    xlsCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToXLSCompletedEventHandler>(ref this.exportReportToXLSCompletedHandler, handler, target);
                 }
                 while ((object)xlsCompletedEventHandler != (object)target);
             }
@@ -746,25 +746,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToCSVCompletedEventHandler csvCompletedEventHandler = this.cs;
+                exportReportToCSVCompletedEventHandler csvCompletedEventHandler = this.exportReportToCSVCompletedHandler;
                 exportReportToCSVCompletedEventHandler target;
                 do
                 {
                     target = csvCompletedEventHandler;
                     exportReportToCSVCompletedEventHandler handler = (exportReportToCSVCompletedEventHandler)System.Delegate.Combine(target, value);
-                    csvCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToCSVCompletedEventHandler>(ref this.cs, handler, target);
+                    csvCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToCSVCompletedEventHandler>(ref this.exportReportToCSVCompletedHandler, handler, target);
                 }
                 while ((object)csvCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToCSVCompletedEventHandler csvCompletedEventHandler = this.cs;
+                exportReportToCSVCompletedEventHandler csvCompletedEventHandler = this.exportReportToCSVCompletedHandler;
                 exportReportToCSVCompletedEventHandler target;
                 do
                 {
                     target = csvCompletedEventHandler;
                     exportReportToCSVCompletedEventHandler handler = (exportReportToCSVCompletedEventHandler)System.Delegate.Remove(target, value);
-                    csvCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToCSVCompletedEventHandler>(ref this.cs, handler, target);
+                    csvCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToCSVCompletedEventHandler>(ref this.exportReportToCSVCompletedHandler, handler, target);
                 }
                 while ((object)csvCompletedEventHandler != (object)target);
             }
@@ -777,25 +777,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                exportReportToRTFCompletedEventHandler rtfCompletedEventHandler = this.ct;
+                exportReportToRTFCompletedEventHandler rtfCompletedEventHandler = this.exportReportToRTFCompletedHandler;
                 exportReportToRTFCompletedEventHandler target;
                 do
                 {
                     target = rtfCompletedEventHandler;
                     exportReportToRTFCompletedEventHandler handler = (exportReportToRTFCompletedEventHandler)System.Delegate.Combine(target, value);
-                    rtfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToRTFCompletedEventHandler>(ref this.ct, handler, target);
+                    rtfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToRTFCompletedEventHandler>(ref this.exportReportToRTFCompletedHandler, handler, target);
                 }
                 while ((object)rtfCompletedEventHandler != (object)target);
             }
             remove
             {
-                exportReportToRTFCompletedEventHandler rtfCompletedEventHandler = this.ct;
+                exportReportToRTFCompletedEventHandler rtfCompletedEventHandler = this.exportReportToRTFCompletedHandler;
                 exportReportToRTFCompletedEventHandler target;
                 do
                 {
                     target = rtfCompletedEventHandler;
                     exportReportToRTFCompletedEventHandler handler = (exportReportToRTFCompletedEventHandler)System.Delegate.Remove(target, value);
-                    rtfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToRTFCompletedEventHandler>(ref this.ct, handler, target);
+                    rtfCompletedEventHandler = System.Threading.Interlocked.CompareExchange<exportReportToRTFCompletedEventHandler>(ref this.exportReportToRTFCompletedHandler, handler, target);
                 }
                 while ((object)rtfCompletedEventHandler != (object)target);
             }
@@ -808,25 +808,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                getExportDataCompletedEventHandler dataCompletedEventHandler = this.cu;
+                getExportDataCompletedEventHandler dataCompletedEventHandler = this.getExportDataCompletedHandler;
                 getExportDataCompletedEventHandler target;
                 do
                 {
                     target = dataCompletedEventHandler;
                     getExportDataCompletedEventHandler handler = (getExportDataCompletedEventHandler)System.Delegate.Combine(target, value);
-                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getExportDataCompletedEventHandler>(ref this.cu, handler, target);
+                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getExportDataCompletedEventHandler>(ref this.getExportDataCompletedHandler, handler, target);
                 }
                 while ((object)dataCompletedEventHandler != (object)target);
             }
             remove
             {
-                getExportDataCompletedEventHandler dataCompletedEventHandler = this.cu;
+                getExportDataCompletedEventHandler dataCompletedEventHandler = this.getExportDataCompletedHandler;
                 getExportDataCompletedEventHandler target;
                 do
                 {
                     target = dataCompletedEventHandler;
                     getExportDataCompletedEventHandler handler = (getExportDataCompletedEventHandler)System.Delegate.Remove(target, value);
-                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getExportDataCompletedEventHandler>(ref this.cu, handler, target);
+                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getExportDataCompletedEventHandler>(ref this.getExportDataCompletedHandler, handler, target);
                 }
                 while ((object)dataCompletedEventHandler != (object)target);
             }
@@ -840,25 +840,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                setSpaceSSOPasswordCompletedEventHandler passwordCompletedEventHandler = this.cv;
+                setSpaceSSOPasswordCompletedEventHandler passwordCompletedEventHandler = this.setSpaceSSOPasswordCompletedHandler;
                 setSpaceSSOPasswordCompletedEventHandler target;
                 do
                 {
                     target = passwordCompletedEventHandler;
                     setSpaceSSOPasswordCompletedEventHandler handler = (setSpaceSSOPasswordCompletedEventHandler)System.Delegate.Combine(target, value);
-                    passwordCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSpaceSSOPasswordCompletedEventHandler>(ref this.cv, handler, target);
+                    passwordCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSpaceSSOPasswordCompletedEventHandler>(ref this.setSpaceSSOPasswordCompletedHandler, handler, target);
                 }
                 while ((object)passwordCompletedEventHandler != (object)target);
             }
             remove
             {
-                setSpaceSSOPasswordCompletedEventHandler passwordCompletedEventHandler = this.cv;
+                setSpaceSSOPasswordCompletedEventHandler passwordCompletedEventHandler = this.setSpaceSSOPasswordCompletedHandler;
                 setSpaceSSOPasswordCompletedEventHandler target;
                 do
                 {
                     target = passwordCompletedEventHandler;
                     setSpaceSSOPasswordCompletedEventHandler handler = (setSpaceSSOPasswordCompletedEventHandler)System.Delegate.Remove(target, value);
-                    passwordCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSpaceSSOPasswordCompletedEventHandler>(ref this.cv, handler, target);
+                    passwordCompletedEventHandler = System.Threading.Interlocked.CompareExchange<setSpaceSSOPasswordCompletedEventHandler>(ref this.setSpaceSSOPasswordCompletedHandler, handler, target);
                 }
                 while ((object)passwordCompletedEventHandler != (object)target);
             }
@@ -871,25 +871,25 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                extractSalesforceDataCompletedEventHandler dataCompletedEventHandler = this.cw;
+                extractSalesforceDataCompletedEventHandler dataCompletedEventHandler = this.extractSalesforceDataCompletedHandler;
                 extractSalesforceDataCompletedEventHandler target;
                 do
                 {
                     target = dataCompletedEventHandler;
                     extractSalesforceDataCompletedEventHandler handler = (extractSalesforceDataCompletedEventHandler)System.Delegate.Combine(target, value);
-                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<extractSalesforceDataCompletedEventHandler>(ref this.cw, handler, target);
+                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<extractSalesforceDataCompletedEventHandler>(ref this.extractSalesforceDataCompletedHandler, handler, target);
                 }
                 while ((object)dataCompletedEventHandler != (object)target);
             }
             remove
             {
-                extractSalesforceDataCompletedEventHandler dataCompletedEventHandler = this.cw;
+                extractSalesforceDataCompletedEventHandler dataCompletedEventHandler = this.extractSalesforceDataCompletedHandler;
                 extractSalesforceDataCompletedEventHandler target;
                 do
                 {
                     target = dataCompletedEventHandler;
                     extractSalesforceDataCompletedEventHandler handler = (extractSalesforceDataCompletedEventHandler)System.Delegate.Remove(target, value);
-                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<extractSalesforceDataCompletedEventHandler>(ref this.cw, handler, target);
+                    dataCompletedEventHandler = System.Threading.Interlocked.CompareExchange<extractSalesforceDataCompletedEventHandler>(ref this.extractSalesforceDataCompletedHandler, handler, target);
                 }
                 while ((object)dataCompletedEventHandler != (object)target);
             }
@@ -902,19 +902,19 @@ namespace Melsario.MelsarioCommandService
         {
             add
             {
-                getSpaceJNLPFileCompletedEventHandler jnlpCompletedEventHandler = this.cx;
+                getSpaceJNLPFileCompletedEventHandler jnlpCompletedEventHandler = this.getSpaceJNLPFileCompletedHandler;
                 getSpaceJNLPFileCompletedEventHandler target;
                 do
                 {
                     target = jnlpCompletedEventHandler;
                     getSpaceJNLPFileCompletedEventHandler handler = (getSpaceJNLPFileCompletedEventHandler)System.Delegate.Combine(target, value);
-                    jnlpCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSpaceJNLPFileCompletedEventHandler>(ref this.cx, handler, target);
+                    jnlpCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSpaceJNLPFileCompletedEventHandler>(ref this.getSpaceJNLPFileCompletedHandler, handler, target);
                 }
                 while ((object)jnlpCompletedEventHandler != (object)target);
             }
             remove
             {
-                getSpaceJNLPFileCompletedEventHandler jnlpCompletedEventHandler = this.cx;
+                getSpaceJNLPFileCompletedEventHandler jnlpCompletedEventHandler = this.getSpaceJNLPFileCompletedHandler;
                 getSpaceJNLPFileCompletedEventHandler target;
                 do
                 {
@@ -922,7 +922,7 @@ namespace Melsario.MelsarioCommandService
                     // As in the other remove accessors, an absent handler leaves the list as it
                     // is, and duplicates are removed one per call.
                     getSpaceJNLPFileCompletedEventHandler handler = (getSpaceJNLPFileCompletedEventHandler)System.Delegate.Remove(target, value);
-                    jnlpCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSpaceJNLPFileCompletedEventHandler>(ref this.cx, handler, target);
+                    jnlpCompletedEventHandler = System.Threading.Interlocked.CompareExchange<getSpaceJNLPFileCompletedEventHandler>(ref this.getSpaceJNLPFileCompletedHandler, handler, target);
                 }
                 while ((object)jnlpCompletedEventHandler != (object)target);
             }

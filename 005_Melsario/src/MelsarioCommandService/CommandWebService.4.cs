@@ -31,11 +31,11 @@ namespace Melsario.MelsarioCommandService {
         /// error.
         /// </summary>
         private void OnsetSubjectAreaDescriptionOperationCompleted(object arg) {
-            if ((this.cg != null)) {
+            if ((this.setSubjectAreaDescriptionCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // This operation returns nothing, so only the error, the cancel flag and userState
                 // are passed on. There are no Results.
-                this.cg(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.setSubjectAreaDescriptionCompletedHandler(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -84,11 +84,11 @@ namespace Melsario.MelsarioCommandService {
         /// description and any error are discarded.
         /// </summary>
         private void OngetSubjectAreaDescriptionOperationCompleted(object arg) {
-            if ((this.ch != null)) {
+            if ((this.getSubjectAreaDescriptionCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
                 // Results is handed over whole. The event-args type reads the return value from
                 // it, and reading it after a failure raises the stored error.
-                this.ch(this, new getSubjectAreaDescriptionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSubjectAreaDescriptionCompletedHandler(this, new getSubjectAreaDescriptionCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -130,9 +130,9 @@ namespace Melsario.MelsarioCommandService {
         /// silently lost.
         /// </summary>
         private void OnsetSubjectAreaOperationCompleted(object arg) {
-            if ((this.ci != null)) {
+            if ((this.setSubjectAreaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ci(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.setSubjectAreaCompletedHandler(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -171,9 +171,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, a failed asynchronous delete goes unnoticed.
         /// </summary>
         private void OndeleteSubjectAreaOperationCompleted(object arg) {
-            if ((this.cj != null)) {
+            if ((this.deleteSubjectAreaCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cj(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.deleteSubjectAreaCompletedHandler(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -211,9 +211,9 @@ namespace Melsario.MelsarioCommandService {
         /// listSpacesCompletedEventArgs.
         /// </summary>
         private void OnlistSpacesOperationCompleted(object arg) {
-            if ((this.ck != null)) {
+            if ((this.listSpacesCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ck(this, new listSpacesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.listSpacesCompletedHandler(this, new listSpacesCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -253,9 +253,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the returned string and any error are discarded.
         /// </summary>
         private void OndeleteLastDataFromSpaceOperationCompleted(object arg) {
-            if ((this.cl != null)) {
+            if ((this.deleteLastDataFromSpaceCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cl(this, new deleteLastDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.deleteLastDataFromSpaceCompletedHandler(this, new deleteLastDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -295,9 +295,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the returned string and any error are discarded.
         /// </summary>
         private void OndeleteAllDataFromSpaceOperationCompleted(object arg) {
-            if ((this.cm != null)) {
+            if ((this.deleteAllDataFromSpaceCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cm(this, new deleteAllDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.deleteAllDataFromSpaceCompletedHandler(this, new deleteAllDataFromSpaceCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -340,9 +340,9 @@ namespace Melsario.MelsarioCommandService {
         /// subscribed.
         /// </summary>
         private void OnexecuteScheduledReportOperationCompleted(object arg) {
-            if ((this.cn != null)) {
+            if ((this.executeScheduledReportCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cn(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.executeScheduledReportCompletedHandler(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -393,9 +393,9 @@ namespace Melsario.MelsarioCommandService {
         /// exportReportToPNGCompletedEventArgs.
         /// </summary>
         private void OnexportReportToPNGOperationCompleted(object arg) {
-            if ((this.co != null)) {
+            if ((this.exportReportToPNGCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.co(this, new exportReportToPNGCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToPNGCompletedHandler(this, new exportReportToPNGCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -440,9 +440,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the export result and any error are discarded.
         /// </summary>
         private void OnexportReportToPDFOperationCompleted(object arg) {
-            if ((this.cp != null)) {
+            if ((this.exportReportToPDFCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cp(this, new exportReportToPDFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToPDFCompletedHandler(this, new exportReportToPDFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -485,9 +485,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToPPTOperationCompleted(object arg) {
-            if ((this.cq != null)) {
+            if ((this.exportReportToPPTCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cq(this, new exportReportToPPTCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToPPTCompletedHandler(this, new exportReportToPPTCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -530,9 +530,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToXLSOperationCompleted(object arg) {
-            if ((this.cr != null)) {
+            if ((this.exportReportToXLSCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cr(this, new exportReportToXLSCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToXLSCompletedHandler(this, new exportReportToXLSCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -575,9 +575,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToCSVOperationCompleted(object arg) {
-            if ((this.cs != null)) {
+            if ((this.exportReportToCSVCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cs(this, new exportReportToCSVCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToCSVCompletedHandler(this, new exportReportToCSVCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -620,9 +620,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnexportReportToRTFOperationCompleted(object arg) {
-            if ((this.ct != null)) {
+            if ((this.exportReportToRTFCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.ct(this, new exportReportToRTFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.exportReportToRTFCompletedHandler(this, new exportReportToRTFCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -662,9 +662,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the data and any error are discarded.
         /// </summary>
         private void OngetExportDataOperationCompleted(object arg) {
-            if ((this.cu != null)) {
+            if ((this.getExportDataCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cu(this, new getExportDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getExportDataCompletedHandler(this, new getExportDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -705,9 +705,9 @@ namespace Melsario.MelsarioCommandService {
         /// Carries no result. Errors are lost when nothing is subscribed.
         /// </summary>
         private void OnsetSpaceSSOPasswordOperationCompleted(object arg) {
-            if ((this.cv != null)) {
+            if ((this.setSpaceSSOPasswordCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cv(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.setSpaceSSOPasswordCompletedHandler(this, new System.ComponentModel.AsyncCompletedEventArgs(invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -747,9 +747,9 @@ namespace Melsario.MelsarioCommandService {
         /// Raised in the captured synchronization context.
         /// </summary>
         private void OnextractSalesforceDataOperationCompleted(object arg) {
-            if ((this.cw != null)) {
+            if ((this.extractSalesforceDataCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cw(this, new extractSalesforceDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.extractSalesforceDataCompletedHandler(this, new extractSalesforceDataCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
         
@@ -790,9 +790,9 @@ namespace Melsario.MelsarioCommandService {
         /// Without a subscriber, the result and any error are discarded.
         /// </summary>
         private void OngetSpaceJNLPFileOperationCompleted(object arg) {
-            if ((this.cx != null)) {
+            if ((this.getSpaceJNLPFileCompletedHandler != null)) {
                 System.Web.Services.Protocols.InvokeCompletedEventArgs invokeArgs = ((System.Web.Services.Protocols.InvokeCompletedEventArgs)(arg));
-                this.cx(this, new getSpaceJNLPFileCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
+                this.getSpaceJNLPFileCompletedHandler(this, new getSpaceJNLPFileCompletedEventArgs(invokeArgs.Results, invokeArgs.Error, invokeArgs.Cancelled, invokeArgs.UserState));
             }
         }
     }

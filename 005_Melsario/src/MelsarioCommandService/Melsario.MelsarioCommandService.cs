@@ -46,170 +46,170 @@ namespace Melsario.MelsarioCommandService {
             // Each event has its own backing field; pairing an event with the wrong field in add
             // or remove would route completion notices to another operation's subscribers, so the
             // add and remove of one event must name the same field.
-            add { CombineHandler(ref at, value); }
-            remove { RemoveHandler(ref at, value); }
+            add { CombineHandler(ref addAllowedIPAddrForAccountCompletedHandler, value); }
+            remove { RemoveHandler(ref addAllowedIPAddrForAccountCompletedHandler, value); }
         }
 
         /// <remarks/>
         public event removeAllowedIPAddrForAccountCompletedEventHandler removeAllowedIPAddrForAccountCompleted {
-            add { CombineHandler(ref au, value); }
-            remove { RemoveHandler(ref au, value); }
+            add { CombineHandler(ref removeAllowedIPAddrForAccountCompletedHandler, value); }
+            remove { RemoveHandler(ref removeAllowedIPAddrForAccountCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event setVariableInSpaceCompletedEventHandler setVariableInSpaceCompleted {
-            add { CombineHandler(ref av, value); }
-            remove { RemoveHandler(ref av, value); }
+            add { CombineHandler(ref setVariableInSpaceCompletedHandler, value); }
+            remove { RemoveHandler(ref setVariableInSpaceCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event addUserCompletedEventHandler addUserCompleted {
-            add { CombineHandler(ref aw, value); }
-            remove { RemoveHandler(ref aw, value); }
+            add { CombineHandler(ref addUserCompletedHandler, value); }
+            remove { RemoveHandler(ref addUserCompletedHandler, value); }
         }
 
         /// <remarks/>
         public event executeQueryInSpaceCompletedEventHandler executeQueryInSpaceCompleted {
-            add { CombineHandler(ref ax, value); }
-            remove { RemoveHandler(ref ax, value); }
+            add { CombineHandler(ref executeQueryInSpaceCompletedHandler, value); }
+            remove { RemoveHandler(ref executeQueryInSpaceCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event queryMoreCompletedEventHandler queryMoreCompleted {
-            add { CombineHandler(ref ay, value); }
-            remove { RemoveHandler(ref ay, value); }
+            add { CombineHandler(ref queryMoreCompletedHandler, value); }
+            remove { RemoveHandler(ref queryMoreCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event beginDataUploadCompletedEventHandler beginDataUploadCompleted {
-            add { CombineHandler(ref az, value); }
-            remove { RemoveHandler(ref az, value); }
+            add { CombineHandler(ref beginDataUploadCompletedHandler, value); }
+            remove { RemoveHandler(ref beginDataUploadCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event setDataUploadOptionsCompletedEventHandler setDataUploadOptionsCompleted {
-            add { CombineHandler(ref ba, value); }
-            remove { RemoveHandler(ref ba, value); }
+            add { CombineHandler(ref setDataUploadOptionsCompletedHandler, value); }
+            remove { RemoveHandler(ref setDataUploadOptionsCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event uploadDataCompletedEventHandler uploadDataCompleted {
-            add { CombineHandler(ref bb, value); }
-            remove { RemoveHandler(ref bb, value); }
+            add { CombineHandler(ref uploadDataCompletedHandler, value); }
+            remove { RemoveHandler(ref uploadDataCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event finishDataUploadCompletedEventHandler finishDataUploadCompleted {
-            add { CombineHandler(ref bc, value); }
-            remove { RemoveHandler(ref bc, value); }
+            add { CombineHandler(ref finishDataUploadCompletedHandler, value); }
+            remove { RemoveHandler(ref finishDataUploadCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event isDataUploadCompleteCompletedEventHandler isDataUploadCompleteCompleted {
-            add { CombineHandler(ref bd, value); }
-            remove { RemoveHandler(ref bd, value); }
+            add { CombineHandler(ref isDataUploadCompleteCompletedHandler, value); }
+            remove { RemoveHandler(ref isDataUploadCompleteCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getDataUploadStatusCompletedEventHandler getDataUploadStatusCompleted {
-            add { CombineHandler(ref be, value); }
-            remove { RemoveHandler(ref be, value); }
+            add { CombineHandler(ref getDataUploadStatusCompletedHandler, value); }
+            remove { RemoveHandler(ref getDataUploadStatusCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event isJobCompleteCompletedEventHandler isJobCompleteCompleted {
-            add { CombineHandler(ref bf, value); }
-            remove { RemoveHandler(ref bf, value); }
+            add { CombineHandler(ref isJobCompleteCompletedHandler, value); }
+            remove { RemoveHandler(ref isJobCompleteCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getJobStatusCompletedEventHandler getJobStatusCompleted {
-            add { CombineHandler(ref bg, value); }
-            remove { RemoveHandler(ref bg, value); }
+            add { CombineHandler(ref getJobStatusCompletedHandler, value); }
+            remove { RemoveHandler(ref getJobStatusCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event publishDataCompletedEventHandler publishDataCompleted {
-            add { CombineHandler(ref bh, value); }
-            remove { RemoveHandler(ref bh, value); }
+            add { CombineHandler(ref publishDataCompletedHandler, value); }
+            remove { RemoveHandler(ref publishDataCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event isPublishingCompleteCompletedEventHandler isPublishingCompleteCompleted {
-            add { CombineHandler(ref bi, value); }
-            remove { RemoveHandler(ref bi, value); }
+            add { CombineHandler(ref isPublishingCompleteCompletedHandler, value); }
+            remove { RemoveHandler(ref isPublishingCompleteCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getPublishingStatusCompletedEventHandler getPublishingStatusCompleted {
-            add { CombineHandler(ref bj, value); }
-            remove { RemoveHandler(ref bj, value); }
+            add { CombineHandler(ref getPublishingStatusCompletedHandler, value); }
+            remove { RemoveHandler(ref getPublishingStatusCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getVariablesForSpaceCompletedEventHandler getVariablesForSpaceCompleted {
-            add { CombineHandler(ref bk, value); }
-            remove { RemoveHandler(ref bk, value); }
+            add { CombineHandler(ref getVariablesForSpaceCompletedHandler, value); }
+            remove { RemoveHandler(ref getVariablesForSpaceCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getDirectoryContentsCompletedEventHandler getDirectoryContentsCompleted {
-            add { CombineHandler(ref bl, value); }
-            remove { RemoveHandler(ref bl, value); }
+            add { CombineHandler(ref getDirectoryContentsCompletedHandler, value); }
+            remove { RemoveHandler(ref getDirectoryContentsCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event getDirectoryPermissionsCompletedEventHandler getDirectoryPermissionsCompleted {
-            add { CombineHandler(ref bm, value); }
-            remove { RemoveHandler(ref bm, value); }
+            add { CombineHandler(ref getDirectoryPermissionsCompletedHandler, value); }
+            remove { RemoveHandler(ref getDirectoryPermissionsCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event setDirectoryPermissionCompletedEventHandler setDirectoryPermissionCompleted {
-            add { CombineHandler(ref bn, value); }
-            remove { RemoveHandler(ref bn, value); }
+            add { CombineHandler(ref setDirectoryPermissionCompletedHandler, value); }
+            remove { RemoveHandler(ref setDirectoryPermissionCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event setDirectoryPermissionsCompletedEventHandler setDirectoryPermissionsCompleted {
-            add { CombineHandler(ref bo, value); }
-            remove { RemoveHandler(ref bo, value); }
+            add { CombineHandler(ref setDirectoryPermissionsCompletedHandler, value); }
+            remove { RemoveHandler(ref setDirectoryPermissionsCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event copyFileOrDirectoryCompletedEventHandler copyFileOrDirectoryCompleted {
-            add { CombineHandler(ref bp, value); }
-            remove { RemoveHandler(ref bp, value); }
+            add { CombineHandler(ref copyFileOrDirectoryCompletedHandler, value); }
+            remove { RemoveHandler(ref copyFileOrDirectoryCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event copyFileCompletedEventHandler copyFileCompleted {
-            add { CombineHandler(ref bq, value); }
-            remove { RemoveHandler(ref bq, value); }
+            add { CombineHandler(ref copyFileCompletedHandler, value); }
+            remove { RemoveHandler(ref copyFileCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event deleteFileOrDirectoryCompletedEventHandler deleteFileOrDirectoryCompleted {
-            add { CombineHandler(ref br, value); }
-            remove { RemoveHandler(ref br, value); }
+            add { CombineHandler(ref deleteFileOrDirectoryCompletedHandler, value); }
+            remove { RemoveHandler(ref deleteFileOrDirectoryCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event renameFileOrDirectoryCompletedEventHandler renameFileOrDirectoryCompleted {
-            add { CombineHandler(ref bs, value); }
-            remove { RemoveHandler(ref bs, value); }
+            add { CombineHandler(ref renameFileOrDirectoryCompletedHandler, value); }
+            remove { RemoveHandler(ref renameFileOrDirectoryCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event createNewDirectoryCompletedEventHandler createNewDirectoryCompleted {
-            add { CombineHandler(ref bt, value); }
-            remove { RemoveHandler(ref bt, value); }
+            add { CombineHandler(ref createNewDirectoryCompletedHandler, value); }
+            remove { RemoveHandler(ref createNewDirectoryCompletedHandler, value); }
         }
         
         /// <remarks/>
         public event checkAndCreateDirectoryCompletedEventHandler checkAndCreateDirectoryCompleted {
-            add { CombineHandler(ref bu, value); }
-            remove { RemoveHandler(ref bu, value); }
+            add { CombineHandler(ref checkAndCreateDirectoryCompletedHandler, value); }
+            remove { RemoveHandler(ref checkAndCreateDirectoryCompletedHandler, value); }
         }
     }
 }
