@@ -104,8 +104,7 @@ namespace Melsario
             // has filled the map.
             if (stepsToId.ContainsKey(stepId))
             {
-                IFlowEntity entity = stepsToId[stepId];
-                return entity;
+                return stepsToId[stepId];
             }
             else
                 return null;
