@@ -38,7 +38,7 @@ namespace Decisions.CLI.Host.Implementations
             if (input == null) throw new ArgumentNullException("input");
             if (output == null) throw new ArgumentNullException("output");
 
-            if(log.IsDebugEnabled) log.LogDebug((object)null,"parsing line : " + line);
+            if(log.IsDebugEnabled) log.LogDebug(null,"parsing line : " + line);
             CmdLine cmdline = null;
             try
             {
@@ -57,7 +57,7 @@ namespace Decisions.CLI.Host.Implementations
             }
             catch (Exception e)
             {
-                if (log.IsErrorEnabled) log.LogError((object)null,e, "error parsing line");
+                if (log.IsErrorEnabled) log.LogError(null,e, "error parsing line");
                 throw new Exception("error parsing line",e);
             }
 
@@ -150,7 +150,7 @@ namespace Decisions.CLI.Host.Implementations
                 }
                 catch (Exception e)
                 {
-                    if (log.IsErrorEnabled) log.LogError((object)null,e, "error getting command usage for command " + item.Name);
+                    if (log.IsErrorEnabled) log.LogError(null,e, "error getting command usage for command " + item.Name);
                     throw new Exception("error getting command usage for command " + item.Name, e);
                 }
             }

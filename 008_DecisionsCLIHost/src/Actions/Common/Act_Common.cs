@@ -48,7 +48,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         // The command line is reset before rethrowing so a failed call does not
                         // leave the user stuck inside the pick list.
                         UIHelper.ResetCommandLine();
@@ -174,7 +174,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         UIHelper.ResetCommandLine();
                         throw;
                     }
@@ -242,7 +242,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         // Resetting before the rethrow keeps the user out of a pick list whose
                         // action failed.
                         UIHelper.ResetCommandLine();

@@ -38,7 +38,7 @@ namespace Decisions.CLI.Host.Actions.Common
             catch (Exception ex)
             {
                 if (log.IsErrorEnabled)
-                    log.LogError((object)null, ex, "error invoking downloadfile operation");
+                    log.LogError(null, ex, "error invoking downloadfile operation");
                 throw;
             }
 
@@ -99,7 +99,7 @@ namespace Decisions.CLI.Host.Actions.Common
                 }
                 catch (Exception ex)
                 {
-                    log.LogError((object)null, ex, string.Format("cannot open '{0}'", filename));
+                    log.LogError(null, ex, string.Format("cannot open '{0}'", filename));
                     instances.Remove(Thread.CurrentThread);
                     return;
                 }
@@ -117,7 +117,7 @@ namespace Decisions.CLI.Host.Actions.Common
                         }
                         catch (Exception ex)
                         {
-                            log.LogError((object)null, ex, string.Format("cannot delete temp directory '{0}'", dir));
+                            log.LogError(null, ex, string.Format("cannot delete temp directory '{0}'", dir));
                         }
                     }
                     finally
@@ -165,7 +165,7 @@ namespace Decisions.CLI.Host.Actions.Common
             catch (Exception ex)
             {
                 if (log.IsErrorEnabled)
-                    log.LogError((object)null, ex, "error invoking portable action callback operation");
+                    log.LogError(null, ex, "error invoking portable action callback operation");
                 throw;
             }
         }

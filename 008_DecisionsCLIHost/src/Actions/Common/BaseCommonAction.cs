@@ -167,7 +167,7 @@ namespace Decisions.CLI.Host.Actions.Common
                 {
                     // Logs, then rethrows the original exception so callers see the service error
                     // unchanged.
-                    if (log.IsErrorEnabled) log.LogError((object)null,e, "error invoking approve callback operation");
+                    if (log.IsErrorEnabled) log.LogError(null,e, "error invoking approve callback operation");
                     throw;
                 }
             }
@@ -179,7 +179,7 @@ namespace Decisions.CLI.Host.Actions.Common
                 }
                 catch (Exception e)
                 {
-                    if (log.IsErrorEnabled) log.LogError((object)null, e, "error invoking reject callback operation");
+                    if (log.IsErrorEnabled) log.LogError(null, e, "error invoking reject callback operation");
                     throw;
                 }
             }
@@ -218,7 +218,7 @@ namespace Decisions.CLI.Host.Actions.Common
                 }
                 catch (Exception e)
                 {
-                    if(log.IsErrorEnabled) log.LogError((object)null,e,"error invoking confirm callback operation");
+                    if(log.IsErrorEnabled) log.LogError(null,e,"error invoking confirm callback operation");
                     throw;
                 }
             }
@@ -251,7 +251,7 @@ namespace Decisions.CLI.Host.Actions.Common
                 }
                 catch(Exception e)
                 {
-                    if (log.IsErrorEnabled) log.LogError((object)null, e, "Error invoking DeleteEntity operation");
+                    if (log.IsErrorEnabled) log.LogError(null, e, "Error invoking DeleteEntity operation");
                     // Here the service error becomes the inner exception of a new exception; it is
                     // not rethrown as it was.
                     throw new Exception("Error invoking DeleteEntity operation",e);
@@ -272,7 +272,7 @@ namespace Decisions.CLI.Host.Actions.Common
             }
             catch (Exception e)
             {
-                if (log.IsErrorEnabled) log.LogError((object)null,e,"error invoking ProcessDisplayMethodReturnAction operation");
+                if (log.IsErrorEnabled) log.LogError(null,e,"error invoking ProcessDisplayMethodReturnAction operation");
                 throw;
             }
             // A null result prints as an empty line.
@@ -360,7 +360,7 @@ namespace Decisions.CLI.Host.Actions.Common
             }
             catch (Exception e)
             {
-                if (log.IsErrorEnabled) log.LogError((object)null,e,"error invoking downloadfile operation");
+                if (log.IsErrorEnabled) log.LogError(null,e,"error invoking downloadfile operation");
                 throw;
             }
             // Creates or truncates the file; the directory must already exist or
@@ -453,7 +453,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     }
                     catch (Exception e)
                     {
-                        if (log.IsErrorEnabled) log.LogError((object)null, e, "error invoking portable action callback operation");
+                        if (log.IsErrorEnabled) log.LogError(null, e, "error invoking portable action callback operation");
                         UIHelper.ResetCommandLine();
                         throw;
                     }

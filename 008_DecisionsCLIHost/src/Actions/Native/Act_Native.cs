@@ -47,7 +47,7 @@ namespace Decisions.CLI.Host.Actions.Native
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex,string.Format("error looking for cli action class '{0}'", action.CLIActionHandler.ClassName));
+                log.LogError(null, ex,string.Format("error looking for cli action class '{0}'", action.CLIActionHandler.ClassName));
                 throw new Exception(string.Format("error looking for cli action class '{0}'", action.CLIActionHandler.ClassName), ex);
             }
 
@@ -75,7 +75,7 @@ namespace Decisions.CLI.Host.Actions.Native
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, string.Format("error instanciating action class '{0}'", _targetClass));
+                log.LogError(null, ex, string.Format("error instanciating action class '{0}'", _targetClass));
                 throw new Exception(string.Format("error instanciating action class '{0}'", _targetClass), ex);
             }
 
@@ -88,7 +88,7 @@ namespace Decisions.CLI.Host.Actions.Native
             // Command name prefers Category over Name, lower-cased with spaces removed, so "My
             // Category" becomes "mycategory".
             _name = (action.Category ?? action.Name ?? "").ToLower().Replace(" ", "");
-            log.LogDebug((object)null, "calling GetUsage for cli action '{0}'", cliAction);
+            log.LogDebug(null, "calling GetUsage for cli action '{0}'", cliAction);
             _usage = cliAction.GetUsage() ?? "";
 
             _action = action;
@@ -114,11 +114,11 @@ namespace Decisions.CLI.Host.Actions.Native
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, string.Format("error instanciating action class '{0}'", TargetClass));
+                log.LogError(null, ex, string.Format("error instanciating action class '{0}'", TargetClass));
                 throw new Exception(string.Format("error instanciating action class '{0}'", TargetClass), ex);
             }
 
-            log.LogDebug((object)null, "executing action '{0}' : setting UserContext '{1}'", action, Global.UserContext == null ? "<NULL>" : Global.UserContext.ToString());
+            log.LogDebug(null, "executing action '{0}' : setting UserContext '{1}'", action, Global.UserContext == null ? "<NULL>" : Global.UserContext.ToString());
             // The order matters: user context, then action, then entity id, and Execute only after
             // all three are set.
             try
@@ -127,18 +127,18 @@ namespace Decisions.CLI.Host.Actions.Native
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, "error setting user context");
+                log.LogError(null, ex, "error setting user context");
                 throw new Exception("error setting user context", ex);
             }
 
-            log.LogDebug((object)null, "executing action '{0}' : setting Action", action);
+            log.LogDebug(null, "executing action '{0}' : setting Action", action);
             try
             {
                 action.SetEntityAction(_action);
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, "error setting action");
+                log.LogError(null, ex, "error setting action");
                 throw new Exception("error setting action", ex);
             }
 
@@ -150,28 +150,28 @@ namespace Decisions.CLI.Host.Actions.Native
                 {
                     if (Global.CurrentFolder == null)
                     {
-                        log.LogDebug((object)null, "executing action '{0}' : no entity is selected. Setting null entity id and type name", action);
+                        log.LogDebug(null, "executing action '{0}' : no entity is selected. Setting null entity id and type name", action);
                         action.SetEntityID(null, null);
                     }
                     else
                     {
-                        log.LogDebug((object)null, "executing action '{0}' : currentFolder = '{1}'", action, Global.CurrentFolder.FolderID ?? "<NULL>");
+                        log.LogDebug(null, "executing action '{0}' : currentFolder = '{1}'", action, Global.CurrentFolder.FolderID ?? "<NULL>");
                         action.SetEntityID(Global.CurrentFolder.FolderID, typeof(Folder).FullName);
                     }
                 }
                 else
                 {
-                    log.LogDebug((object)null, "executing action '{0}' : entityId = '{1}', entityTypeName = '{2}'", action, Global.CurrentEntity.Id ?? "<NULL>", Global.CurrentEntity.TypeName ?? "<NULL>");
+                    log.LogDebug(null, "executing action '{0}' : entityId = '{1}', entityTypeName = '{2}'", action, Global.CurrentEntity.Id ?? "<NULL>", Global.CurrentEntity.TypeName ?? "<NULL>");
                     action.SetEntityID(Global.CurrentEntity.Id, Global.CurrentEntity.TypeName);
                 }
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, "error setting entity id and typename");
+                log.LogError(null, ex, "error setting entity id and typename");
                 throw new Exception("error setting entity id and typename", ex);
             }
 
-            log.LogDebug((object)null, "executing action '{0}' : executing action...", action);
+            log.LogDebug(null, "executing action '{0}' : executing action...", action);
             try
             {
                 // Handler failures are logged and wrapped with the handler name; the original
@@ -180,7 +180,7 @@ namespace Decisions.CLI.Host.Actions.Native
             }
             catch (Exception ex)
             {
-                log.LogError((object)null, ex, string.Format("error executing action '{0}'", action));
+                log.LogError(null, ex, string.Format("error executing action '{0}'", action));
                 throw new Exception(string.Format("error executing action '{0}'", action), ex);
             }
         }
