@@ -68,11 +68,11 @@ namespace Decisions.CLI.Host.Actions.Common
             DisplayItem<string> currentItem = null;
             // Choices keep their order; only the entry whose Id equals CurrentSelection becomes
             // the preselected item.
-            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in ((MakeSelectionAction)_entityAction).Choices)
+            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in _entityAction.Choices)
             {
                 // If no Id matches, currentItem stays null and the list opens with nothing
                 // preselected.
-                if (item.Id == ((MakeSelectionAction)_entityAction).CurrentSelection)
+                if (item.Id == _entityAction.CurrentSelection)
                 {
                     currentItem = new DisplayItem<string>(item.Id, item.DisplayText);
                     itemsList.Add(currentItem);
@@ -259,11 +259,11 @@ namespace Decisions.CLI.Host.Actions.Common
         {
             List<DisplayItem<string>> itemsList = new List<DisplayItem<string>>();
             DisplayItem<string> currentItem = null;
-            // The action is cast to MakeSelectionAction to read Choices and CurrentSelection; the
-            // order and preselection rules are the same as the fixed-choice handler.
-            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in ((MakeSelectionAction)_entityAction).Choices)
+            // Choices and CurrentSelection are read from the action; the order and preselection
+            // rules are the same as the fixed-choice handler.
+            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in _entityAction.Choices)
             {
-                if (item.Id == ((MakeSelectionAction)_entityAction).CurrentSelection)
+                if (item.Id == _entityAction.CurrentSelection)
                 {
                     currentItem = new DisplayItem<string>(item.Id, item.DisplayText);
                     itemsList.Add(currentItem);
