@@ -100,8 +100,8 @@ namespace Decisions.CLI.Host.Implementations
 
             // The whole line must begin with a word-character command; everything after it becomes
             // the argument text.
-            Regex ex = new Regex(CMD_LINE_EXP, RegexOptions.IgnoreCase);
-            Match m = ex.Match(line);
+            Regex regex = new Regex(CMD_LINE_EXP, RegexOptions.IgnoreCase);
+            Match m = regex.Match(line);
 
             if (m == null || !m.Success || !m.Groups[COMMAND_GROUP_NAME].Success)
             {
@@ -121,8 +121,8 @@ namespace Decisions.CLI.Host.Implementations
 
                 log.LogDebug("parsing arguments '{0}'", argsText ?? "<NULL>");
 
-                ex = new Regex(ARGUMENT_EXP, RegexOptions.IgnoreCase);
-                m = ex.Match(argsText);
+                regex = new Regex(ARGUMENT_EXP, RegexOptions.IgnoreCase);
+                m = regex.Match(argsText);
                 // Each match yields one argument. Repeated names all stay in the array, and text
                 // that no match covers is skipped.
                 while (m != null && m.Groups[ARGUMENT_GROUP_NAME].Success)
