@@ -42,14 +42,14 @@ namespace Decisions.CLI.Host.Actions.Native
             // every type.
             list.Add( new DisplayItem<string>(null, ALL_ENTITY_TYPES) );
 
-            var dup = new HashSet<String>();
+            var seenTypeNames = new HashSet<String>();
             foreach (var entityheader in ApiHelper.FolderService.GetAllEntities(Global.UserContext, Global.CurrentFolder.FolderID))
             {
                 // Deduplicated on the full TypeName, while ShortTypeName is shown; two types that
                 // share a short name appear as two entries.
-                if (!dup.Contains(entityheader.TypeName))
+                if (!seenTypeNames.Contains(entityheader.TypeName))
                 {
-                    dup.Add(entityheader.TypeName);
+                    seenTypeNames.Add(entityheader.TypeName);
                     list.Add(new DisplayItem<String>(entityheader.TypeName, entityheader.ShortTypeName));
                 }
             }
