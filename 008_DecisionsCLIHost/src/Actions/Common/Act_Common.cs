@@ -48,7 +48,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         // The command line is reset before rethrowing so a failed call does not
                         // leave the user stuck inside the pick list.
                         UIHelper.ResetCommandLine();
@@ -68,11 +68,11 @@ namespace Decisions.CLI.Host.Actions.Common
             DisplayItem<string> currentItem = null;
             // Choices keep their order; only the entry whose Id equals CurrentSelection becomes
             // the preselected item.
-            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in ((MakeSelectionAction)_entityAction).Choices)
+            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in _entityAction.Choices)
             {
                 // If no Id matches, currentItem stays null and the list opens with nothing
                 // preselected.
-                if (item.Id == ((MakeSelectionAction)_entityAction).CurrentSelection)
+                if (item.Id == _entityAction.CurrentSelection)
                 {
                     currentItem = new DisplayItem<string>(item.Id, item.DisplayText);
                     itemsList.Add(currentItem);
@@ -174,7 +174,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         UIHelper.ResetCommandLine();
                         throw;
                     }
@@ -242,7 +242,7 @@ namespace Decisions.CLI.Host.Actions.Common
                     catch (Exception ex)
                     {
                         if (log.IsErrorEnabled)
-                            log.LogError((object)null, ex, "error invoking portable action callback operation");
+                            log.LogError(null, ex, "error invoking portable action callback operation");
                         // Resetting before the rethrow keeps the user out of a pick list whose
                         // action failed.
                         UIHelper.ResetCommandLine();
@@ -259,11 +259,11 @@ namespace Decisions.CLI.Host.Actions.Common
         {
             List<DisplayItem<string>> itemsList = new List<DisplayItem<string>>();
             DisplayItem<string> currentItem = null;
-            // The action is cast to MakeSelectionAction to read Choices and CurrentSelection; the
-            // order and preselection rules are the same as the fixed-choice handler.
-            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in ((MakeSelectionAction)_entityAction).Choices)
+            // Choices and CurrentSelection are read from the action; the order and preselection
+            // rules are the same as the fixed-choice handler.
+            foreach (TorveNor.ServiceLayer.Actions.Common.ActionSelectionItem item in _entityAction.Choices)
             {
-                if (item.Id == ((MakeSelectionAction)_entityAction).CurrentSelection)
+                if (item.Id == _entityAction.CurrentSelection)
                 {
                     currentItem = new DisplayItem<string>(item.Id, item.DisplayText);
                     itemsList.Add(currentItem);
