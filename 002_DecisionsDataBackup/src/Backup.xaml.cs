@@ -64,26 +64,26 @@ namespace Decisions.DataBackup
         private void btnFinish_Click(object sender, RoutedEventArgs e)
         {
             var result = MessageBox.Show("To proceed with backup the necessary services will be stopped and will be started after the backup process is finished. Do you want to proceed?", "Decisions DataBackup", MessageBoxButton.YesNo);
-            ServiceController sc1 = null;
-            ServiceController sc2 = null;
-            ServiceController sc3 = null;
+            ServiceController watcherService = null;
+            ServiceController serviceHostService = null;
+            ServiceController mongoService = null;
             if (result == MessageBoxResult.Yes)
             {
                 var services = ServiceController.GetServices();
 
                 // == compares service names exactly and case-sensitively. FirstOrDefault gives
                 // null when no installed service has that name.
-                sc1 = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManagerWatcher");
-                sc2 = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManager");
+                watcherService = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManagerWatcher");
+                serviceHostService = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManager");
 
-                BackupHelper.StopDecisionsServices(sc1, sc2);
+                BackupHelper.StopDecisionsServices(watcherService, serviceHostService);
 
                 if (checkBackupMongo.IsChecked == true)
                 {
-                    // sc3 stays null unless MongoDB is backed up. That way the MongoDB service is
+                    // mongoService stays null unless MongoDB is backed up. That way the MongoDB service is
                     // stopped and restarted only for a MongoDB backup.
-                    sc3 = services.FirstOrDefault(sc => sc.ServiceName == "MongoDB");
-                    BackupHelper.StopMongoDBService(sc3);
+                    mongoService = services.FirstOrDefault(sc => sc.ServiceName == "MongoDB");
+                    BackupHelper.StopMongoDBService(mongoService);
                 }
 
                 try
@@ -98,7 +98,7 @@ namespace Decisions.DataBackup
                 }
                 finally
                 {
-                    BackupHelper.StartServices(sc1, sc2, sc3);
+                    BackupHelper.StartServices(watcherService, serviceHostService, mongoService);
                 }
             }
         }

@@ -46,22 +46,22 @@ namespace Decisions.DataBackup
         private void btnFinish_Click(object sender, RoutedEventArgs e)
         {
             var result = MessageBox.Show("To proceed with restore the necessary services will be stopped and will be started after the restore process is finished. Do you want to proceed?", "Decisions DataBackup", MessageBoxButton.YesNo);
-            ServiceController sc1 = null;
-            ServiceController sc2 = null;
-            ServiceController sc3 = null;
+            ServiceController watcherService = null;
+            ServiceController serviceHostService = null;
+            ServiceController mongoService = null;
             if (result == MessageBoxResult.Yes)
             {
                 try
                 {
                     var services = ServiceController.GetServices();
-                    sc1 = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManagerWatcher");
-                    sc2 = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManager");
-                    BackupHelper.StopDecisionsServices(sc1, sc2);
+                    watcherService = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManagerWatcher");
+                    serviceHostService = services.FirstOrDefault(sc => sc.ServiceName == "ServiceHostManager");
+                    BackupHelper.StopDecisionsServices(watcherService, serviceHostService);
 
                     if (checkRestoreMongo.IsChecked == true)
                     {
-                        sc3 = services.FirstOrDefault(sc => sc.ServiceName == "MongoDB");
-                        BackupHelper.StopMongoDBService(sc3);
+                        mongoService = services.FirstOrDefault(sc => sc.ServiceName == "MongoDB");
+                        BackupHelper.StopMongoDBService(mongoService);
                     }
 
                     RestoreData();
@@ -74,7 +74,7 @@ namespace Decisions.DataBackup
                 }
                 finally
                 {
-                    BackupHelper.StartServices(sc1, sc2, sc3);
+                    BackupHelper.StartServices(watcherService, serviceHostService, mongoService);
                 }
             }
         }
