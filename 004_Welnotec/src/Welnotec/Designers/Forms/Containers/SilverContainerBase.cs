@@ -89,8 +89,8 @@ namespace Welnotec.Designers.Forms.Containers
         [TorveNor.Design.Properties.PropertyHidden]
         protected virtual SilverContainerChildInfo[] ChildrenInfo
         {
-            get => this.cm;
-            set => this.cm = value;
+            get => this.childrenInfo;
+            set => this.childrenInfo = value;
         }
 
 
@@ -165,7 +165,7 @@ namespace Welnotec.Designers.Forms.Containers
             
         }
 
-        private SilverContainerChildInfo[] cm;
+        private SilverContainerChildInfo[] childrenInfo;
         private static TorveNor.Log log = new TorveNor.Log(typeof(SilverContainerBase));
         private bool isBackgroundColorTransparent;
         private Decisions.Silverlight.UI.Utilities.DesignerColor backgroundDesignerColor;
