@@ -278,15 +278,15 @@ namespace Welnotec.Components
                 // display. When the type cannot be resolved it returns true, so the display field
                 // stays available.
                 if (StaticListItems) return false;
-                DecisionsNativeType natyveType = Type as DecisionsNativeType;
-                if (natyveType != null)
+                DecisionsNativeType nativeType = Type as DecisionsNativeType;
+                if (nativeType != null)
                 {
-                    if (string.IsNullOrEmpty(natyveType.SilverlightAssemblyQualifiedName) == false
-                        && string.IsNullOrEmpty(natyveType.FullName) == false)
+                    if (string.IsNullOrEmpty(nativeType.SilverlightAssemblyQualifiedName) == false
+                        && string.IsNullOrEmpty(nativeType.FullName) == false)
                     {
                         try
                         {
-                            Type type = natyveType.ToNativeType();
+                            Type type = nativeType.ToNativeType();
                             if ((type.IsValueType || type == typeof(string)))
                                 return false;
                         }
