@@ -18,8 +18,6 @@ namespace Welnotec.Designers.Forms.Containers
     public sealed class SilverPartContainer
         : SilverPart, IBeforeRead, IReadComplete, IFormContainer, IPrintExport
     {
-        SilverContainerChildInfo child => this.Child;
-
         public SilverPartContainer()
         {
             this.Child = null;
