@@ -80,13 +80,13 @@ namespace Welnotec.Components {
             {
                 // Returning early on an equal array stops the two setters from calling each other
                 // in a loop.
-                if (ArrayUtilities.AreEqual<string>((IEnumerable<string>)this.requiredOnOutputs, (IEnumerable<string>)value))
+                if (ArrayUtilities.AreEqual<string>(this.requiredOnOutputs, value))
                     return;
                 this.requiredOnOutputs = value;
                 this.OnPropertyChanged("RequiredOnOutputs");
                 // Copies the optional list and removes every required name; e.g. optional {A,B}
                 // with required {B} leaves {A}.
-                List<string> stringList1 = new List<string>((IEnumerable<string>)((IEnumerable<string>)(this.optionalOnOutputs ?? new string[0])));
+                List<string> stringList1 = new List<string>(this.optionalOnOutputs ?? new string[0]);
                 foreach (string key in this.requiredOnOutputs ?? new string[0])
                 {
                     if (stringList1.Contains(key))
@@ -94,7 +94,7 @@ namespace Welnotec.Components {
                 }
                 // OptionalOnOutputs is reassigned only when something was removed, which keeps the
                 // mutual updates from repeating.
-                if (!((IEnumerable<string>)(this.optionalOnOutputs ?? new string[0])).Count<string>().Equals(stringList1.Count))
+                if (!(this.optionalOnOutputs ?? new string[0]).Count<string>().Equals(stringList1.Count))
                     this.OptionalOnOutputs = stringList1.ToArray();
                 // The not-used list is derived from both lists, so it has to be refreshed after
                 // either one changes.
@@ -118,14 +118,14 @@ namespace Welnotec.Components {
             }
             set
             {
-                if (ArrayUtilities.AreEqual<string>((IEnumerable<string>)this.optionalOnOutputs, (IEnumerable<string>)value))
+                if (ArrayUtilities.AreEqual<string>(this.optionalOnOutputs, value))
                     return;
                 this.optionalOnOutputs = value;
                 this.OnPropertyChanged("OptionalOnOutputs");
                 this.OnPropertyChanged("UseAdditionalOutputProperties");
                 // Copies the required list and removes every optional name; e.g. required {A,B}
                 // with optional {A} leaves {B}.
-                List<string> stringList1 = new List<string>((IEnumerable<string>)((IEnumerable<string>)(this.requiredOnOutputs ?? new string[0])));
+                List<string> stringList1 = new List<string>(this.requiredOnOutputs ?? new string[0]);
                 foreach (string key in this.optionalOnOutputs ?? new string[0])
                 {
                     if (stringList1.Contains(key))
@@ -133,7 +133,7 @@ namespace Welnotec.Components {
                 }
                 // RequiredOnOutputs is reassigned only when something was removed, so its own
                 // equality check ends the exchange.
-                if (!((IEnumerable<string>)(this.requiredOnOutputs ?? new string[0])).Count<string>().Equals(stringList1.Count))
+                if (!(this.requiredOnOutputs ?? new string[0]).Count<string>().Equals(stringList1.Count))
                     this.RequiredOnOutputs = stringList1.ToArray();
                 this.OnPropertyChanged("NotUsedOnOutputs");
                 this.OnPropertyChanged("OutcomeScenarios");
