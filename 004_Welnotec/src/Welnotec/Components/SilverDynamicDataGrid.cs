@@ -86,16 +86,16 @@ namespace Welnotec.Components {
                 this.OnPropertyChanged("RequiredOnOutputs");
                 // Copies the optional list and removes every required name; e.g. optional {A,B}
                 // with required {B} leaves {A}.
-                List<string> stringList1 = new List<string>(this.optionalOnOutputs ?? new string[0]);
+                List<string> remainingOptional = new List<string>(this.optionalOnOutputs ?? new string[0]);
                 foreach (string key in this.requiredOnOutputs ?? new string[0])
                 {
-                    if (stringList1.Contains(key))
-                        stringList1.Remove(key);
+                    if (remainingOptional.Contains(key))
+                        remainingOptional.Remove(key);
                 }
                 // OptionalOnOutputs is reassigned only when something was removed, which keeps the
                 // mutual updates from repeating.
-                if (!(this.optionalOnOutputs ?? new string[0]).Count<string>().Equals(stringList1.Count))
-                    this.OptionalOnOutputs = stringList1.ToArray();
+                if (!(this.optionalOnOutputs ?? new string[0]).Count<string>().Equals(remainingOptional.Count))
+                    this.OptionalOnOutputs = remainingOptional.ToArray();
                 // The not-used list is derived from both lists, so it has to be refreshed after
                 // either one changes.
                 this.OnPropertyChanged("NotUsedOnOutputs");
@@ -125,16 +125,16 @@ namespace Welnotec.Components {
                 this.OnPropertyChanged("UseAdditionalOutputProperties");
                 // Copies the required list and removes every optional name; e.g. required {A,B}
                 // with optional {A} leaves {B}.
-                List<string> stringList1 = new List<string>(this.requiredOnOutputs ?? new string[0]);
+                List<string> remainingRequired = new List<string>(this.requiredOnOutputs ?? new string[0]);
                 foreach (string key in this.optionalOnOutputs ?? new string[0])
                 {
-                    if (stringList1.Contains(key))
-                        stringList1.Remove(key);
+                    if (remainingRequired.Contains(key))
+                        remainingRequired.Remove(key);
                 }
                 // RequiredOnOutputs is reassigned only when something was removed, so its own
                 // equality check ends the exchange.
-                if (!(this.requiredOnOutputs ?? new string[0]).Count<string>().Equals(stringList1.Count))
-                    this.RequiredOnOutputs = stringList1.ToArray();
+                if (!(this.requiredOnOutputs ?? new string[0]).Count<string>().Equals(remainingRequired.Count))
+                    this.RequiredOnOutputs = remainingRequired.ToArray();
                 this.OnPropertyChanged("NotUsedOnOutputs");
                 this.OnPropertyChanged("OutcomeScenarios");
             }
