@@ -278,23 +278,23 @@ namespace Welnotec.Components
             {
                 // Setting scenarios as unused removes them from both lists; names already absent
                 // leave those lists unchanged.
-                List<string> list = new List<string>(requiredOnOutputs ?? new string[0]);
-                List<string> list1 = new List<string>(optionalOnOutputs ?? new string[0]);
+                List<string> remainingRequired = new List<string>(requiredOnOutputs ?? new string[0]);
+                List<string> remainingOptional = new List<string>(optionalOnOutputs ?? new string[0]);
 
                 foreach (string s in value ?? new string[0])
                 {
-                    if (list.Contains(s))
-                        list.Remove(s);
+                    if (remainingRequired.Contains(s))
+                        remainingRequired.Remove(s);
 
-                    if (list1.Contains(s))
-                        list1.Remove(s);
+                    if (remainingOptional.Contains(s))
+                        remainingOptional.Remove(s);
                 }
 
-                if ((requiredOnOutputs ?? new string[0]).Length != list.Count)
-                    RequiredOnOutputs = list.ToArray();
+                if ((requiredOnOutputs ?? new string[0]).Length != remainingRequired.Count)
+                    RequiredOnOutputs = remainingRequired.ToArray();
 
-                if ((optionalOnOutputs ?? new string[0]).Length != list1.Count)
-                    OptionalOnOutputs = list1.ToArray();
+                if ((optionalOnOutputs ?? new string[0]).Length != remainingOptional.Count)
+                    OptionalOnOutputs = remainingOptional.ToArray();
 
                 OnPropertyChanged("NotUsedOnOutputs");
                 OnPropertyChanged("OutcomeScenarios");
