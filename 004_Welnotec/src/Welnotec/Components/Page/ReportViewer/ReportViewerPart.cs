@@ -583,14 +583,14 @@ namespace Welnotec.Components.Page.ReportViewer
                 int intVal = 0;
                 // Names are matched exactly and unknown names are ignored. An empty array gives
                 // Views.None, with no view enabled.
-                if (((IEnumerable<string>)value).Contains(DataViewName)) intVal |= (int) Views.Data;
-                if (((IEnumerable<string>)value).Contains(ChartsViewName)) intVal |= (int) Views.Charts;
-                if (((IEnumerable<string>) value).Contains(MatrixViewName)) intVal |= (int) Views.Matrix;
-                if (((IEnumerable<string>)value).Contains(TilesViewName)) intVal |= (int) Views.Tiles;
-                if (((IEnumerable<string>)value).Contains(BlurbViewName)) intVal |= (int) Views.Blurb;
-                if (((IEnumerable<string>)value).Contains(TextViewName)) intVal |= (int) Views.Text;
-                if (((IEnumerable<string>)value).Contains(CalendarViewName)) intVal |= (int) Views.Calendar;
-                if (((IEnumerable<string>)value).Contains(CellsViewName)) intVal |= (int) Views.Cells;
+                if (value.Contains(DataViewName)) intVal |= (int) Views.Data;
+                if (value.Contains(ChartsViewName)) intVal |= (int) Views.Charts;
+                if (value.Contains(MatrixViewName)) intVal |= (int) Views.Matrix;
+                if (value.Contains(TilesViewName)) intVal |= (int) Views.Tiles;
+                if (value.Contains(BlurbViewName)) intVal |= (int) Views.Blurb;
+                if (value.Contains(TextViewName)) intVal |= (int) Views.Text;
+                if (value.Contains(CalendarViewName)) intVal |= (int) Views.Calendar;
+                if (value.Contains(CellsViewName)) intVal |= (int) Views.Cells;
                 // Going through ReportViews raises that property's notifications as well. The
                 // availability flags are therefore raised twice per change.
                 ReportViews = (Views)intVal;
@@ -818,8 +818,8 @@ namespace Welnotec.Components.Page.ReportViewer
                 // this property always clears the DefaultFolder bit, even though loaded or default
                 // settings include it.
                 int intVal = 0;
-                if (((IEnumerable<string>)value).Contains(CurrentFolderName)) intVal |= (int)PickReportSource.CurrentFolder;
-                if (((IEnumerable<string>)value).Contains(RootFolderName)) intVal |= (int)PickReportSource.RootFolder;
+                if (value.Contains(CurrentFolderName)) intVal |= (int)PickReportSource.CurrentFolder;
+                if (value.Contains(RootFolderName)) intVal |= (int)PickReportSource.RootFolder;
                 PickReportSource = (PickReportSource)intVal;
                 OnPropertyChanged("SelectedPickReportSource");
                 OnPropertyChanged("ShowRootFolderSettings");
