@@ -353,14 +353,14 @@ namespace Welnotec.Components.Page.ReportViewer
                 oldViewMode = (int)stream.GetValue<ReportViewMode>("ViewMode");
             }
 
-            // The old boolean maps to SettingsSaveMode values by number: true becomes 1 and false
-            // becomes 2. An explicit "SaveGridSettingsMode" stored next to it takes precedence
+            // The old boolean maps to SettingsSaveMode values: true becomes CurrentView (1) and false
+            // becomes No (2). An explicit "SaveGridSettingsMode" stored next to it takes precedence
             // over the conversion.
             if (stream.ContainsValue("AllowSettingsPersitance"))
             {
                 bool oldSetting = stream.GetValue<bool>("AllowSettingsPersitance");
                 if (!stream.ContainsValue("SaveGridSettingsMode"))
-                    saveGridSettingsMode = (SettingsSaveMode)(oldSetting ? 1 : 2);
+                    saveGridSettingsMode = oldSetting ? SettingsSaveMode.CurrentView : SettingsSaveMode.No;
                 else
                     saveGridSettingsMode = stream.GetValue<SettingsSaveMode>("SaveGridSettingsMode");
             }
