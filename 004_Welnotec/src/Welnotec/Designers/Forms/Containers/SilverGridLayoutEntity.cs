@@ -28,7 +28,7 @@ namespace Welnotec.Designers.Forms.Containers
                 // clears the stored value.
                 if (minSize.HasValue && minSize.Value == value) return;
                 if (Double.IsNaN(value) && !minSize.HasValue) return;
-                minSize = Double.IsNaN(value) ? (double?)null : value;
+                minSize = Double.IsNaN(value) ? null : value;
                 OnPropertyChanged("MinSize");
             }
         }
@@ -42,7 +42,7 @@ namespace Welnotec.Designers.Forms.Containers
             {
                 if (maxSize.HasValue && maxSize.Value == value) return;
                 if (Double.IsNaN(value) && !maxSize.HasValue) return;
-                maxSize = Double.IsNaN(value) ? (double?)null : value;
+                maxSize = Double.IsNaN(value) ? null : value;
                 OnPropertyChanged("MaxSize");
             }
         }
@@ -60,7 +60,7 @@ namespace Welnotec.Designers.Forms.Containers
                 // Same rule as MinSize: NaN clears the size and repeats raise nothing.
                 if (requestedSize.HasValue && requestedSize.Value == value) return;
                 if (Double.IsNaN(value) && !requestedSize.HasValue) return;
-                requestedSize = Double.IsNaN(value) ? (double?)null : value;
+                requestedSize = Double.IsNaN(value) ? null : value;
                 OnPropertyChanged("RequestedSize");
             }
         }
