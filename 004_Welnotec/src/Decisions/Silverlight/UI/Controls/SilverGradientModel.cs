@@ -61,8 +61,7 @@ namespace Decisions.Silverlight.UI.Controls
             {
                 foreach (DesignerGradient gradient in e.NewItems.Cast<DesignerGradient>())
                 {
-                    var gradientStop = gradient;
-                    gradientStop.PropertyChanged += this.OnSilverGradientModelPropertyChanged;
+                    gradient.PropertyChanged += this.OnSilverGradientModelPropertyChanged;
                 }
 
                 this.UpdateDesignerGradientsProperties();
@@ -71,8 +70,7 @@ namespace Decisions.Silverlight.UI.Controls
             {
                 foreach (DesignerGradient gradient in e.OldItems.Cast<DesignerGradient>())
                 {
-                    var gradientStop = gradient;
-                    gradientStop.PropertyChanged -= this.OnSilverGradientModelPropertyChanged;
+                    gradient.PropertyChanged -= this.OnSilverGradientModelPropertyChanged;
                 }
 
                 this.UpdateDesignerGradientsProperties();
