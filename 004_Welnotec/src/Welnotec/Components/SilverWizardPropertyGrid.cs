@@ -243,9 +243,7 @@ namespace Welnotec.Components
             {
                 // Null lists count as empty so a fresh component shows every path as unused.
                 var usedPaths = (this.optionalOnOutputs ?? new string[] { }).Concat(this.requiredOnOutputs ?? new string[] { }).ToArray();
-                var notUsedPaths = (this.OutcomePaths ?? new string[] { }).Where(p => !usedPaths.Contains(p)).ToArray();
-
-                return notUsedPaths;
+                return (this.OutcomePaths ?? new string[] { }).Where(p => !usedPaths.Contains(p)).ToArray();
             }
             // Moving items to "not used" removes them from both lists; items absent from both are
             // ignored.

@@ -58,9 +58,7 @@ namespace Welnotec.Components.Page.Charts
         /// </summary>
         public ExportElement Export(PrintExportContext context)
         {
-            var exportChartLegend = new ExportChartLegend { ChartPartId = ChartID.ToString() };
-
-            return exportChartLegend;
+            return new ExportChartLegend { ChartPartId = ChartID.ToString() };
         }
     }
 }

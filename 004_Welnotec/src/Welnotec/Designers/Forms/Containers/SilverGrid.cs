@@ -290,8 +290,7 @@ namespace Welnotec.Designers.Forms.Containers
                 rows.Add(new ExportLayoutGridRow() { RequestedHeight = rowsheights == null || rowsheights.Length <= currRow ? null : rowsheights[currRow], Cells = new ExportLayoutGridCell[0] });
             }
 
-            ExportElement grid = new ExportLayoutGrid() { Rows = rows.ToArray(), Columns = columns.ToArray() };
-            return grid;
+            return new ExportLayoutGrid() { Rows = rows.ToArray(), Columns = columns.ToArray() };
         }
 
         #region CHILDREN_READ_SAVE
