@@ -196,8 +196,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 foreach (ValidationIssue bug in results)
                 {
-                    ValidationIssue zz = bug;
-                    FormCustomRule src = zz.Source as FormCustomRule;
+                    FormCustomRule src = bug.Source as FormCustomRule;
                     bool asscociatedToControl = false;
                     if (src != null)
                     {
@@ -209,10 +208,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                     new ValidationIssue()
                                     {
                                         Source = allnames[apply],
-                                        Reason = zz.Reason,
-                                        Details = zz.Details,
-                                        Level = zz.Level,
-                                        ReferenceProperty = zz.ReferenceProperty
+                                        Reason = bug.Reason,
+                                        Details = bug.Details,
+                                        Level = bug.Level,
+                                        ReferenceProperty = bug.ReferenceProperty
                                     }
                                 );
                                 asscociatedToControl = true;
@@ -222,16 +221,16 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                     if (!asscociatedToControl)
                     {
-                        if (zz.Source != null)
+                        if (bug.Source != null)
                         {
 
-                            if (zz.Source.GetType() == typeof(FormCustomRule))
+                            if (bug.Source.GetType() == typeof(FormCustomRule))
                             {
-                                zz.Source = null;
+                                bug.Source = null;
                             }
                         }
 
-                        boggy.Add(zz);
+                        boggy.Add(bug);
                     }
                 }
             }
@@ -245,21 +244,20 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     int i = 0;
                     foreach (ValidationIssue in_boggy in boggy)
                     {
-                        ValidationIssue zz = in_boggy;
-                        if (zz.Source is ContentBase<object>)
+                        if (in_boggy.Source is ContentBase<object>)
                         {
-                            ContentBase<object> thebase = (ContentBase<object>)zz.Source;
+                            ContentBase<object> thebase = (ContentBase<object>)in_boggy.Source;
                             string compareMe = thebase.ComponentName.Replace(" ", "");
                             List<string> foundStuff = new List<string>();
                             if (tempDict.ContainsKey(compareMe))
                             {
                                 foundStuff = tempDict[compareMe];
-                                foundStuff.Add(zz.Reason);
+                                foundStuff.Add(in_boggy.Reason);
                                 tempDict[compareMe] = foundStuff;
                             }
                             else
                             {
-                                foundStuff.Add(zz.Reason);
+                                foundStuff.Add(in_boggy.Reason);
                                 tempDict.Add(compareMe, foundStuff);
                             }
                         }
