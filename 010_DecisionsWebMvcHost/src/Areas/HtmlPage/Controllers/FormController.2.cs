@@ -189,29 +189,29 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             results.AddRange(CustomValidations(contextData, allnamesFiltered, outcomePath).ToList());
 
             // Look to see if we need to add to the results list
-            FormServiceClient CustomRuleToControl = new FormServiceClient();
+            FormServiceClient processFormService = new FormServiceClient();
 
-            HashSet<ValidationIssue> boggy = new HashSet<ValidationIssue>();
+            HashSet<ValidationIssue> controlIssues = new HashSet<ValidationIssue>();
             if (results.Count > 0)
             {
-                foreach (ValidationIssue bug in results)
+                foreach (ValidationIssue issue in results)
                 {
-                    FormCustomRule src = bug.Source as FormCustomRule;
+                    FormCustomRule customRule = issue.Source as FormCustomRule;
                     bool asscociatedToControl = false;
-                    if (src != null)
+                    if (customRule != null)
                     {
-                        foreach (string apply in src.ApplyToControls ?? new string[0])
+                        foreach (string apply in customRule.ApplyToControls ?? new string[0])
                         {
                             if (allnames.ContainsKey(apply))
                             {
-                                boggy.Add(
+                                controlIssues.Add(
                                     new ValidationIssue()
                                     {
                                         Source = allnames[apply],
-                                        Reason = bug.Reason,
-                                        Details = bug.Details,
-                                        Level = bug.Level,
-                                        ReferenceProperty = bug.ReferenceProperty
+                                        Reason = issue.Reason,
+                                        Details = issue.Details,
+                                        Level = issue.Level,
+                                        ReferenceProperty = issue.ReferenceProperty
                                     }
                                 );
                                 asscociatedToControl = true;
@@ -221,59 +221,59 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                     if (!asscociatedToControl)
                     {
-                        if (bug.Source != null)
+                        if (issue.Source != null)
                         {
 
-                            if (bug.Source.GetType() == typeof(FormCustomRule))
+                            if (issue.Source.GetType() == typeof(FormCustomRule))
                             {
-                                bug.Source = null;
+                                issue.Source = null;
                             }
                         }
 
-                        boggy.Add(bug);
+                        controlIssues.Add(issue);
                     }
                 }
             }
 
-            if (boggy != null)
+            if (controlIssues != null)
             {
-                if (boggy.ToArray().Length > 0)
+                if (controlIssues.ToArray().Length > 0)
                 {
-                    Dictionary<string, List<string>> tempDict = new System.Collections.Generic.Dictionary<string, List<string>>();
+                    Dictionary<string, List<string>> reasonsByComponent = new System.Collections.Generic.Dictionary<string, List<string>>();
 
                     int i = 0;
-                    foreach (ValidationIssue in_boggy in boggy)
+                    foreach (ValidationIssue issue in controlIssues)
                     {
-                        if (in_boggy.Source is ContentBase<object>)
+                        if (issue.Source is ContentBase<object>)
                         {
-                            ContentBase<object> thebase = (ContentBase<object>)in_boggy.Source;
-                            string compareMe = thebase.ComponentName.Replace(" ", "");
-                            List<string> foundStuff = new List<string>();
-                            if (tempDict.ContainsKey(compareMe))
+                            ContentBase<object> component = (ContentBase<object>)issue.Source;
+                            string componentName = component.ComponentName.Replace(" ", "");
+                            List<string> reasons = new List<string>();
+                            if (reasonsByComponent.ContainsKey(componentName))
                             {
-                                foundStuff = tempDict[compareMe];
-                                foundStuff.Add(in_boggy.Reason);
-                                tempDict[compareMe] = foundStuff;
+                                reasons = reasonsByComponent[componentName];
+                                reasons.Add(issue.Reason);
+                                reasonsByComponent[componentName] = reasons;
                             }
                             else
                             {
-                                foundStuff.Add(in_boggy.Reason);
-                                tempDict.Add(compareMe, foundStuff);
+                                reasons.Add(issue.Reason);
+                                reasonsByComponent.Add(componentName, reasons);
                             }
                         }
                     }
 
-                    if (tempDict.Count > 0)
+                    if (reasonsByComponent.Count > 0)
                     {
                         var serializer = new JavaScriptSerializer();
-                        var serialzedObject = serializer.Serialize(tempDict);
+                        var serialzedObject = serializer.Serialize(reasonsByComponent);
                         var serializedOutcome = serializer.Serialize(outcomePath);
 
                         return JavaScript("handleError(" + serialzedObject + "," + serializedOutcome + ")");
                     }
                     else
                     {
-                        var flow_instruction = CustomRuleToControl.ProcessForm(
+                        var flow_instruction = processFormService.ProcessForm(
                             UserContextHolder.GetCurrentUserContext(),
                             flowId,
                             stepId,
@@ -284,7 +284,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     }
                 }
             }
-            var flow_instruction_2 = CustomRuleToControl.ProcessForm(
+            var flow_instruction_2 = processFormService.ProcessForm(
                         UserContextHolder.GetCurrentUserContext(),
                         flowId,
                         stepId,
