@@ -142,7 +142,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             // Perform validation of input
             List<FormCustomRule> validationRules = new List<FormCustomRule>();
-            dynamic list = ((dynamic)Helpers.Helpers.RulesData["CUSTOMRULES"] == null ? new FormCustomRule[0] : ((dynamic)Helpers.Helpers.RulesData["CUSTOMRULES"]).ToArray());
+            dynamic list = (Helpers.Helpers.RulesData["CUSTOMRULES"] == null ? new FormCustomRule[0] : Helpers.Helpers.RulesData["CUSTOMRULES"].ToArray());
 
             validationRules = ((FormCustomRule[])list ?? new FormCustomRule[0])
                     .Where(rule => rule.RuleType == "Mandatory" && rule.ApplyToControls.Any()).ToList();

@@ -64,7 +64,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             catch
             {
-                if (instruction is BaseFormInSessionInstruction && !string.IsNullOrWhiteSpace(((BaseFormInSessionInstruction)instruction).MessageIfFormOrFlowIsNotCurrent))
+                if (instruction is BaseFormInSessionInstruction && !string.IsNullOrWhiteSpace(instruction.MessageIfFormOrFlowIsNotCurrent))
                     return null;
                 else
                     throw;
