@@ -285,8 +285,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 // least one row in the list.
                                 foreach (string key in csvGridData.ElementAt(0).Keys)
                                 {
-                                    string gridKey = key;
-                                    gridItem.Add(gridKey, string.Empty);
+                                    gridItem.Add(key, string.Empty);
                                 }
                                 csvGridData.Insert(selectedRowID, gridItem);
                                 break;
@@ -296,8 +295,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 Dictionary<string, string> gridItem = new Dictionary<string, string>();
                                 foreach (string key in csvGridData.ElementAt(0).Keys)
                                 {
-                                    string gridKey = key;
-                                    gridItem.Add(gridKey, string.Empty);
+                                    gridItem.Add(key, string.Empty);
                                 }
 
                                 csvGridData.Insert(selectedRowID + 1, gridItem);
@@ -420,10 +418,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                         foreach(string key in csvGridData.ElementAt(rowStartCount).Keys)
                         {
-                            string keyName = key;
                             // A row is written only if at least one of its cells is non-empty, so
                             // rows that are entirely blank are left out of the download.
-                            if(!string.IsNullOrEmpty(csvGridData.ElementAt(rowStartCount)[keyName]))
+                            if(!string.IsNullOrEmpty(csvGridData.ElementAt(rowStartCount)[key]))
                             {
                                 isRowHasData = true;
                             }
@@ -436,9 +433,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             //Loop each column from first until the last
                             foreach (string key in csvGridData.ElementAt(rowStartCount).Keys)
                             {
-                                string cellKey = key;
                                 //Record content of each column with column delimiter
-                                fileContent = fileContent + "<td style=\"border:1px black solid\">" + HttpUtility.HtmlEncode(csvGridData.ElementAt(rowStartCount)[cellKey]) + "</td>";
+                                fileContent = fileContent + "<td style=\"border:1px black solid\">" + HttpUtility.HtmlEncode(csvGridData.ElementAt(rowStartCount)[key]) + "</td>";
                             }
                             fileContent = fileContent + "</tr>";
                         }

@@ -204,8 +204,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 			var ruleResults = new List<Tuple<string, bool?>>();
 
-			var data_payload = formInputsDict;
-
 			foreach (var rule in validRules)
 			{
 				foreach (var input in rule.RuleInputs ?? new FormCustomRuleInput[0])
@@ -219,7 +217,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 							{
 								if (data.Name.Equals(key))
 								{
-									data_payload.Add(key, data.OutputValue);
+									formInputsDict.Add(key, data.OutputValue);
 								}
 							}
 						}
@@ -232,7 +230,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 				foreach (var rule in validRules)
 				{
-					ruleResults.Add(InternalRun(data_payload, flowTrackingId, rule));
+					ruleResults.Add(InternalRun(formInputsDict, flowTrackingId, rule));
 				}
 			}
 			else
@@ -241,7 +239,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				{
 					if (rule.RuleName.Equals(eventData.Split('$')[0]))
 					{
-						ruleResults.Add(InternalRun(data_payload, flowTrackingId, rule));
+						ruleResults.Add(InternalRun(formInputsDict, flowTrackingId, rule));
 					}
 				}
 			}

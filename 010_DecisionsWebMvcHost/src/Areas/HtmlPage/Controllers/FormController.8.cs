@@ -139,9 +139,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
             // AllowGet is required because MVC's JsonResult refuses GET requests by default.
-            var JsonResultObj = new DecisionsJsonResult { Data = returnArray, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-            return JsonResultObj;
+            return new DecisionsJsonResult { Data = returnArray, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
 
         /// <summary>
