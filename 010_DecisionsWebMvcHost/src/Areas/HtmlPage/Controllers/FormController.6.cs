@@ -336,14 +336,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			FormCollectiondata.Add("ValidationDataFromVisibility", validatedControlIds);
 
 			var jsonComponents = serializer.Serialize(componentsOut);
-			int figureOutDefaultVal = 0;
+			int seenResults = 0;
 			bool newValue = false;
 			foreach (var ruleResult in ruleResults)
 			{
-				if (figureOutDefaultVal == 0)
+				if (seenResults == 0)
 				{
 					newValue = Convert.ToBoolean(ruleResult.Item2);
-					figureOutDefaultVal += 1;
+					seenResults += 1;
 				}
 			}
 
@@ -471,20 +471,20 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			var inputData = GetInputData(rawData, rule.RuleInputs ?? new FormCustomRuleInput[0]);
 			var fs = new FormServiceClient();
 
-			bool? resultString = null;
+			bool? result = null;
 			try
 			{
 				if (inputData != null)
 				{
 					if (inputData.Length > 1)
 					{
-						resultString = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId, inputData);
+						result = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId, inputData);
 					}
 					else
 					{
 						if (inputData.FirstOrDefault().OutputValue != null)
 
-							resultString = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId,
+							result = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId,
 								inputData);
 					}
 				}
@@ -493,7 +493,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 			}
 
-			return new Tuple<string, bool?>(rule.RuleName, resultString);
+			return new Tuple<string, bool?>(rule.RuleName, result);
 		}
 	}
 

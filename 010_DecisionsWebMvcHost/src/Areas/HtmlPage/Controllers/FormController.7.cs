@@ -42,11 +42,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         case "SilverPasswordBox":
                             int minLen = contentControl.MinimumLength;
                             dataname = contentControl.DataName;
-                            var pwobj = formdata.Where(s => s.Name == dataname).Select(s => s.OutputValue != null ? s.OutputValue.ToString() : null);
+                            var passwordValues = formdata.Where(s => s.Name == dataname).Select(s => s.OutputValue != null ? s.OutputValue.ToString() : null);
                             // FirstOrDefault gives null when no pair matches the data name or the
                             // value is null; the length check is then skipped. Count() is the
                             // number of characters in the value's string form.
-                            if (pwobj.FirstOrDefault() != null && minLen > pwobj.FirstOrDefault().Count())
+                            if (passwordValues.FirstOrDefault() != null && minLen > passwordValues.FirstOrDefault().Count())
                             {
                                 return new ValidationIssue[]
                          {
@@ -84,15 +84,15 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         case "SilverFileUpload":
                             int fileLength = contentControl.MaxFileSize;
                             dataname = contentControl.DataName;
-                            var fuploaddata = formdata.FirstOrDefault(s => s.Name == dataname);
-                            if (fuploaddata != null)
+                            var fileUploadData = formdata.FirstOrDefault(s => s.Name == dataname);
+                            if (fileUploadData != null)
                             {
                                 if (contentControl.OutputType == Welnotec.Components.SilverFileUpload.FileOutputType.FileData)
                                 {
-                                    var filenput = fuploaddata.OutputValue as FileData;
-                                    if (filenput != null)
+                                    var fileInput = fileUploadData.OutputValue as FileData;
+                                    if (fileInput != null)
                                     {
-                                        var filesize = filenput.Contents.LongCount();
+                                        var filesize = fileInput.Contents.LongCount();
                                         // Integer division rounds down, so the limit is in whole
                                         // kilobytes: with MaxFileSize 100, a 103,423-byte file is
                                         // 100 KB and passes, while 103,424 bytes is 101 KB and
@@ -111,7 +111,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 {
                                     // The value is expected as raw bytes, so the size is measured
                                     // on the decoded data, not on the base64 text.
-                                    var base64Input = fuploaddata.OutputValue as byte[];
+                                    var base64Input = fileUploadData.OutputValue as byte[];
                                     if (base64Input != null)
                                     {
                                         var filesize = base64Input.LongCount();
@@ -131,32 +131,32 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         case "SilverMultiFileUpload":
                             int maxLen = contentControl.MaxFileSize;
                             dataname = contentControl.DataName;
-                            var muploaddata = formdata.FirstOrDefault(s => s.Name == dataname);
-                            if (muploaddata != null)
+                            var multiFileUploadData = formdata.FirstOrDefault(s => s.Name == dataname);
+                            if (multiFileUploadData != null)
                             {
                                 if (contentControl.MultiOutputType == Welnotec.Components.SilverMultiFileUpload.MultiFileOutputType.FileData)
                                 {
                                     // Stays null unless a file is over the limit, so a clean
                                     // upload falls through to the required check. Every oversized
                                     // file gets its own fatal issue naming the file.
-                                    List<ValidationIssue> outerfilesize = null;
-                                    var filenput = muploaddata.OutputValue as FileData[];
-                                    if (filenput != null)
+                                    List<ValidationIssue> fileSizeIssues = null;
+                                    var fileInputs = multiFileUploadData.OutputValue as FileData[];
+                                    if (fileInputs != null)
                                     {
-                                        foreach (FileData filed in filenput)
+                                        foreach (FileData fileInput in fileInputs)
                                         {
-                                            var filesize = filed.Contents.LongCount();
+                                            var filesize = fileInput.Contents.LongCount();
                                             var kb = filesize / 1024;
                                             if (kb > maxLen)
                                             {
-                                                if (outerfilesize == null) outerfilesize = new List<ValidationIssue>();
-                                                outerfilesize.Add(new ValidationIssue(contentControl, string.Format("{0}, File size is greater than MaxFileSize", filed.FileName), null, BreakLevel.Fatal));
+                                                if (fileSizeIssues == null) fileSizeIssues = new List<ValidationIssue>();
+                                                fileSizeIssues.Add(new ValidationIssue(contentControl, string.Format("{0}, File size is greater than MaxFileSize", fileInput.FileName), null, BreakLevel.Fatal));
                                             }
                                         }
                                     }
-                                    if (outerfilesize != null)
+                                    if (fileSizeIssues != null)
                                     {
-                                        return outerfilesize.ToArray();
+                                        return fileSizeIssues.ToArray();
                                     }
                                 }
                             }

@@ -175,13 +175,13 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
                 var configStorage = new TorveNor.ServiceLayer.Services.ConfigurationStorage.ConfigurationStorageServiceClient();
-                TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[] propertyElementTypesss =
+                TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[] propertyElementTypes =
                     (TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[])contextParameterModel.ContextProviderNode.EditorConfigurationValues[0].OutputValue;
-                TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter propertyElementFillllter =
+                TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter propertyElementFilter =
                     (TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter)contextParameterModel.ContextProviderNode.EditorConfigurationValues[1].OutputValue;
 
                 var SubNodes = configStorage.GetSubElementsForTree(userContext, treeItem.Id,
-                    true, propertyElementTypesss, propertyElementFillllter);
+                    true, propertyElementTypes, propertyElementFilter);
                 foreach (var subNode in SubNodes)
                 {
                     // Reassigning carries the accumulator through the recursion, so elements are
