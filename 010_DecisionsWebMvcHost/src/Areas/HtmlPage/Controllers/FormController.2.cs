@@ -241,7 +241,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 {
                     Dictionary<string, List<string>> reasonsByComponent = new System.Collections.Generic.Dictionary<string, List<string>>();
 
-                    int i = 0;
                     foreach (ValidationIssue issue in controlIssues)
                     {
                         if (issue.Source is ContentBase<object>)

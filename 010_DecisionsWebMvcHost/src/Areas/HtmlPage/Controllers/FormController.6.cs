@@ -83,8 +83,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 				if (data.OutputValue != null)
 				{
-					var type = data.OutputValue.GetType().Name;
-
 					if (data.OutputValue.GetType().Name == "DateTime")
 					{
 						DateTime date = (DateTime) data.OutputValue;
@@ -94,8 +92,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 					}
 				}
 			}
-
-			var formDataDics = new List<FormVisibilityRule>();
 
 			var inputData = visibilityRules.Select(h => h.RuleInputs)
 				.Where(i => i != null && i.Length > 0).ExpandLists().Distinct(new FormCustomRuleInputDataComparer()).ToArray();

@@ -64,7 +64,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             }
 
-            var comp = formComponentsDictionary.Where(fc => fc.Key == componentname);
 
 
 
@@ -75,7 +74,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         public JsonResult LoadElementRegistrationPickerItems(string editingContextId, string path)
         {
             var elementForTree = new ElementForTree();
-            var absoluteNodeIds = new List<ElementForTree>();
             var elementRegistrationPickerItems = new List<string>();
 
             var userContext = UserContextHolder.GetCurrentUserContext();
@@ -153,8 +151,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // snapshot again to get the same type and filter settings used at the root.
             if (!treeItem.IsElement)
             {
-
-                var absoluteNodeIds = new List<ElementForTree>();
 
                 var userContext = UserContextHolder.GetCurrentUserContext();
 
