@@ -14,8 +14,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             if (string.IsNullOrEmpty(value) == true)
                 return null;
 
-            ApprovalChain listData = Host.Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value) as ApprovalChain;
-            return listData;
+            return Host.Models.PropertyGrid.DynamicObjectContextProvider.GetRegisteredObject(value) as ApprovalChain;
         }
     }
 }

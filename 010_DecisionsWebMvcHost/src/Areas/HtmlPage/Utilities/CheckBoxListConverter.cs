@@ -14,9 +14,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             if (String.IsNullOrEmpty(value))
                 return null;
 
-            var checkboxList = DynamicObjectContextProvider.GetRegisteredObject(value);
-
-            return checkboxList;
+            return DynamicObjectContextProvider.GetRegisteredObject(value);
         }
 
     }

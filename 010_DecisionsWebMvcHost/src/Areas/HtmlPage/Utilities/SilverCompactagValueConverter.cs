@@ -17,10 +17,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
             if (string.IsNullOrEmpty(value))
                 return result.ToArray();
             string[] list = value.Split(',');
-            string[] old_list = new string[list.Length];
             for (int i = 0; i < list.Length; i++)
             {
-                old_list[i] = list[i];
                 result.Add(new TagData { Tag = list[i] });
             }
             return result.ToArray();
