@@ -23,7 +23,6 @@ namespace Decisions.Web.Mvc.Host.Helpers
         {
             if (!string.IsNullOrEmpty(model.TypedComponent.DataName))
             {
-                TD nll = default(TD);
                 object val;
                 if (model.FormData.TryGetValue(model.TypedComponent.DataName, out val))
                 {
@@ -40,7 +39,7 @@ namespace Decisions.Web.Mvc.Host.Helpers
                         convertedVal = val is IConvertible ? Convert.ChangeType(val, typeof(TD), null) : val;
                     }
                     // A null posted value yields default(TD) rather than DefaultValue.
-                    return convertedVal == null?nll: (TD)convertedVal;
+                    return convertedVal == null?default(TD): (TD)convertedVal;
                 }
             }
             return model.TypedComponent.DefaultValue;

@@ -50,8 +50,7 @@ namespace Decisions.Web.Mvc.Host.Models.PropertyGrid
             {
                 if (DynamicObjectHolderDictionary.ContainsKey(dynamicEditingContextID))
                 {
-                    object ret = DynamicObjectHolderDictionary[dynamicEditingContextID];
-                    return ret;
+                    return DynamicObjectHolderDictionary[dynamicEditingContextID];
                 }
             }
             return null;
