@@ -69,12 +69,12 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
 
                     // The result keeps the grid's length; slots past the last accepted index stay
                     // null.
-                    dynamic[] resultpHolder = (dynamic[])dynamicObjectsContainer.Clone();
+                    dynamic[] resultHolder = (dynamic[])dynamicObjectsContainer.Clone();
 
                     //--Clear the cloned container
-                    for (var i = 0; i < resultpHolder.Length; i++)
+                    for (var i = 0; i < resultHolder.Length; i++)
                     {
-                        resultpHolder[i] = null;
+                        resultHolder[i] = null;
                     }
 
                     int containerlength = System.Convert.ToInt32(mapProperty);
@@ -89,17 +89,17 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Utilities
                             int selectedIndex;
                             // Entries that are not numbers or fall outside 1..row count are
                             // skipped without taking a slot.
-                            if (x < resultpHolder.Length
+                            if (x < resultHolder.Length
                                 && int.TryParse(singleValue, out selectedIndex)
                                 && selectedIndex >= 1
                                 && selectedIndex <= dynamicObjectsContainer.Length)
                             {
-                                resultpHolder[x] = dynamicObjectsContainer[selectedIndex - 1];
+                                resultHolder[x] = dynamicObjectsContainer[selectedIndex - 1];
                                 x++;
                             }
                         }
                     }
-                    return resultpHolder;
+                    return resultHolder;
                 }
                 return null;
             }
