@@ -98,11 +98,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         public JsonResult UpdateEditedCellValueDynamicDataGrid(string contextIDForFormData, string contextIDForProcessedData, string rowId, string colId, string colName, string newValue)
         {
            
-            dynamic sourceDataregisteredObject1 = DynamicObjectContextProvider.GetRegisteredObject(contextIDForFormData);
-            dynamic processedDataregisteredObject1 = DynamicObjectContextProvider.GetRegisteredObject(contextIDForProcessedData);
-            if (sourceDataregisteredObject1 != null)
+            dynamic sourceDataRegisteredObject = DynamicObjectContextProvider.GetRegisteredObject(contextIDForFormData);
+            dynamic processedDataRegisteredObject = DynamicObjectContextProvider.GetRegisteredObject(contextIDForProcessedData);
+            if (sourceDataRegisteredObject != null)
             {
-                dynamic[] arrUpdated = (object[])sourceDataregisteredObject1;
+                dynamic[] arrUpdated = (object[])sourceDataRegisteredObject;
                 if (Convert.ToInt32(rowId) > 0)
                     rowId = (Convert.ToInt32(rowId) - 1).ToString();
                 
@@ -149,7 +149,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             return new DecisionsJsonResult()
             {
-                Data = sourceDataregisteredObject1,
+                Data = sourceDataRegisteredObject,
                 JsonRequestBehavior = JsonRequestBehavior.AllowGet
             };
         }

@@ -463,7 +463,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 if (listValidations.ToArray().Length > 0)
                 {
-                    var dictValidationCongtrols = new Dictionary<string, List<string>>();
+                    var dictValidationControls = new Dictionary<string, List<string>>();
                     foreach (ValidationIssue issue in listValidations)
                     {
                         if (issue.Source is Welnotec.Components.ContentBase<object>)
@@ -471,20 +471,20 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                             Welnotec.Components.ContentBase<object> contentBase = (Welnotec.Components.ContentBase<object>)issue.Source;
                             string componentName = contentBase.ComponentName.Replace(" ", "");
                             List<string> listValidationReasons = new List<string>();
-                            if (dictValidationCongtrols.ContainsKey(componentName))
+                            if (dictValidationControls.ContainsKey(componentName))
                             {
-                                listValidationReasons = dictValidationCongtrols[componentName];
+                                listValidationReasons = dictValidationControls[componentName];
                                 listValidationReasons.Add(issue.Reason);
-                                dictValidationCongtrols[componentName] = listValidationReasons;
+                                dictValidationControls[componentName] = listValidationReasons;
                             }
                             else
                             {
                                 listValidationReasons.Add(issue.Reason);
-                                dictValidationCongtrols.Add(componentName, listValidationReasons);
+                                dictValidationControls.Add(componentName, listValidationReasons);
                             }
                         }
                     }
-                    string _formErrors = serializer.Serialize(dictValidationCongtrols);
+                    string _formErrors = serializer.Serialize(dictValidationControls);
                     
                         TempData["CustomRule"] = "handleError(" + _formErrors + ")";
                         return JavaScript("handleError(" + _formErrors + ")");
