@@ -142,7 +142,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             // Perform validation of input
             List<FormCustomRule> validationRules = new List<FormCustomRule>();
-            dynamic list = ((dynamic)Helpers.Helpers.RulesData["CUSTOMRULES"] == null ? new FormCustomRule[0] : ((dynamic)Helpers.Helpers.RulesData["CUSTOMRULES"]).ToArray());
+            dynamic list = (Helpers.Helpers.RulesData["CUSTOMRULES"] == null ? new FormCustomRule[0] : Helpers.Helpers.RulesData["CUSTOMRULES"].ToArray());
 
             validationRules = ((FormCustomRule[])list ?? new FormCustomRule[0])
                     .Where(rule => rule.RuleType == "Mandatory" && rule.ApplyToControls.Any()).ToList();
@@ -189,30 +189,29 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             results.AddRange(CustomValidations(contextData, allnamesFiltered, outcomePath).ToList());
 
             // Look to see if we need to add to the results list
-            FormServiceClient CustomRuleToControl = new FormServiceClient();
+            FormServiceClient processFormService = new FormServiceClient();
 
-            HashSet<ValidationIssue> boggy = new HashSet<ValidationIssue>();
+            HashSet<ValidationIssue> controlIssues = new HashSet<ValidationIssue>();
             if (results.Count > 0)
             {
-                foreach (ValidationIssue bug in results)
+                foreach (ValidationIssue issue in results)
                 {
-                    ValidationIssue zz = bug;
-                    FormCustomRule src = zz.Source as FormCustomRule;
+                    FormCustomRule customRule = issue.Source as FormCustomRule;
                     bool asscociatedToControl = false;
-                    if (src != null)
+                    if (customRule != null)
                     {
-                        foreach (string apply in src.ApplyToControls ?? new string[0])
+                        foreach (string apply in customRule.ApplyToControls ?? new string[0])
                         {
                             if (allnames.ContainsKey(apply))
                             {
-                                boggy.Add(
+                                controlIssues.Add(
                                     new ValidationIssue()
                                     {
                                         Source = allnames[apply],
-                                        Reason = zz.Reason,
-                                        Details = zz.Details,
-                                        Level = zz.Level,
-                                        ReferenceProperty = zz.ReferenceProperty
+                                        Reason = issue.Reason,
+                                        Details = issue.Details,
+                                        Level = issue.Level,
+                                        ReferenceProperty = issue.ReferenceProperty
                                     }
                                 );
                                 asscociatedToControl = true;
@@ -222,60 +221,58 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                     if (!asscociatedToControl)
                     {
-                        if (zz.Source != null)
+                        if (issue.Source != null)
                         {
 
-                            if (zz.Source.GetType() == typeof(FormCustomRule))
+                            if (issue.Source.GetType() == typeof(FormCustomRule))
                             {
-                                zz.Source = null;
+                                issue.Source = null;
                             }
                         }
 
-                        boggy.Add(zz);
+                        controlIssues.Add(issue);
                     }
                 }
             }
 
-            if (boggy != null)
+            if (controlIssues != null)
             {
-                if (boggy.ToArray().Length > 0)
+                if (controlIssues.ToArray().Length > 0)
                 {
-                    Dictionary<string, List<string>> tempDict = new System.Collections.Generic.Dictionary<string, List<string>>();
+                    Dictionary<string, List<string>> reasonsByComponent = new System.Collections.Generic.Dictionary<string, List<string>>();
 
-                    int i = 0;
-                    foreach (ValidationIssue in_boggy in boggy)
+                    foreach (ValidationIssue issue in controlIssues)
                     {
-                        ValidationIssue zz = in_boggy;
-                        if (zz.Source is ContentBase<object>)
+                        if (issue.Source is ContentBase<object>)
                         {
-                            ContentBase<object> thebase = (ContentBase<object>)zz.Source;
-                            string compareMe = thebase.ComponentName.Replace(" ", "");
-                            List<string> foundStuff = new List<string>();
-                            if (tempDict.ContainsKey(compareMe))
+                            ContentBase<object> component = (ContentBase<object>)issue.Source;
+                            string componentName = component.ComponentName.Replace(" ", "");
+                            List<string> reasons = new List<string>();
+                            if (reasonsByComponent.ContainsKey(componentName))
                             {
-                                foundStuff = tempDict[compareMe];
-                                foundStuff.Add(zz.Reason);
-                                tempDict[compareMe] = foundStuff;
+                                reasons = reasonsByComponent[componentName];
+                                reasons.Add(issue.Reason);
+                                reasonsByComponent[componentName] = reasons;
                             }
                             else
                             {
-                                foundStuff.Add(zz.Reason);
-                                tempDict.Add(compareMe, foundStuff);
+                                reasons.Add(issue.Reason);
+                                reasonsByComponent.Add(componentName, reasons);
                             }
                         }
                     }
 
-                    if (tempDict.Count > 0)
+                    if (reasonsByComponent.Count > 0)
                     {
                         var serializer = new JavaScriptSerializer();
-                        var serialzedObject = serializer.Serialize(tempDict);
+                        var serialzedObject = serializer.Serialize(reasonsByComponent);
                         var serializedOutcome = serializer.Serialize(outcomePath);
 
                         return JavaScript("handleError(" + serialzedObject + "," + serializedOutcome + ")");
                     }
                     else
                     {
-                        var flow_instruction = CustomRuleToControl.ProcessForm(
+                        var flow_instruction = processFormService.ProcessForm(
                             UserContextHolder.GetCurrentUserContext(),
                             flowId,
                             stepId,
@@ -286,7 +283,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     }
                 }
             }
-            var flow_instruction_2 = CustomRuleToControl.ProcessForm(
+            var flow_instruction_2 = processFormService.ProcessForm(
                         UserContextHolder.GetCurrentUserContext(),
                         flowId,
                         stepId,

@@ -64,7 +64,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             }
 
-            var comp = formComponentsDictionary.Where(fc => fc.Key == componentname);
 
 
 
@@ -75,7 +74,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         public JsonResult LoadElementRegistrationPickerItems(string editingContextId, string path)
         {
             var elementForTree = new ElementForTree();
-            var absoluteNodeIds = new List<ElementForTree>();
             var elementRegistrationPickerItems = new List<string>();
 
             var userContext = UserContextHolder.GetCurrentUserContext();
@@ -139,9 +137,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
             // AllowGet is required because MVC's JsonResult refuses GET requests by default.
-            var JsonResultObj = new DecisionsJsonResult { Data = returnArray, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-            return JsonResultObj;
+            return new DecisionsJsonResult { Data = returnArray, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }
 
         /// <summary>
@@ -155,8 +151,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // snapshot again to get the same type and filter settings used at the root.
             if (!treeItem.IsElement)
             {
-
-                var absoluteNodeIds = new List<ElementForTree>();
 
                 var userContext = UserContextHolder.GetCurrentUserContext();
 
@@ -177,13 +171,13 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
                 var configStorage = new TorveNor.ServiceLayer.Services.ConfigurationStorage.ConfigurationStorageServiceClient();
-                TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[] propertyElementTypesss =
+                TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[] propertyElementTypes =
                     (TorveNor.ServiceLayer.Services.ConfigurationStorage.ElementType[])contextParameterModel.ContextProviderNode.EditorConfigurationValues[0].OutputValue;
-                TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter propertyElementFillllter =
+                TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter propertyElementFilter =
                     (TorveNor.ServiceLayer.Services.ConfigurationStorage.IntersectFilter)contextParameterModel.ContextProviderNode.EditorConfigurationValues[1].OutputValue;
 
                 var SubNodes = configStorage.GetSubElementsForTree(userContext, treeItem.Id,
-                    true, propertyElementTypesss, propertyElementFillllter);
+                    true, propertyElementTypes, propertyElementFilter);
                 foreach (var subNode in SubNodes)
                 {
                     // Reassigning carries the accumulator through the recursion, so elements are

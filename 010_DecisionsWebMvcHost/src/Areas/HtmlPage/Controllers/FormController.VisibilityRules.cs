@@ -83,8 +83,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 				if (data.OutputValue != null)
 				{
-					var type = data.OutputValue.GetType().Name;
-
 					if (data.OutputValue.GetType().Name == "DateTime")
 					{
 						DateTime date = (DateTime) data.OutputValue;
@@ -94,8 +92,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 					}
 				}
 			}
-
-			var formDataDics = new List<FormVisibilityRule>();
 
 			var inputData = visibilityRules.Select(h => h.RuleInputs)
 				.Where(i => i != null && i.Length > 0).ExpandLists().Distinct(new FormCustomRuleInputDataComparer()).ToArray();
@@ -204,8 +200,6 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 			var ruleResults = new List<Tuple<string, bool?>>();
 
-			var data_payload = formInputsDict;
-
 			foreach (var rule in validRules)
 			{
 				foreach (var input in rule.RuleInputs ?? new FormCustomRuleInput[0])
@@ -219,7 +213,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 							{
 								if (data.Name.Equals(key))
 								{
-									data_payload.Add(key, data.OutputValue);
+									formInputsDict.Add(key, data.OutputValue);
 								}
 							}
 						}
@@ -232,7 +226,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 				foreach (var rule in validRules)
 				{
-					ruleResults.Add(InternalRun(data_payload, flowTrackingId, rule));
+					ruleResults.Add(InternalRun(formInputsDict, flowTrackingId, rule));
 				}
 			}
 			else
@@ -241,7 +235,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				{
 					if (rule.RuleName.Equals(eventData.Split('$')[0]))
 					{
-						ruleResults.Add(InternalRun(data_payload, flowTrackingId, rule));
+						ruleResults.Add(InternalRun(formInputsDict, flowTrackingId, rule));
 					}
 				}
 			}
@@ -338,14 +332,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			FormCollectiondata.Add("ValidationDataFromVisibility", validatedControlIds);
 
 			var jsonComponents = serializer.Serialize(componentsOut);
-			int figureOutDefaultVal = 0;
+			int seenResults = 0;
 			bool newValue = false;
 			foreach (var ruleResult in ruleResults)
 			{
-				if (figureOutDefaultVal == 0)
+				if (seenResults == 0)
 				{
 					newValue = Convert.ToBoolean(ruleResult.Item2);
-					figureOutDefaultVal += 1;
+					seenResults += 1;
 				}
 			}
 
@@ -473,20 +467,20 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			var inputData = GetInputData(rawData, rule.RuleInputs ?? new FormCustomRuleInput[0]);
 			var fs = new FormServiceClient();
 
-			bool? resultString = null;
+			bool? result = null;
 			try
 			{
 				if (inputData != null)
 				{
 					if (inputData.Length > 1)
 					{
-						resultString = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId, inputData);
+						result = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId, inputData);
 					}
 					else
 					{
 						if (inputData.FirstOrDefault().OutputValue != null)
 
-							resultString = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId,
+							result = fs.RunRuleOrFlow(UserContextHolder.GetCurrentUserContext(), flowTrackingId, rule.RuleId,
 								inputData);
 					}
 				}
@@ -495,7 +489,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 			{
 			}
 
-			return new Tuple<string, bool?>(rule.RuleName, resultString);
+			return new Tuple<string, bool?>(rule.RuleName, result);
 		}
 	}
 
