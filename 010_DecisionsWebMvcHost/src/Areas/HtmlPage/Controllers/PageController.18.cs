@@ -134,7 +134,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 {
                     typesToSearch = new string[] { };
                 }
-                AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext;
+                AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext();
                 KnowledgeBaseServiceClient client = new KnowledgeBaseServiceClient();
 
                 DateTime parsedDate;
@@ -163,7 +163,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         {
             EntityDescriptionAndActions model = new EntityDescriptionAndActions();
             FolderServiceClient folderService = new FolderServiceClient();
-            AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext;
+            AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext();
 
             // Both read-only and editing actions are requested, so the menu lists every action the
             // user may run on the entity.
@@ -239,7 +239,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 {
                     dataPortionSize = remainingData;
                 }
-                FileData tempData = fr.GetData(UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext, fd, i, dataPortionSize);
+                FileData tempData = fr.GetData(UserContextHolder.GetCurrentUserContext(), fd, i, dataPortionSize);
                 // A portion that returns null adds no bytes, so the result is shorter than fd.Size
                 // instead of failing.
                 if (tempData != null)
@@ -304,7 +304,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 {
                     dataPortionSize = remainingData;
                 }
-                FileData tempData = fr.GetData(UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext, fd, i, dataPortionSize);
+                FileData tempData = fr.GetData(UserContextHolder.GetCurrentUserContext(), fd, i, dataPortionSize);
                 if (tempData != null)
                 {
                     data.AddRange(tempData.Contents);
@@ -326,7 +326,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             var folderSrvc = new FolderServiceClient();
             string retStr = string.Empty;
 
-            entityData = folderSrvc.GetTaggedEntities(UserContextHolder.GetCurrentUserContext() as TorveNor.ServiceLayer.Utilities.AbstractUserContext, strTagName);
+            entityData = folderSrvc.GetTaggedEntities(UserContextHolder.GetCurrentUserContext(), strTagName);
             String flowFoderIds = String.Empty;
             String assessmentIds = String.Empty;
             // Both arrays hold one slot for each tagged entity; the first holds the raw records

@@ -261,7 +261,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 		}
 
 		[DecisionsAuthorize]
-		public ActionResult RunReport(string reportID, string folderID, string navigationBehaviour, double height = (double)790, double width = (double)1440)
+		public ActionResult RunReport(string reportID, string folderID, string navigationBehaviour, double height = 790, double width = 1440)
 		{
 			ReportViewerPartModel model = new ReportViewerPartModel();
 

@@ -28,7 +28,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 search = true;
             }
-            AbstractUserContext userContext = ((DecisionsIdentity) (object) User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity) User.Identity).UserContext;
 
             ReportViewServiceClient client = new ReportViewServiceClient();
             // Paging comes from the raw "page" and "rows" query keys, not from action parameters.
@@ -192,7 +192,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         /// </summary>
         public JsonResult DisplayGridPageForTile(String reportId, String folderId, String TileId, String TileName, String TileType, String reportContextId, String instanceId = "", string sidx = "", string sord = "", string searchString = "")
         {
-            AbstractUserContext userContext = ((DecisionsIdentity)(object)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
             ReportViewServiceClient client = new ReportViewServiceClient();
             int pageNumber = 1;
@@ -341,7 +341,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         }
         private ReportForTree[] GetReportForTree(string defaultReportId, string defaultFolderId, string currentFolderID, string selectedPickerReportSource)
         {
-            AbstractUserContext userContext = ((DecisionsIdentity)(object)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
             ReportViewServiceClient client = new ReportViewServiceClient();
 
             

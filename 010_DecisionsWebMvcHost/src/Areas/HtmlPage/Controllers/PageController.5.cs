@@ -31,7 +31,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         {
             try
             {
-                AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+                AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
                 ReportViewServiceClient client = new ReportViewServiceClient();
 
@@ -48,7 +48,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         [HttpPost]
         public ActionResult SaveAccountInfo( AccountInfoModel model )
         {
-            AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
             TorveNor.ServiceLayer.Services.Folder.FolderServiceClient client = new TorveNor.ServiceLayer.Services.Folder.FolderServiceClient();
 
@@ -139,7 +139,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             objAddDocumentModel.FolderID = folderId;
             objAddDocumentModel.InstanceID = InstanceId;
 
-            AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
             Document[] allExistingDocument;
 
             DocumentServiceClient client = new DocumentServiceClient();
@@ -170,7 +170,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 file.File = fileData;
                 file.Description = description;
 
-                AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+                AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
                 TorveNor.ServiceLayer.Services.Document.DocumentServiceClient client = new TorveNor.ServiceLayer.Services.Document.DocumentServiceClient();
 
@@ -200,7 +200,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         throw new ArgumentNullException( title, "Please Enter The Title" );
                     }
                 }
-                AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+                AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
                 CommentServiceClient client = new CommentServiceClient();
 
@@ -258,7 +258,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         {
             try
             {
-                AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+                AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
                 ReportViewServiceClient client = new ReportViewServiceClient();
 
@@ -308,7 +308,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         {
             EntityTypeInfo[] entites;
 
-            AbstractUserContext userContext = (AbstractUserContext)((DecisionsIdentity)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
             FolderServiceClient client = new FolderServiceClient();
 
             DataStructureServiceClient dataStructureClient = new DataStructureServiceClient();

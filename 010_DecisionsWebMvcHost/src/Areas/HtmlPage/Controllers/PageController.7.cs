@@ -84,7 +84,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             var configuration = new ReportViewConfiguration();
             configuration.RowsPerPage = textModel.rowPerPage; 
             var context = (ReportViewContext) null;
-            ReportViewResult reportViewResult = (ReportViewResult) null;
+            ReportViewResult reportViewResult = null;
             int actualSortsCount = 0;
             // Tile drill-down needs both flags and a tile type. If any is missing, the request
             // falls through to the matrix drill or to plain paging.

@@ -59,7 +59,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // Only one of the two output arrays is used: when TextOutput is non-null, BlurbOutput
             // is ignored even if it also has items. When both are null, the list stays empty and
             // the view gets no items.
-            var textOuputs = result.TextOutput ?? result.BlurbOutput ?? (ReportTextOutput[]) null;
+            var textOuputs = result.TextOutput ?? result.BlurbOutput;
             if (textOuputs != null)
             {
                 foreach (var reportString in textOuputs)
