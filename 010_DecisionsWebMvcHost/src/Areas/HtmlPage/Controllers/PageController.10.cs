@@ -214,9 +214,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 newDupes.Remove(intersection);
                             }
                         }
-                        var result2 = intersectionsData;
-                        if (result2 != null)
-                            result2.ComputedValue = result + intersectionsData.ComputedValue;
+                        if (intersectionsData != null)
+                            intersectionsData.ComputedValue = result + intersectionsData.ComputedValue;
                     }
                 }
                 List<string> strArr = new List<string>();

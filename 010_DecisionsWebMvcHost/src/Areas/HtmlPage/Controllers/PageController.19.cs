@@ -267,8 +267,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             TorveNor.Data.DataTypes.FileData filedata = client.GetDocumentDataAsPng(UserContextHolder.GetCurrentUserContext(), documentID);
             byte[] bytes = filedata.Contents;
             string imageData = System.Convert.ToBase64String(bytes);
-            string returnData = string.Format("data:image/jpeg;base64,{0}", imageData);
-            return returnData;
+            return string.Format("data:image/jpeg;base64,{0}", imageData);
         }
         #endregion
         #region  ApprovalAdvancedSettings

@@ -425,11 +425,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 }
                 result.Add(dataDict);
             }
-            var temp = result.ToArray();
             // The rows are wrapped in a "data" property for the log viewer.
             dynamic resultData = new
             {
-                data = temp
+                data = result.ToArray()
             };
             return new DecisionsJsonResult { Data = resultData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
         }

@@ -255,9 +255,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				},
 				context = viewInfo.ContextId
 			};
-			JsonResult jsonResult = new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-			return jsonResult;
+			return new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
 		}
 
 		[DecisionsAuthorize]
@@ -473,9 +471,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
 			};
-			JsonResult jsonResult = new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-			return jsonResult;
+			return new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
 		}
 	}
 }

@@ -172,8 +172,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // accepts one from the caller.
             ViewBag.MenuInstanceID = Guid.NewGuid().ToString().Replace("{", "").Replace("}", "").Replace("-", ""); ;
             ViewBag.EntityInof = ids;
-            var result = View("~/Areas/HtmlPage/Views/Page/_ActionsAndDescription.cshtml", desc);
-            return result;
+            return View("~/Areas/HtmlPage/Views/Page/_ActionsAndDescription.cshtml", desc);
         }
 
         #endregion

@@ -188,8 +188,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             atLevel++;
             var type = dataDimension.GetType();
             var prop = type.GetProperties().Where(p=>p.Name == "Parent");
-            string name = GetName(prop.FirstOrDefault().GetValue(dataDimension,null) as DataDimension, ref atLevel, dName, maxlevel);
-            return name;
+            return GetName(prop.FirstOrDefault().GetValue(dataDimension,null) as DataDimension, ref atLevel, dName, maxlevel);
         }
 
         IntersectionData[] GetDuplicateRows(IntersectionData[] datas, string name, int maxlevel)

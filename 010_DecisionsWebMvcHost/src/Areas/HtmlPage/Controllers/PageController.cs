@@ -138,8 +138,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				{
 					foreach (var child in vm.Root.GetChildrenOneLevel<IFormComponent>())
 					{
-						IFormComponent targetChild = child;
-						if (HasView(targetChild))
+						if (HasView(child))
 						{
 							displayEmptyView = false;
 							break;
@@ -167,8 +166,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 								{
 									foreach (var child in vm.Root.GetChildrenOneLevel<IFormComponent>())
 									{
-										IFormComponent targetChild = child;
-										if (HasView(targetChild))
+										if (HasView(child))
 										{
 											vm.PageName = portalPage.ViewPageName;
 											displayEmptyView = false;
@@ -192,8 +190,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 					// unavailable view clears HasAllViews.
 					foreach (var child in vm.Root.GetChildrenAndSelf<IFormComponent>())
 					{
-						IFormComponent targetChild = child;
-						if (!IsViewAvailable(targetChild, false))
+						if (!IsViewAvailable(child, false))
                         {
 							vm.HasAllViews = false;
                             break;
@@ -281,11 +278,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     {
                         foreach (var child in silverlightPageViewModel.Root.GetChildrenOneLevel<IFormComponent>())
                         {
-                            IFormComponent targetChild = child;
                             // The loop stops at the first child that has a view, so each page is
                             // added to filtered at most once.
                             if (
-                                HasView(targetChild,
+                                HasView(child,
                                     silverlightPageViewModel.ViewData.Pages.FirstOrDefault(p => p.ViewPageName == page.ViewPageName), filtered, silverlightPageViewModel.ViewData.Pages))
                                 break;
                         }
@@ -306,11 +302,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 foreach (var originalChild in child.GetChildrenOneLevel<IFormComponent>())
                 {
-                    var originalC = originalChild;
                     ViewPageData originalPage = orignal != null
                         ? orignal.FirstOrDefault(p => p.ViewPageName == page.ViewPageName)
                         : null;
-                    if (HasView(originalC, originalPage, filtered, orignal))
+                    if (HasView(originalChild, originalPage, filtered, orignal))
                     {
                         return true;
                     }
