@@ -147,9 +147,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                         // The merged sum is written into the first remaining duplicate other than
                         // the current one. This changes ComputedValue on the shared intersection
                         // objects, so later passes see the summed value.
-                        var result2 = newDupes.Where(p => p != newdata).FirstOrDefault();
-                        if (result2 != null)
-                            result2.ComputedValue = result + newdata.ComputedValue;
+                        var otherDuplicate = newDupes.Where(p => p != newdata).FirstOrDefault();
+                        if (otherDuplicate != null)
+                            otherDuplicate.ComputedValue = result + newdata.ComputedValue;
                         foreach (var dup in newDupes)
                         {
                             // Values go through their text form into a float.
@@ -257,7 +257,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             int cntr = 0;
             // DataPair entries pair each label in x with the value at the same index in col, so x
             // and col must have the same length.
-            var data1 = x.Select((p, i) => new DataPair() { Name = p, OutputValue = col.ToList()[i] }).ToList();
+            var dataPairs = x.Select((p, i) => new DataPair() { Name = p, OutputValue = col.ToList()[i] }).ToList();
 
             // && binds tighter than ||, so shldResort alone is enough to enter this block, while
             // the "Other" folding also needs more values than groupsOverXCount.
@@ -287,8 +287,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 }
 
                 var includedGroupedBars = new List<GroupedBars>();
-                var groupedBarsList1 = new List<GroupedBars>();
-                groupedBarsList1.AddRange(groupedBarsList);
+                var otherGroupedBars = new List<GroupedBars>();
+                otherGroupedBars.AddRange(groupedBarsList);
 
                 int numberOfGroupedBarsThatNeedToBeSelected = groupedBarsList.Count / colCount;
                 int tmpCnt = 0;
@@ -308,12 +308,12 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
                 foreach (GroupedBars groupedbar in includedGroupedBars)
                 {
-                    groupedBarsList1.Remove(groupedbar);
+                    otherGroupedBars.Remove(groupedbar);
                 }
 
                 // Whatever was not picked is summed per group, so each group gets exactly one
                 // "Other" value. These values are appended after the named bars.
-                var grpByGroup = from d in groupedBarsList1
+                var grpByGroup = from d in otherGroupedBars
                                  group d by d.GroupNo into groupedPerResult
                                  select new
                                  {
@@ -321,10 +321,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                      Sum = groupedPerResult.Sum(s => s.StackValue)
                                  };
 
-                List<DataPair> obj = new List<DataPair>();
+                List<DataPair> otherEntries = new List<DataPair>();
                 foreach (var dp in grpByGroup)
                 {
-                    obj.Add(new DataPair("Other", dp.Sum));
+                    otherEntries.Add(new DataPair("Other", dp.Sum));
                 }
 
                 // Names of picked bars are used to pad groups. "Total" is excluded so it never
@@ -365,7 +365,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     groupValues.Add(f.StackValue);
                     groupNames.Add(f.StackName);
                 }
-                foreach (DataPair keyValuePair in obj)
+                foreach (DataPair keyValuePair in otherEntries)
                 {
                     groupNames.Add(keyValuePair.Name);
                     groupValues.Add((int)keyValuePair.OutputValue);
@@ -383,10 +383,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     // outside group "0", sorted by name in descending order, with no "Other"
                     // entries.
                     var forOtherNames = groupedBarsList.Where(p => p.GroupNo != "0").ToList().OrderByDescending(a => a.StackName).ToList();
-                    foreach (var fa in forOtherNames)
+                    foreach (var bar in forOtherNames)
                     {
-                        groupNames.Add(fa.StackName);
-                        groupValues.Add(fa.StackValue);
+                        groupNames.Add(bar.StackName);
+                        groupValues.Add(bar.StackValue);
                     }
                 }
 
@@ -405,7 +405,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             List<float> stackValues = new List<float>();
             List<string> stackNames = new List<string>();
 
-            foreach (var dp in data1)
+            foreach (var dp in dataPairs)
             {
                 stackValues.Add((float)dp.OutputValue);
                 stackNames.Add(dp.Name);

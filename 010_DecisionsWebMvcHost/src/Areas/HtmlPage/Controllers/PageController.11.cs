@@ -158,7 +158,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             var firstDate = calanderModel.FirstDateOfMonth();
             var monthPreDays = calanderModel.PreviousMonthDays(firstDate);
 
-            DateTime date2;
+            DateTime cellDate;
 
             // The grid normally starts monthPreDays before the first of the month, so the leading
             // cells show the end of the previous month. In the month of DateTime.MinValue there is
@@ -166,11 +166,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             // instead.
             if (DateTimeUtilities.CompareYearMonth(firstDate, DateTime.MinValue) > 0)
             {
-                date2 = calanderModel.Calendar.AddDays(firstDate, -monthPreDays);
+                cellDate = calanderModel.Calendar.AddDays(firstDate, -monthPreDays);
             }
             else
             {
-                date2 = firstDate;
+                cellDate = firstDate;
             }
 
             // Day titles fill indices 0 to 6, with i passed as the day index for each title.
@@ -189,18 +189,18 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             var records = ServiceHolder.ReportViewServiceClient.GetCalendarForCalendarSummary(UserContextHolder.GetCurrentUserContext(), reportContextId, firstdate, lastdate, null);
 
             // Cells 7 to 48 give 42 day cells, six weeks of seven, after the seven day-title cells
-            // at indices 0 to 6. Each cell gets the current date2, which then moves on by one day.
+            // at indices 0 to 6. Each cell gets the current cellDate, which then moves on by one day.
             for (int i = 7; i < 49; i++)
             {
-                CalanderDayModel calanderDayModel = new CalanderDayModel(date2, i, calanderModel, records);
+                CalanderDayModel calanderDayModel = new CalanderDayModel(cellDate, i, calanderModel, records);
                 calanderModel.CalanderDays.Add(calanderDayModel);
                 var maxDate = DateTimeUtilities.DiscardTime(DateTime.MaxValue);
-                // date2 only advances while it is before the last whole day of DateTime.MaxValue,
+                // cellDate only advances while it is before the last whole day of DateTime.MaxValue,
                 // so AddDays never runs past the maximum date. Near that limit the remaining cells
                 // keep the same date.
-                if (maxDate.HasValue && DateTime.Compare(maxDate.Value, date2) > 0)
+                if (maxDate.HasValue && DateTime.Compare(maxDate.Value, cellDate) > 0)
                 {
-                    date2 = calanderModel.Calendar.AddDays(date2, 1);
+                    cellDate = calanderModel.Calendar.AddDays(cellDate, 1);
                 }
             }
             calanderModel.InstanceId = instanceId;

@@ -32,17 +32,17 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         public ActionResult DisplayChartForReport(string chartName, string reportId, string folderId,string instanceId,string chartType,string oldContextId,double height,double width,string fieldName,string noDataMessege,string dataDrillmode)
         {
             ChartDisplayModel cdmModel = new ChartDisplayModel();
-            ReportViewServiceClient dmv = new ReportViewServiceClient();                                       
+            ReportViewServiceClient reportViewClient = new ReportViewServiceClient();                                       
             ReportViewContext views = null;
 
             ReportViewConfiguration config = new ReportViewConfiguration();
             ReportTextOutputType text = ReportTextOutputType.HTML;
             // This cast requires the request to be authenticated through DecisionsIdentity; any
             // other identity type throws InvalidCastException.
-            AbstractUserContext auc = ((Decisions.Web.Security.DecisionsIdentity)this.User.Identity).UserContext;
+            AbstractUserContext userContext = ((Decisions.Web.Security.DecisionsIdentity)this.User.Identity).UserContext;
             // The report view is built under the caller's identity and reuses oldContextId, which
             // is also handed to the view as the report context.
-            views = dmv.BuildReportViewInfo(auc, reportId, folderId, oldContextId, "", config, 0, text);            
+            views = reportViewClient.BuildReportViewInfo(userContext, reportId, folderId, oldContextId, "", config, 0, text);            
             cdmModel.ReportContextId = oldContextId;
             cdmModel.DataDrillMode = dataDrillmode;
             // A chart from the report is used only when both its title and its type name match;

@@ -165,8 +165,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             if (result != null)
             {
-                var rad = result.ReportAggregationData;
-                var chartSource = new Models.ChartSource(rad);
+                var aggregationData = result.ReportAggregationData;
+                var chartSource = new Models.ChartSource(aggregationData);
                 var subTotals = new List<SubCalcFieldDefinition>(result.SubTotals ?? new SubCalcFieldDefinition[0]);
                 // AllowGet is set here, but the null-result path uses plain Json, which rejects
                 // GET requests.
@@ -271,16 +271,16 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             // Global view actions always form the "Core Actions" group with Order 0, even when
             // filtering leaves that group empty.
-            var actionHeaders2 = new CommonActionServiceClient().GetGlobalActionHeaders(UserContextHolder.GetCurrentUserContext(), new EntityActionType[] { EntityActionType.ViewActions });
-            actionHeaders2 = actionHeaders2.DoActionFiltering();
-            actionHeaders.Add(new ActionsWrapper() { ActionsHeader = actionHeaders2, Header = "Core Actions", Order = 0 });
+            var globalActionHeaders = new CommonActionServiceClient().GetGlobalActionHeaders(UserContextHolder.GetCurrentUserContext(), new EntityActionType[] { EntityActionType.ViewActions });
+            globalActionHeaders = globalActionHeaders.DoActionFiltering();
+            actionHeaders.Add(new ActionsWrapper() { ActionsHeader = globalActionHeaders, Header = "Core Actions", Order = 0 });
 
             // The folder-specific group excludes global headers, which already appear under Core
             // Actions. It is added only when at least one header remains before filtering, and it
             // is named after the folder's EntityName.
-            var actionHeaders3 = viewActionsHeaders.OrderBy(a => a.Category).Where(a => a.IsGlobal == false).ToArray();
-            if (actionHeaders3.Length > 0)
-                actionHeaders.Add(new ActionsWrapper() { ActionsHeader = actionHeaders3.DoActionFiltering(), Header = string.Format("{0} Actions", folder.EntityName), Order = 1 });
+            var folderActionHeaders = viewActionsHeaders.OrderBy(a => a.Category).Where(a => a.IsGlobal == false).ToArray();
+            if (folderActionHeaders.Length > 0)
+                actionHeaders.Add(new ActionsWrapper() { ActionsHeader = folderActionHeaders.DoActionFiltering(), Header = string.Format("{0} Actions", folder.EntityName), Order = 1 });
 
             var actionHeadersByType = actionHeaders.ToArray();
             return Json(actionHeadersByType, JsonRequestBehavior.AllowGet);

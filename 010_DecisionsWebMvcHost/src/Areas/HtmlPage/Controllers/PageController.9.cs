@@ -197,11 +197,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             foreach (var item in datas)
             {
                 
-                int leval = 1;
+                int level = 1;
                 // The walk starts at level 1 and has no maxlevel, so it stops at the dimension
                 // named name or at the root. An item is kept only if the name is found and the
                 // climb ends exactly at maxlevel.
-                if(GetName(item.Row, ref leval, name).Equals(name) && (leval == maxlevel))
+                if(GetName(item.Row, ref level, name).Equals(name) && (level == maxlevel))
                 {
                     result.Add(item);
                 }
