@@ -127,10 +127,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             else
             {
-                System.Web.Script.Serialization.JavaScriptSerializer jsss = new System.Web.Script.Serialization.JavaScriptSerializer();
+                System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
                 // The restore data is a JSON array of dimensions. If it is null or deserializes to
                 // null, restoreList is null and the ToArray call below throws.
-                List<DataDimension> restoreList = jsss.Deserialize(restoreData, typeof(List<TorveNor.Design.Report.Matrix.DataDimension>)) as List<TorveNor.Design.Report.Matrix.DataDimension>;
+                List<DataDimension> restoreList = serializer.Deserialize(restoreData, typeof(List<TorveNor.Design.Report.Matrix.DataDimension>)) as List<TorveNor.Design.Report.Matrix.DataDimension>;
                 ViewData["MatrixComponentId"] = componentId;
                 ViewData["IsRestore"] = "true";
                 ViewData["RestoreValue"] = restoreVal;
@@ -216,21 +216,21 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             // The first listing is always sorted by "Name", which matches the first entry of the
             // sort options below.
-            DesignerFilteredModel model2 = DesignerFilter(folderId, "Name", FolderItems, null, null, null);
+            DesignerFilteredModel filteredModel = DesignerFilter(folderId, "Name", FolderItems, null, null, null);
             // These strings are both the list on the model and the text and value of each dropdown
             // entry, so the names sent back when a sort is chosen must match them exactly.
             string[] sortingfield = { "Name", "Type", "Create Date", "Modify Date" };
-            model2.FolderId = folderId;
-            model2.ComponentId = componentId;
-            model2.InstanceId = InstanceId;
-            model2.SortByElement = sortingfield.ToList<string>();
+            filteredModel.FolderId = folderId;
+            filteredModel.ComponentId = componentId;
+            filteredModel.InstanceId = InstanceId;
+            filteredModel.SortByElement = sortingfield.ToList<string>();
 
             var Newitems = sortingfield.Select(s => new { Text = s, Value = s });
             var selectlist = Newitems.ToList();
             SelectList drowdownList = new SelectList(selectlist, "Text", "Value");
 
             ViewData["sortBylist"] = drowdownList;
-            return View("_DesignerFolderViewer", model2);
+            return View("_DesignerFolderViewer", filteredModel);
         }
 
         #endregion

@@ -351,10 +351,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             Image image = null;
             byte[] images = null;
             ConfigurationStorageServiceClient csc = new ConfigurationStorageServiceClient();
-            AbstractUserContext ar = ((Security.DecisionsIdentity)User.Identity).UserContext;
+            AbstractUserContext userContext = ((Security.DecisionsIdentity)User.Identity).UserContext;
             if (!(String.IsNullOrEmpty(elementRegistrationID)))
             {
-                images = csc.GetPreviewImage(ar, elementRegistrationID);
+                images = csc.GetPreviewImage(userContext, elementRegistrationID);
             }
             // No stored preview, or an empty ID, redirects to the bundled placeholder image.
             if (images != null)

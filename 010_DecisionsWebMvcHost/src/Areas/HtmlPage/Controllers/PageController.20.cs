@@ -458,10 +458,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
         {
 
             AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext();
-            var FolderServiceClient = new FolderServiceClient();
+            var folderServiceClient = new FolderServiceClient();
             // new EntityActionType[1] passes a one-element array holding the enum's default value.
-            var actions = FolderServiceClient.GetActionsForAnyEntity(userContext, new EntityActionType[1], typeof(Folder).FullName, FolderID);
-            var globalActions = FolderServiceClient.GetGlobalActions(userContext, new EntityActionType[1]);
+            var actions = folderServiceClient.GetActionsForAnyEntity(userContext, new EntityActionType[1], typeof(Folder).FullName, FolderID);
+            var globalActions = folderServiceClient.GetGlobalActions(userContext, new EntityActionType[1]);
 
 
             // Sub-folder actions are kept only when their window-size key contains "Add||" and

@@ -25,13 +25,13 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
     {
         public JsonResult AddDataGridFromEditorContext(string editingContextId, string rowId, string EntityId)
         {
-            FormEditServiceClient objformeditsvc = new FormEditServiceClient();
+            FormEditServiceClient formEditService = new FormEditServiceClient();
             string objectEditExtractId = editingContextId.Split('$')[0];
 
             string[] indexId = editingContextId.Split('$')[1].Replace(" ", "").Split(',');
 
             AbstractUserContext objUserContext = UserContextHolder.GetCurrentUserContext();
-            DataPair dtEditValue = objformeditsvc.GetEditedObject(objUserContext, objectEditExtractId);
+            DataPair dtEditValue = formEditService.GetEditedObject(objUserContext, objectEditExtractId);
             dynamic objoutputvalue = dtEditValue.OutputValue; 
 
             object[] arrrowvalue = null;
@@ -95,10 +95,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 withProperties.Add(pairEntireRow);
                 row.Data = withProperties.ToArray();
                 if(!String.IsNullOrEmpty(EntityId)) {
-                    EntityReportAction open = new EntityReportAction();
-                    open.EntityID = Convert.ToString(DataUtilities.GetValue(objoutputvalue, EntityId));
-                    open.EntityTypeName = rows.GetType().GetElementType().FullName;
-                    row.EntityActions = new EntityReportAction[]{open};
+                    EntityReportAction openAction = new EntityReportAction();
+                    openAction.EntityID = Convert.ToString(DataUtilities.GetValue(objoutputvalue, EntityId));
+                    openAction.EntityTypeName = rows.GetType().GetElementType().FullName;
+                    row.EntityActions = new EntityReportAction[]{openAction};
                 }
             }
 

@@ -80,16 +80,16 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     // object>, and the indexer then throws. The indexer also throws
                     // KeyNotFoundException when a row lacks a sort field, so every row must carry
                     // every field named in the sort spec.
-                    var val = (x as System.Collections.Generic.Dictionary<string, object>)[keyValue.Key];
-                    var val1 = (y as System.Collections.Generic.Dictionary<string, object>)[keyValue.Key];
+                    var xValue = (x as System.Collections.Generic.Dictionary<string, object>)[keyValue.Key];
+                    var yValue = (y as System.Collections.Generic.Dictionary<string, object>)[keyValue.Key];
                     // Nulls sort last whatever the direction. With the "return 0" below, two null
                     // values end the whole comparison as equal, so later sort fields are never
                     // consulted for that pair.
-                    if (val == null && val1 == null)
+                    if (xValue == null && yValue == null)
                         return 0;
-                    if (val == null)
+                    if (xValue == null)
                         return 1;
-                    if (val1 == null)
+                    if (yValue == null)
                         return -1;
 
                     // Descending order is made by swapping the arguments instead of negating the
@@ -97,9 +97,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     // mutually comparable (for example both strings or both of the same numeric
                     // type), or it throws ArgumentException.
                     if (keyValue.Value == "asc")
-                        result = new Comparer(System.Threading.Thread.CurrentThread.CurrentCulture).Compare(val, val1);
+                        result = new Comparer(System.Threading.Thread.CurrentThread.CurrentCulture).Compare(xValue, yValue);
                     else
-                        result = new Comparer(System.Threading.Thread.CurrentThread.CurrentCulture).Compare(val1, val);
+                        result = new Comparer(System.Threading.Thread.CurrentThread.CurrentCulture).Compare(yValue, xValue);
 
                     // The first field that differs decides the order. Fields are tried in
                     // dictionary enumeration order, which here follows the order they were first

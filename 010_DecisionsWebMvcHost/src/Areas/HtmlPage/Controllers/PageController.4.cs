@@ -345,13 +345,13 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             ReportViewServiceClient client = new ReportViewServiceClient();
 
             
-            System.Web.Script.Serialization.JavaScriptSerializer deseriliaze = new System.Web.Script.Serialization.JavaScriptSerializer();
+            System.Web.Script.Serialization.JavaScriptSerializer serializer = new System.Web.Script.Serialization.JavaScriptSerializer();
             String[] reportSource = null;
             if (!string.IsNullOrEmpty(selectedPickerReportSource))
             {
                 // selectedPickerReportSource is a JSON string array. "Current", "Default" and
                 // "Root" control which tree nodes are kept or added.
-                reportSource = deseriliaze.Deserialize<String[]>(selectedPickerReportSource);
+                reportSource = serializer.Deserialize<String[]>(selectedPickerReportSource);
             }
 
 

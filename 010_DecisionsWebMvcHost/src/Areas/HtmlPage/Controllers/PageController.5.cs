@@ -439,10 +439,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             else
             {
-                var invite = descriptionAndActions.ActionHeaders.Where(s => s.Ca == ActionType);
-                if (invite.Any())
+                var inviteHeaders = descriptionAndActions.ActionHeaders.Where(s => s.Ca == ActionType);
+                if (inviteHeaders.Any())
                 {
-                    filteredActionHeaders.AddRange(invite.ToArray());
+                    filteredActionHeaders.AddRange(inviteHeaders.ToArray());
                 }
             }
 
