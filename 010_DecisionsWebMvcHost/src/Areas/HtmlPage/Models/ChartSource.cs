@@ -237,7 +237,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
             if (source == null)
                 return;
 
-            bool childrenCount = false;
+            bool navigable = false;
             Dictionary<string, DataDimension> dimensionCache = new Dictionary<string, DataDimension>();
             foreach (IntersectionData id in source.IntersectionData)
             {
@@ -258,10 +258,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
                 if (dimension != null)
                 {
                     PathInfo pathInfo = BuildDataDimensionPath(dimension);
-                    childrenCount = dimension.Children != null && dimension.Children.Count > 0;
+                    navigable = dimension.Children != null && dimension.Children.Count > 0;
                     // Missing computed values are charted as 0.0, and a point is navigable when
                     // its dimension has children.
-                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, childrenCount);
+                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, navigable);
                     if (!data.ContainsKey(pathInfo))
                         data.Add(pathInfo, new Dictionary<string, List<AggregatedDataItem>>());
                     if (!data[pathInfo].ContainsKey(key))
@@ -283,7 +283,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
             if (source == null)
                 return;
 
-            bool childrenCount = false;
+            bool navigable = false;
             Dictionary<string, DataDimension> dimensionCache = new Dictionary<string, DataDimension>();
             foreach (IntersectionData id in source.IntersectionData)
             {
@@ -304,8 +304,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
                 if (dimension != null)
                 {
                     PathInfo pathInfo = BuildDataDimensionPath(dimension);
-                    childrenCount = dimension.Children != null && dimension.Children.Count > 0;
-                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, childrenCount);
+                    navigable = dimension.Children != null && dimension.Children.Count > 0;
+                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, navigable);
                     if (!data.ContainsKey(pathInfo))
                         data.Add(pathInfo, new Dictionary<string, List<AggregatedDataItem>>());
                     if (!data[pathInfo].ContainsKey(key))
@@ -322,7 +322,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
             if (source == null)
                 return;
 
-            bool childrenCount = false;
+            bool navigable = false;
             Dictionary<string, DataDimension> dimensionCache = new Dictionary<string, DataDimension>();
             foreach (IntersectionData id in source.IntersectionData)
             {
@@ -345,8 +345,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
                     PathInfo pathInfo = BuildDataDimensionPath(dimension);
                     // Here navigable means the path is deeper than one level, not that the
                     // dimension has children.
-                    childrenCount = pathInfo.Fragments.Length > 1;
-                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, childrenCount);
+                    navigable = pathInfo.Fragments.Length > 1;
+                    AggregatedDataItem item = new AggregatedDataItem(id, dimension.Name, id.ComputedValue ?? 0.0, id.Column.CellValueFormat, navigable);
                     if (!data.ContainsKey(pathInfo))
                         data.Add(pathInfo, new Dictionary<string, List<AggregatedDataItem>>());
                     if (!data[pathInfo].ContainsKey(key))

@@ -152,7 +152,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
                 }
 
                 int columnIndex = 0;
-                string lasteEntry = string.Empty;
+                string lastEntry = string.Empty;
                 foreach (var item in rowItems)
                 {
                     var takenStr = item as string;

@@ -460,10 +460,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
                 var folderInfo = clientFolder.GetFolderViewData(context, Model.FolderId, new TorveNor.ServiceLayer.Actions.EntityActionType[] { TorveNor.ServiceLayer.Actions.EntityActionType.UseDetail });
                 var folderData = folderInfo.FolderData;
                 object value = null;
-                var temp = folderData.FirstOrDefault(pair => pair.Name == SilverPart.FolderDataName);
-                if(temp != null)
+                var titlePair = folderData.FirstOrDefault(pair => pair.Name == SilverPart.FolderDataName);
+                if(titlePair != null)
                 {
-                    value = temp.OutputValue as string;
+                    value = titlePair.OutputValue as string;
                 }
                 if (value != null) title = value as string;
             }
