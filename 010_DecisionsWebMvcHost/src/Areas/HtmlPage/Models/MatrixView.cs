@@ -35,8 +35,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 
 		public MatrixView()
 		{
-			MinimumColumnWidth		= 42;
-			MinimumRowHeight		= 20;
+			MinimumColumnWidth		= MIN_COL_WIDTH;
+			MinimumRowHeight		= MIN_ROW_HEIGHT;
 
 			matrix		= new MatrixInfo {MatrixView = this};
 			headerElement = new HeaderUIElement();
