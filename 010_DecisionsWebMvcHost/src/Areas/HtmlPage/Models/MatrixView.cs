@@ -100,8 +100,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 		{
 			using (Graphics graphics = Graphics.FromImage(new Bitmap(1, 1)))
 			{
-			    SizeF size = graphics.MeasureString(cellInfo.Caption, new Font("Trebuchet MS", 11F, FontStyle.Regular, GraphicsUnit.Pixel));
-				return size;
+			    return graphics.MeasureString(cellInfo.Caption, new Font("Trebuchet MS", 11F, FontStyle.Regular, GraphicsUnit.Pixel));
 			}
 		}
 
@@ -109,8 +108,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 		{
 			using (Graphics graphics = Graphics.FromImage(new Bitmap(1, 1)))
 			{
-			    SizeF size = graphics.MeasureString(headerInfo.Caption, new Font("Trebuchet MS", 12, FontStyle.Bold, GraphicsUnit.Pixel));
-				return size;
+			    return graphics.MeasureString(headerInfo.Caption, new Font("Trebuchet MS", 12, FontStyle.Bold, GraphicsUnit.Pixel));
 			}
 		}
 
