@@ -23,7 +23,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
                     // A null value counts as zero, so no text is produced for it.
                     Decimal value = Convert.ToDecimal( adi.Value ?? 0 );
                     // Zero or negative counts leave Value null instead of showing "0 items".
-                    if ( value > (Decimal)0.0 )
+                    if ( value > 0 )
                         Value = value == 1 ? string.Format( "{0:F0} item", value ) : string.Format( "{0:F0} items", value );
                 }
                 else
