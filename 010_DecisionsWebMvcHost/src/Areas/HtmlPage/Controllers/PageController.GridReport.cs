@@ -255,13 +255,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 				},
 				context = viewInfo.ContextId
 			};
-			JsonResult jsonResult = new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-			return jsonResult;
+			return new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
 		}
 
 		[DecisionsAuthorize]
-		public ActionResult RunReport(string reportID, string folderID, string navigationBehaviour, double height = (double)790, double width = (double)1440)
+		public ActionResult RunReport(string reportID, string folderID, string navigationBehaviour, double height = 790, double width = 1440)
 		{
 			ReportViewerPartModel model = new ReportViewerPartModel();
 
@@ -473,9 +471,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
 			};
-			JsonResult jsonResult = new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
-
-			return jsonResult;
+			return new DecisionsJsonResult { Data = jsonData, JsonRequestBehavior = JsonRequestBehavior.AllowGet };
 		}
 	}
 }

@@ -188,8 +188,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             atLevel++;
             var type = dataDimension.GetType();
             var prop = type.GetProperties().Where(p=>p.Name == "Parent");
-            string name = GetName(prop.FirstOrDefault().GetValue(dataDimension,null) as DataDimension, ref atLevel, dName, maxlevel);
-            return name;
+            return GetName(prop.FirstOrDefault().GetValue(dataDimension,null) as DataDimension, ref atLevel, dName, maxlevel);
         }
 
         IntersectionData[] GetDuplicateRows(IntersectionData[] datas, string name, int maxlevel)
@@ -198,11 +197,11 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             foreach (var item in datas)
             {
                 
-                int leval = 1;
+                int level = 1;
                 // The walk starts at level 1 and has no maxlevel, so it stops at the dimension
                 // named name or at the root. An item is kept only if the name is found and the
                 // climb ends exactly at maxlevel.
-                if(GetName(item.Row, ref leval, name).Equals(name) && (leval == maxlevel))
+                if(GetName(item.Row, ref level, name).Equals(name) && (level == maxlevel))
                 {
                     result.Add(item);
                 }
