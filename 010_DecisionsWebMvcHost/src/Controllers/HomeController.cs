@@ -112,14 +112,14 @@ namespace Decisions.Web.MVC.Host.Controllers {
                 // shows its siblings instead of the root tree. The root folders go to the view
                 // separately, together with the joined chain of ancestor IDs.
                 if (model.CurrentFolder != null && model.CurrentFolder.NestingLevel > 1 && (portalSetup.HomeFolder == null || model.CurrentFolder.FolderID != portalSetup.HomeFolder.FolderID)) {
-                    string parenFolderId = null;
-                    folders = GetParentOfCurrentFolder(model.CurrentFolderView, portalSetup, ref parenFolderId);
+                    string parentEntityIds = null;
+                    folders = GetParentOfCurrentFolder(model.CurrentFolderView, portalSetup, ref parentEntityIds);
                     isLoadLeftTree = false;
                     // set root folders to left menu tree
                     List<FolderForTreeViewModel> rootFolders = new List<FolderForTreeViewModel>();
                     GetRootFolders(portalSetup, rootFolders);
                     ViewBag.RootFolders = rootFolders.ToArray();
-                    ViewBag.ParentEntityIds = parenFolderId;
+                    ViewBag.ParentEntityIds = parentEntityIds;
                 } else {
                     GetRootFolders(portalSetup, folders);
                 }
@@ -209,12 +209,12 @@ namespace Decisions.Web.MVC.Host.Controllers {
 
                 // Well-known nodes such as root, home and app store are excluded. The remaining
                 // items are ordered by Index and then by display label, which prefers CustomLabel.
-                List<FolderNavigationItem> favAndRecets = items.Values.Where(item => !item.IsWellKnownNode).OrderBy(item => item.Index).ThenBy(item => item.CustomLabel ?? item.Label).ToList();
+                List<FolderNavigationItem> orderedNavigationItems = items.Values.Where(item => !item.IsWellKnownNode).OrderBy(item => item.Index).ThenBy(item => item.CustomLabel ?? item.Label).ToList();
 
                 // The outer loop runs over the service's recent list, so every match is added. The
                 // final order comes from the sort applied below.
                 foreach (TorveNor.ServiceLayer.Services.Folder.FolderForTree folder in recentfolders) {
-                    foreach (FolderNavigationItem folderNavigationItem in favAndRecets) {
+                    foreach (FolderNavigationItem folderNavigationItem in orderedNavigationItems) {
                         if (folderNavigationItem.FolderId != folder.Folder.FolderID) continue;
                         favoritesAndRecent.Add(new FolderForTreeViewModel() {
                             FolderForTree = folder,
@@ -250,7 +250,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
                 item.HasChildren = portalSetup.HomeFolderHasChildren;
                 applicationNodes.Add(item);
 
-                FolderForTreeViewModel fftiewModel = new FolderForTreeViewModel {
+                FolderForTreeViewModel homeFolderModel = new FolderForTreeViewModel {
                     FolderForTree = new TorveNor.ServiceLayer.Services.Folder.FolderForTree {
                         Folder = new Folder() {
                             FolderID = portalSetup.HomeFolder.FolderID,
@@ -262,7 +262,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
                 };
 
                 if (portalSetup.Settings.ShowHomeFolder && portalSetup.HomeFolder != null) {
-                    folders.Add(fftiewModel);
+                    folders.Add(homeFolderModel);
                 }
             }
             // Only the app-store and home nodes have been added at this point, so this counts the
@@ -308,21 +308,21 @@ namespace Decisions.Web.MVC.Host.Controllers {
             if (parents.Count > 0) {
                 ParentFolderData parent = parents.Pop();
                 if (parent != null) {
-                    FolderForTreeViewModel fti = folders.FirstOrDefault(fv => fv != null && fv.FolderForTree != null && fv.FolderForTree.Folder != null &&
+                    FolderForTreeViewModel parentFolderModel = folders.FirstOrDefault(fv => fv != null && fv.FolderForTree != null && fv.FolderForTree.Folder != null &&
                                                                               fv.FolderForTree.Folder.FolderID == parent.FolderId);
                     // The walk descends one level per parent. It loads and sorts each level's
                     // subfolders, then stops when the parents run out or an expected child is
                     // missing.
-                    while (fti != null) {
-                        TorveNor.ServiceLayer.Services.Folder.FolderForTree[] subFolders = client.GetSubFoldersForTree(UserContextHolder.GetCurrentUserContext(), fti.FolderForTree.Folder.FolderID);
-                        fti.SubFolders = subFolders.OrderBy(f => f.Folder.EntityName).Select(f => new FolderForTreeViewModel {
+                    while (parentFolderModel != null) {
+                        TorveNor.ServiceLayer.Services.Folder.FolderForTree[] subFolders = client.GetSubFoldersForTree(UserContextHolder.GetCurrentUserContext(), parentFolderModel.FolderForTree.Folder.FolderID);
+                        parentFolderModel.SubFolders = subFolders.OrderBy(f => f.Folder.EntityName).Select(f => new FolderForTreeViewModel {
                             FolderForTree = f,
                             Path = String.Format("{0}{1}", FolderNavigationUrlPrefix, f.Folder.FullPath)
                         }
                             ).ToArray();
                         if (parents.Count > 0) {
                             parent = parents.Pop();
-                            fti = fti.SubFolders.FirstOrDefault(s => String.Equals(s.FolderForTree.Folder.FolderID, parent.FolderId, StringComparison.OrdinalIgnoreCase));
+                            parentFolderModel = parentFolderModel.SubFolders.FirstOrDefault(s => String.Equals(s.FolderForTree.Folder.FolderID, parent.FolderId, StringComparison.OrdinalIgnoreCase));
                         } else {
                             break;
                         }
@@ -337,7 +337,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
         /// folder, or null when there are no parents or the chain breaks. The EntityFolderIDs along
         /// the path are joined with "|~|", for example "A|~|B".
         /// </summary>
-        private List<FolderForTreeViewModel> GetParentOfCurrentFolder(FolderViewData currentFolderView, UserPortalSetupInfo portalSetup, ref string firstLevelPartentId) {
+        private List<FolderForTreeViewModel> GetParentOfCurrentFolder(FolderViewData currentFolderView, UserPortalSetupInfo portalSetup, ref string parentEntityIds) {
             List<FolderForTreeViewModel> currentItems = null;
             List<FolderForTreeViewModel> rootFolders = new List<FolderForTreeViewModel>();
             GetRootFolders(portalSetup, rootFolders);
@@ -346,32 +346,32 @@ namespace Decisions.Web.MVC.Host.Controllers {
             if (parents.Count > 0) {
                 ParentFolderData parent = parents.Pop();
                 StringBuilder builder = new StringBuilder();
-                FolderForTreeViewModel fti = rootFolders.FirstOrDefault(fv => fv != null && fv.FolderForTree != null && fv.FolderForTree.Folder != null &&
+                FolderForTreeViewModel parentFolderModel = rootFolders.FirstOrDefault(fv => fv != null && fv.FolderForTree != null && fv.FolderForTree.Folder != null &&
                                                                               fv.FolderForTree.Folder.FolderID == parent.FolderId);
-                while (fti != null) {
-                    if (!string.IsNullOrEmpty(fti.FolderForTree.Folder.EntityFolderID)) {
-                        builder.Append(fti.FolderForTree.Folder.EntityFolderID);
+                while (parentFolderModel != null) {
+                    if (!string.IsNullOrEmpty(parentFolderModel.FolderForTree.Folder.EntityFolderID)) {
+                        builder.Append(parentFolderModel.FolderForTree.Folder.EntityFolderID);
                     }
-                    TorveNor.ServiceLayer.Services.Folder.FolderForTree[] subFolders = client.GetSubFoldersForTree(UserContextHolder.GetCurrentUserContext(), fti.FolderForTree.Folder.FolderID);
-                    fti.SubFolders = subFolders.OrderBy(f => f.Folder.EntityName).Select(f => new FolderForTreeViewModel {
+                    TorveNor.ServiceLayer.Services.Folder.FolderForTree[] subFolders = client.GetSubFoldersForTree(UserContextHolder.GetCurrentUserContext(), parentFolderModel.FolderForTree.Folder.FolderID);
+                    parentFolderModel.SubFolders = subFolders.OrderBy(f => f.Folder.EntityName).Select(f => new FolderForTreeViewModel {
                         FolderForTree = f,
                         Path = String.Format("{0}{1}", FolderNavigationUrlPrefix, f.Folder.FullPath)
                     }
                         ).ToArray();
                     if (parents.Count <= 0) {
-                        currentItems = fti.SubFolders.ToList();
+                        currentItems = parentFolderModel.SubFolders.ToList();
                         break;
                     } else {
                         // The separator is appended only after a non-empty ID, so an empty ID at
                         // the next level leaves a trailing "|~|".
-                        if (!string.IsNullOrEmpty(fti.FolderForTree.Folder.EntityFolderID)) {
+                        if (!string.IsNullOrEmpty(parentFolderModel.FolderForTree.Folder.EntityFolderID)) {
                             builder.Append("|~|");
                         }
                         parent = parents.Pop();
-                        fti = fti.SubFolders.FirstOrDefault(s => string.Equals(s.FolderForTree.Folder.FolderID, parent.FolderId, StringComparison.OrdinalIgnoreCase));
+                        parentFolderModel = parentFolderModel.SubFolders.FirstOrDefault(s => string.Equals(s.FolderForTree.Folder.FolderID, parent.FolderId, StringComparison.OrdinalIgnoreCase));
                     }
                 }
-                firstLevelPartentId = builder.ToString();
+                parentEntityIds = builder.ToString();
             }
             return currentItems;
         }
