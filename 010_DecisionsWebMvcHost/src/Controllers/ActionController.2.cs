@@ -18,11 +18,11 @@ namespace Decisions.Web.Mvc.Host.Controllers
         [Authorize]
         public ActionResult ViewServiceCallAPI(string folderId, string elementName, string endpoint, string elementType)
         {
-            ViewServiceCallAPI viewApiSecond = new ViewServiceCallAPI();
+            ViewServiceCallAPI apiModel = new ViewServiceCallAPI();
 
-            viewApiSecond.FolderId = folderId;
-            viewApiSecond.ElementName = elementName;
-            viewApiSecond.EndPoint = endpoint;
+            apiModel.FolderId = folderId;
+            apiModel.ElementName = elementName;
+            apiModel.EndPoint = endpoint;
             var elemType = (ElementType)System.Enum.Parse(typeof(ElementType), elementType);
             var cssc = new ConfigurationStorageServiceClient();
             var userContext = UserContextHolder.GetCurrentUserContext();
@@ -33,16 +33,16 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
             var namedSessionService = new NamedSessionServiceClient();
             var namedSession = namedSessionService.GetAllNamedSession(userContext);
-            viewApiSecond.ShouldGenerateService = elemRegistration.ShouldGenarateService;
-            viewApiSecond.NamedSessions = (namedSession ?? new NamedSession[]{}).Select(s => new KeyValuePair<string, string>(s.Id, s.EntityName)).ToArray();
+            apiModel.ShouldGenerateService = elemRegistration.ShouldGenarateService;
+            apiModel.NamedSessions = (namedSession ?? new NamedSession[]{}).Select(s => new KeyValuePair<string, string>(s.Id, s.EntityName)).ToArray();
             if (elemType == ElementType.Report)
-                viewApiSecond.IsReport = true;
+                apiModel.IsReport = true;
 
             if (!string.IsNullOrEmpty(Request["InstanceName"]))
             {
                 ViewBag.InstanceName = Request["InstanceName"];
             }
-            return View(viewApiSecond);
+            return View(apiModel);
         }
         [Authorize]
         public ActionResult RenderAPIService(ViewServiceCallAPI model)

@@ -506,31 +506,31 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 }
             }
 
-            var instanceName = String.Format("?{0}={1}", "InstanceName", GetInstanceName());
+            var queryString = String.Format("?{0}={1}", "InstanceName", GetInstanceName());
             if (!String.IsNullOrEmpty(apiModel.SessionValue))
             {
                 // For auth-key calls the literal text "valid user authId" stands in the sample URL
                 // for the real key.
                 if (isByAuthKey)
-                    instanceName = String.Format("{0}&authId=valid user authId", instanceName);
+                    queryString = String.Format("{0}&authId=valid user authId", queryString);
                 else
-                    instanceName = String.Format("{0}&sessionId={1}", instanceName, apiModel.SessionValue);
+                    queryString = String.Format("{0}&sessionId={1}", queryString, apiModel.SessionValue);
             }
             else
             {
                 if (isByAuthKey)
-                    instanceName = String.Format("{0}&authId=valid user authId", instanceName);
+                    queryString = String.Format("{0}&authId=valid user authId", queryString);
                 else
-                    instanceName = String.Format("{0}&userId={1}&password={2}", instanceName,
+                    queryString = String.Format("{0}&userId={1}&password={2}", queryString,
                                              apiModel.UserID, apiModel.Password);
             }
             // Only GET-style calls carry outputType in the query string.
             if (!isPost)
-                instanceName = String.Format("{0}{1}", instanceName, String.Format("&outputType={0}", xmlOrJson));
+                queryString = String.Format("{0}{1}", queryString, String.Format("&outputType={0}", xmlOrJson));
             // The path is HTML-encoded because the URL is shown in a page, and the InstanceName
             // and credential parameters come before the input values.
             return string.Format("{0}/{1}/{2}{3}{4}", GetBaseUri(), "sl/RunService" ,
-                HttpUtility.HtmlEncode(path), instanceName, values);
+                HttpUtility.HtmlEncode(path), queryString, values);
         }
 
         public string GetBaseAPIUrl()

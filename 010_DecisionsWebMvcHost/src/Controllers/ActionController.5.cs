@@ -32,10 +32,10 @@ namespace Decisions.Web.Mvc.Host.Controllers
         public ActionResult AddDataGridWithValues(string editingContextId, string callbackOfAdvancedDialog)
         {
             object obj = new object();
-            var strArray = editingContextId.Replace(" ", "").Split(',');
-            dynamic registeredObject = DynamicObjectContextProvider.GetRegisteredObject(strArray[0]);
-            var context = DynamicObjectContextProvider.GetRegisteredObject(strArray[1]);
-            object obj1 = null;
+            var contextArray = editingContextId.Replace(" ", "").Split(',');
+            dynamic registeredObject = DynamicObjectContextProvider.GetRegisteredObject(contextArray[0]);
+            var context = DynamicObjectContextProvider.GetRegisteredObject(contextArray[1]);
+            object newItem = null;
             if (registeredObject != null)
             {
                 object[] arr = (object[]) registeredObject;
@@ -47,21 +47,21 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 }
                 Type type = TypeUtilities.FindTypeByFullName(decisionsNativeType.FullName, true);
                 if (DataPair.GetKnownTypes().Contains(type))
-                    obj1 = Activator.CreateInstance(type);
+                    newItem = Activator.CreateInstance(type);
                 else
-                    obj1 = new DynamicObject()
+                    newItem = new DynamicObject()
                     {
                         Type = new DecisionsDefinedType() {Name = decisionsNativeType.Name, DefinitionId = decisionsNativeType.FullName}
                     };
             }
-            var pgs = new FormEditServiceClient();
+            var formEditService = new FormEditServiceClient();
             var ctxProvider = new ContextProviderServiceClient();
-            var UC = UserContextHolder.GetCurrentUserContext();
-            var editingContextId1 = pgs.GetEditObjectContext(UC,
-                new DataPair() {Name = "Input", OutputValue = obj1});
-            var ctxId = ctxProvider.RegisterEditor(UC, editingContextId1);
-            var contextProvider = new ReflectionContextProvider(obj1);
-            var snapshot = ctxProvider.GetSnapshot(UC, ctxId);
+            var userContext = UserContextHolder.GetCurrentUserContext();
+            var editObjectContextId = formEditService.GetEditObjectContext(userContext,
+                new DataPair() {Name = "Input", OutputValue = newItem});
+            var ctxId = ctxProvider.RegisterEditor(userContext, editObjectContextId);
+            var contextProvider = new ReflectionContextProvider(newItem);
+            var snapshot = ctxProvider.GetSnapshot(userContext, ctxId);
             foreach (var childNode in snapshot.Children)
             foreach (var grandchild in  childNode.Children)
                 grandchild.ValidationIssues = null;
@@ -81,13 +81,13 @@ namespace Decisions.Web.Mvc.Host.Controllers
             var approvalChain = DynamicObjectContextProvider.GetRegisteredObject(contextId.ToString()) as ApprovalChain;
             var approvalData = approvalChain.Levels[Int32.Parse(approvalControlLevel)];
             var ctxProvider = new ContextProviderServiceClient();
-            var UC = UserContextHolder.GetCurrentUserContext();
+            var userContext = UserContextHolder.GetCurrentUserContext();
             
-            var pgs = new FormEditServiceClient();
-            var editingContextId1 = pgs.GetEditObjectContext(UC, new DataPair() {Name = "Input", OutputValue = approvalData});
-            var ctxId = ctxProvider.RegisterEditor(UC, editingContextId1);
+            var formEditService = new FormEditServiceClient();
+            var editObjectContextId = formEditService.GetEditObjectContext(userContext, new DataPair() {Name = "Input", OutputValue = approvalData});
+            var ctxId = ctxProvider.RegisterEditor(userContext, editObjectContextId);
             var contextProvider = new ReflectionContextProvider(approvalData);
-            var snapshot = ctxProvider.GetSnapshot(UC, ctxId);
+            var snapshot = ctxProvider.GetSnapshot(userContext, ctxId);
             var model = new ContextProviderNodeModel();
             model.ContextProviderNode = snapshot;
             model.EditingContextID = ctxId;
@@ -100,11 +100,11 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             var path = pathString.Split(',');
             var ctxProvider = new ContextProviderServiceClient();
-            var ctxId = ctxProvider.GetPartialSnapshot(UserContextHolder.GetCurrentUserContext(), editorId, path);
+            var contextProviderNode = ctxProvider.GetPartialSnapshot(UserContextHolder.GetCurrentUserContext(), editorId, path);
             var model = new ContextProviderNodeModel();
 
             model.EditingContextID = editorId;
-            model.ContextProviderNode = ctxId;
+            model.ContextProviderNode = contextProviderNode;
             model.Path = path;
 
             return PartialView("PropertyGrid/ArrayEditor", model);

@@ -34,7 +34,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         /// </summary>
         public ActionResult GetEntityPickerContentByEntityTypeNameandRootFolderForAccount()
         {
-            var context = new Models.PropertyGrid.EntityPickerContentModel
+            var model = new Models.PropertyGrid.EntityPickerContentModel
              {
                  EntityTypeInfos = new EntityTypeInfo[] { new EntityTypeInfo()
                  {
@@ -43,7 +43,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                  RootFolderId = "Accounts Folder"
              };
 
-            return PartialView("PropertyGrid/EntityPickerContent", context);
+            return PartialView("PropertyGrid/EntityPickerContent", model);
         }
 
         public ActionResult SetSelectedFolderValue(string editingContextId, string path, string selectedFolderText)
@@ -140,11 +140,11 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
             var pathStrings = path.Split(',');
 
-            var provider = contextProviderServiceClient.GetPartialSnapshot(UserContextHolder.GetCurrentUserContext(), editingContextId, pathStrings);
+            var contextProviderNode = contextProviderServiceClient.GetPartialSnapshot(UserContextHolder.GetCurrentUserContext(), editingContextId, pathStrings);
 
             // A missing or non-chain value is replaced by a new empty chain, so the editor always
             // has a chain to register.
-            var outputValue = provider.Value.OutputValue as ApprovalChain;
+            var outputValue = contextProviderNode.Value.OutputValue as ApprovalChain;
 
             if (outputValue == null)
             {
@@ -281,11 +281,11 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             GroupServiceClient groupServiceClient = new GroupServiceClient();
             List<Group> list = new List<Group>();
-            List<string> lstString = new List<string>();
+            List<string> groupNames = new List<string>();
             // An empty or whitespace list sends an empty group array to PickGroups.
             if (!string.IsNullOrWhiteSpace(getAllListGroups))
-                lstString = getAllListGroups.Split(',').ToList();
-            foreach (string item in lstString)
+                groupNames = getAllListGroups.Split(',').ToList();
+            foreach (string item in groupNames)
             {
                 // Groups are looked up by name, one service call per entry.
                 Group group = groupServiceClient.GetByGroupName(UserContextHolder.GetCurrentUserContext(), item);
@@ -319,10 +319,10 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             AccountServiceClient accountServiceClient = new AccountServiceClient();
             List<Account> list = new List<Account>();
-            List<string> lstString = new List<string>();
+            List<string> accountEmails = new List<string>();
             if (!string.IsNullOrWhiteSpace(getAllListAccounts))
-                lstString = getAllListAccounts.Split(',').ToList();
-            foreach (string item in lstString)
+                accountEmails = getAllListAccounts.Split(',').ToList();
+            foreach (string item in accountEmails)
             {
                 // Accounts are identified by email address, one lookup per entry.
                 Account account = accountServiceClient.GetByEmail(UserContextHolder.GetCurrentUserContext(), item);
@@ -530,12 +530,12 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     // key. Each position becomes the item's order, so "a|b|c" stores a=0, b=1,
                     // c=2.
                     var itemData = new ReorderItemKeyValuePair { Key = itemKeys[i].Split('|')[0] };
-                    var itemX = svc.GetByID(userContext, itemData.Key);
-                    itemX.CatalogItemOrder = i;
-                    orderItems.Add(itemX);
+                    var catalogItem = svc.GetByID(userContext, itemData.Key);
+                    catalogItem.CatalogItemOrder = i;
+                    orderItems.Add(catalogItem);
                     // Each item is saved as soon as its order is set. If a later lookup or save
                     // throws, the items before it keep their new order.
-                    svc.Save(userContext, itemX);
+                    svc.Save(userContext, catalogItem);
                 }
             }
             ViewData["folderId"] = folderId;

@@ -34,7 +34,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             if (contextID != null)
             {
                 var reportViewClient = new TorveNor.Design.Report.Service.ReportViewServiceClient();
-                var contextProfileClient = new TorveNor.Design.Properties.ContextProviderServiceClient();
+                var contextProviderClient = new TorveNor.Design.Properties.ContextProviderServiceClient();
 
                 contextId = reportViewClient.BuildRuntimeEditContext(userContext, contextID);
 
@@ -47,8 +47,8 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
                 // The editor must be registered on the new context before GetSnapshot, which reads
                 // by editor ID, not by context ID.
-                string editorId = contextProfileClient.RegisterEditor(userContext, contextId);
-                var node = contextProfileClient.GetSnapshot(userContext, editorId);
+                string editorId = contextProviderClient.RegisterEditor(userContext, contextId);
+                var node = contextProviderClient.GetSnapshot(userContext, editorId);
 
                 // Generate the grid model to return.
                 var viewModel = new Decisions.Web.Mvc.Host.Models.PropertyGrid.ContextProviderNodeModel { EditingContextID = editorId, ContextProviderNode = node };
@@ -83,13 +83,13 @@ namespace Decisions.Web.Mvc.Host.Controllers
             if (reportContextId != null)
             {
                 var reportViewClient2 = new ReportViewServiceClient();
-                var contextProfileClient = new ContextProviderServiceClient();
+                var contextProviderClient = new ContextProviderServiceClient();
 
                 contextId = reportViewClient2.BuildRuntimeEditContext(userContext, reportContextId);
                 
 
-                string editorId = contextProfileClient.RegisterEditor(userContext, contextId);
-                var node = contextProfileClient.GetSnapshot(userContext, editorId);
+                string editorId = contextProviderClient.RegisterEditor(userContext, contextId);
+                var node = contextProviderClient.GetSnapshot(userContext, editorId);
 
                 // Generate the grid model to return.
 
@@ -252,10 +252,10 @@ namespace Decisions.Web.Mvc.Host.Controllers
             }
             else
             {
-                var contextProfileClient = new TorveNor.Design.Properties.ContextProviderServiceClient();
+                var contextProviderClient = new TorveNor.Design.Properties.ContextProviderServiceClient();
                 var userContext = ((DecisionsIdentity)User.Identity).UserContext;
 
-                var node = contextProfileClient.GetSnapshot(userContext, editorId);
+                var node = contextProviderClient.GetSnapshot(userContext, editorId);
 
                 var viewModel = new ContextProviderNodeModel { EditingContextID = editorId, ContextProviderNode = node };
 

@@ -97,13 +97,13 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // entityId holds a JSON array of type/id pairs here, not a single id.
             EntityTypeAndId[] entitiesTypeAndIds = serializer.Deserialize<EntityTypeAndId[]>(entityId);
 
-            List<EntityAction> enityActions = new List<EntityAction>();
+            List<EntityAction> entityActions = new List<EntityAction>();
 
             // Each entity gets its own EntityAction with the same action name and folder, so the
             // view can run the action per record.
             foreach (EntityTypeAndId typeAndId in entitiesTypeAndIds)
             {
-                enityActions.Add(new EntityAction()
+                entityActions.Add(new EntityAction()
                 {
                     ActionUniqueName = actionUniqueId,
                     EntityId = typeAndId.EntityId,
@@ -118,7 +118,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             var model = new MvcExecuteActionModel(actionUniqueId, entitiesTypeAndIds[0].EntityId);
             string viewName = model.BaseActionType.MvcActionHandler != null && !string.IsNullOrEmpty(model.BaseActionType.MvcActionHandler.HandlerName) ? model.BaseActionType.MvcActionHandler.HandlerName : string.Format("{0}Handler", model.BaseActionType.GetType().Name);
 
-            ViewBag.EntityInfo = enityActions.ToArray();
+            ViewBag.EntityInfo = entityActions.ToArray();
             ViewBag.NavigationBehavior = navigationBehavior;
             string temp = viewName;
             if (IsViewAvailable(temp))
@@ -154,12 +154,12 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 throw new ArgumentNullException("entityId");
             // The cast assumes the request identity is a DecisionsIdentity; any other identity
             // throws InvalidCastException.
-            AbstractUserContext u = ((DecisionsIdentity)User.Identity).UserContext;
+            AbstractUserContext userContext = ((DecisionsIdentity)User.Identity).UserContext;
             var flowExec = new TorveNor.Design.Flow.Service.Execution.FlowExecutionServiceClient();
-            TorveNor.Design.Flow.Mapping.DataDescription[] dataDescriptions = flowExec.GetFlowInputs(u, FlowId);
+            TorveNor.Design.Flow.Mapping.DataDescription[] dataDescriptions = flowExec.GetFlowInputs(userContext, FlowId);
             // The input descriptions are fetched but unused; StartFlow returns the first
             // instruction to render.
-            FlowExecutionStateInstruction finalStep = flowExec.StartFlow(u, FlowId);
+            FlowExecutionStateInstruction finalStep = flowExec.StartFlow(userContext, FlowId);
           
             FormSurfaceModel model = new FormSurfaceModel();
             model.FlowTrackingId = finalStep.FlowTrackingId;
