@@ -42,24 +42,24 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             FolderServiceClient client = new FolderServiceClient();
 
-            FolderSearchType? folder = null;
+            FolderSearchType? folderSearchType = null;
             string searchFolderId = null;
             if (folderType == "0")
             {
                 searchFolderId = folderId;
-                folder = FolderSearchType.StartingFromSelectedFolder;
+                folderSearchType = FolderSearchType.StartingFromSelectedFolder;
             }
             if (folderType == "1")
             {
                 searchFolderId = folderId;
-                folder = FolderSearchType.ParentFolderOnly;
+                folderSearchType = FolderSearchType.ParentFolderOnly;
             }
 
             // A null search text becomes empty and null types become an empty list, so the service
             // never gets null for these two.
             var entityHeaders = client.SearchEntities(UserContextHolder.GetCurrentUserContext(), textToSearch ?? string.Empty,
                 (entityType ?? new string[0]).Select(t => new EntityTypeInfo() {EntityTypeName = t}).ToArray(),
-                excludeHidden, searchDescription, olderThan, newerThan, createdByMe, lastUpdatedByMe, updatedWithinDays, notUpdatedWithinDays, tags, searchFolderId, folder);
+                excludeHidden, searchDescription, olderThan, newerThan, createdByMe, lastUpdatedByMe, updatedWithinDays, notUpdatedWithinDays, tags, searchFolderId, folderSearchType);
 
             // Each row is paired with its item's FolderID, which the grid itself does not use.
             var reportRows = entityHeaders.Select(data => new Tuple<string, ReportRow>(data.FolderID, new ReportRow()
