@@ -154,8 +154,8 @@ namespace Decisions.Web.MVC.Host
             if (enableHtmlPortal == null)
             {
 
-                PortalSettingsServiceClient clnt = new PortalSettingsServiceClient();
-                HTMLPortalSettings htmlPortalSettings = clnt.GetHtmlPortalSettings();
+                PortalSettingsServiceClient portalSettingsService = new PortalSettingsServiceClient();
+                HTMLPortalSettings htmlPortalSettings = portalSettingsService.GetHtmlPortalSettings();
 
                 enableHtmlPortal = htmlPortalSettings.EnableHtmlPortal;
                 htmlPageNamePrefix = htmlPortalSettings.HtmlPageNamePrefix;
@@ -180,19 +180,19 @@ namespace Decisions.Web.MVC.Host
         {
             if (!Request.IsAuthenticated)
             {
-                PortalSettingsServiceClient clnt = new PortalSettingsServiceClient();
-                PortalSettings ps = clnt.GetPortalSettings();
-                if (ps.EnableGuestAccount)
+                PortalSettingsServiceClient portalSettingsService = new PortalSettingsServiceClient();
+                PortalSettings portalSettings = portalSettingsService.GetPortalSettings();
+                if (portalSettings.EnableGuestAccount)
                 {
                     if (Request.Url.AbsoluteUri.IndexOf("RunAssignment", StringComparison.OrdinalIgnoreCase) > -1
                         && Request.QueryString["AssignmentId"] != null)
                     {
                         try
                         {
-                            GuestUserContext gu = new GuestUserContext();
+                            GuestUserContext guestUserContext = new GuestUserContext();
                             AssignmentServiceClient cltAssignmentService = new AssignmentServiceClient();
                             string sAssignmentId = Request["AssignmentId"];
-                            bool canAccessAssignment = cltAssignmentService.IsAccountEffectivelyAssignedTo(gu, "GUEST ACCOUNT", sAssignmentId);
+                            bool canAccessAssignment = cltAssignmentService.IsAccountEffectivelyAssignedTo(guestUserContext, "GUEST ACCOUNT", sAssignmentId);
                             if (canAccessAssignment)
                             {
                                 // get the guest session and create authentication ticket
@@ -202,12 +202,12 @@ namespace Decisions.Web.MVC.Host
                                 FormsAuthentication.SetAuthCookie(userId, false);
 
                                 //login as guest
-                                AccountServiceClient clnt1 = new AccountServiceClient();
-                                SessionUserContext sc = null;
-                                sc = clnt1.LoginUser(gu);
+                                AccountServiceClient accountService = new AccountServiceClient();
+                                SessionUserContext sessionUserContext = null;
+                                sessionUserContext = accountService.LoginUser(guestUserContext);
 
                                 // huge hack -- we are storing the session id in our own cookie as well, as the new decisionssessionid.
-                                System.Web.HttpContext.Current.Response.Cookies.Add(new System.Web.HttpCookie("DecisionsSessionID", sc.SessionValue));
+                                System.Web.HttpContext.Current.Response.Cookies.Add(new System.Web.HttpCookie("DecisionsSessionID", sessionUserContext.SessionValue));
                             }
                         }
                         catch (Exception)
