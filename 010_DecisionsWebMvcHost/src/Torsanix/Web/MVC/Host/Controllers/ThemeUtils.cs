@@ -307,8 +307,8 @@ namespace Decisions.Web.MVC.Host.Controllers
                     }
                     else
                     {
-                        var exitingColor = correspondingColorResources.FirstOrDefault();
-                        exitingColor.Second = GetElementForThemeColor(themeColor);
+                        var existingColor = correspondingColorResources.FirstOrDefault();
+                        existingColor.Second = GetElementForThemeColor(themeColor);
                     }
 
                 }
@@ -327,8 +327,8 @@ namespace Decisions.Web.MVC.Host.Controllers
                     }
                     else
                     {
-                        var exitingRes = correspondingResources.FirstOrDefault();
-                        exitingRes.Second = GetElementForThemeGradient(themeGradient);
+                        var existingGradient = correspondingResources.FirstOrDefault();
+                        existingGradient.Second = GetElementForThemeGradient(themeGradient);
                     }
                     
                             
@@ -353,17 +353,17 @@ namespace Decisions.Web.MVC.Host.Controllers
                         .Where(pair => ((XAttribute)pair.First).Value == themeImage.Name);
                     if (correspondingImageResources.Count() == 0)
                     {
-                        var newColor = new Pair()
+                        var newImage = new Pair()
                         {
                             First = GetAttributeForKey(themeImage.Name),
                             Second = GetElementForThemeImage(themeImage)
                         };
-                        imageAttributes.Add(newColor);
+                        imageAttributes.Add(newImage);
                     }
                     else
                     {
-                        var existingColor = correspondingImageResources.FirstOrDefault();
-                        existingColor.Second = GetElementForThemeImage(themeImage);
+                        var existingImage = correspondingImageResources.FirstOrDefault();
+                        existingImage.Second = GetElementForThemeImage(themeImage);
                     }
 
                 }
@@ -373,17 +373,17 @@ namespace Decisions.Web.MVC.Host.Controllers
                         .Where(pair => ((XAttribute)pair.First).Value == themeDefault.Name);
                     if (correspondingResource.Count() == 0)
                     {
-                        var newColor = new Pair()
+                        var newDefault = new Pair()
                         {
                             First = GetAttributeForKey(themeDefault.Name),
                             Second = GetElementForThemeDefault(themeDefault)
                         };
-                        defaultAttributes.Add(newColor);
+                        defaultAttributes.Add(newDefault);
                     }
                     else
                     {
-                        var existingColor = correspondingResource.FirstOrDefault();
-                        existingColor.Second = GetElementForThemeDefault(themeDefault);
+                        var existingDefault = correspondingResource.FirstOrDefault();
+                        existingDefault.Second = GetElementForThemeDefault(themeDefault);
                     }
                 }
             }
@@ -772,8 +772,8 @@ namespace Decisions.Web.MVC.Host.Controllers
                     }
                     else
                     {
-                        var exitingColor = correspondingColorResources.FirstOrDefault();
-                        exitingColor.Second = GetElementForThemeColor(themeColor);
+                        var existingColor = correspondingColorResources.FirstOrDefault();
+                        existingColor.Second = GetElementForThemeColor(themeColor);
                     }
                 }
                 foreach (var themeGradient in themeData.Gradients ?? new ThemeGradient[0])
@@ -792,20 +792,20 @@ namespace Decisions.Web.MVC.Host.Controllers
                     }
                     else
                     {
-                        var exitingGrad = correspondingGradientResources.FirstOrDefault();
-                        exitingGrad.Second = GetElementForThemeGradient(themeGradient);
+                        var existingGradient = correspondingGradientResources.FirstOrDefault();
+                        existingGradient.Second = GetElementForThemeGradient(themeGradient);
                     }
                 }
                 // Service fonts replace only fonts already in a definition fragment.
                 foreach (var themeFont in themeData.Fonts ?? new ThemeFont[0])
                 {
-                    var exitingFont = fontAttributes
+                    var existingFont = fontAttributes
                         .Where(pair => ((XAttribute)pair.First).Value == themeFont.Name)
                         .FirstOrDefault();
 
-                    if (exitingFont != null)
+                    if (existingFont != null)
                     {
-                        exitingFont.Second = GetElementForThemeFont(themeFont);
+                        existingFont.Second = GetElementForThemeFont(themeFont);
                     }
                 }
                 // Service brushes update only Brush entries whose "Category.Control.Property" key
@@ -829,17 +829,17 @@ namespace Decisions.Web.MVC.Host.Controllers
                         .Where(pair => ((XAttribute)pair.First).Value == themeImage.Name);
                     if (correspondingImageResources.Count() == 0)
                     {
-                        var newColor = new Pair()
+                        var newImage = new Pair()
                         {
                             First = GetAttributeForKey(themeImage.Name),
                             Second = GetElementForThemeImage(themeImage)
                         };
-                        imageAttributes.Add(newColor);
+                        imageAttributes.Add(newImage);
                     }
                     else
                     {
-                        var existingColor = correspondingImageResources.FirstOrDefault();
-                        existingColor.Second = GetElementForThemeImage(themeImage);
+                        var existingImage = correspondingImageResources.FirstOrDefault();
+                        existingImage.Second = GetElementForThemeImage(themeImage);
                     }
                 }
                 foreach (var themeDefault in themeData.Defaults ?? new ThemeDefault[0])
@@ -848,17 +848,17 @@ namespace Decisions.Web.MVC.Host.Controllers
                         .Where(pair => ((XAttribute)pair.First).Value == themeDefault.Name);
                     if (correspondingDefaultResource.Count() == 0)
                     {
-                        var newColor = new Pair()
+                        var newDefault = new Pair()
                         {
                             First = GetAttributeForKey(themeDefault.Name),
                             Second = GetElementForThemeDefault(themeDefault)
                         };
-                        shapeAttributes.Add(newColor);
+                        shapeAttributes.Add(newDefault);
                     }
                     else
                     {
-                        var existingColor = correspondingDefaultResource.FirstOrDefault();
-                        existingColor.Second = GetElementForThemeDefault(themeDefault);
+                        var existingDefault = correspondingDefaultResource.FirstOrDefault();
+                        existingDefault.Second = GetElementForThemeDefault(themeDefault);
                     }
                 }
             }
@@ -1167,14 +1167,14 @@ namespace Decisions.Web.MVC.Host.Controllers
         /// </summary>
         private static XElement GetSolidColorBrush(XElement color)
         {
-            var splitKey = color.Attribute(KeyNamespace + KEY_ATTRIBUTE).Value;
-            if (splitKey.IndexOf("-") == -1)
+            var colorKey = color.Attribute(KeyNamespace + KEY_ATTRIBUTE).Value;
+            if (colorKey.IndexOf("-") == -1)
                 return null;
-            var newKey = $"S{splitKey.Substring(splitKey.IndexOf("-"))}";
+            var newKey = $"S{colorKey.Substring(colorKey.IndexOf("-"))}";
             // <SolidColorBrush x:Key="S-Debug" Color="{StaticResource CWhite}"/>
             return new XElement(RootNamespace + "SolidColorBrush",
                 GetAttributeForKey(newKey),
-                new XAttribute("Color", $"{{StaticResource {splitKey}}}"));
+                new XAttribute("Color", $"{{StaticResource {colorKey}}}"));
         }
         /// <summary>
         /// One GradientStop per stop, in the service's order.
@@ -1245,7 +1245,7 @@ namespace Decisions.Web.MVC.Host.Controllers
             return element;
         }
 
-        private static void MergeElementsAttributesAttributes(XElement first, XElement second)
+        private static void MergeElementsAttributes(XElement first, XElement second)
         {
             foreach (XAttribute attribute in second.Attributes())
             {
@@ -1297,9 +1297,9 @@ namespace Decisions.Web.MVC.Host.Controllers
                 // The value will be either String or Double, for now
                 string type = KnownBaseFontAttributesTypes[sourceAttribute.Name.LocalName];
 
-                XElement stringElement = GenerateFontElement(key, type, sourceAttribute);
-                if (stringElement != null)
-                    result.Add(stringElement);
+                XElement fontResourceElement = GenerateFontElement(key, type, sourceAttribute);
+                if (fontResourceElement != null)
+                    result.Add(fontResourceElement);
             }
 
             return result.ToArray();
