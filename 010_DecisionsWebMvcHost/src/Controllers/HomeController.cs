@@ -522,8 +522,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
         }
 
         public static string GetWelnotecHost() {
-            string url = GetPortalBaseURLForWelnoTecObject();
-            return url;
+            return GetPortalBaseURLForWelnoTecObject();
         }
 
         public static string GetPortalBaseURLForWelnoTecObject() {
