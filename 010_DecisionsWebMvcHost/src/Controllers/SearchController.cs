@@ -134,8 +134,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
             }
 
             // GET must be allowed because the type-ahead requests suggestions with GET.
-            var jsonResult = Json(list, JsonRequestBehavior.AllowGet);
-            return jsonResult;
+            return Json(list, JsonRequestBehavior.AllowGet);
         }
 
         public ActionResult GetSuggestionsForEntity(string searchTerm)
