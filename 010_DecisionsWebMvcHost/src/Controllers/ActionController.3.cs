@@ -100,8 +100,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     finalUrl += "/h"; break;
             }
 
-            string tempUrl = string.Format("{0}/{1}", finalUrl, relativeUrl);
-            string actualUrl = tempUrl;
+            string actualUrl = string.Format("{0}/{1}", finalUrl, relativeUrl);
 
             // InstanceName is appended with "&", so the relative URL is assumed to already hold a
             // query string. The value is escaped so it cannot break the query.
@@ -166,20 +165,18 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 return string.Empty;
 
             var outComeString = new StringBuilder();
-            ElementOutputTypeDescription subDecisions;
             ElementInputTypeDescription dataDescriptions;
             foreach (var outputTypeDescription in outputTypeDescriptions)
             {
-                subDecisions = outputTypeDescription;
                 dataDescriptions = new ElementInputTypeDescription();
-                dataDescriptions.TypeDescription = subDecisions.TypeDescriptions;
+                dataDescriptions.TypeDescription = outputTypeDescription.TypeDescriptions;
                 if (outputType == XML_OUTPUT)
                 {
                     if (elementType == ElementType.SubDecision)
                     {
                         outComeString.Append("<span class = 'pad'>");
                         outComeString.Append(startOfStartTag);
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append(endOfStartOrEndTag);
                     }
                     outComeString.Append(GetXmlByDataDescription(dataDescriptions, startOfStartTag, endOfStartOrEndTag, endOfStartTag));
@@ -187,7 +184,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     if (elementType == ElementType.SubDecision)
                     {
                         outComeString.Append(endOfStartTag);
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append(endOfStartOrEndTag);
                         outComeString.Append("</span>");
                         outComeString.Append("<span class='cl' ></span>");
@@ -201,7 +198,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                         outComeString.Append('{');
                         outComeString.Append("<span class = 'pad'>");
                         outComeString.Append('"');
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append('"');
                         outComeString.Append(":");
                     }
@@ -537,8 +534,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
         {
             HttpRequest request = System.Web.HttpContext.Current.Request;
             string instanceName = String.IsNullOrEmpty(request["InstanceName"]) ? "Decisions.CONTROLINSTANCE" : request["InstanceName"];
-            string basePath = String.Format("{0}/{1}/", this.GetBaseUri(), instanceName);
-            return basePath;
+            return String.Format("{0}/{1}/", this.GetBaseUri(), instanceName);
         }
 
         private string GetBaseUri()

@@ -31,7 +31,6 @@ namespace Decisions.Web.Mvc.Host.Controllers
     {
         public ActionResult AddDataGridWithValues(string editingContextId, string callbackOfAdvancedDialog)
         {
-            object obj = new object();
             var contextArray = editingContextId.Replace(" ", "").Split(',');
             dynamic registeredObject = DynamicObjectContextProvider.GetRegisteredObject(contextArray[0]);
             var context = DynamicObjectContextProvider.GetRegisteredObject(contextArray[1]);

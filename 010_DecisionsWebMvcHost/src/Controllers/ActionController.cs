@@ -78,11 +78,10 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // with fewer than two '|' throws IndexOutOfRangeException.
             ViewBag.actionUniqueId = actionUniqueId.Split('|')[2];
             ViewBag.IsMobileRequest = isMobileRequest;
-            string temp = viewName;
             // If no registered view engine can find the derived partial, the generic fallback view
             // is rendered instead of throwing.
-            if(IsViewAvailable(temp))
-                return PartialView(temp, model);
+            if(IsViewAvailable(viewName))
+                return PartialView(viewName, model);
             else
                 return PartialView("UnkownActionHandler", model);
         }
@@ -120,9 +119,8 @@ namespace Decisions.Web.Mvc.Host.Controllers
 
             ViewBag.EntityInfo = entityActions.ToArray();
             ViewBag.NavigationBehavior = navigationBehavior;
-            string temp = viewName;
-            if (IsViewAvailable(temp))
-                return PartialView(temp, model);
+            if (IsViewAvailable(viewName))
+                return PartialView(viewName, model);
             else
                 return PartialView("UnkownActionHandler", model);
         }
