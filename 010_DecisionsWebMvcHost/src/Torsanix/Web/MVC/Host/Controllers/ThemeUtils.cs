@@ -259,20 +259,18 @@ namespace Decisions.Web.MVC.Host.Controllers
 
                     foreach (Pair element in GetKeyedElements(fragmentElement))
                     {
-                        var item = element;
-
                         var existingItem = collection
                             .FirstOrDefault(delegate (Pair existingPair)
                             {
-                                return ((XAttribute) existingPair.First).Value.Equals(((XAttribute)item.First).Value);
+                                return ((XAttribute) existingPair.First).Value.Equals(((XAttribute)element.First).Value);
                             });
 
                         XName stringName = XName.Get("String", CoreNamespace.NamespaceName);
                         // Only sys:String resources go through PatchResourcePath, which turns
                         // "file:" values into absolute URLs.
-                        if (((XElement)item.Second).Name.Equals(stringName))
+                        if (((XElement)element.Second).Name.Equals(stringName))
                         {
-                            PatchResourcePath(theme, fragment.Path, (XElement)item.Second);
+                            PatchResourcePath(theme, fragment.Path, (XElement)element.Second);
                         }
 
                         if (null == existingItem)
@@ -281,7 +279,7 @@ namespace Decisions.Web.MVC.Host.Controllers
                         }
                         else
                         {
-                            existingItem.Second = item.Second;
+                            existingItem.Second = element.Second;
                         }
                     }
                 }
@@ -649,8 +647,7 @@ namespace Decisions.Web.MVC.Host.Controllers
                 }
             }
 
-            var result = dataTimestamp.GetValueOrDefault().ToString();
-            return result;
+            return dataTimestamp.GetValueOrDefault().ToString();
         }
 
         /// <summary>
@@ -734,12 +731,10 @@ namespace Decisions.Web.MVC.Host.Controllers
 
                     foreach (Pair element in GetKeyedElements(fragmentElement))
                     {
-                        var item = element;
-
                         var existingItem = attributeList
                             .FirstOrDefault(delegate (Pair existingPair)
                             {
-                                return ((XAttribute)existingPair.First).Value.Equals(((XAttribute)item.First).Value);
+                                return ((XAttribute)existingPair.First).Value.Equals(((XAttribute)element.First).Value);
                             });
 
                         if (null == existingItem)
@@ -748,7 +743,7 @@ namespace Decisions.Web.MVC.Host.Controllers
                         }
                         else
                         {
-                            existingItem.Second = item.Second;
+                            existingItem.Second = element.Second;
                         }
                     }
                 }
