@@ -76,7 +76,7 @@ namespace WebMvcHost.Tests
         public static string Unique(string name) { return "T|!~|Sample.Order|!~|" + name + "|!~|"; }
     }
 
-    /// <summary>Issue 11's jobs over HTTP, on one host.</summary>
+    /// <summary>The Action controller over HTTP, on one host: actions and their submits, property grid editors and the wizard, share links and API documentation, and search.</summary>
     public class ActionJobsTests : IClassFixture<ActionJobsHost>
     {
         private readonly ActionJobsHost host;

@@ -228,7 +228,7 @@ namespace WebMvcHost.Tests
         }
     }
 
-    /// <summary>Jobs 8 to 13 of the portal (pages, forms and flows, submit and rules, editors, CSV, files).</summary>
+    /// <summary>Pages, forms and flows over HTTP: rendering, submits and rules, editors, the CSV editor and file uploads.</summary>
     public class PageFormJobsTests : IClassFixture<PageFormHost>
     {
         private const string Iphone = "Mozilla/5.0 (iPhone; CPU iPhone OS 12_0 like Mac OS X) Mobile/15E148";

@@ -94,7 +94,7 @@ namespace WebMvcHost.Tests
         };
     }
 
-    /// <summary>Jobs 14-24 of 010 over HTTP, one test a job, on the data of <see cref="ReportHost"/>.</summary>
+    /// <summary>Reports, pages, matrices, tiles, calendars, action menus, printing, folder data and the designer folder over HTTP, on the data of <see cref="ReportHost"/>.</summary>
     public class ReportJobsTests : IClassFixture<ReportHost>
     {
         private readonly ReportHost host;
