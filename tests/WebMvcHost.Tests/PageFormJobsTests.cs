@@ -290,7 +290,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job08_RendersTheStoredPageAndItsMobileVariant()
+        public void RendersTheStoredPageAndItsMobileVariant()
         {
             string page = host.Get("/HtmlPage/Page/Index?folderId=f-pages&isSLPage=false");
             Assert.Contains("<b>Welcome</b>", page);
@@ -311,7 +311,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job09_StartsAFlowAtItsFormAndDrawsAFormOnItsBackground()
+        public void StartsAFlowAtItsFormAndDrawsAFormOnItsBackground()
         {
             string form;
             var fields = StartForm(out form);
@@ -329,7 +329,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_SubmitsThroughTheConvertersAndRunsTheRules()
+        public void SubmitsThroughTheConvertersAndRunsTheRules()
         {
             string form;
             var fields = StartForm(out form);
@@ -362,7 +362,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job11_EditsTheApprovalChainAndContactsInTheirContextsAndFillsACombo()
+        public void EditsTheApprovalChainAndContactsInTheirContextsAndFillsACombo()
         {
             string form;
             var fields = StartForm(out form);
@@ -393,7 +393,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job11_DeletesAddsAndEditsDataGridRowsInTheirContextOnTheNextFormOfARunningFlow()
+        public void DeletesAddsAndEditsDataGridRowsInTheirContextOnTheNextFormOfARunningFlow()
         {
             Assert.Contains("Review the people", host.Get("/HtmlPage/Page/DisplayForm?formId=form-start"));
             string form = Submit(new Dictionary<string, string> { ["_formId"] = "form-start", ["_flowTrackingId"] = "ft-grid", ["_flowStepTrackingId"] = "st-grid", ["_outcomePath"] = "Next" });
@@ -418,7 +418,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_NumberSliderAndDateInputsShowTheFlowDataAndPostTypedValues()
+        public void NumberSliderAndDateInputsShowTheFlowDataAndPostTypedValues()
         {
             string form;
             var fields = InputsForm(1, out form);
@@ -445,7 +445,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_RadioListSortableListAndThreeStateCheckBoxPostTheirChoices()
+        public void RadioListSortableListAndThreeStateCheckBoxPostTheirChoices()
         {
             string form;
             var fields = InputsForm(2, out form);
@@ -465,7 +465,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_RichTextAndTagsPostThroughTheirConverters()
+        public void RichTextAndTagsPostThroughTheirConverters()
         {
             string form;
             var fields = InputsForm(3, out form);
@@ -482,7 +482,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job11_PropertyGridsPostTheObjectEditedInItsContext()
+        public void PropertyGridsPostTheObjectEditedInItsContext()
         {
             string form;
             var fields = InputsForm(4, out form);
@@ -497,7 +497,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job12_CsvEditorUploadsEditsAndSaves()
+        public void CsvEditorUploadsEditsAndSaves()
         {
             string form;
             StartForm(out form);
@@ -511,7 +511,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job13_UploadsAFileThroughTheFormAndDownloadsIt()
+        public void UploadsAFileThroughTheFormAndDownloadsIt()
         {
             string upload = host.Send("POST", "/HtmlPage/Form/UploadFile?qqfile=receipt.txt", "paid in full", "application/octet-stream");
             var answer = JArray.Parse(upload);
@@ -592,7 +592,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_ButtonsPostTheirOutcomeAndPreviousGoesBackToTheFormBefore()
+        public void ButtonsPostTheirOutcomeAndPreviousGoesBackToTheFormBefore()
         {
             string second = KindsForm();
             Assert.Contains("name=\"_formId\" value=\"form-k2\"", second);
@@ -602,7 +602,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_LinksOpenWhereTheyPoint()
+        public void LinksOpenWhereTheyPoint()
         {
             string form = KindsForm();
             Func<string, string> follow = kind => host.Get(WebUtility.HtmlDecode(Field(form, "class=\"" + kind + "\" href=\"/decisions([^\"]*)\"")));
@@ -611,7 +611,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_DisplayComponentsShowTheFlowData()
+        public void DisplayComponentsShowTheFlowData()
         {
             string form = KindsForm();
             Assert.Contains("<div class=\"silver-rich-text\"><i>Checked</i></div>", form);
@@ -620,7 +620,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_SplitPanelsWizardPanelAndScrollBoxShowTheirChildren()
+        public void SplitPanelsWizardPanelAndScrollBoxShowTheirChildren()
         {
             string form = KindsForm();
             Assert.Matches("silver-split-vertical.*\\s*<div style=\"height:40%\"><span class=\"silver-text\">Top pane</span>\\s*</div>\\s*<div style=\"height:60%\"><span class=\"silver-text\">Bottom pane", form);
@@ -630,7 +630,7 @@ namespace WebMvcHost.Tests
         }
 
         [Fact]
-        public void Job10_ARequiredNumberBoxLeftEmptyIsReportedMissing()
+        public void ARequiredNumberBoxLeftEmptyIsReportedMissing()
         {
             string first = host.Get("/HtmlPage/Form/ExecuteRunFlowAction?ElementId=flow-inputs");
             string form = Continue(first, "Next");
