@@ -114,98 +114,98 @@ namespace Decisions.Web.Mvc.Host.Helpers
 
             var formElement = new StringBuilder();
 
-            var commonSpan = new TagBuilder("span");
-            commonSpan.AddCssClass("ui-timepicker-errortext");
-            commonSpan.GenerateId("timePickerError_" + model.InstanceId);
+            var errorTextSpan = new TagBuilder("span");
+            errorTextSpan.AddCssClass("ui-timepicker-errortext");
+            errorTextSpan.GenerateId("timePickerError_" + model.InstanceId);
 
-            var commonDiv = new TagBuilder("div");
-            if (model.ErrorParentDivAttrbs != null) commonDiv.MergeAttributes(model.ErrorParentDivAttrbs);
+            var errorDiv = new TagBuilder("div");
+            if (model.ErrorParentDivAttrbs != null) errorDiv.MergeAttributes(model.ErrorParentDivAttrbs);
             // The error container starts with the disabled class, which the error state presumably
             // changes later.
-            commonDiv.AddCssClass("ui-timepicker-error-disabled");
-            commonDiv.GenerateId("tpErrorParentDiv_" + model.InstanceId);
-            commonDiv.InnerHtml = commonSpan.ToString();
+            errorDiv.AddCssClass("ui-timepicker-error-disabled");
+            errorDiv.GenerateId("tpErrorParentDiv_" + model.InstanceId);
+            errorDiv.InnerHtml = errorTextSpan.ToString();
 
-            var commonDiv1 = new TagBuilder("div");
-            commonDiv1.AddCssClass("time-picker-error-parent");
-            commonDiv1.InnerHtml = commonDiv.ToString();
+            var errorParentDiv = new TagBuilder("div");
+            errorParentDiv.AddCssClass("time-picker-error-parent");
+            errorParentDiv.InnerHtml = errorDiv.ToString();
 
-            var commonSpan2 = new TagBuilder("span");
-            commonSpan2.AddCssClass("SilverTimePickerClock");
-            commonSpan2.GenerateId("clock_" + model.InstanceId);
+            var clockSpan = new TagBuilder("span");
+            clockSpan.AddCssClass("SilverTimePickerClock");
+            clockSpan.GenerateId("clock_" + model.InstanceId);
 
-            var commonDiv2 = new TagBuilder("div");
-            commonDiv2.AddCssClass("time-picker-image-parent");
-            commonDiv2.InnerHtml = commonSpan2.ToString();
+            var clockParentDiv = new TagBuilder("div");
+            clockParentDiv.AddCssClass("time-picker-image-parent");
+            clockParentDiv.InnerHtml = clockSpan.ToString();
 
-            var commonTextBox = new TagBuilder("input");
-            commonTextBox.MergeAttribute("type", "text");
-            if (model.DataName!=null) commonTextBox.MergeAttribute("name", model.DataName);
-            commonTextBox.GenerateId("time_" + model.InstanceId);
+            var timeInput = new TagBuilder("input");
+            timeInput.MergeAttribute("type", "text");
+            if (model.DataName!=null) timeInput.MergeAttribute("name", model.DataName);
+            timeInput.GenerateId("time_" + model.InstanceId);
 
-            var commonDiv3 = new TagBuilder("div");
-            commonDiv3.AddCssClass("FInp-D");
-            commonDiv3.InnerHtml = commonTextBox.ToString();
+            var timeInputDiv = new TagBuilder("div");
+            timeInputDiv.AddCssClass("FInp-D");
+            timeInputDiv.InnerHtml = timeInput.ToString();
 
-            var commonSpan3 = new TagBuilder("span");
-            commonSpan3.AddCssClass("arrowt-n");
-            commonSpan3.GenerateId("upArrow_" + model.InstanceId);
+            var upArrowSpan = new TagBuilder("span");
+            upArrowSpan.AddCssClass("arrowt-n");
+            upArrowSpan.GenerateId("upArrow_" + model.InstanceId);
 
-            var commonSpan4 = new TagBuilder("span");
-            commonSpan4.AddCssClass("arrowt-s");
-            commonSpan4.GenerateId("downArrow_" + model.InstanceId);
+            var downArrowSpan = new TagBuilder("span");
+            downArrowSpan.AddCssClass("arrowt-s");
+            downArrowSpan.GenerateId("downArrow_" + model.InstanceId);
 
 
 
-            var commonDiv4 = new TagBuilder("div");
-            commonDiv4.AddCssClass("CATB");
-            commonDiv4.AddCssClass("Display_In_Center_Of_Div");
-            commonDiv4.AddCssClass("SilverTimePicker");
-            commonDiv4.InnerHtml = commonSpan4.ToString();
+            var downArrowDiv = new TagBuilder("div");
+            downArrowDiv.AddCssClass("CATB");
+            downArrowDiv.AddCssClass("Display_In_Center_Of_Div");
+            downArrowDiv.AddCssClass("SilverTimePicker");
+            downArrowDiv.InnerHtml = downArrowSpan.ToString();
 
-            var commonDiv5 = new TagBuilder("div");
-            commonDiv5.AddCssClass("CATB");
-            commonDiv5.AddCssClass("Display_In_Center_Of_Div");
-            commonDiv5.AddCssClass("SilverTimePicker");
-            commonDiv5.InnerHtml = commonSpan3.ToString();
+            var upArrowDiv = new TagBuilder("div");
+            upArrowDiv.AddCssClass("CATB");
+            upArrowDiv.AddCssClass("Display_In_Center_Of_Div");
+            upArrowDiv.AddCssClass("SilverTimePicker");
+            upArrowDiv.InnerHtml = upArrowSpan.ToString();
 
-            var commonDiv6 = new TagBuilder("div");
-            commonDiv6.AddCssClass("SInp-D");
+            var arrowsDiv = new TagBuilder("div");
+            arrowsDiv.AddCssClass("SInp-D");
             formElement.Clear();
-            // The up-arrow div (commonDiv5) is appended before the down-arrow div, so the up arrow
+            // The up-arrow div (upArrowDiv) is appended before the down-arrow div, so the up arrow
             // renders first.
-            formElement.Append(commonDiv5);
-            formElement.Append(commonDiv4);
-            commonDiv6.InnerHtml = formElement.ToString();
+            formElement.Append(upArrowDiv);
+            formElement.Append(downArrowDiv);
+            arrowsDiv.InnerHtml = formElement.ToString();
 
-            var commonDiv7 = new TagBuilder("div");
-            commonDiv7.AddCssClass("SilverTimePicker");
+            var timePickerDiv = new TagBuilder("div");
+            timePickerDiv.AddCssClass("SilverTimePicker");
             formElement.Clear();
-            formElement.Append(commonDiv3);
-            formElement.Append(commonDiv6);
-            commonDiv7.InnerHtml = formElement.ToString();
+            formElement.Append(timeInputDiv);
+            formElement.Append(arrowsDiv);
+            timePickerDiv.InnerHtml = formElement.ToString();
 
-            var commonDiv8 = new TagBuilder("div");
-            if (model.TimePickerParentDIvAttribs != null) commonDiv8.MergeAttributes(model.TimePickerParentDIvAttribs);
-            commonDiv8.AddCssClass("parentForTimePicker");
-            commonDiv8.GenerateId("parentForTimePicker_" + model.InstanceId);
+            var timePickerParentDiv = new TagBuilder("div");
+            if (model.TimePickerParentDIvAttribs != null) timePickerParentDiv.MergeAttributes(model.TimePickerParentDIvAttribs);
+            timePickerParentDiv.AddCssClass("parentForTimePicker");
+            timePickerParentDiv.GenerateId("parentForTimePicker_" + model.InstanceId);
             formElement.Clear();
-            formElement.Append(commonDiv2);
-            formElement.Append(commonDiv7);
-            commonDiv8.InnerHtml = formElement.ToString();
+            formElement.Append(clockParentDiv);
+            formElement.Append(timePickerDiv);
+            timePickerParentDiv.InnerHtml = formElement.ToString();
 
-            var commonDiv9 = new TagBuilder("div");
+            var innerDiv = new TagBuilder("div");
             formElement.Clear();
-            formElement.Append(commonDiv1);
-            formElement.Append(commonDiv8);
-            commonDiv9.InnerHtml = formElement.ToString();
+            formElement.Append(errorParentDiv);
+            formElement.Append(timePickerParentDiv);
+            innerDiv.InnerHtml = formElement.ToString();
 
-            var commonDiv10 = new TagBuilder("div");
-            if (model.MainDivAttrbs != null) commonDiv10.MergeAttributes(model.MainDivAttrbs);
-            commonDiv10.AddCssClass("field-value");
-            commonDiv10.InnerHtml = commonDiv9.ToString();
+            var mainDiv = new TagBuilder("div");
+            if (model.MainDivAttrbs != null) mainDiv.MergeAttributes(model.MainDivAttrbs);
+            mainDiv.AddCssClass("field-value");
+            mainDiv.InnerHtml = innerDiv.ToString();
 
-            return MvcHtmlString.Create(commonDiv10.ToString(TagRenderMode.Normal));
+            return MvcHtmlString.Create(mainDiv.ToString(TagRenderMode.Normal));
 
         }
     }
