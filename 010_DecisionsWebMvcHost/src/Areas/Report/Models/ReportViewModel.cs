@@ -120,15 +120,15 @@ namespace Decisions.Web.Mvc.Host.Areas.Report.Models
             {
                 return null;
             }
-            ReportViewerPart Rvp = serializer.Deserialize<ReportViewerPart>(InitialData);
+            ReportViewerPart reportViewerPart = serializer.Deserialize<ReportViewerPart>(InitialData);
 
             ReportViewConfiguration configuration = new ReportViewConfiguration();
 
             // Rows per page go into the request only when paging was set either way in the saved
             // part; otherwise the configuration keeps its own default.
-            if (Rvp.UsePaging.HasValue)
+            if (reportViewerPart.UsePaging.HasValue)
             {
-                configuration.RowsPerPage = Rvp.RowsPerPage;
+                configuration.RowsPerPage = reportViewerPart.RowsPerPage;
             }
 
             // The report service is only called for grid or drill views, and IsGridViewEnabled is
@@ -163,55 +163,55 @@ namespace Decisions.Web.Mvc.Host.Areas.Report.Models
             {
                 // Each view flag tests one bit of the saved ReportViews mask; for example, a mask
                 // holding Grid and Chart leaves Blurb, Calendar, Matrix, Text and Cell false.
-                IsBlurbViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Blurb)) == Welnotec.Components.Page.ReportViewer.Views.Blurb;
-                IsCalendarViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Calendar)) == Welnotec.Components.Page.ReportViewer.Views.Calendar;
-                IsChartViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Charts)) == Welnotec.Components.Page.ReportViewer.Views.Charts;
-                IsMatrixViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Matrix)) == Welnotec.Components.Page.ReportViewer.Views.Matrix;
+                IsBlurbViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Blurb)) == Welnotec.Components.Page.ReportViewer.Views.Blurb;
+                IsCalendarViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Calendar)) == Welnotec.Components.Page.ReportViewer.Views.Calendar;
+                IsChartViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Charts)) == Welnotec.Components.Page.ReportViewer.Views.Charts;
+                IsMatrixViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Matrix)) == Welnotec.Components.Page.ReportViewer.Views.Matrix;
                 // Grid stays enabled only if it was enabled on the way in and the saved mask also
                 // includes it, so the saved part can turn grid off but never on.
-                IsGridViewEnabled = (((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Data)) == Welnotec.Components.Page.ReportViewer.Views.Data) && IsGridViewEnabled;
-                IsTextViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Text)) == Welnotec.Components.Page.ReportViewer.Views.Text;
-                IsCellViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)Rvp.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Cells)) == Welnotec.Components.Page.ReportViewer.Views.Cells;
+                IsGridViewEnabled = (((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Data)) == Welnotec.Components.Page.ReportViewer.Views.Data) && IsGridViewEnabled;
+                IsTextViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Text)) == Welnotec.Components.Page.ReportViewer.Views.Text;
+                IsCellViewEnabled = ((Welnotec.Components.Page.ReportViewer.Views)((int)reportViewerPart.ReportViews & (int)Welnotec.Components.Page.ReportViewer.Views.Cells)) == Welnotec.Components.Page.ReportViewer.Views.Cells;
 
 
-                IsTileViewEnabled = Rvp.IsTileViewEnabled;
-                ShowExportButton = Rvp.ShowExportButton;
-                ShowFavoriteButton = Rvp.ShowFavoriteButton;
-                ShowSearch = Rvp.ShowSearch;
-                ShowRefreshButton = Rvp.ShowRefreshButton;
-                ShowGroupActionsButton = Rvp.ShowGroupActionsButton;
-                ShowGroupExpanderMode = Rvp.ShowGroupExpanderMode;
-                ViewSwitchMode = Rvp.ViewSwitchMode;
-                AllowReportSelection = Rvp.AllowReportSelection;
-                KeepSearchOpen = Rvp.KeepSearchOpen;
+                IsTileViewEnabled = reportViewerPart.IsTileViewEnabled;
+                ShowExportButton = reportViewerPart.ShowExportButton;
+                ShowFavoriteButton = reportViewerPart.ShowFavoriteButton;
+                ShowSearch = reportViewerPart.ShowSearch;
+                ShowRefreshButton = reportViewerPart.ShowRefreshButton;
+                ShowGroupActionsButton = reportViewerPart.ShowGroupActionsButton;
+                ShowGroupExpanderMode = reportViewerPart.ShowGroupExpanderMode;
+                ViewSwitchMode = reportViewerPart.ViewSwitchMode;
+                AllowReportSelection = reportViewerPart.AllowReportSelection;
+                KeepSearchOpen = reportViewerPart.KeepSearchOpen;
                 // Runtime filters, tiles, context id, counts and favorite state come from the
                 // service result, not the saved part, so they stay at defaults when no report was
                 // fetched.
                 HasRuntimeFilters = reportViewResult.HasRuntimeFilters;
-                HideSilverpartHeader = Rvp.HideSilverpartHeader;
-                UsePaging = Rvp.UsePaging;
-                PreviewHeight = Rvp.PreviewHeight;
-                PreviewWidth = Rvp.PreviewWidth;
-                NumberOfRowsPerPage = Rvp.RowsPerPage;
-                GridModelShowLinkOnHover = Rvp.GridModeShowLinkOnHover;
+                HideSilverpartHeader = reportViewerPart.HideSilverpartHeader;
+                UsePaging = reportViewerPart.UsePaging;
+                PreviewHeight = reportViewerPart.PreviewHeight;
+                PreviewWidth = reportViewerPart.PreviewWidth;
+                NumberOfRowsPerPage = reportViewerPart.RowsPerPage;
+                GridModelShowLinkOnHover = reportViewerPart.GridModeShowLinkOnHover;
 
-                ShowReportSaveButton = Rvp.ShowReportSaveButton;
-                CollapseGroupsOnLoading = Rvp.CollapseGroupsOnLoading;
-                PreviewShowActions = Rvp.PreviewShowActions;
-                ActionCategoriesToShow = Rvp.ActionCategoriesToShow;
-                ActionNamesToShow = Rvp.ActionNamesToShow;
-                FilterActions = Rvp.FilterActions;
-                FilterActionsByName = Rvp.FilterActionsByName;
-                TextModeShowLinkOnHover = Rvp.TextModeShowLinkOnHover;
+                ShowReportSaveButton = reportViewerPart.ShowReportSaveButton;
+                CollapseGroupsOnLoading = reportViewerPart.CollapseGroupsOnLoading;
+                PreviewShowActions = reportViewerPart.PreviewShowActions;
+                ActionCategoriesToShow = reportViewerPart.ActionCategoriesToShow;
+                ActionNamesToShow = reportViewerPart.ActionNamesToShow;
+                FilterActions = reportViewerPart.FilterActions;
+                FilterActionsByName = reportViewerPart.FilterActionsByName;
+                TextModeShowLinkOnHover = reportViewerPart.TextModeShowLinkOnHover;
                 ReportViewContext = reportViewResult;
                 ReportViewConfiguration = reportViewResult.Configuration;
-                NoDataMessage = Rvp.NoDataMessage;
-                RememberSelectedGridRow = Rvp.SaveGridSelectedRow;
-                SaveGridSettingsMode = Rvp.SaveGridSettingsMode;
-                ShowChartButtonsMode = Rvp.ShowChartButtonsMode;
-                AutoRefresh = Rvp.AutoRefresh;
+                NoDataMessage = reportViewerPart.NoDataMessage;
+                RememberSelectedGridRow = reportViewerPart.SaveGridSelectedRow;
+                SaveGridSettingsMode = reportViewerPart.SaveGridSettingsMode;
+                ShowChartButtonsMode = reportViewerPart.ShowChartButtonsMode;
+                AutoRefresh = reportViewerPart.AutoRefresh;
                 HasTiles = reportViewResult.HasTiles;
-                ShowFiltersMode = Rvp.ShowFiltersMode;
+                ShowFiltersMode = reportViewerPart.ShowFiltersMode;
 
                 // RefreshInterval holds a JSON string, so it is deserialized before TimeSpan
                 // parsing; for example a JSON string of "00:05:00" gives five minutes. If parsing
@@ -235,7 +235,7 @@ namespace Decisions.Web.Mvc.Host.Areas.Report.Models
                 }
                 IsFavorite = reportViewResult.IsFavorite;
             }
-            return Rvp;
+            return reportViewerPart;
         }
     }
 }
