@@ -15,8 +15,8 @@ namespace Decisions.Web.Mvc.Host.Models
     {
         public DescribeServiceModel(string serviceName)
         {
-            ServiceInformationServiceClient s = new ServiceInformationServiceClient();
-            this.Info = s.GetServiceInformation(UserContextHolder.GetCurrentUserContext(),serviceName);
+            ServiceInformationServiceClient serviceInformationService = new ServiceInformationServiceClient();
+            this.Info = serviceInformationService.GetServiceInformation(UserContextHolder.GetCurrentUserContext(),serviceName);
             this.Name = serviceName;
         }
         public string Name { get; set; }

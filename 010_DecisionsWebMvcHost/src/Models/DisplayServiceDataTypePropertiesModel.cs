@@ -15,8 +15,8 @@ namespace Decisions.Web.Mvc.Host.Models
     {
         public DisplayServiceDataTypePropertiesModel(string typeName)
         {
-            ServiceInformationServiceClient s = new ServiceInformationServiceClient();
-            this.UsedDataTypes = s.GetServiceUsedDataTypes(UserContextHolder.GetCurrentUserContext(), typeName);
+            ServiceInformationServiceClient serviceInformationService = new ServiceInformationServiceClient();
+            this.UsedDataTypes = serviceInformationService.GetServiceUsedDataTypes(UserContextHolder.GetCurrentUserContext(), typeName);
         }
         public ServiceUsedDataType[] UsedDataTypes { get; set; }
     }
