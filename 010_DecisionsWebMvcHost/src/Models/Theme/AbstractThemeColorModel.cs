@@ -99,8 +99,8 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
             try
             {
                 // hack for color names
-                var _c = System.Drawing.Color.FromName(color);
-                retVal = "#FF" + _c.R.ToString("X2") + _c.G.ToString("X2") + _c.B.ToString("X2");
+                var namedColor = System.Drawing.Color.FromName(color);
+                retVal = "#FF" + namedColor.R.ToString("X2") + namedColor.G.ToString("X2") + namedColor.B.ToString("X2");
             }
             catch (Exception)
             {
