@@ -139,7 +139,7 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
             var c = ColorTranslator.FromHtml(color);
             // Alpha is scaled from 0–255 to 0–1 for CSS. Example: A=128 gives 128/255, about
             // 0.50196.
-            return string.Format("rgba({0}, {1}, {2}, {3})", c.R, c.G, c.B, ((decimal)c.A) / 255.0M);
+            return string.Format("rgba({0}, {1}, {2}, {3})", c.R, c.G, c.B, c.A / 255.0M);
         }
     }
 }
