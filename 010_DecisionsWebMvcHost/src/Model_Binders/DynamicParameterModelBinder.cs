@@ -21,11 +21,9 @@ namespace Decisions.Web.Mvc.Host.Model_Binders
             if (valueResult == null || string.IsNullOrEmpty(valueResult.AttemptedValue))
                 return null;
             
-            DateTime result;
             try
             {
-                result = DateTime.Parse(valueResult.AttemptedValue);
-                return result;
+                return DateTime.Parse(valueResult.AttemptedValue);
             }
             catch (Exception)
             { }
