@@ -99,10 +99,10 @@ namespace Decisions.Web.Mvc.Host.Controllers
             // The value is wrapped under the name "Input" to build an edit context before an
             // editor can be registered for it.
             var editingContextId = formEditServiceClient.GetEditObjectContext(userContext, new DataPair() { Name = "Input", OutputValue = editValue });
-            string editString = contextProvider.RegisterEditor(userContext, editingContextId);
-            ContextProviderNode contextProviderNode = contextProvider.GetSnapshot(userContext, editString);
+            string editorId = contextProvider.RegisterEditor(userContext, editingContextId);
+            ContextProviderNode contextProviderNode = contextProvider.GetSnapshot(userContext, editorId);
             var contextProviderNodeModel = new ContextProviderNodeModel();
-            contextProviderNodeModel.EditingContextID = editString;
+            contextProviderNodeModel.EditingContextID = editorId;
             contextProviderNodeModel.ContextProviderNode = contextProviderNode;
             this.ViewData["CallbackOfAdvancedDialog"] = callbackOfAdvancedDialog;
             ViewBag.IsMobileRequest = isMobileRequest;
@@ -164,12 +164,12 @@ namespace Decisions.Web.Mvc.Host.Controllers
             AbstractUserContext userContext = UserContextHolder.GetCurrentUserContext();
             var editObjectContextId = formEditServiceClient.GetEditObjectContext(userContext,
                 new DataPair() { Name = "Input", OutputValue = editValue });
-            string editString = contextProvider.RegisterEditor(userContext, editObjectContextId);
+            string editorId = contextProvider.RegisterEditor(userContext, editObjectContextId);
             new ReflectionContextProvider(editValue);
 
-            ContextProviderNode contextProviderNode = contextProvider.GetSnapshot(userContext, editString);
+            ContextProviderNode contextProviderNode = contextProvider.GetSnapshot(userContext, editorId);
             var contextProviderNodeModel = new ContextProviderNodeModel();
-            contextProviderNodeModel.EditingContextID = editString;
+            contextProviderNodeModel.EditingContextID = editorId;
             contextProviderNodeModel.ContextProviderNode = contextProviderNode;
             this.ViewData["CallbackOfAdvancedDialog"] = callbackOfAdvancedDialog;
             ViewBag.IsMobileRequest = isMobileRequest;
