@@ -99,8 +99,8 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
             try
             {
                 // hack for color names
-                var _c = System.Drawing.Color.FromName(color);
-                retVal = "#FF" + _c.R.ToString("X2") + _c.G.ToString("X2") + _c.B.ToString("X2");
+                var namedColor = System.Drawing.Color.FromName(color);
+                retVal = "#FF" + namedColor.R.ToString("X2") + namedColor.G.ToString("X2") + namedColor.B.ToString("X2");
             }
             catch (Exception)
             {
@@ -139,7 +139,7 @@ namespace Decisions.Web.Mvc.Host.Models.Theme
             var c = ColorTranslator.FromHtml(color);
             // Alpha is scaled from 0–255 to 0–1 for CSS. Example: A=128 gives 128/255, about
             // 0.50196.
-            return string.Format("rgba({0}, {1}, {2}, {3})", c.R, c.G, c.B, ((decimal)c.A) / 255.0M);
+            return string.Format("rgba({0}, {1}, {2}, {3})", c.R, c.G, c.B, c.A / 255.0M);
         }
     }
 }

@@ -100,8 +100,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     finalUrl += "/h"; break;
             }
 
-            string tempUrl = string.Format("{0}/{1}", finalUrl, relativeUrl);
-            string actualUrl = tempUrl;
+            string actualUrl = string.Format("{0}/{1}", finalUrl, relativeUrl);
 
             // InstanceName is appended with "&", so the relative URL is assumed to already hold a
             // query string. The value is escaped so it cannot break the query.
@@ -166,20 +165,18 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 return string.Empty;
 
             var outComeString = new StringBuilder();
-            ElementOutputTypeDescription subDecisions;
             ElementInputTypeDescription dataDescriptions;
             foreach (var outputTypeDescription in outputTypeDescriptions)
             {
-                subDecisions = outputTypeDescription;
                 dataDescriptions = new ElementInputTypeDescription();
-                dataDescriptions.TypeDescription = subDecisions.TypeDescriptions;
+                dataDescriptions.TypeDescription = outputTypeDescription.TypeDescriptions;
                 if (outputType == XML_OUTPUT)
                 {
                     if (elementType == ElementType.SubDecision)
                     {
                         outComeString.Append("<span class = 'pad'>");
                         outComeString.Append(startOfStartTag);
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append(endOfStartOrEndTag);
                     }
                     outComeString.Append(GetXmlByDataDescription(dataDescriptions, startOfStartTag, endOfStartOrEndTag, endOfStartTag));
@@ -187,7 +184,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                     if (elementType == ElementType.SubDecision)
                     {
                         outComeString.Append(endOfStartTag);
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append(endOfStartOrEndTag);
                         outComeString.Append("</span>");
                         outComeString.Append("<span class='cl' ></span>");
@@ -201,7 +198,7 @@ namespace Decisions.Web.Mvc.Host.Controllers
                         outComeString.Append('{');
                         outComeString.Append("<span class = 'pad'>");
                         outComeString.Append('"');
-                        outComeString.Append(HttpUtility.HtmlEncode(subDecisions.PathName));
+                        outComeString.Append(HttpUtility.HtmlEncode(outputTypeDescription.PathName));
                         outComeString.Append('"');
                         outComeString.Append(":");
                     }
@@ -506,39 +503,38 @@ namespace Decisions.Web.Mvc.Host.Controllers
                 }
             }
 
-            var instanceName = String.Format("?{0}={1}", "InstanceName", GetInstanceName());
+            var queryString = String.Format("?{0}={1}", "InstanceName", GetInstanceName());
             if (!String.IsNullOrEmpty(apiModel.SessionValue))
             {
                 // For auth-key calls the literal text "valid user authId" stands in the sample URL
                 // for the real key.
                 if (isByAuthKey)
-                    instanceName = String.Format("{0}&authId=valid user authId", instanceName);
+                    queryString = String.Format("{0}&authId=valid user authId", queryString);
                 else
-                    instanceName = String.Format("{0}&sessionId={1}", instanceName, apiModel.SessionValue);
+                    queryString = String.Format("{0}&sessionId={1}", queryString, apiModel.SessionValue);
             }
             else
             {
                 if (isByAuthKey)
-                    instanceName = String.Format("{0}&authId=valid user authId", instanceName);
+                    queryString = String.Format("{0}&authId=valid user authId", queryString);
                 else
-                    instanceName = String.Format("{0}&userId={1}&password={2}", instanceName,
+                    queryString = String.Format("{0}&userId={1}&password={2}", queryString,
                                              apiModel.UserID, apiModel.Password);
             }
             // Only GET-style calls carry outputType in the query string.
             if (!isPost)
-                instanceName = String.Format("{0}{1}", instanceName, String.Format("&outputType={0}", xmlOrJson));
+                queryString = String.Format("{0}{1}", queryString, String.Format("&outputType={0}", xmlOrJson));
             // The path is HTML-encoded because the URL is shown in a page, and the InstanceName
             // and credential parameters come before the input values.
             return string.Format("{0}/{1}/{2}{3}{4}", GetBaseUri(), "sl/RunService" ,
-                HttpUtility.HtmlEncode(path), instanceName, values);
+                HttpUtility.HtmlEncode(path), queryString, values);
         }
 
         public string GetBaseAPIUrl()
         {
             HttpRequest request = System.Web.HttpContext.Current.Request;
             string instanceName = String.IsNullOrEmpty(request["InstanceName"]) ? "Decisions.CONTROLINSTANCE" : request["InstanceName"];
-            string basePath = String.Format("{0}/{1}/", this.GetBaseUri(), instanceName);
-            return basePath;
+            return String.Format("{0}/{1}/", this.GetBaseUri(), instanceName);
         }
 
         private string GetBaseUri()
