@@ -15,6 +15,17 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
     /// </summary>
     public static class ServiceHolder
     {
+        /// <summary>A shared client that has faulted is aborted and dropped, so that a new one is made.</summary>
+        private static T DropIfFaulted<T>(T client) where T : class, ICommunicationObject
+        {
+            if (client != null && client.State == CommunicationState.Faulted)
+            {
+                client.Abort();
+                return null;
+            }
+            return client;
+        }
+
         private static FolderServiceClient _folderService;
         public static FolderServiceClient FolderServiceClient
         {
@@ -22,11 +33,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             {
                 // The null check is not locked, so two requests arriving together may each create
                 // a client, and only the last one assigned is kept.
-                if (_folderService != null && _folderService.State == CommunicationState.Faulted)
-                {
-                    _folderService.Abort();
-                    _folderService = null;
-                }
+                _folderService = DropIfFaulted(_folderService);
                 if (_folderService == null)
                     _folderService = new FolderServiceClient();
                 return _folderService;
@@ -40,11 +47,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             {
                 // Same lazy pattern: the first call pays for creating the client and later calls
                 // reuse it.
-                if (_configurationStorageService != null && _configurationStorageService.State == CommunicationState.Faulted)
-                {
-                    _configurationStorageService.Abort();
-                    _configurationStorageService = null;
-                }
+                _configurationStorageService = DropIfFaulted(_configurationStorageService);
                 if (_configurationStorageService == null)
                 {
                     _configurationStorageService = new ConfigurationStorageServiceClient();
@@ -60,11 +63,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             {
                 // A shared client that has entered the faulted state is aborted and replaced with a
                 // new one.
-                if (_commonActionServiceClient != null && _commonActionServiceClient.State == CommunicationState.Faulted)
-                {
-                    _commonActionServiceClient.Abort();
-                    _commonActionServiceClient = null;
-                }
+                _commonActionServiceClient = DropIfFaulted(_commonActionServiceClient);
                 if (_commonActionServiceClient == null)
                 {
                     _commonActionServiceClient = new CommonActionServiceClient();
@@ -80,11 +79,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             get
             {
                 // Created on first use; every later caller gets this same instance until it faults.
-                if (_reportViewServiceClient != null && _reportViewServiceClient.State == CommunicationState.Faulted)
-                {
-                    _reportViewServiceClient.Abort();
-                    _reportViewServiceClient = null;
-                }
+                _reportViewServiceClient = DropIfFaulted(_reportViewServiceClient);
                 if (_reportViewServiceClient == null)
                 {
                     _reportViewServiceClient = new TorveNor.Design.Report.Service.ReportViewServiceClient();
@@ -100,11 +95,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage
             get
             {
                 // Created on first use and shared like the other service clients.
-                if (_lockUtilsServiceClient != null && _lockUtilsServiceClient.State == CommunicationState.Faulted)
-                {
-                    _lockUtilsServiceClient.Abort();
-                    _lockUtilsServiceClient = null;
-                }
+                _lockUtilsServiceClient = DropIfFaulted(_lockUtilsServiceClient);
                 if (_lockUtilsServiceClient == null)
                 {
                     _lockUtilsServiceClient = new TorveNor.ServiceLayer.Services.PortalLock.PortalLockUtilsServiceClient();

@@ -44,13 +44,8 @@ namespace TorveNor.Design.Report.Service
         public List<string> HiddenDimensions { get; set; } = new List<string>();
     }
 
-    public partial class ReportViewServiceClient
+    public partial class ReportViewServiceClient : TorveNor.StandIn.StandInServiceClient
     {
-        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
-        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
-
-        public void Abort() { }
-
         private static List<ReportDefinition> Reports { get { return PlatformStore.Table<ReportDefinition>("reports"); } }
         private static List<ReportViewContext> Contexts { get { return PlatformStore.Table<ReportViewContext>("reportcontexts"); } }
 

@@ -26,14 +26,9 @@ namespace TorveNor.ServiceLayer.Actions.Common
         public object Input { get; set; }
     }
 
-    public partial class CommonActionServiceClient
+    public partial class CommonActionServiceClient : TorveNor.StandIn.StandInServiceClient
     {
         private readonly FolderServiceClient folders = new FolderServiceClient();
-
-        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
-        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
-
-        public void Abort() { }
 
         /// <summary>The stored action of that name offered by the entity (or globally).</summary>
         private static StoredAction Find(AbstractUserContext userContext, string actionUniqueName, string entityId)

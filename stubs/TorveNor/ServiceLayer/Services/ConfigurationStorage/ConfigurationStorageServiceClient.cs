@@ -24,13 +24,8 @@ namespace TorveNor.ServiceLayer.Services.ConfigurationStorage
         public byte[] PreviewImage { get; set; }
     }
 
-    public partial class ConfigurationStorageServiceClient
+    public partial class ConfigurationStorageServiceClient : TorveNor.StandIn.StandInServiceClient
     {
-        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
-        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
-
-        public void Abort() { }
-
         private static List<StoredElement> Elements { get { return PlatformStore.Table<StoredElement>("elements"); } }
 
         public ElementRegistration GetByID(AbstractUserContext userContext, string id)

@@ -26,13 +26,8 @@ namespace TorveNor.ServiceLayer.Services.Folder
         public string FolderID { get; set; }
     }
 
-    public partial class FolderServiceClient
+    public partial class FolderServiceClient : TorveNor.StandIn.StandInServiceClient
     {
-        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
-        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
-
-        public void Abort() { }
-
         private static List<Folder> Folders { get { return PlatformStore.Table<Folder>("folders"); } }
         internal static List<EntityHeaderData> Entities { get { return PlatformStore.Table<EntityHeaderData>("entities"); } }
         internal static List<StoredAction> Actions { get { return PlatformStore.Table<StoredAction>("actions"); } }

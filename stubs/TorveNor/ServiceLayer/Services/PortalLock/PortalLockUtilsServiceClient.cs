@@ -11,13 +11,8 @@ namespace TorveNor.ServiceLayer.Services.PortalLock
         public string SessionId { get; set; }
     }
 
-    public partial class PortalLockUtilsServiceClient
+    public partial class PortalLockUtilsServiceClient : TorveNor.StandIn.StandInServiceClient
     {
-        /// <summary>The stand-in calls the store in process, so its channel never faults.</summary>
-        public System.ServiceModel.CommunicationState State => System.ServiceModel.CommunicationState.Opened;
-
-        public void Abort() { }
-
         public bool IsPortalLocked(AbstractUserContext userContext, string sessionId)
         {
             lock (PlatformStore.Sync)
