@@ -5,6 +5,7 @@ using TorveNor.Design.Page;
 using TorveNor.Design.Page.Layouts;
 using TorveNor.ServiceLayer.Services.ContextData;
 using Welnotec.Components;
+using Welnotec.Components.Page.ReportViewer;
 using Welnotec.Designers.Forms.Containers;
 using Welnotec.Designers.Forms.Containers.Internals;
 using Xunit;
@@ -39,6 +40,14 @@ namespace Welnotec.Tests
             Assert.Equal("<b>Read me</b>", Assert.IsType<ExportHtmlText>(stack.Children[0]).HtmlText);
             Assert.Equal("5b0e9a43-3c1f-4d59-9a3e-1f0c2d7b8e61", Assert.IsType<ExportChartLegend>(stack.Children[1]).ChartPartId);
             Assert.Equal(2, stack.Children.Length);
+        }
+
+        [Fact]
+        public void ReportViewerPrintsTheChartItsTabToPrintNames()
+        {
+            var viewer = new ReportViewerPart { DefaultReportID = "r-1", TabToPrint = "Chart: By status|CHART|By status" };
+            var chart = Assert.IsType<ExportChart>(viewer.Export(new PrintExportContext { FolderId = "f-1" }));
+            Assert.Equal("r-1|By status", chart.ReportId + "|" + chart.Chart.Title);
         }
 
         [Fact]

@@ -2103,7 +2103,7 @@ namespace Welnotec.Components.Page.ReportViewer
                     {
                         ReportId = defaultReportId,
                         FolderId = context.FolderId,
-                        Chart = null,
+                        Chart = new TorveNor.Design.Report.ChartInfo { Title = chartName },
                         Width = new ExportDimension(ExportDimensionType.Pixels, this.RequestedWidth),
                         Height = new ExportDimension(ExportDimensionType.Pixels, this.RequestedHeight),
                     };
