@@ -173,13 +173,14 @@ namespace CLIHost.Tests
         {
             string file = Path.Combine(root, "attachment.txt");
             File.WriteAllText(file, "attached");
-            var result = Run(Login + "goto -folder /Designers\nlist\na\n\n" +
+            var result = Run(Login + "goto -folder /Designers\nlist\na\n\nlinkentity\nOrder\n\n" +
                 "settitle\nNew Title\nsetquantity\nmany\n7\nsetduedate\n2024-03-01\nattachfile\n" + file + "\n" +
                 "choosepriority\nc\nchoosetags\nb\n\neditrecipients\nadd\nbob@example.com\n\n" +
                 "review\nfine\nr\npublish\ny\ndownload\n" + root + "\nshownote\ndescribeentity\nedit\n" +
                 "list\nb\na\ny\n");
             Assert.Contains("Error: Input string was not in a correct format.", result.Item2);
             Assert.Contains("Fill in every field.", result.Item2);
+            Assert.Contains("Links\nLink Entity\nSearch based on Entity Name:", result.Item2);
             Assert.Contains("Order Form (Samples.FormDefinition)", result.Item2);
             Assert.Contains("url: http://localhost/decisions/EntityEdit.aspx?contextId=", result.Item2);
             Assert.Equal("Order form notes\n", File.ReadAllText(Path.Combine(root, "note.txt")));

@@ -85,9 +85,9 @@ namespace Decisions.CLI.Host.Actions.Native
                 throw new Exception("the Name of the action is null");
             }
 
-            // Command name prefers Category over Name, lower-cased with spaces removed, so "My
-            // Category" becomes "mycategory".
-            _name = (action.Category ?? action.Name ?? "").ToLower().Replace(" ", "");
+            // Command name is the action's Name, lower-cased with spaces removed, so "Link
+            // Entity" becomes "linkentity", as for web form actions.
+            _name = (action.Name ?? "").ToLower().Replace(" ", "");
             log.LogDebug(null, "calling GetUsage for cli action '{0}'", cliAction);
             _usage = cliAction.GetUsage() ?? "";
 
