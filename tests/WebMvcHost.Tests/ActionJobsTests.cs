@@ -50,7 +50,8 @@ namespace WebMvcHost.Tests
                 new EntityHeaderData { Id = "e2", EntityName = "Order 2", EntityDescription = "second order", TypeName = "Sample.Order", ShortTypeName = "Order", FolderID = "f2" });
             Rows("tags", new TagData { EntityId = "e1", EntityTypeName = "Sample.Order", Tag = "urgent" });
             Rows("actions", Action(new GetTitleAndDescriptionAction(), "Rename"), Action(new GetIntAction(), "Quantity"), Action(new SimpleAction(), "Pick"),
-                Action(new DeleteEntityAction(), "Delete"), Action(new DownloadFileAction(), "Download", new FileData { FileName = "order.txt", Contents = Encoding.UTF8.GetBytes("hello") }));
+                Action(new DeleteEntityAction(), "Delete"), Action(new DownloadFileAction(), "Download", new FileData { FileName = "order.txt", Contents = Encoding.UTF8.GetBytes("hello") }),
+                Action(new GetFileAction(), "Attach"));
             Rows("editcontexts", new EditContext { Id = "c1", Value = new DataPair("Input", new ReportViewConfiguration { RowsPerPage = 10, TextFilter = "x", Sorts = new[] { "a" } }) });
             Rows("editcontexts", new EditContext { Id = "c2", Value = new DataPair("Input", new Welnotec.Components.SilverTileLabel()) });
             Rows("editors", new RegisteredEditor { EditorId = "ed1", ContextId = "c1" }, new RegisteredEditor { EditorId = "ed2", ContextId = "c2" });
@@ -110,6 +111,10 @@ namespace WebMvcHost.Tests
             Assert.Equal("hello", host.Get("/Action/ProcessDownloadFileAction?actionUniqueId=" + Q(ActionJobsHost.Unique("Download")) + "&entityId=e1"));
             host.Post("/Action/UploadFile?actionUniqueId=a1&qqfile=up.txt", "uploaded");
             Assert.Equal("uploaded", File.ReadAllText(Path.Combine(host.App, "upload", "up.txt_a1")));
+            host.Post("/Action/UploadFile?actionUniqueId=" + Q(ActionJobsHost.Unique("Attach")) + "&qqfile=scan.txt", "scanned");
+            host.Post("/Action/ProcessFileAction", "entityId=e1&actionUniqueId=" + Q(ActionJobsHost.Unique("Attach")));
+            FileData attached = ((GetFileAction)host.Table<StoredAction>("actions").Single(a => a.Action.Name == "Attach").Action).CurrentAnswer;
+            Assert.Equal("scan.txt scanned", attached.FileName + " " + Encoding.UTF8.GetString(attached.Contents));
 
             List<ActionRun> runs = host.Table<ActionRun>("actionruns");
             Assert.Equal(new[] { "e1", "e2" }, runs.Where(r => r.ActionUniqueName == ActionJobsHost.Unique("Rename")).Select(r => r.EntityId));

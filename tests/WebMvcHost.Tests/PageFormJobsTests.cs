@@ -76,6 +76,13 @@ namespace WebMvcHost.Tests
             Element("form-2", thanks, Outcome("Done"));
             Element("form-bg", Page(Grid(new SilverTextBlock { Text = "Company background" })));
             PlatformStore.Table<StoredElement>("elements").Last().PreviewImage = Png;
+            // Two forms, each on the other as its background.
+            var loopA = Page(Grid(new SilverTextBlock { Text = "Loop A" }));
+            var loopB = Page(Grid(new SilverTextBlock { Text = "Loop B" }));
+            loopA["FormBackgroundId"] = "form-loop-b";
+            loopB["FormBackgroundId"] = "form-loop-a";
+            Element("form-loop-a", loopA);
+            Element("form-loop-b", loopB);
             Rows("documents", new StoredDocument { Document = new Document { DocumentID = "doc-1" }, File = new FileData { FileName = "notes.txt", FileType = "text/plain", Contents = Encoding.UTF8.GetBytes("chat notes") } });
 
             Rows("flows", new FlowDefinition { FlowId = "flow-1", FormIds = new[] { "form-1", "form-2" } });
@@ -326,6 +333,8 @@ namespace WebMvcHost.Tests
             Assert.Contains("name=\"Name\" value=\"Carol\"", host.Get("/HtmlPage/Form/ExecuteRunFlowWithFormAction?flowAction.Intruction.FlowTrackingId=ft-form&flowAction.Intruction.StepTrackingId=st-form&flowAction.Intruction.FormID=form-1"));
             string background = host.Get("/HtmlPage/Page/DisplayForm?formId=form-2");
             Assert.True(background.IndexOf("Company background") < background.IndexOf("Thanks"), background);
+            string loop = host.Get("/HtmlPage/Page/DisplayForm?formId=form-loop-a");
+            Assert.True(loop.IndexOf("Loop B") < loop.IndexOf("Loop A"), loop);
         }
 
         [Fact]
@@ -502,8 +511,8 @@ namespace WebMvcHost.Tests
             string form;
             StartForm(out form);
             string grid = Field(form, "data-context=\"([^\"]*)\" data-file-name"), name = Field(form, "data-file-name=\"([^\"]*)\""), type = Field(form, "data-file-type=\"([^\"]*)\"");
-            string rows = host.Send("POST", "/HtmlPage/Form/DataForCSVGrid?qqfile=people.csv&showHeaders=true&contextId=" + grid + "&fileNameId=" + name + "&fileTypeId=" + type, "Name,Town\nAnn,Oslo\nBo,Rome\n", "text/csv");
-            Assert.Contains("Oslo", rows);
+            string rows = host.Send("POST", "/HtmlPage/Form/DataForCSVGrid?qqfile=people.csv&showHeaders=true&contextId=" + grid + "&fileNameId=" + name + "&fileTypeId=" + type, "Name,Town\n\"Ann, Jr\",Oslo\nBo,Rome\n", "text/csv");
+            Assert.Contains("{\"Name\":\"Ann, Jr\",\"Town\":\"Oslo\"}", rows);
             Assert.DoesNotContain("Rome", host.Send("POST", "/HtmlPage/Form/PerformCSVOperation", "action=delete&selectedRowId=2&SelectedColId=0&contextId=" + grid));
             string saved = host.Get("/HtmlPage/Form/SaveCSVGridData?gridDataId=" + grid + "&fileNameId=" + name + "&fileTypeId=" + type);
             Assert.Contains("Ann", saved);

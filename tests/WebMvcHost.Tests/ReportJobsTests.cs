@@ -39,9 +39,11 @@ namespace WebMvcHost.Tests
             foreach (KeyValuePair<string, string> table in Tables)
                 Store(table.Key, table.Value);
 
-            // A report over a type with two String fields, offering two dimensions.
+            // A report over a type with two String fields, offering two dimensions; the open orders grouped by status and name.
             Store("reports", Tables["reports"].TrimEnd(']') + ",{'ReportId':'r2','Name':'Tasks','FolderId':'f5','Fields':[{'Name':'Owner','FullTypeName':'Samples.Task'}," +
-                "{'Name':'Title','FullTypeName':'Samples.Task'}],'Dimensions':[{'DimensionTypeName':'Text'},{'DimensionTypeName':'First letter'}]}]");
+                "{'Name':'Title','FullTypeName':'Samples.Task'}],'Dimensions':[{'DimensionTypeName':'Text'},{'DimensionTypeName':'First letter'}]}," +
+                "{'ReportId':'r3','Name':'Open orders','FolderId':'f6','Configuration':{'Groups':['Status','Name']},'MatrixSumField':'Amount','Matrix':{'Columns':[{'Name':'Total','DimensionType':'Totals'}]}," +
+                "'Rows':[{'Data':[{'Name':'Name','OutputValue':'Alpha'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':10}]},{'Data':[{'Name':'Name','OutputValue':'Gamma'},{'Name':'Status','OutputValue':'Open'},{'Name':'Amount','OutputValue':5}]}]}]");
             // A page of parts in folder f5 (under f3), with its data, an action, and the flow its tile runs.
             Rows("folders", new Folder { FolderID = "f5", EntityName = "Parts", EntityFolderID = "f3", FullPath = "Reports/Parts", FolderData = new[] { new DataPair("Owner", "Ann") },
                 Pages = new ViewPageData[] { new SilverlightPortalPage { ViewPageName = "Parts", ConfigurationStorageID = "page-parts", Order = 1 } } });
@@ -178,6 +180,8 @@ namespace WebMvcHost.Tests
             JObject data = JObject.Parse(host.Post("GetChartArray", "reportId=r1&folderId=f3&putAnyGroupOverXIntoOtherCategory=false&groupsOverXCount=0&useMatrixAsSource=false"));
             Assert.Equal(new[] { "Open", "Closed" }, data["key"].Select(k => (string)k));
             Assert.Equal(new[] { 15.0, 20.0 }, data["dat"].Select(k => (double)k));
+            JObject series = JObject.Parse(host.Post("GetChartArray", "reportId=r3&folderId=f6&putAnyGroupOverXIntoOtherCategory=false&groupsOverXCount=0&useMatrixAsSource=false&seriesName=Open&currentDrillLevel=0"));
+            Assert.Equal("Open 15", string.Join(",", series["key"]) + " " + string.Join(",", series["dat"]));
             JObject source = JObject.Parse(host.Post("SmartUpdateReportContext", "contextId=" + Context() + "&groups=%5B%22Status%22%5D&sorts=%5B%5D&rowsPerPage=10"));
             Assert.Equal(new[] { "Total" }, source["series"].Select(k => (string)k));
             Assert.Equal(new[] { "Open", "Closed" }, ((JObject)source["data"]).Properties().Select(p => p.Name));
@@ -319,6 +323,7 @@ namespace WebMvcHost.Tests
             Assert.Contains("ShowPreview?entityid=el1", flows);
             Assert.DoesNotContain("el2", flows);
             Assert.Contains("ShowPreviewImage?elementRegistrationID=el1", host.Get("ShowPreview?entityid=el1"));
+            Assert.Single(Regex.Matches(host.Get("RenderDesignerItem?folderid=f2&componentid=c1&sortby=Name&numberOfItemsOnOnepage=1"), "ShowPreview\\?entityid="));
         }
 
         [Fact]
@@ -327,6 +332,12 @@ namespace WebMvcHost.Tests
             JObject second = JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&numberOfRowsPerPage=2&currentPage=2&reportContextId=" + Context()));
             Assert.Equal(new[] { "Gamma" }, Column(second["rows"], "Name"));
             Assert.Equal(2, (int)second["page"]);
+
+            // Tile and data-point drills answer the page asked for.
+            string onePerPage = (string)JObject.Parse(host.Get("DisplayGridPage?reportId=r1&folderId=f3&numberOfRowsPerPage=1"))["context"];
+            JObject tile = JObject.Parse(host.Get("DisplayGridPageForTile?reportId=r1&folderId=f3&TileName=Open&TileType=Open&page=2&reportContextId=" + onePerPage));
+            Assert.Equal("Gamma 2 of 2", string.Join(",", Column(tile["rows"], "Name")) + " " + tile["page"] + " of " + tile["total"]);
+            Assert.Empty(JObject.Parse(host.Get("ShowReportForDataPointChart?id=c&reportId=r1&folderId=f3&reportSearchKey=Open&page=2&reportContextId=" + Context()))["rows"]);
         }
 
         [Fact]

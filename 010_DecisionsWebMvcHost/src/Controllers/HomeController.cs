@@ -33,17 +33,16 @@ namespace Decisions.Web.MVC.Host.Controllers {
 
         public const string FolderNavigationUrlPrefix = "~/Path/";
 
-        public static bool ShowAppStoreNode = true;
+        public bool ShowAppStoreNode = true;
 
-        private static FolderNavigationItem root;
-        private static int rootCustomNodesCount = 0;
+        private FolderNavigationItem root;
+        private int rootCustomNodesCount = 0;
 
         /// <summary>
-        /// This static map is shared by every request and user. Index clears and refills it on each
-        /// call, so concurrent requests can see each other's navigation items. Keys are folder IDs
-        /// and each ID is added only once.
+        /// Each request has its own controller and so its own map, which Index clears and fills.
+        /// Keys are folder IDs and each ID is added only once.
         /// </summary>
-        public static Dictionary<string, FolderNavigationItem> items = new Dictionary<string, FolderNavigationItem>();
+        public Dictionary<string, FolderNavigationItem> items = new Dictionary<string, FolderNavigationItem>();
         /// <summary>
         /// Evaluated once per controller instance from HttpContext.Current, so the controller must
         /// be created inside a request. A new controller per request keeps this flag
@@ -69,13 +68,12 @@ namespace Decisions.Web.MVC.Host.Controllers {
             InitializeViewBag();
 
 
-            // Clearing must come before the tree is rebuilt. GetRootFolders and LoadRecentFolders
-            // skip IDs already present, so stale entries would otherwise survive from the previous
-            // request.
+            // Clearing comes before the tree is rebuilt. GetRootFolders and LoadRecentFolders
+            // skip IDs already present.
             items.Clear();
             IndexViewModel model = new IndexViewModel();
 
-            // Root is static and recreated here. LoadWellKnownFolder and LoadNavigationItems
+            // Root is recreated here. LoadWellKnownFolder and LoadNavigationItems
             // record root.FolderId as a virtual parent, so root must exist before GetRootFolders
             // runs.
             root = new FolderNavigationItem() {
@@ -233,7 +231,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
         }
 
         private void GetRootFolders(UserPortalSetupInfo portalSetup, List<FolderForTreeViewModel> folders) {
-            // The static flag must be set before LoadNavigationItems reads it to decide whether to
+            // The flag must be set before LoadNavigationItems reads it to decide whether to
             // hide the app-store folder.
             ShowAppStoreNode = portalSetup.ShowApplicationStore;
             var applicationNodes = new List<FolderNavigationItem>();
@@ -535,14 +533,14 @@ namespace Decisions.Web.MVC.Host.Controllers {
             return String.Empty;
         }
 
-        private static IEnumerable<FolderNavigationItem> LoadNavigationItems(IEnumerable<TorveNor.ServiceLayer.Services.Folder.FolderForTree> foldersForTree, FolderNavigationItem parent, bool isVirtualParent) {
+        private IEnumerable<FolderNavigationItem> LoadNavigationItems(IEnumerable<TorveNor.ServiceLayer.Services.Folder.FolderForTree> foldersForTree, FolderNavigationItem parent, bool isVirtualParent) {
             List<FolderNavigationItem> items = new List<FolderNavigationItem>();
             var validFoldersForTree = foldersForTree.Where(fft => fft.Folder != null);
             foreach (TorveNor.ServiceLayer.Services.Folder.FolderForTree treeItem in validFoldersForTree) {
                 if (treeItem.Folder == null)
                     continue;
                 //skip the app store folder when app store nodes are hidden
-                if (treeItem.Folder.FolderID == "APP STORE FOLDER" && !HomeController.ShowAppStoreNode)
+                if (treeItem.Folder.FolderID == "APP STORE FOLDER" && !ShowAppStoreNode)
                     continue;
 
                 FolderNavigationItem item = GetNavigationItemById(treeItem.Folder.FolderID);
@@ -562,7 +560,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
             return items;
         }
 
-        public static FolderNavigationItem GetNavigationItemById(String folderId) {
+        public FolderNavigationItem GetNavigationItemById(String folderId) {
             FolderNavigationItem item = null;
             if (folderId != null) {
                 if (items.ContainsKey(folderId))
@@ -571,7 +569,7 @@ namespace Decisions.Web.MVC.Host.Controllers {
             return item;
         }
 
-        private static FolderNavigationItem LoadWellKnownFolder(FolderNavigationItem parent, Func<Folder> loadFunction) {
+        private FolderNavigationItem LoadWellKnownFolder(FolderNavigationItem parent, Func<Folder> loadFunction) {
             Folder folder = loadFunction();
             if (folder == null)
                 return null;

@@ -7,7 +7,8 @@ using TorveNor.Data.DataTypes;
 namespace Decisions.Web.Mvc.Host.Utilities
 {
     /// <summary>
-    /// Stores uploaded files under ~/upload and decodes files sent inline as base64.
+    /// Stores uploaded files under ~/upload and decodes files sent inline as base64, else reads
+    /// the stored upload.
     /// </summary>
     internal static class ActionUploadFileHelper
     {
@@ -41,6 +42,19 @@ namespace Decisions.Web.Mvc.Host.Utilities
                 string[] FileInformation = new[] { base64EncodedFile.Substring(0, separatorIndex), base64EncodedFile.Substring(separatorIndex + 1) };
                 uploadedFile.FileName = FileInformation[0];
                 uploadedFile.Contents = Convert.FromBase64String(FileInformation[1]);
+            }
+            else
+            {
+                // Without inline data, the latest file that Upload stored for this id is read;
+                // its name is the part before the "_<id>" suffix.
+                string suffix = Path.GetFileName(ConstructFilePath(actionUniqueId, string.Empty));
+                string storedPath = Directory.GetFiles(UploadFolderPath).Where(f => f.EndsWith(suffix, StringComparison.Ordinal)).OrderByDescending(File.GetLastWriteTimeUtc).FirstOrDefault();
+                if (storedPath != null)
+                {
+                    uploadedFile = new FileData();
+                    uploadedFile.FileName = Path.GetFileName(storedPath).Substring(0, Path.GetFileName(storedPath).Length - suffix.Length);
+                    uploadedFile.Contents = File.ReadAllBytes(storedPath);
+                }
             }
             
             return uploadedFile;

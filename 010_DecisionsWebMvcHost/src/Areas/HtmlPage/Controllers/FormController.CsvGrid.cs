@@ -5,6 +5,7 @@ using System.Web;
 using System.Web.Mvc;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using TorveNor;
 using TorveNor.ServiceLayer;
 using Decisions.Web.Mvc.Host.Models.PropertyGrid;
@@ -90,8 +91,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                 Dictionary<string, string> rowCellItems = new Dictionary<string, string>();
                 // Empty entries are kept, so ",," still yields three cells and the cells keep
-                // their column positions.
-                string[] columnWiseFileData = rowWiseFileData[rowCal].Split(new string[] { columnDelimiter }, StringSplitOptions.None);
+                // their column positions. A comma inside double quotes belongs to its cell, whose
+                // outer quotes are taken off and doubled quotes read as one.
+                string[] columnWiseFileData = Regex.Split(rowWiseFileData[rowCal], columnDelimiter + "(?=(?:[^\"]*\"[^\"]*\")*[^\"]*$)")
+                    .Select(cell => cell.Length > 1 && cell.StartsWith("\"") && cell.EndsWith("\"") ? cell.Substring(1, cell.Length - 2).Replace("\"\"", "\"") : cell).ToArray();
 
                 List<string> tempColumnNames = new List<string>();
                 //Loop the column wise file data

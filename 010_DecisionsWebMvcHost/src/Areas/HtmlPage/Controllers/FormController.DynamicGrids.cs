@@ -143,8 +143,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     DynamicObjectContextProvider.RegisterDynamicObjectContext(arrUpdated, contextIDForFormData.Replace("DynamicContextID_", string.Empty));
                     //Remove the previously registered context of processed data
                     DynamicObjectContextProvider.UnRegisterDynamicObjectContext(contextIDForProcessedData.Replace("DynamicContextID_", string.Empty));
-                    //Register it again with the updated data 
-                    DynamicObjectContextProvider.RegisterDynamicObjectContext(arrUpdated, contextIDForProcessedData.Replace("DynamicContextID_", string.Empty));
+                    //Register it again with the edited cell updated in its row
+                    processedDataRegisteredObject[Convert.ToInt32(rowId)][colName] = propValue;
+                    DynamicObjectContextProvider.RegisterDynamicObjectContext(processedDataRegisteredObject, contextIDForProcessedData.Replace("DynamicContextID_", string.Empty));
                 }
             }
             return new DecisionsJsonResult()

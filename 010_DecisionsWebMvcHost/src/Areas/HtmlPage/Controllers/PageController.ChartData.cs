@@ -144,12 +144,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                                 newDupes.Remove(intersection);
                             }
                         }
-                        // The merged sum is written into the first remaining duplicate other than
-                        // the current one. This changes ComputedValue on the shared intersection
-                        // objects, so later passes see the summed value.
-                        var otherDuplicate = newDupes.Where(p => p != newdata).FirstOrDefault();
-                        if (otherDuplicate != null)
-                            otherDuplicate.ComputedValue = result + newdata.ComputedValue;
+                        // The merged sum is written into the current intersection, as in the
+                        // branch below. This changes ComputedValue on the shared intersection
+                        // object, so later passes see the summed value.
+                        newdata.ComputedValue = result + newdata.ComputedValue;
                         foreach (var dup in newDupes)
                         {
                             // Values go through their text form into a float.

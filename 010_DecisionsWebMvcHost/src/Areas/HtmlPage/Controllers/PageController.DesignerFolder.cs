@@ -317,9 +317,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             filteredDesignerFolderitem.numberOfPages = totalPages;
             filteredDesignerFolderitem.numberOfDesignerItemOnOnePage = numberOfItemsOnOnepage;
             int startIndex, endIndex;
-            // Pages are numbered from 1. Page 2 with 12 items per page gives a startIndex of 12
-            // and an endIndex of 23.
-            startIndex = currentpage * numberOfItemsOnOnepage - numberOfItemsOnOnepage;
+            // Pages are numbered from 1, and page 0 reads as page 1. Page 2 with 12 items per page
+            // gives a startIndex of 12 and an endIndex of 23.
+            startIndex = Math.Max(0, currentpage * numberOfItemsOnOnepage - numberOfItemsOnOnepage);
             if (startIndex + numberOfItemsOnOnepage > filteredDesignerFolderitem.itemSource.Count)
             {
                 endIndex = startIndex + (filteredDesignerFolderitem.itemSource.Count - startIndex) - 1;

@@ -106,7 +106,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             {
                  // Loading the intersection gives a new context. Its id replaces reportContextId
                  // so that later calls page within the drilled-down data.
-                 tile = client.LoadReportIntersectionData(userContext, viewContext.ContextId, 0,
+                 tile = client.LoadReportIntersectionData(userContext, viewContext.ContextId, Math.Max(0, pageNumber - 1),
                                                         ReportTextOutputType.Html, searchResult, false);
                 viewResult = tile.ReportViewResult;
                 reportContextId = tile.ContextId;
@@ -167,14 +167,14 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
 
 
-            // Paging totals come from the unfiltered report view, even when rows come from an
-            // intersection or are narrowed by searchString. So total, page and records do not
+            // Paging totals come from the view that gave the rows (the intersection's when one
+            // matched), before searchString narrows them. So total, page and records do not
             // reflect the filtered row count.
             dynamic result = new
             {
-                total = viewContext.ReportViewResult.PageCount,
-                page = viewContext.ReportViewResult.PageIndex + 1,
-                records = viewContext.ReportViewResult.RowCount,
+                total = viewResult.PageCount,
+                page = viewResult.PageIndex + 1,
+                records = viewResult.RowCount,
                 rows = rows.ToArray(),
                 reportContextId = reportContextId
             };
@@ -217,8 +217,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
 
             ReportViewConfiguration viewInfo = new ReportViewConfiguration();
 
-            // This view context is used only for column date formats and paging totals. It is
-            // always built for page index 0, whatever "page" was requested.
+            // This view context is used only for column date formats. It is always built for page
+            // index 0, whatever "page" was requested.
             var viewContext = client.BuildReportViewInfo(userContext, reportId, folderId, null, null, viewInfo, 0,
                   ReportTextOutputType.Chart_Plot);
 
@@ -236,7 +236,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 TileName = "";
             }
 
-            var tileReportInfo = client.LoadReportTileData(userContext,reportContextId,0, ReportTextOutputType.Html,selectedTile.Id,TileName);
+            var tileReportInfo = client.LoadReportTileData(userContext,reportContextId,Math.Max(0, pageNumber - 1), ReportTextOutputType.Html,selectedTile.Id,TileName);
             
             var viewResult = tileReportInfo.ReportViewResult;
 
@@ -305,9 +305,9 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
             }
             dynamic result = new
             {
-                total = viewContext.ReportViewResult.PageCount,
-                page = viewContext.ReportViewResult.PageIndex + 1,
-                records = viewContext.ReportViewResult.RowCount,
+                total = viewResult.PageCount,
+                page = viewResult.PageIndex + 1,
+                records = viewResult.RowCount,
                 rows = rowsArray,
                 reportContextId = tileReportInfo.ContextId
             };

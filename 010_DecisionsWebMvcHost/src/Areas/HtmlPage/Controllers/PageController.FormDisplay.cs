@@ -50,9 +50,10 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                 var backgroundFormId = formModel.FormBackgroundId;
 
                 List<SilverlightComponentModel> bckgroundList = new List<SilverlightComponentModel>();
+                HashSet<string> visitedFormIds = new HashSet<string> { formId, backgroundFormId };
                 // Follows the FormBackgroundId chain one stored form at a time. The list runs from
                 // the nearest background outward and ends at the first form whose background id is
-                // empty.
+                // empty or names a form already in the chain.
                 while (true)
                 {
                     var backgroundModel = new SilverlightPageViewModel();
@@ -77,7 +78,7 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Controllers
                     }
                     bckgroundList.Add(backgroundComponentModel);
 
-                    if (string.IsNullOrEmpty(backgroundModel.FormBackgroundId))
+                    if (string.IsNullOrEmpty(backgroundModel.FormBackgroundId) || !visitedFormIds.Add(backgroundModel.FormBackgroundId))
                     {
                         break;
                     }

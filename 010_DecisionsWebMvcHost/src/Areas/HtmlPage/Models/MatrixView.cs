@@ -37,6 +37,8 @@ namespace Decisions.Web.Mvc.Host.Areas.HtmlPage.Models
 		{
 			MinimumColumnWidth		= MIN_COL_WIDTH;
 			MinimumRowHeight		= MIN_ROW_HEIGHT;
+			ColumnDesiredWidth		= double.NaN;
+			RowDesiredHeight		= double.NaN;
 
 			matrix		= new MatrixInfo {MatrixView = this};
 			headerElement = new HeaderUIElement();
