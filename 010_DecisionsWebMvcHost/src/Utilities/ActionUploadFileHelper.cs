@@ -52,7 +52,7 @@ namespace Decisions.Web.Mvc.Host.Utilities
                 if (storedPath != null)
                 {
                     uploadedFile = new FileData();
-                    uploadedFile.FileName = Path.GetFileName(storedPath).Substring(0, Path.GetFileName(storedPath).Length - suffix.Length);
+                    uploadedFile.FileName = Path.GetFileName(storedPath.Substring(0, storedPath.Length - suffix.Length));
                     uploadedFile.Contents = File.ReadAllBytes(storedPath);
                 }
             }
